@@ -1,0 +1,17 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Lanvolia.Common.Validation.Attributes
+{
+    public class IdRequiredAttribute : ValidationAttribute
+    {
+        protected sealed override ValidationResult IsValid(object value, ValidationContext validationContext)
+        {
+            if((int)value <= 0)
+            {
+                return new ValidationResult("Id must be greater than 0.");
+            }
+
+            return ValidationResult.Success;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.Common.Constants
+{
+    public static class FileExtensions
+    {
+        public const string PDF = "pdf";
+    }
+}

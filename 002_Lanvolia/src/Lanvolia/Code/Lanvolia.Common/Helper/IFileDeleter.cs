@@ -1,0 +1,8 @@
+namespace Lanvolia.Common.Helper
+{
+    public interface IFileDeleter
+    {
+        void DeleteExistingFile(string filePath);
+        void TryDeleteFile(string filePath);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.Common.Helper
+{
+    public interface IFileReader
+    {
+        string Load(string fileName);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolia.Common.Interfaces
+{
+    public interface ICompressor
+    {
+        byte[] Compress(byte[] buffer);
+
+        byte[] Decompress(byte[] buffer);
+    }
+}

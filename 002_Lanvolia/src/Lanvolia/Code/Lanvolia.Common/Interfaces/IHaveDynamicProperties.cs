@@ -1,0 +1,7 @@
+namespace Lanvolia.Common.Interfaces
+{
+    public interface IHaveDynamicProperties
+    {
+        void EnsureDynamicProperties();
+    }
+}

@@ -1,0 +1,32 @@
+namespace Lanvolia.WcfClient.Business.Interfaces
+{
+    using System;
+    using System.Collections.Generic;
+
+    public interface IReportService
+    {
+        int CreatePartsListAreaUsedDevicesReportJob(IList<int> manufacturerIds, DateTime? from, DateTime? to, int onlyBeneathNodeId);
+
+        int CreateMflAreaMflApprovalHistoryReportJob(List<int> manufacturerIds, DateTime? from, DateTime? to, int onlyBeneathNodeId);
+
+        int CreateMissingLinksOrApprovalsNoChapterLinkReportJob(List<int> manufacturerIds, int onlyBeneathNodeId);
+
+        int CreateMissingLinksOrApprovalsNoProjectOrMflApprovalReportJob(List<int> manufacturerIds, int onlyBeneathNodeId);
+
+        int CreateDevicesDuplicateDevicesReportJob(List<int> manufacturerIds, int? nodeId, bool ignoreEmptyArticleNumbers);
+
+        int CreateMflAreaLockedDevicesReportJob(List<int> manufacturerIds, DateTime? dateFrom, DateTime? dateTo, int oemId);
+
+        int CreateDevicesMflAndSpecialApprovalsReportJob(List<int> manufacturerIds, DateTime? dateFrom, DateTime? dateTo, int onlyBeneathNodeId);
+
+        int CreateDevicesNumberOfApprovalsReportJob(List<int> manufacturerIds, int oemId);
+
+        int CreateTaskStatisticsRequestForNewDeviceReportJob(List<int> manufacturerIds, DateTime? from, DateTime? to, int onlyBeneathNodeId);
+
+        int CreateDevicesMissingDocumentsReportJob(List<int> manufacturerIds, bool ignoreLockedOrErroneousDevices, int onlyBeneathNodeId);
+
+        int CreatePartsListAreaNumberOfPartsListsReportJob(int onlyBeneathNodeId, DateTime? from, DateTime? to);
+
+        int CreatePartsListAreaPartsListItemsReportJob(bool exportAsOrderListItems, int onlyBeneathNodeId, DateTime? from, DateTime? to, bool expandDeviceGroups, string guiLanguage, string dataLanguage, bool hasLargeDataAmount);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Business
+{
+    public interface IEplanDocumentExportHelper
+    {
+        void StartProcessing(string fileName, string targetDocumentPath);
+    }
+}

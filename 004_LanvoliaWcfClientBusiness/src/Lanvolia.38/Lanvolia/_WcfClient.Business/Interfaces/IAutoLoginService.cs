@@ -1,0 +1,9 @@
+using System;
+
+namespace Lanvolia.WcfClient.Business.Interfaces
+{
+    public interface IAutoLoginService
+    {
+        Guid? RequestAutoLoginToken(string userName, string password);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Business.Update
+{
+    public interface ISingleFileUpdateProcess
+    {
+        void ProcessFile(ProcessFileState processFileState);
+    }
+}

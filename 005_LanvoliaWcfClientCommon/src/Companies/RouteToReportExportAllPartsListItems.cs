@@ -1,0 +1,18 @@
+using Lanvolia.WcfClient.Common.Entities.Jobs.Parameters;
+using Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData;
+
+namespace Lanvolia.WcfClient.Common.Parameters.Routes
+{
+    public class RouteToReportExportAllPartsListItems : RouteToViewParameter
+    {
+        public LargeJobData LargeJobData { get; set; }
+
+        public int JobID { get; set; }
+
+        public PartsListItemsReportJobParameters RequestParameters { get; set; }
+
+        public bool IsParameterInitialized { get; set; }
+
+        public bool? CompletedWithIssue { get; set; }
+    }
+}

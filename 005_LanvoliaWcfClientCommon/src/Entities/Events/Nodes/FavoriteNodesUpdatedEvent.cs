@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events.Nodes
+{
+    public class FavoriteNodesUpdatedEvent : CompositePresentationEvent<List<int>>
+    {
+    }
+}

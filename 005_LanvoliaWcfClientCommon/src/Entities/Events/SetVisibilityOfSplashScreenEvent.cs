@@ -1,0 +1,7 @@
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events
+{
+    public class SetVisibilityOfSplashScreenEvent : CompositePresentationEvent<bool>
+    { }
+}

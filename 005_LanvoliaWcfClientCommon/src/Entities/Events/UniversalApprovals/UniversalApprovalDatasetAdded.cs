@@ -1,0 +1,9 @@
+using Microsoft.Practices.Prism.Events;
+using Lanvolia.WcfClient.Common.Entities.UniversalApprovals;
+
+namespace Lanvolia.WcfClient.Common.Events.UniversalApprovals
+{
+    public class UniversalApprovalDatasetAdded : CompositePresentationEvent<UniversalApproval>
+    {
+    }
+}

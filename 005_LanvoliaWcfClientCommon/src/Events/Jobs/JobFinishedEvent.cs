@@ -1,0 +1,8 @@
+using System;
+
+namespace Lanvolia.WcfClient.Common.Events.Jobs
+{
+    public class JobFinishedEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events.Navigation
+{
+    public class NavigateToPartslistEvent : CompositePresentationEvent<int>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events
+{
+    public class OemIdChangedEvent : CompositePresentationEvent<int?>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Lanvolia.WcfClient.Common.Configuration
+{
+    public enum ProxyAccessType
+    {
+        Undefined = 0,
+        Manual,
+        Direct,
+        Automatic
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.Entities.Documents
+{
+    public class DeviceDocumentUsage
+    {
+        public bool UsedInAnyDeviceDocumentLink { get; set; }
+    }
+}

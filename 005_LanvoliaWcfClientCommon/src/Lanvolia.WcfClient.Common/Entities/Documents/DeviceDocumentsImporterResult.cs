@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Entities.Documents
+{
+    public class DeviceDocumentsImporterResult
+    {
+        public bool IsSuccessful { get; set; }
+
+        public int NumberOfImportedDeviceDocuments { get; set; }
+    }
+}

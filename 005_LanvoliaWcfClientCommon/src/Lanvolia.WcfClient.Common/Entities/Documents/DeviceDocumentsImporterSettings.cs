@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.Entities.Documents
+{
+    public class DeviceDocumentsImporterSettings
+    {
+        public int ManufacturerId { get; set; }
+    }
+}

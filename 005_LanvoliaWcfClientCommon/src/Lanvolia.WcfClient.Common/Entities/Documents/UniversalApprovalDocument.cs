@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Entities.Documents
+{
+    public class UniversalApprovalDocument : Document
+    {
+    }
+}

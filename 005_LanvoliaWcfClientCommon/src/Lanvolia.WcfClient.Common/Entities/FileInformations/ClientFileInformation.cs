@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Entities.FileInformations
+{
+    public class ClientFileInformation : FileInformation
+    {
+    }
+}

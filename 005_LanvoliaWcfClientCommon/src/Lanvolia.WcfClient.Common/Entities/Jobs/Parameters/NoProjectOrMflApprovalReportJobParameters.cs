@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.Parameters
+{
+    public class NoProjectOrMflApprovalReportJobParameters : JobParameters
+    {
+        public IList<int> ManufacturerIds { get; set; }
+        public int OnlyBeneathNodeId { get; set; }
+    }
+}

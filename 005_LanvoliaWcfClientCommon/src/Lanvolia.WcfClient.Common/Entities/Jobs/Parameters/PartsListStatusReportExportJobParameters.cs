@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.Parameters
+{
+    public class PartsListStatusReportExportJobParameters
+    {
+        public int BeneathNodeId { get; set; }
+        public string GuiLanguage { get; set; }
+        public string DataLanguage { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using Lanvolia.WcfClient.Common.Entities.Devices;
+
+using System.Collections.Generic;
+
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData
+{
+    /// <summary>
+    /// Holds the data of the Duplicates Analyzer which are stored in the database within
+    /// the .AdditionalParameters as Json.
+    /// </summary>
+    public class DuplicateDevicesReportLargeJobDataContent : LargeJobDataContent
+    {
+        public IList<ComposedDevice> ComposedDevices { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData
+{
+    public class LargeJobDataContent
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.Results
+{
+    public class NoJobResult : JobResult
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData;
+
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.Results
+{
+    public class NumberOfApprovalsReportJobResult : JobResult
+    {
+        public LargeJobData LargeJobData { get; set; }
+    }
+}

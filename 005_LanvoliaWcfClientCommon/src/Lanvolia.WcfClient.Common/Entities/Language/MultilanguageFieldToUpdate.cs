@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.Entities.Language
+{
+	public class MultilanguageFieldToUpdate : FieldToUpdate
+	{
+		public string LanguageCode { get; set; }
+	}
+}

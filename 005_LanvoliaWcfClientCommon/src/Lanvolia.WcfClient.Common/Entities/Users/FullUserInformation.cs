@@ -1,0 +1,17 @@
+namespace Lanvolia.WcfClient.Common.Entities.Users
+{
+    using Lanvolia.WcfClient.Common.CodeGeneration;
+
+    public class FullUserInformation
+    {
+        #region Public Properties
+
+        public ContactData ContactData { get; set; }
+
+        public SessionDetails SessionDetails { get; set; }
+
+        public System.Collections.Generic.List<Lanvolia.WcfClient.Common.Entities.UserAttribute> UserAttributes { get; set; }
+
+        #endregion
+    }
+}

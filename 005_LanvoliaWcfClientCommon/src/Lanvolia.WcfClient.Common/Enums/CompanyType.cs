@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum CompanyType
+    {
+        Operator = 0,
+        Supplier,
+        Manufacturer
+    }
+}

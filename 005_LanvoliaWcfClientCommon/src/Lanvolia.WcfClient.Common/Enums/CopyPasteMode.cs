@@ -1,0 +1,8 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum CopyPasteMode
+    {
+        CopyEntity,
+        CutEntity
+    }
+}

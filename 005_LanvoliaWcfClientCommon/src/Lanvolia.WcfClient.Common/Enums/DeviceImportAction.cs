@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum DeviceImportAction
+    {
+        NoAction = 0,
+        Add,
+        Update
+    }
+}

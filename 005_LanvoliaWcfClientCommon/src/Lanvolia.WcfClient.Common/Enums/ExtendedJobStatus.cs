@@ -1,0 +1,15 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum ExtendedJobStatus
+    {
+        Undefined = 0,
+        New,
+        Running,
+        CompletedSuccessfully,
+        CompletedWithErrors,
+        Error,
+        CancellationRequested,
+        Cancelled,
+        CompletedSuccessfullyAndCleanedUp
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum KindOfDevice
+    {
+        Device = 0,
+        UniversalApproval = 1,
+        DeviceGroup = 2
+    }
+}

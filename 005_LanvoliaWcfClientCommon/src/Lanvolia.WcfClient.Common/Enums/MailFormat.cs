@@ -1,0 +1,8 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum MailFormat
+    {
+        Text,
+        Html
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum ManufacturerRanking
+    { 
+        Undefined = 0,
+        Premium,
+        Limited
+    }
+}

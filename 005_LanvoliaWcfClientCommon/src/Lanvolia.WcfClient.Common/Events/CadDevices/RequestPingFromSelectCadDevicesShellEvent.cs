@@ -1,0 +1,8 @@
+namespace Lanvolia.WcfClient.Common.Events.CadDevices
+{
+  using Microsoft.Practices.Prism.Events;
+
+  public class RequestPingFromSelectCadDevicesShellEvent : CompositePresentationEvent<bool>
+  {
+  }
+}

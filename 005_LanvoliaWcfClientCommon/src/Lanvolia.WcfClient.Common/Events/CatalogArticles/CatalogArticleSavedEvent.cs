@@ -1,0 +1,10 @@
+namespace Lanvolia.WcfClient.Common.Events.CatalogArticles
+{
+  using Entities.CatalogArticles;
+
+  using Microsoft.Practices.Prism.Events;
+
+  public class CatalogArticleSavedEvent : CompositePresentationEvent<CatalogArticle>
+  {
+  }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.Interfaces
+{
+    public interface ICloneTo<T>
+    {
+        void CloneTo(T target);
+    }
+}

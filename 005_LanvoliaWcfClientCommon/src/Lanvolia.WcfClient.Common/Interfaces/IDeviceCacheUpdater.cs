@@ -1,0 +1,8 @@
+namespace Lanvolia.WcfClient.Common.Interfaces
+{
+    public interface IDeviceCacheUpdater
+    {
+        void Start();
+        void Stop();
+    }
+}

@@ -1,0 +1,29 @@
+using Lanvolia.WcfClient.Common.Entities.PartsLists;
+using Lanvolia.WcfClient.Common.Interfaces;
+
+namespace Lanvolia.WcfClient.Common.Parameters
+{
+    public class PartsListDetailParameter: IViewParameter
+    {
+        ///<summary>
+        ///Determines whether the button to switch between edit and read only mode gets disabled or not.
+        ///If <code>AllowSwitchEditMode</code> is true, disable it. If it is false, show the button.
+        ///</summary>
+        public bool AllowSwitchEditMode { get; set; }
+
+        ///<summary>
+        ///Specifies if this view is in read only mode
+        ///</summary>
+        public bool EditMode { get; set; }
+
+        ///<summary>
+        ///Gets/sets the instance for PartsList
+        ///</summary>
+        public PartsList PartsList { get; set; }
+
+        ///<summary>
+        ///Description of IViewParameter.CallingForm
+        ///</summary>
+        public object CallingForm { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.StatusBarItemEntityFormatter
+{
+    public interface IGlobalEntityTypeFormatter
+    {
+        FormattedEntityDetails GetDetails(object entity);
+    }
+}

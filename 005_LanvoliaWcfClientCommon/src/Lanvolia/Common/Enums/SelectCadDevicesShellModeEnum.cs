@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Enums
+{
+    public enum SelectCadDevicesShellMode
+    {
+        AddDevices,
+        ReplaceDevices,
+        EdpSelection
+    }
+}

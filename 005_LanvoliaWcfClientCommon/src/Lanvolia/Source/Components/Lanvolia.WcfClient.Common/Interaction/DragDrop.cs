@@ -1,0 +1,8 @@
+namespace Lanvolia.WcfClient.Common.Interaction
+{
+    public enum DropAction
+    {
+        Move,
+        Copy,
+    }
+}

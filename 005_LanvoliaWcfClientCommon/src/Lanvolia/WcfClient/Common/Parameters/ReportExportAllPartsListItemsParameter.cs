@@ -1,0 +1,11 @@
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Common.Entities.Jobs.Parameters;
+using Lanvolia.WcfClient.Common.Enums;
+
+namespace Lanvolia.WcfClient.Common.Parameters
+{
+    public class ReportExportAllPartsListItemsParameter : ReportParameter
+    {
+	public PartsListItemsReportJobParameters RequestParameters { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Parameters.Devices
+{
+    public class DeviceDetailHistoryParameter : DeviceDetailParameter
+    {
+    }
+}

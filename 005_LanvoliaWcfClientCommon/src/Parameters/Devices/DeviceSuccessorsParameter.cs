@@ -1,0 +1,14 @@
+namespace Lanvolia.WcfClient.Common.Parameters.Devices
+{
+    using Interfaces;
+    using Lanvolia.WcfClient.Common.Entities.Devices;
+
+    public class DeviceSuccessorsParameter : IViewParameter
+    {
+        public Device Device { get; set; }
+
+        public bool EditMode { get; set; }
+
+        public object CallingForm { get; set; }
+    }
+}

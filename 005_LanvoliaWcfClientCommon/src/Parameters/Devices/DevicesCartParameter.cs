@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Parameters.Devices
+{
+    using Interfaces;
+
+    public class DevicesCartParameter : IViewParameter
+    {
+        public object CallingForm { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Parameters.Jobs
+{
+    using Interfaces;
+
+    public class JobViewerParameter : IViewParameter
+    {
+        public object CallingForm { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Common.Parameters.Routes
+{
+	public class RouteToManufacturers : RouteToViewParameter
+	{
+	}
+}

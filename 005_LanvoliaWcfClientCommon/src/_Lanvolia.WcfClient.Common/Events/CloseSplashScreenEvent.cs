@@ -1,0 +1,9 @@
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events
+{
+    public class CloseSplashScreenEvent : CompositePresentationEvent<string>
+    {
+        
+    }
+}

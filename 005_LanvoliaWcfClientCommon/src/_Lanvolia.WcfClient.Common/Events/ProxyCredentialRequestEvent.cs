@@ -1,0 +1,9 @@
+using System.Net;
+using Microsoft.Practices.Prism.Events;
+
+namespace Lanvolia.WcfClient.Common.Events
+{
+    public class ProxyCredentialRequestEvent : CompositePresentationEvent<NetworkCredential>
+    {
+    }
+}

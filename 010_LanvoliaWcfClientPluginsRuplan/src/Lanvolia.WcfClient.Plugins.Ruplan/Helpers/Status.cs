@@ -1,0 +1,13 @@
+namespace Lanvolia.WcfClient.Plugins.Ruplan.Helpers
+{
+  enum Status
+  {
+    Ok,
+    Error,
+    Loading,
+    Offline,
+    Online,
+    Selected,
+    Cancel
+  }
+}

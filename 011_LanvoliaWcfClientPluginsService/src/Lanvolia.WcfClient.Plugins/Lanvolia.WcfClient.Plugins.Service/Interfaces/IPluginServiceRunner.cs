@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Plugins.Service.Interfaces
+{
+  public interface IPluginServiceRunner
+  {
+    void Run();
+  }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Lanvolia.WcfClient.Presenter.Interfaces.General
+{
+    public interface IAsyncPresenter<TView> : IBasePresenter<TView>
+    {
+        Task OnViewLoaded();
+    }
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using Lanvolia.WcfClient.Common.Entities.Users;
+using Lanvolia.WcfClient.Presenter.Interfaces.General;
+
+namespace Lanvolia.WcfClient.Presenter.Interfaces.Logbook
+{
+    #region
+
+    #endregion
+
+    public interface ISetRightsForEntryView : IView
+    {
+        BindingList<User> DestinationTreeUserList { get; set; }
+
+        BindingList<User> StandardRightsTreeUserList { get; set; }
+
+        bool DestinationTreeHasSelectedItems();
+
+        void SetRemoveUserButton(bool isEnabled);
+
+        bool AskIfUsersShouldReallyBeRemoved(List<string> users);
+    }
+}

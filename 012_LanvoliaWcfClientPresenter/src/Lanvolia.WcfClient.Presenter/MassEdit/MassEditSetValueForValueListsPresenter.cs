@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lanvolia.WcfClient.Common.Enums;
+using Lanvolia.WcfClient.Common.Events;
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Common.Parameters.Devices;
+using Lanvolia.WcfClient.Common.UI;
+using Lanvolia.WcfClient.Presenter.Common;
+using Lanvolia.WcfClient.Presenter.Interfaces.MassEdit;
+using Lanvolia.WcfClient.Common.Entities;
+using Lanvolia.WcfClient.Presenter.Interfaces.Properties;
+
+namespace Lanvolia.WcfClient.Presenter.MassEdit
+{
+    public class MassEditSetValueForValueListsPresenter :
+        SessionPresenter<IMassEditSetValueForValueListsView>,
+        IMassEditSetValueForValueListsPresenter
+    {
+        #region Fields
+
+        private MassEditDataList _dataList;
+
+        #endregion //Fields
+
+        #region Constructors
+
+        /// <summary>
+        /// Creates a new instance of the MassEditSetValueForValueListsPresenter class.
+        /// </summary>
+        public MassEditSetValueForValueListsPresenter(IApplicationContextProvider applicationContextProvider,
+            IShowMessage showMessage)
+            : base(applicationContextProvider, showMessage)
+        {
+        }
+
+        #endregion //Constructors
+
+        #region Methods
+
+        /// <summary>
+        /// Triggered when the form is loaded
+        /// </summary>
+        public override void OnViewLoaded()
+        {
+            var parameter = Parameter as MassEditParameter;
+            if (parameter != null)
+            {
+                _dataList = new MassEditDataList(((List<object>)parameter.Objects).ToList(), parameter.ShownProperty, parameter.ObjectType);
+                View.SetValueDisplayMember(parameter.ValueDisplayMember);
+                View.SetValueDataMember(parameter.ValueDataMember);
+                View.SetPossibleValues(parameter.AllowedValues);
+                View.SetMassEditTargets(_dataList);
+                View.PopulateValueLists();
+            }
+            base.OnViewLoaded();
+        }
+
+        #endregion //Methods
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanvolia.WcfClient.Presenter.Interfaces.General
+{
+    public interface INewsletterDecisionShell : IView
+    {
+        #region Properties
+
+        bool SubscribeCheckboxChecked { get; set; }
+
+        #endregion
+    }
+}

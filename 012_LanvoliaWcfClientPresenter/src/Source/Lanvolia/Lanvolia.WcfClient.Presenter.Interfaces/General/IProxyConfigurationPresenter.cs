@@ -1,0 +1,11 @@
+namespace Lanvolia.WcfClient.Presenter.Interfaces.General
+{
+    public interface IProxyConfigurationPresenter : IPresenter<IProxyConfigurationView>
+    {
+        #region Methods
+
+        void OkButtonClicked();
+
+        #endregion
+    }
+}

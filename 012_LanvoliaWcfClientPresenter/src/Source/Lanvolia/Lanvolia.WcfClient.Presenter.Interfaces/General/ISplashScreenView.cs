@@ -1,0 +1,13 @@
+namespace Lanvolia.WcfClient.Presenter.Interfaces.General
+{
+    public interface ISplashScreenView : IView
+    {
+        #region Methods
+
+        void CloseSplashScreen();
+
+        void SetVisibility(bool value);
+
+        #endregion
+    }
+}

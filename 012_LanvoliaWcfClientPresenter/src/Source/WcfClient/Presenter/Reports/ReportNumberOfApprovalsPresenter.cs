@@ -1,0 +1,319 @@
+using Castle.Core.Internal;
+using Lanvolia.WcfClient.Business.Interfaces;
+using Lanvolia.WcfClient.Common.Entities.Clipboard;
+using Lanvolia.WcfClient.Common.Entities.Devices;
+using Lanvolia.WcfClient.Common.Entities.Extensions;
+using Lanvolia.WcfClient.Common.Entities.Jobs;
+using Lanvolia.WcfClient.Common.Entities.Jobs.Parameters;
+using Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData;
+using Lanvolia.WcfClient.Common.Entities.Jobs.Results;
+using Lanvolia.WcfClient.Common.Entities.Manufacturers;
+using Lanvolia.WcfClient.Common.Entities.Nodes;
+using Lanvolia.WcfClient.Common.Entities.Parameters;
+using Lanvolia.WcfClient.Common.Entities.Parameters.NodeQueryParameters;
+using Lanvolia.WcfClient.Common.Enums;
+using Lanvolia.WcfClient.Common.Events;
+using Lanvolia.WcfClient.Common.Events.Jobs;
+using Lanvolia.WcfClient.Common.Events.Nodes;
+using Lanvolia.WcfClient.Common.Exceptions;
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Common.Parameters;
+using Lanvolia.WcfClient.Common.UI;
+using Lanvolia.WcfClient.Presenter.Common;
+using Lanvolia.WcfClient.Presenter.Extensions;
+using Lanvolia.WcfClient.Presenter.Helpers;
+using Lanvolia.WcfClient.Presenter.Interfaces.Reports;
+using Lanvolia.WcfClient.Presenter.Properties;
+using Microsoft.Practices.Prism.Events;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Lanvolia.WcfClient.Presenter.Reports
+{
+    public class ReportNumberOfApprovalsPresenter : AsyncSessionPresenter<IReportNumberOfApprovalsView>,
+        IReportNumberOfApprovalsPresenter
+    {
+        #region Private members
+
+        private readonly IReportService _reportService;
+        private readonly IManufacturerService _manufacturerService;
+        private readonly IClipboard _clipboard;
+        private readonly IDragDrop _dragDrop;
+        private readonly IApplicationContextProvider _applicationContextProvider;
+        private readonly IEventAggregator _eventAggregator;
+        private readonly IJobService _jobService;
+        private readonly INodeService _nodeService;
+        private readonly IPollForReport _pollForReport;
+        private int _currentSelectedNodeId;
+
+        private CancellationTokenSource _tokenSource;
+
+        #endregion
+
+        #region Ctor
+
+        public ReportNumberOfApprovalsPresenter(IApplicationContextProvider applicationContextProvider,
+            IClipboard clipboard, IDragDrop dragDrop, IEventAggregator eventAggregator, IJobService jobService,
+            IManufacturerService manufacturerService, INodeService nodeService, IPollForReport pollForReport,
+            IReportService reportService, IShowMessage showMessage)
+            : base(applicationContextProvider, showMessage)
+        {
+            _reportService = reportService;
+            _manufacturerService = manufacturerService;
+            _nodeService = nodeService;
+            _pollForReport = pollForReport;
+            _clipboard = clipboard;
+            _dragDrop = dragDrop;
+            _applicationContextProvider = applicationContextProvider;
+            _eventAggregator = eventAggregator;
+            _jobService = jobService;
+        }
+
+        #endregion
+
+        #region Event handler
+
+        public async Task StartReport()
+        {
+            try
+            {
+                _tokenSource = new CancellationTokenSource();
+
+                View.SetBusyState(true);
+                View.SetBusyText(StringResources.JobIsBeingProcessed);
+                View.SetEnabledStateOfRibbonGroups(false);
+
+                var jobId = _reportService.CreateDevicesNumberOfApprovalsReportJob(View.GetSelectedManufacturer(),
+                    _currentSelectedNodeId);
+                PublishJobCreatedEvent();
+
+                await _pollForReport.WaitUntilJobIsFinished(jobId, _tokenSource.Token);
+                await GetJobDataWhenJobIsFinishedAsync(jobId);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (JobFinishedWithIssuesException)
+            {
+                View.SetBusyText(StringResources.JobFinishedWithIssues);
+                View.SetEnabledStateOfRibbonGroups(true);
+            }
+        }
+
+        public void ShowNodeSelection()
+        {
+            SessionEventAggregator.GetEvent<NodeSelectedEvent>().Subscribe(StructureNodeSelected);
+
+            _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
+            {
+                SessionId = View.CurrentSessionId,
+                ShellName = ShellCreatorNames.SelectNode,
+                Parameter = CreateSelectNodeParameter()
+            });
+
+            SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(StructureNodeSelected);
+        }
+
+        public void CopySelectedDevices()
+        {
+            var devicesClipboard = GetDevicesForClipboard();
+            if (devicesClipboard != null)
+            {
+                _clipboard.Copy(devicesClipboard);
+            }
+        }
+
+        public void SetCopyButton()
+        {
+            View.SetCopyButton(View.SelectedDevices.Count > 0);
+        }
+
+        public void StartDragDropAction()
+        {
+            _dragDrop.IsAllowedToMove = false;
+
+            var devicesClipboard = GetDevicesForClipboard();
+            _dragDrop.Drag(devicesClipboard);
+        }
+
+        #endregion
+
+        #region Base class overrides
+
+        public override void OnViewCleanup()
+        {
+            _tokenSource?.Cancel();
+
+            base.OnViewCleanup();
+        }
+
+        public override async Task OnViewLoaded()
+        {
+            View.SetEnabledStateOfRibbonGroups(false);
+
+            InitManufacturers();
+
+            var nodeName = string.Empty;
+            var nodeType = NodeType.Oem;
+
+            if (_applicationContextProvider.User.ConfigData.Oem != null &&
+                !string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem.NodeName))
+            {
+                nodeName =
+                    _applicationContextProvider.User.ConfigData.Oem.NodeName[_applicationContextProvider.User
+                        .ConfigData.Custom.DataLanguage];
+                nodeType = _applicationContextProvider.User.ConfigData.Oem.NodeType;
+            }
+
+            //When showing data from a finished job
+            if (Parameter is ReportNumberOfApprovalsParameter parameter && parameter.IsParameterInitialized)
+            {
+                View.SetBusyText(StringResources.JobDataAreBeingRetrieved);
+                View.SetBusyState(true);
+
+                await LoadJobData(parameter);
+            }
+                //When called normally
+            else
+            {
+                View.SetSelectedNode(nodeName, nodeType);
+                _currentSelectedNodeId = CurrentOemId.GetValueOrDefault();
+            }
+
+            await base.OnViewLoaded();
+
+            View.SetEnabledStateOfRibbonGroups(true);
+        }
+
+        #endregion
+
+        #region Private methods
+
+        private async Task GetJobDataWhenJobIsFinishedAsync(int jobId)
+        {
+            var jobDetails = await _jobService.GetJobDetailsForCurrentUserAsync(jobId, _tokenSource.Token);
+
+            if (jobDetails.Job.CompletedWithIssue == null || jobDetails.Job.CompletedWithIssue.Value)
+            {
+                throw new JobFinishedWithIssuesException();
+            }
+
+            var parameter = new ReportNumberOfApprovalsParameter
+            {
+                RequestParameters = ((NumberOfApprovalsReportJobParameters) jobDetails.Parameters),
+                LargeJobData = ((NumberOfApprovalsReportJobResult) jobDetails.Result).LargeJobData,
+                JobId = jobId
+            };
+
+            View.SetBusyText(StringResources.JobDataAreBeingRetrieved);
+            await LoadJobData(parameter);
+
+            View.SetEnabledStateOfRibbonGroups(true);
+        }
+
+        private async Task LoadJobData(ReportNumberOfApprovalsParameter reportNumberOfApprovalsParameter)
+        {
+            try
+            {
+                _tokenSource = new CancellationTokenSource();
+                var largeJobData = await _jobService.GetLargeJobDataContentForAsync(reportNumberOfApprovalsParameter.JobId,
+                    reportNumberOfApprovalsParameter.LargeJobData.LargeJobDataToken, _tokenSource.Token);
+
+                var jobData = (NumberOfApprovalsReportLargeJobDataContent) largeJobData;
+
+                var node = await _nodeService.LoadNodeByIdAsync(reportNumberOfApprovalsParameter.RequestParameters.OnlyBeneathNodeId, _tokenSource.Token);
+                var nodeName = node.NodeName[_applicationContextProvider.User.ConfigData.Custom.DataLanguage];
+                var nodeType = node.NodeType;
+                
+
+                //init manufacturer
+                if (reportNumberOfApprovalsParameter.RequestParameters.ManufacturerIds.IsNullOrEmpty())
+                {
+                    View.SetAllManufacturersCheckbox();
+                }
+                else
+                {
+                    View.Manufacturers = new List<Manufacturer> {
+                        _manufacturerService.GetManufacturerById(reportNumberOfApprovalsParameter.RequestParameters.ManufacturerIds.First())};
+                }
+                
+                
+
+                View.SetSelectedNode(nodeName, nodeType);
+                _currentSelectedNodeId = node.Id ?? CurrentOemId.GetValueOrDefault();
+
+                if (reportNumberOfApprovalsParameter.CompletedWithIssue.HasValue)
+                {
+                    if (reportNumberOfApprovalsParameter.CompletedWithIssue.Value)
+                    {
+                        View.SetBusyText(StringResources.JobCompletedWithIssues);
+                        return;
+                    }
+                }
+
+                View.Devices = jobData.ApprovedDevicesWithNodeDeviceLinksInformation.ToList();
+                View.SetBusyState(false);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+        }
+
+        private void PublishJobCreatedEvent()
+        {
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportNumberOfApprovals);
+        }
+
+        private SelectNodeParameter CreateSelectNodeParameter()
+        {
+            return new SelectNodeParameter
+            {
+                CallingForm = View.ParentFormOrSelf,
+                PreselectedNodeId = _currentSelectedNodeId,
+                Caption = "LID_SelectNodeShell_ChooseNode",
+                Nodes = _nodeService.GetNodesForReportNumberOfApprovals(CurrentOemId.Value)
+            };
+        }
+
+        private DevicesClipboard GetDevicesForClipboard()
+        {
+            if (View.SelectedDevices == null || View.SelectedDevices.Count <= 0)
+            {
+                return null;
+            }
+
+            return new DevicesClipboard
+            {
+                ComposedDevices =
+                    View.SelectedDevices.Cast<ComposedDevice>().ToList()
+            };
+        }
+
+        private void StructureNodeSelected(Node node)
+        {
+            if (node == null)
+            {
+                return;
+            }
+
+            _currentSelectedNodeId = node.Id.GetValueOrDefault();
+            View.SetSelectedNode(node.NodeName[_applicationContextProvider.User.ConfigData.Custom.DataLanguage],
+                node.NodeType);
+        }
+
+        private void InitManufacturers()
+        {
+            var manufacturers = _manufacturerService.GetAllManufacturersFromCache()
+                .Where(manufacturer => manufacturer.HasPermission(
+                    ManufacturerPermissionFunction.ProcessesReport_Number_of_Approvals)).ToList();
+
+            View.Manufacturers = manufacturers;
+            View.EnableRunEvaluation(manufacturers.Count > 0);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+using Lanvolia.WcfClient.Presenter.Interfaces.General;
+
+namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
+{
+    public interface ITaskRequestNewManufacturerPresenter : IPresenter<ITaskRequestNewManufacturerView>
+    {
+        void CheckIfOkButtonCanBeEnabled();
+        void OkButtonClicked();
+    }
+}

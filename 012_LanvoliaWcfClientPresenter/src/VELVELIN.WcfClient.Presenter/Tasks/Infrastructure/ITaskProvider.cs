@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using Lanvolia.WcfClient.Business.Interfaces;
+
+namespace Lanvolia.WcfClient.Presenter.Tasks.Infrastructure
+{
+    public interface ITaskProvider
+    {
+        List<Common.Entities.Tasks.Task> GetTasks(ITaskService taskService);
+    }
+}

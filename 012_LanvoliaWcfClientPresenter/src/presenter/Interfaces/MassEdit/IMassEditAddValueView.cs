@@ -1,0 +1,12 @@
+using Lanvolia.WcfClient.Common.Entities;
+using Lanvolia.WcfClient.Presenter.Interfaces.General;
+
+namespace Lanvolia.WcfClient.Presenter.Interfaces.MassEdit
+{
+    public interface IMassEditAddValueView : IView
+    {
+        void SetMassEditTargets(MassEditDataList dataList);
+    }
+    
+
+}

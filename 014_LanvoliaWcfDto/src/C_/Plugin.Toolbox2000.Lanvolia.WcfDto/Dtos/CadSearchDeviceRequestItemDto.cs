@@ -1,0 +1,21 @@
+using System.Runtime.Serialization;
+using ProtoBuf;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+	[DataContract]
+	public class CadSearchDeviceRequestItemDto
+	{
+		[DataMember(Order = 1)]
+		public string ArticleNumber { get; set; }
+
+		[DataMember(Order = 2)]
+		public string ManufacturerName { get; set; }
+
+		[DataMember(Order = 3)]
+		public string LongManufacturerName { get; set; }
+
+		[DataMember(Order = 4)]
+		public string ArticleType { get; set; }
+	}
+}

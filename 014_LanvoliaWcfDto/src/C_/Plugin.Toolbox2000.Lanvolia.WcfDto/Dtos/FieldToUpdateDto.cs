@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+using ProtoBuf;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+	[DataContract]
+	[ProtoInclude(1, typeof(MultilanguageFieldToUpdateDto))]
+	public class FieldToUpdateDto
+	{
+		[DataMember(Order = 100)]
+		public string FieldName { get; set; }
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    [DataContract]
+    [Serializable]
+    public class NoProjectOrMflApprovalReportLargeJobDataContentDto
+        : LargeJobDataContentDto
+    {
+        #region Properties
+
+        [DataMember(Order = 1)]
+        public IList<ComposedDeviceDto> ComposedDevices { get; set; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos {
+    [Serializable]
+    [DataContract]
+    public class CatalogArticleStringPropertyDefinitionDto: CatalogArticlePropertyDefinitionDto {
+    }
+}

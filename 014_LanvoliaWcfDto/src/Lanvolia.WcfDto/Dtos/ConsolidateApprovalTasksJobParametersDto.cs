@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    [Serializable]
+    [DataContract]
+    public class ConsolidateApprovalTasksJobParametersDto : JobParametersDto
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    [Serializable]
+    [DataContract]
+    public class DuplicateDevicesReportJobResultDto : JobResultDto
+    {
+        [DataMember(Order = 1)]
+        public LargeJobDataDto LargeJobData { get; set; }
+    }
+}

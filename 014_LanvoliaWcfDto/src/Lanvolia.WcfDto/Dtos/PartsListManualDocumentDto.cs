@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.Serialization;
+
+
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    /// <summary>
+    /// This class is a data transfer object for class Lanvolia.BusinessLayer.Interfaces.BoundaryConditions.IPartsListManualDocument.
+    /// It inherits from class BaseItemDto and adds some more attributes.
+    /// </summary>
+    /// <remarks>
+    /// Do not change this class.
+    /// Any kind of changes may cause data loss in existing databases.
+    /// This class maps the entity Document with attribute DocumentType = DocumentTypeEnum.PartsListManual.
+    /// </remarks>
+    [Serializable]
+    [DataContract]
+    public class PartsListManualDocumentDto : DocumentDto
+    {
+    }
+
+}

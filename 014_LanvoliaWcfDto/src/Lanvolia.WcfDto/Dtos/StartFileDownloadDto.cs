@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    [DataContract]
+    public class StartedFileDownloadDto
+    {
+        [DataMember(Order = 1)] public Guid Token { get; set; }
+
+        [DataMember(Order = 2)] public long TotalFileSizeInBytes { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using Lanvolia.WcfDto.Dtos;
+
+namespace Lanvolia.WcfDto.Faults
+{
+    [DataContract]
+    public class NodeIsStillInUseButCanBeDeletedFault
+    {
+        [DataMember(Order = 1)]
+        public int NodeId { get; set; }
+        [DataMember(Order = 2)]
+        public NodeUsageDto NodeUsage { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Faults
+{
+    [DataContract]
+    public class UserNameIsNotUniqueFault
+    {
+    }
+}

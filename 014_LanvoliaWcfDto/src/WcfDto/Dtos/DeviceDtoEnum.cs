@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Enums
+{
+    [DataContract]
+    public enum CadSearchDeviceEnum
+    {
+        [EnumMember]
+        SeachByManufacturerNameAndArticleNumber
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos.Request
+{
+    [DataContract]
+    public class CreateNodeTokenRequestDto : CreateTokenRequestDto
+    {
+        [DataMember(Order = 1)]        
+        public int NodeId { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos.Request
+{
+	[DataContract]
+	public class NodeRelationRequestDto
+	{
+		[DataMember(Order = 1)]
+		public int NodeId { get; set; }
+
+		[DataMember(Order = 2)]
+		public bool RequestUsedInProjects { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Lanvolia.WcfDto.Dtos.Request
+{
+	[DataContract]
+	public class UpdateRequestDeviceTaskRequestDto : UpdateTaskRequestDto
+	{
+	}
+}

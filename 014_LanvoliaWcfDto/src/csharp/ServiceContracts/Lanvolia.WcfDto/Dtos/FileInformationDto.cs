@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+using ProtoBuf;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    using Lanvolia.WcfDto.Enums;
+
+    [DataContract]
+    [ProtoInclude(1, typeof(ClientFileInformationDto))]
+    [ProtoInclude(2, typeof(ServerFileInformationDto))]
+    public class FileInformationDto
+    {
+        [DataMember(Order = 101)]
+        public string FileName { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using Lanvolia.WcfDto.Enums;
+using ProtoBuf;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+	[DataContract]
+	[Serializable]
+	[ProtoInclude(2, typeof(ManufacturerPermissionEntryDto))]
+	[ProtoInclude(3, typeof(NodePermissionEntryDto))]
+	[ProtoInclude(1, typeof(GlobalPermissionEntryDto))]
+	public class HierarchyPermissionEntryDto : PermissionEntryDto
+	{
+		[DataMember(Order = 100)]
+		public bool IsInherited { get; set; }
+	}
+}

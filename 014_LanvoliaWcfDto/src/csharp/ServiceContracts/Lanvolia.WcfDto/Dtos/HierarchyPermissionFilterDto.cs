@@ -1,0 +1,17 @@
+using System.CodeDom.Compiler;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using Lanvolia.WcfDto.Enums;
+using ProtoBuf;
+
+namespace Lanvolia.WcfDto.Dtos
+{
+    [DataContract]
+    [ProtoInclude(2, typeof(ManufacturerPermissionFilterDto))]
+    [ProtoInclude(1, typeof(NodePermissionFilterDto))]
+    public class HierarchyPermissionFilterDto : PermissionFilterDto
+    {
+        [DataMember(Order = 100)]
+        public PermissionFilterTypeEnum PermissionFilterType { get; set; }
+    }
+}
