@@ -14,7 +14,7 @@ using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.DataAccess.Interfaces;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Response;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Business.Services
 {

@@ -6,7 +6,7 @@ using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfDto.Dtos;
 using System.Collections.Generic;
 using System.Linq;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Business.Extensions
 {

@@ -1,7 +1,7 @@
 using AutoMapper;
 using Lanvolia.WcfClient.Common.Entities.Devices;
 using System.Collections.Generic;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Business.Extensions
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Lanvolia.Common;
 using Lanvolia.WcfClient.Common.Entities.Language;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Common.Extensions
 {

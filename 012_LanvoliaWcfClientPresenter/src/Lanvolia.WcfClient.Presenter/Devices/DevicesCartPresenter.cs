@@ -22,7 +22,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
     using Microsoft.Practices.Prism.Events;
     using Properties;
 
-    using Vescon.Common.Extensions;
+    using Evlevel.Common.Extensions;
 
     using Interfaces.Devices;
 

@@ -22,7 +22,7 @@ using Lanvolia.WcfClient.Common.Events.Users;
 using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Entities.Devices;
 using System.Threading.Tasks;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Presenter.Tasks
 {

@@ -137,6 +137,28 @@ namespace Lanvolia.WcfDto.Enums
         /// Use only for Unit Test and Integration Test. The call fails with special global settings permission.
         /// </summary>
         [EnumMember]
-        AllUserRights = 9999
+        AllUserRights = 9999,
+
+        #region Used by the permission resolver
+
+        [EnumMember]
+        None = 5001,
+
+        [EnumMember]
+        AllUserRightsAtGlobal = 5002,
+
+        [EnumMember]
+        WorkingAreaToCommonNodeUpload = 5003,
+
+        [EnumMember]
+        CreatingManufacturer = 5004,
+
+        [EnumMember]
+        CreatingNode = 5005,
+
+        [EnumMember]
+        CreatingUser = 5006
+
+        #endregion
     }
 }

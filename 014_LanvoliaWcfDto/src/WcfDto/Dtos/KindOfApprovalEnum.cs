@@ -30,6 +30,13 @@ namespace Lanvolia.WcfDto.Enums
         /// The equivocal.
         /// </summary>
         [EnumMember]
-        Equivocal = 999
+        Equivocal = 999,
+
+        #region Used by the permission resolver
+
+        [EnumMember]
+        ApprovalDocument = 3
+
+        #endregion
     }
 }

@@ -223,6 +223,103 @@ namespace Lanvolia.WcfDto.Enums
         /// Use only for Unit Test and Integration Test. The call fails with special manufacturer permission.
         /// </summary>
         [EnumMember]
-        AllUserRights = 29999
+        AllUserRights = 29999,
+
+        #region Used by the permission resolver
+
+        [EnumMember]
+        None = 25001,
+
+        [EnumMember]
+        AllUserRightsAtManufacturer = 25002,
+
+        [EnumMember]
+        ManufacturerManage = 25003,
+
+        [EnumMember]
+        ManufacturerUserReadOnly = 25004,
+
+        [EnumMember]
+        ManufacturerUserReadWrite = 25005,
+
+        [EnumMember]
+        TemplateUpload = 25006,
+
+        [EnumMember]
+        ProductCategoriesCreating = 25007,
+
+        [EnumMember]
+        ProductCategoriesUpdating = 25008,
+
+        [EnumMember]
+        ProductCategoriesMovingAndCopying = 25009,
+
+        [EnumMember]
+        ProductCategoriesDeletion = 25010,
+
+        [EnumMember]
+        ProductCategoriesReading = 25011,
+
+        [EnumMember]
+        ProductsCreation = 25012,
+
+        [EnumMember]
+        ProductsMovingAndCopying = 25013,
+
+        [EnumMember]
+        ProductsUpdating = 25014,
+
+        [EnumMember]
+        ProductsDeletion = 25015,
+
+        [EnumMember]
+        TemplatesDeletion = 25016,
+
+        [EnumMember]
+        ProductsExport = 25017,
+
+        [EnumMember]
+        TemplatesRead = 25018,
+
+        [EnumMember]
+        GlobalValuesCreation = 25019,
+
+        [EnumMember]
+        GlobalValuesUpdating = 25020,
+
+        [EnumMember]
+        GlobalValuesReading = 25021,
+
+        [EnumMember]
+        GlobalValuesDeletion = 25022,
+
+        [EnumMember]
+        LocalReleaseCreation = 25023,
+
+        [EnumMember]
+        LocalReleaseReadingAll = 25024,
+
+        [EnumMember]
+        LocalReleaseReadingCurrent = 25025,
+
+        [EnumMember]
+        ProductHistoryReading = 25026,
+
+        [EnumMember]
+        ProductComparison = 25027,
+
+        [EnumMember]
+        LockingView = 25028,
+
+        [EnumMember]
+        LockingLocking = 25029,
+
+        [EnumMember]
+        LockingUnlocking = 25030,
+
+        [EnumMember]
+        LockingRemove = 25031
+
+        #endregion
     }
 }

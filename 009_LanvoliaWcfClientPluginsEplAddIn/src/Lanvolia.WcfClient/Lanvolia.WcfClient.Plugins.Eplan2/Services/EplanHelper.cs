@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using static Eplan.EplApi.DataModel.PropertyDefinition;
 using ArticlePropertyId = Eplan.EplApi.DataModel.Properties.Article;
 using PartPropertyId = Eplan.EplApi.MasterData.Properties.MDPartsDatabaseItem;

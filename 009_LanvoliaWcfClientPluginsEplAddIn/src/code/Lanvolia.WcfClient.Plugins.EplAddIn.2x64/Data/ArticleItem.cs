@@ -6,7 +6,7 @@ using Eplan.EplApi.DataModel.Graphics;
 using Lanvolia.WcfClient.Plugins.Common.Config;
 using Lanvolia.WcfClient.Plugins.Eplan2.Properties;
 using Lanvolia.WcfDto.Dtos;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Plugins.Eplan2.Data
 {

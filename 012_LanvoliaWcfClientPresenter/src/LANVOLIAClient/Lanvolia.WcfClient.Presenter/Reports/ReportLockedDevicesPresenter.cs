@@ -20,7 +20,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Events.Jobs;
 using Lanvolia.WcfClient.Common.Events.Nodes;

@@ -23,7 +23,7 @@ using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Lanvolia.WcfClient.Common.Entities.Nodes;
 using Lanvolia.WcfClient.Common.Events.Users;
 using Lanvolia.WcfClient.Common.Events.Navigation;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using Lanvolia.WcfClient.Presenter.PermissionHelper.Tasks;
 using Lanvolia.WcfClient.Presenter.Properties;
 using System.Threading;

@@ -14,7 +14,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
     using Microsoft.Practices.Prism.Events;
 
-    using Vescon.Common.Extensions;
+    using Evlevel.Common.Extensions;
 
     #endregion
 

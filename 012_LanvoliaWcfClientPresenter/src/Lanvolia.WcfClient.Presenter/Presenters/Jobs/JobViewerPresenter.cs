@@ -22,7 +22,7 @@ using Lanvolia.WcfClient.Common.Utils;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Jobs;
 using Microsoft.Practices.Prism.Events;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using Lanvolia.WcfClient.Common.Entities.Extensions;
 
 namespace Lanvolia.WcfClient.Presenter.Jobs

@@ -28,7 +28,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using TaskStatus = Lanvolia.WcfClient.Common.Enums.TaskStatus;
 
 namespace Lanvolia.WcfClient.Presenter.Tasks

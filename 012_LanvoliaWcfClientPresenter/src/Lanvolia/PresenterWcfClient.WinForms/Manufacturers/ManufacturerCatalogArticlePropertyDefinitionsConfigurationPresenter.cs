@@ -19,7 +19,7 @@ using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Manufacturers;
 using Microsoft.Practices.Prism.Events;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Presenter.Manufacturers
 {

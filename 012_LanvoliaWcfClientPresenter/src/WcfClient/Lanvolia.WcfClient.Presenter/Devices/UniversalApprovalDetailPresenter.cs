@@ -24,7 +24,7 @@ using Lanvolia.WcfClient.Presenter.Interfaces.General;
 using Lanvolia.WcfClient.Presenter.Interfaces;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Microsoft.Practices.Prism.Events;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using Lanvolia.Common;
 using StringResources = Lanvolia.WcfClient.Presenter.Properties.StringResources;
 

@@ -14,7 +14,7 @@ using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Presenter.Tasks
 {

@@ -1,7 +1,7 @@
 using Lanvolia.WcfDto.Dtos;
 using System;
 using System.Globalization;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.Common.Extensions
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.Common.Extensions
 {

@@ -13,7 +13,7 @@ using Lanvolia.WcfClient.Plugins.Eplan2.EplAddin;
 using Lanvolia.WcfClient.Plugins.Eplan2.LocalConfig;
 using Lanvolia.WcfClient.Plugins.Eplan2.Properties;
 using Newtonsoft.Json;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 using Action = System.Action;
 
 namespace Lanvolia.WcfClient.Plugins.Eplan2.Dialogs;

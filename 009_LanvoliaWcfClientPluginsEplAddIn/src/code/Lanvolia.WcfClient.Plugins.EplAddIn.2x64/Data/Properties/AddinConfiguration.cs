@@ -11,7 +11,7 @@ using Lanvolia.WcfClient.Plugins.Eplan2.EplAddin;
 using Lanvolia.WcfClient.Plugins.Eplan2.LocalConfig;
 using Lanvolia.WcfClient.Plugins.Eplan2.Properties;
 using Newtonsoft.Json;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Plugins.Eplan2.Data.Properties
 {

@@ -17,7 +17,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
     using Lanvolia.WcfClient.Presenter.Interfaces.General;
     using Lanvolia.WcfClient.Resources;
 
-    using Vescon.Common.Extensions;
+    using Evlevel.Common.Extensions;
 
     public class ExcelImportPresenter : SessionPresenter<IExcelImportShell>, IExcelImportPresenter
     {

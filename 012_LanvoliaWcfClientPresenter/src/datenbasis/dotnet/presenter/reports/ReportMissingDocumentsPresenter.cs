@@ -26,7 +26,7 @@ using Lanvolia.WcfClient.Presenter.Interfaces.General;
 using Lanvolia.WcfClient.Presenter.Interfaces.Reports;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Microsoft.Practices.Prism.Events;
-using Vescon.Common.Extensions;
+using Evlevel.Common.Extensions;
 
 namespace Lanvolia.WcfClient.Presenter.Reports {
 	public class ReportMissingDocumentsPresenter: AsyncSessionPresenter<IReportMissingDocumentsView>, IReportMissingDocumentsPresenter {

@@ -348,7 +348,143 @@ namespace Lanvolia.WcfDto.Enums
         /// Alle Rechte
         /// </summary>
         [EnumMember]
-        AllUserRights = 19999
+        AllUserRights = 19999,
+
+        #endregion
+
+        #region Used by the permission resolver
+
+        [EnumMember]
+        OemNodeManager = 12001,
+
+        [EnumMember]
+        NodeAttributesRead = 12002,
+
+        [EnumMember]
+        NodeAttributesCreate = 12003,
+
+        [EnumMember]
+        NodeAttributesUpdate = 12004,
+
+        [EnumMember]
+        NodeAttributesDelete = 12005,
+
+        [EnumMember]
+        NodeAttributesDisplay = 12006,
+
+        [EnumMember]
+        NodeAttributesHide = 12007,
+
+        [EnumMember]
+        AttributesView = 12008,
+
+        [EnumMember]
+        VisibilitiesManage = 12009,
+
+        [EnumMember]
+        RelationsView = 12010,
+
+        [EnumMember]
+        RelationsCreate = 12011,
+
+        [EnumMember]
+        RelationsUpdate = 12012,
+
+        [EnumMember]
+        RelationsDelete = 12013,
+
+        [EnumMember]
+        NodeMappingView = 12014,
+
+        [EnumMember]
+        NodeMappingCreate = 12015,
+
+        [EnumMember]
+        NodeMappingUpdate = 12016,
+
+        [EnumMember]
+        NodeMappingDelete = 12017,
+
+        [EnumMember]
+        ExportToCommands = 12018,
+
+        [EnumMember]
+        ExportToCommandsCreate = 12019,
+
+        [EnumMember]
+        ExportToCommandsDelete = 12020,
+
+        [EnumMember]
+        OutboundInterfacesView = 12021,
+
+        [EnumMember]
+        OutboundInterfacesCreate = 12022,
+
+        [EnumMember]
+        OutboundInterfacesUpdate = 12023,
+
+        [EnumMember]
+        OutboundInterfacesDelete = 12024,
+
+        [EnumMember]
+        NodeValidationsCreate = 12025,
+
+        [EnumMember]
+        NodeValidationsDelete = 12026,
+
+        [EnumMember]
+        NodeValidationsView = 12027,
+
+        [EnumMember]
+        NodeValidationsUpdate = 12028,
+
+        [EnumMember]
+        FixedValues = 12029,
+
+        [EnumMember]
+        InboundInterfacesView = 12030,
+
+        [EnumMember]
+        InboundInterfacesDelete = 12031,
+
+        [EnumMember]
+        ImportFromCommands = 12032,
+
+        [EnumMember]
+        ImportFromCommandsDelete = 12033,
+
+        [EnumMember]
+        ReducedNodeCommandLists = 12034,
+
+        [EnumMember]
+        FixedValuesUpdate = 12035,
+
+        [EnumMember]
+        FixedValuesDelete = 12036,
+
+        [EnumMember]
+        OemNodeUserReadOnly = 12037,
+
+        [EnumMember]
+        OemNodeUserReadWrite = 12038,
+
+        [EnumMember]
+        InboundInterfacesCreate = 12039,
+
+        [EnumMember]
+        SupplierNodeManager = 12040,
+
+        [EnumMember]
+        SupplierNodeUserReadOnly = 12041,
+
+        [EnumMember]
+        SupplierNodeUserReadWrite = 12042,
+
+        [EnumMember]
+        None = 12043,
+
+        [EnumMember]
+        AllUserRightsAtNode = 12044
 
         #endregion
     }

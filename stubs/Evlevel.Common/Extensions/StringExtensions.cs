@@ -1,0 +1,48 @@
+// Stand-in of the maker's library Evlevel.Common (not to be had): the string extensions the parts call, written from their callers.
+using System;
+using System.Globalization;
+
+namespace Evlevel.Common.Extensions
+{
+    public static class StringExtensions
+    {
+        /// <summary>Removes the given text from the start, as often as it stands there.</summary>
+        public static string TrimStart(this string value, string trim)
+        {
+            if (value == null || string.IsNullOrEmpty(trim))
+            {
+                return value;
+            }
+
+            while (value.StartsWith(trim, StringComparison.Ordinal))
+            {
+                value = value.Substring(trim.Length);
+            }
+
+            return value;
+        }
+
+        /// <summary>Removes the given text from the end, as often as it stands there.</summary>
+        public static string TrimEnd(this string value, string trim)
+        {
+            if (value == null || string.IsNullOrEmpty(trim))
+            {
+                return value;
+            }
+
+            while (value.EndsWith(trim, StringComparison.Ordinal))
+            {
+                value = value.Substring(0, value.Length - trim.Length);
+            }
+
+            return value;
+        }
+
+        /// <summary>Parses a decimal in the culture of the given name; null where it is no number.</summary>
+        public static decimal? TryParseDecimal(this string value, string cultureName)
+        {
+            decimal result;
+            return decimal.TryParse(value, NumberStyles.Number, CultureInfo.GetCultureInfo(cultureName ?? string.Empty), out result) ? result : (decimal?)null;
+        }
+    }
+}
