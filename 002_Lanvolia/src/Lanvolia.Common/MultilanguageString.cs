@@ -104,5 +104,38 @@ namespace Lanvolia.Common
         {
             return TryAnyFoundLanguage(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
         }
+
+        /// <summary>
+        /// A plain text (or the xml form) becomes a multilanguage string, as the constructor reads it; null stays null.
+        /// </summary>
+        public static implicit operator MultilanguageString(string value)
+        {
+            return value == null ? null : new MultilanguageString(value);
+        }
+
+        /// <summary>
+        /// A copy of another multilanguage string (its translations); null gives an empty one.
+        /// </summary>
+        public MultilanguageString(MultilanguageString value)
+            : this(value == null ? null : value.Translations)
+        {
+        }
+
+        /// <summary>
+        /// A text in one language.
+        /// </summary>
+        public MultilanguageString(string value, string language)
+            : this()
+        {
+            SetString(language, value);
+        }
+
+        /// <summary>
+        /// The text in the current UI language (as <see cref="ToString"/> gives it); null stays null.
+        /// </summary>
+        public static implicit operator string(MultilanguageString value)
+        {
+            return ReferenceEquals(value, null) ? null : value.ToString();
+        }
     }
 }

@@ -44,5 +44,25 @@ namespace Evlevel.Common.Extensions
             decimal result;
             return decimal.TryParse(value, NumberStyles.Number, CultureInfo.GetCultureInfo(cultureName ?? string.Empty), out result) ? result : (decimal?)null;
         }
+    
+
+        /// <summary>Whether the text has at least one character.</summary>
+        public static bool IsNotEmpty(this string value)
+        {
+            return !string.IsNullOrEmpty(value);
+        }
+
+        /// <summary>Parses an integer (invariant culture); null where the text is no integer.</summary>
+        public static int? TryParseInt(this string value)
+        {
+            int result;
+            return int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : (int?)null;
+        }
+
+        /// <summary>Whether the text is null or has no character (the opposite of IsNotEmpty).</summary>
+        public static bool IsEmpty(this string value)
+        {
+            return string.IsNullOrEmpty(value);
+        }
     }
 }

@@ -6,11 +6,8 @@ namespace Lanvolia.WcfClient.Business.Services
     using Interfaces;
     using Lanvolia.Common.Validation;
     using Lanvolia.WcfClient.Common;
-    using Lanvolia.WcfClient.Common.Caching;
     using Lanvolia.WcfClient.Common.Entities.Devices;
-    using Lanvolia.WcfClient.Common.EventHandling;
     using Lanvolia.WcfClient.Common.Extensions;
-    using Lanvolia.WcfClient.Common.Resources;
     using Lanvolia.WcfClient.DataAccess.Interfaces;
     using Lanvolia.WcfDto.Dtos;
 

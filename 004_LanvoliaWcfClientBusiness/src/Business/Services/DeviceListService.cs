@@ -35,7 +35,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 NodeId = nodeId,
                 DeviceListName = deviceListName,
-                DeviceListType = DeviceListTypeEnum.MyDeviceList
+                DeviceListType = DeviceListTypeEnum.Undefined
             };
 
             deviceList = _serviceAccess.AddDeviceList(deviceList);

@@ -5,14 +5,10 @@ namespace Lanvolia.WcfClient.Business.Services
     using Autofac;
 
     using Lanvolia.WcfClient.Business.Interfaces;
-    using Lanvolia.WcfClient.Business.Viewmodels.Catalog;
     using Lanvolia.WcfClient.Common;
-    using Lanvolia.WcfClient.Common.Caching;
     using Lanvolia.WcfClient.Common.Entities.Users;
     using Lanvolia.WcfClient.Common.Entities.Userrights;
-    using Lanvolia.WcfClient.Common.EventHandling;
     using Lanvolia.WcfClient.Common.Extensions;
-    using Lanvolia.WcfClient.Common.Resources;
     using Lanvolia.WcfClient.DataAccess.Interfaces;
     using Lanvolia.WcfDto.Dtos;
 

@@ -53,7 +53,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             SetGlobalPermissionRequestDto request = new SetGlobalPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Remove,
+                PermissionAction = PermissionActionEnum.Delete,
                 PermissionFunction = Mapper.Map<GlobalPermissionFunction, GlobalPermissionFunctionEnum>(((GlobalPermissionEntry)permission).Function),
                 PermissionSource = permissionSource
             };
@@ -86,7 +86,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var request = new SetManufacturerPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Remove,
+                PermissionAction = PermissionActionEnum.Delete,
                 PermissionFunction =
                     (ManufacturerPermissionFunctionEnum)((Lanvolia.WcfClient.Common.Entities.Userrights.ManufacturerPermissionEntry)permission).Function,
                 PermissionSource = permissionSource,
@@ -103,7 +103,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var request = new SetManufacturerPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Remove,
+                PermissionAction = PermissionActionEnum.Delete,
                 PermissionFunction = Mapper.Map<ManufacturerPermissionFunction, ManufacturerPermissionFunctionEnum>(permission),
                 PermissionSource = permissionSource,
                 PermissionTarget = permissionTarget
@@ -129,7 +129,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 request = new SetNodePermissionRequestDto
                 {
-                    PermissionAction = PermissionActionEnum.Remove,
+                    PermissionAction = PermissionActionEnum.Delete,
                     PermissionFunction = (NodePermissionFunctionEnum)((NodePermissionEntry)permission).Function,
                     NodeId = permission.NodeId.Value,
                     PermissionSource = new GroupDto { Id = permission.UserOrGroup.Id.Value }
@@ -139,7 +139,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 request = new SetNodePermissionRequestDto
                 {
-                    PermissionAction = PermissionActionEnum.Remove,
+                    PermissionAction = PermissionActionEnum.Delete,
                     PermissionFunction = (NodePermissionFunctionEnum)((NodePermissionEntry)permission).Function,
                     NodeId = permission.NodeId.Value,
                     PermissionSource = new UserDto { Id = permission.UserOrGroup.Id.Value }
@@ -154,10 +154,10 @@ namespace Lanvolia.WcfClient.Business.Services
             if (!node.Id.HasValue)
                 return new List<PermissionBaseItem>();
 
-            var nodeFilter = new NodePermissionFilterDto { PermissionFilterType = PermissionFilterTypeEnum.OnlyChildren };
+            var nodeFilter = new NodePermissionFilterDto { PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeDownwards };
             var rootNodeFilter = new NodePermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.ItemAndParents
+                PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeUpwards
             };
 
             NodePermissionRequestDto nodePermissionRequestDto = new NodePermissionRequestDto
@@ -185,16 +185,16 @@ namespace Lanvolia.WcfClient.Business.Services
                         NodeNamePath = new MultilanguageString(rightEntry.Node.NodeNamePath),
                         Function = Mapper.Map<NodePermissionFunctionEnum, NodePermissionFunction>(rightEntry.PermissionFunction),
                         IsInherited = rightEntry.IsInherited,
-                        Indicator = LevelIndicator.Target,
+                        Indicator = LevelIndicator.Direct,
                     };
                     if (rightEntry.IsInherited)
                     {
-                        entry.Indicator = (kvp.Key.PermissionFilterType == PermissionFilterTypeEnum.ItemAndParents)
-                            ? LevelIndicator.Parent
-                            : LevelIndicator.InheritedChildren;
+                        entry.Indicator = (kvp.Key.PermissionFilterType == PermissionFilterTypeEnum.SearchWholeTreeUpwards)
+                            ? LevelIndicator.FromUpper
+                            : LevelIndicator.FromLower;
                     }
-                    if (!(entry.Indicator == LevelIndicator.Target &&
-                          kvp.Key.PermissionFilterType == PermissionFilterTypeEnum.ItemAndParents))
+                    if (!(entry.Indicator == LevelIndicator.Direct &&
+                          kvp.Key.PermissionFilterType == PermissionFilterTypeEnum.SearchWholeTreeUpwards))
                     {
                         permissions.Add(entry);
                     }
@@ -399,8 +399,8 @@ namespace Lanvolia.WcfClient.Business.Services
         {
             var nodeFilter = new NodePermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.OnlyItem,
-                PermissionFunction = NodePermissionFunctionEnum.RespForTaskAcceptanceForNodeResponseANDDate,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchOnlyDirectAtElement,
+                PermissionFunction = NodePermissionFunctionEnum.NodeManager,
                 ResolveUsers = true
             };
 
@@ -413,7 +413,7 @@ namespace Lanvolia.WcfClient.Business.Services
             NodePermissionResponseDto rights = _serviceAccess.GetNodePermissions(nodePermissionRequestDto);
 
             return GetResponsibleUsersByNodePermissonFunctionFromResponse(rights,
-                NodePermissionFunctionEnum.RespForTaskAcceptanceForNodeResponseANDDate);
+                NodePermissionFunctionEnum.NodeManager);
         }
 
         public Task<OemAndSupplierManagers> GetOemAndSupplierNodeManagerAsync(int nodeId,
@@ -426,14 +426,14 @@ namespace Lanvolia.WcfClient.Business.Services
         {
             var nodeFilterOem = new NodePermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.OnlyItem,
-                PermissionFunction = NodePermissionFunctionEnum.RespForTaskAcceptanceForNodeResponseANDDate,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchOnlyDirectAtElement,
+                PermissionFunction = NodePermissionFunctionEnum.NodeManager,
                 ResolveUsers = true
             };
             var nodeFilterSupplier = new NodePermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.OnlyItem,
-                PermissionFunction = NodePermissionFunctionEnum.RespSupplierForTaskAcceptanceForNodeResponseANDDate,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchOnlyDirectAtElement,
+                PermissionFunction = NodePermissionFunctionEnum.SupplierManager,
                 ResolveUsers = true
             };
 
@@ -449,10 +449,10 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 ManagerOem =
                     GetResponsibleUsersByNodePermissonFunctionFromResponse(rights,
-                        NodePermissionFunctionEnum.RespForTaskAcceptanceForNodeResponseANDDate),
+                        NodePermissionFunctionEnum.NodeManager),
                 ManagerSupplier =
                     GetResponsibleUsersByNodePermissonFunctionFromResponse(rights,
-                        NodePermissionFunctionEnum.RespSupplierForTaskAcceptanceForNodeResponseANDDate),
+                        NodePermissionFunctionEnum.SupplierManager),
             };
         }
 
@@ -620,14 +620,14 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var premiumManufacturerFilterDto = new ManufacturerPermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.Inherited,
-                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerPremiumUser,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeUpwards,
+                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerManager,
                 ResolveUsers = true
             };
             var undefinedAndLimitedManufacturerFilterDto = new ManufacturerPermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.Inherited,
-                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerUndefinedAndLimitedUser,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeUpwards,
+                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerManagerForUndefinedAndLimited,
                 ResolveUsers = true
             };
             var request = new ManufacturerPermissionRequestDto
@@ -641,9 +641,9 @@ namespace Lanvolia.WcfClient.Business.Services
             };
             var rights = _serviceAccess.GetManufacturerPermissions(request);
             var listOfPremiumManufacturerUsers = GetResponsibleUsersByManufacturerPermissonFunctionFromResponse(rights,
-                ManufacturerPermissionFunctionEnum.ManufacturerPremiumUser);
+                ManufacturerPermissionFunctionEnum.ManufacturerManager);
             var listOfUndefinedAndLimitedManufacturerUsers = GetResponsibleUsersByManufacturerPermissonFunctionFromResponse(rights,
-                ManufacturerPermissionFunctionEnum.ManufacturerUndefinedAndLimitedUser);
+                ManufacturerPermissionFunctionEnum.ManufacturerManagerForUndefinedAndLimited);
 
             CheckAndCorrectResposibleUsers(manufacturerId, manufacturerRanking, listOfPremiumManufacturerUsers,
                 listOfUndefinedAndLimitedManufacturerUsers);
@@ -654,14 +654,14 @@ namespace Lanvolia.WcfClient.Business.Services
         {
             var premiumManufacturerFilterDto = new ManufacturerPermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.Inherited,
-                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerPremiumUser,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeUpwards,
+                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerManager,
                 ResolveUsers = true
             };
             var undefinedAndLimitedManufacturerFilterDto = new ManufacturerPermissionFilterDto
             {
-                PermissionFilterType = PermissionFilterTypeEnum.Inherited,
-                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerUndefinedAndLimitedUser,
+                PermissionFilterType = PermissionFilterTypeEnum.SearchWholeTreeUpwards,
+                PermissionFunction = ManufacturerPermissionFunctionEnum.ManufacturerManagerForUndefinedAndLimited,
                 ResolveUsers = true
             };
             var request = new ManufacturerPermissionRequestDto
@@ -675,9 +675,9 @@ namespace Lanvolia.WcfClient.Business.Services
             };
             var rights = _serviceAccess.GetManufacturerPermissions(request);
             var listOfPremiumManufacturerUsers = GetResponsibleUsersByManufacturerPermissonFunctionFromResponse(rights,
-                ManufacturerPermissionFunctionEnum.ManufacturerPremiumUser);
+                ManufacturerPermissionFunctionEnum.ManufacturerManager);
             var listOfUndefinedAndLimitedManufacturerUsers = GetResponsibleUsersByManufacturerPermissonFunctionFromResponse(rights,
-                ManufacturerPermissionFunctionEnum.ManufacturerUndefinedAndLimitedUser);
+                ManufacturerPermissionFunctionEnum.ManufacturerManagerForUndefinedAndLimited);
             
             foreach (var user in listOfUndefinedAndLimitedManufacturerUsers)
             {
@@ -735,9 +735,9 @@ namespace Lanvolia.WcfClient.Business.Services
                     _ => _.Id.GetValueOrDefault()))
                 {
                     SetManufacturerPermission(manufacturerId, userId,
-                        ManufacturerPermissionFunction.ManufacturerPremiumUser);
+                        ManufacturerPermissionFunction.ManufacturerManager);
                     DeleteManufacturerPermission(userId, manufacturerId,
-                        ManufacturerPermissionFunction.ManufacturerUndefinedAndLimitedUser);
+                        ManufacturerPermissionFunction.ManufacturerManagerForUndefinedAndLimited);
                     missingRights = true;
                 }
             }
@@ -746,9 +746,9 @@ namespace Lanvolia.WcfClient.Business.Services
                 foreach (var userId in listOfPremiumManufacturerUsers.Select(_ => _.Id.GetValueOrDefault()))
                 {
                     SetManufacturerPermission(manufacturerId, userId,
-                        ManufacturerPermissionFunction.ManufacturerUndefinedAndLimitedUser);
+                        ManufacturerPermissionFunction.ManufacturerManagerForUndefinedAndLimited);
                     DeleteManufacturerPermission(userId, manufacturerId,
-                        ManufacturerPermissionFunction.ManufacturerPremiumUser);
+                        ManufacturerPermissionFunction.ManufacturerManager);
                     missingRights = true;
                 }
             }
@@ -776,7 +776,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             SetGlobalPermissionRequestDto request = new SetGlobalPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Add,
+                PermissionAction = PermissionActionEnum.Create,
                 PermissionFunction = (GlobalPermissionFunctionEnum)function,
                 PermissionSource = permissionSource
             };
@@ -802,7 +802,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var request = new SetManufacturerPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Add,
+                PermissionAction = PermissionActionEnum.Create,
                 PermissionFunction = (ManufacturerPermissionFunctionEnum)function,
                 PermissionSource = permissionSource,
                 PermissionTarget = permissionTarget
@@ -818,7 +818,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var request = new SetManufacturerPermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Add,
+                PermissionAction = PermissionActionEnum.Create,
                 PermissionFunction = (ManufacturerPermissionFunctionEnum)function,
                 PermissionSource = permissionSource,
                 PermissionTarget = permissionTarget
@@ -833,7 +833,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
             var request = new SetNodePermissionRequestDto
             {
-                PermissionAction = PermissionActionEnum.Add,
+                PermissionAction = PermissionActionEnum.Create,
                 PermissionFunction = (NodePermissionFunctionEnum)function,
                 NodeId = nodeId,
                 PermissionSource = permissionSource
@@ -852,7 +852,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 request = new SetNodePermissionRequestDto
                 {
-                    PermissionAction = PermissionActionEnum.Add,
+                    PermissionAction = PermissionActionEnum.Create,
                     PermissionFunction = (NodePermissionFunctionEnum)function,
                     NodeId = nodeId,
                     PermissionSource = new GroupDto { Id = user.OriginalItem.Id.Value }
@@ -862,7 +862,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 request = new SetNodePermissionRequestDto
                 {
-                    PermissionAction = PermissionActionEnum.Add,
+                    PermissionAction = PermissionActionEnum.Create,
                     PermissionFunction = (NodePermissionFunctionEnum)function,
                     NodeId = nodeId,
                     PermissionSource = new UserDto { Id = user.OriginalItem.Id.Value }

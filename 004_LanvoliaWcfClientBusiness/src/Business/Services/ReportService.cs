@@ -7,7 +7,6 @@ using AutoMapper;
 using Lanvolia.WcfClient.Business.Caching;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Entities.Devices;
-using Lanvolia.WcfClient.Common.Entities.Reporting;
 using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.DataAccess.Interfaces;

@@ -24,7 +24,7 @@ namespace Lanvolia.WcfClient.Business.Documents
 
             using (var fileStream = File.OpenRead(path))
             {
-                fileStream.Lock(0L, fileStream.Length);
+                // No fileStream.Lock here: File.OpenRead already lets others only read the file, and Mono cannot lock a read-only stream.
 
                 var startResponse = _documentUploadService.StartUpload(fileStream.Length);
 

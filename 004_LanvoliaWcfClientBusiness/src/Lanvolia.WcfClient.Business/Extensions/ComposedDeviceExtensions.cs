@@ -27,7 +27,7 @@ namespace Lanvolia.WcfClient.Business.Extensions
                         ndl.NodeName = node.NodeName;
                         ndl.NodeNamePath = node.NodeNamePath;
 
-                        if (c.KindOfDevice == Common.Enums.KindOfDevice.Generic)
+                        if (c.KindOfDevice == Common.Enums.KindOfDevice.Device)
                         {
                             ndl.LinkType = node.NodeType.ToNodeDeviceLinkType();
                         }

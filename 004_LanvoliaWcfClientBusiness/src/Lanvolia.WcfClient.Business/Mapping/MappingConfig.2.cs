@@ -4,19 +4,11 @@ using System.Linq;
 using AutoMapper;
 using Lanvolia.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Entities;
-using Lanvolia.WcfClient.Common.Entities.Assortment;
-using Lanvolia.WcfClient.Common.Entities.AuditTrail;
-using Lanvolia.WcfClient.Common.Entities.Certificates;
-using Lanvolia.WcfClient.Common.Entities.Changes;
 using Lanvolia.WcfClient.Common.Entities.Devices;
-using Lanvolia.WcfClient.Common.Entities.DynamicMapping;
 using Lanvolia.WcfClient.Common.Entities.FileInformations;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 using Lanvolia.WcfClient.Common.Entities.Nodes;
 using Lanvolia.WcfClient.Common.Entities.PartsLists;
-using Lanvolia.WcfClient.Common.Entities.QuickSizer;
-using Lanvolia.WcfClient.Common.Entities.Synchronisation;
-using Lanvolia.WcfClient.Common.Entities.TaskEvents;
 using Lanvolia.WcfClient.Common.Entities.Tasks;
 using Lanvolia.WcfClient.Common.Entities.Token;
 using Lanvolia.WcfClient.Common.Entities.Users;
@@ -31,46 +23,46 @@ namespace Lanvolia.WcfClient.Business.Mapping
 {
     public static partial class MappingConfig
     {
-        private static void RegisterTaskMapping()
+        private static void RegisterTaskMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<Common.Enums.TaskType, TaskTypeEnum>();
-            CreateMapAndReverseMap<Common.Enums.TaskStatus, TaskStatusEnum>();
-            CreateMapAndReverseMap<TaskDevice, TaskDeviceDto>();
+            CreateMapAndReverseMap<Common.Enums.TaskType, TaskTypeEnum>(cfg);
+            CreateMapAndReverseMap<Common.Enums.TaskStatus, TaskStatusEnum>(cfg);
+            CreateMapAndReverseMap<TaskDevice, TaskDeviceDto>(cfg);
 
-            Mapper.CreateMap<TaskCommentDto, TaskComment>();
+            cfg.CreateMap<TaskCommentDto, TaskComment>();
 
-            Mapper.CreateMap<TaskFilterRequest, TaskFilterRequestDto>();
-            Mapper.CreateMap<DefaultTaskFilterRequest, DefaultTaskFilterRequestDto>();
-            Mapper.CreateMap<NodeTaskFilterRequest, NodeTaskFilterRequestDto>();
-            Mapper.CreateMap<CreateMflTaskRequest, CreateMflTaskRequestDto>();
-            Mapper.CreateMap<CreateInquiryTaskRequest, CreateInquiryTaskRequestDto>();
-            Mapper.CreateMap<CreateProjectTaskRequest, CreateProjectTaskRequestDto>();
-            Mapper.CreateMap<CreateManufacturerTaskRequest, CreateRequestManufacturerTaskRequestDto>();
-            Mapper.CreateMap<CreateDeviceTaskRequest, CreateDeviceTaskRequestDto>();
-            Mapper.CreateMap<CreateNewDeviceTaskRequest, CreateRequestDeviceTaskRequestDto>();
-            Mapper.CreateMap<CreateTokenTaskRequest, CreateTokenTaskRequestDto>();
-            Mapper.CreateMap<CreateNodePermissionTaskRequest, CreateNodePermissionTaskRequestDto>();
-            Mapper.CreateMap<UpdateTaskRequest, UpdateTaskRequestDto>();
-            Mapper.CreateMap<UpdateTaskRequest, UpdateProjectTaskRequestDto>();
+            cfg.CreateMap<TaskFilterRequest, TaskFilterRequestDto>();
+            cfg.CreateMap<DefaultTaskFilterRequest, DefaultTaskFilterRequestDto>();
+            cfg.CreateMap<NodeTaskFilterRequest, NodeTaskFilterRequestDto>();
+            cfg.CreateMap<CreateMflTaskRequest, CreateMflTaskRequestDto>();
+            cfg.CreateMap<CreateInquiryTaskRequest, CreateInquiryTaskRequestDto>();
+            cfg.CreateMap<CreateProjectTaskRequest, CreateProjectTaskRequestDto>();
+            cfg.CreateMap<CreateManufacturerTaskRequest, CreateRequestManufacturerTaskRequestDto>();
+            cfg.CreateMap<CreateDeviceTaskRequest, CreateDeviceTaskRequestDto>();
+            cfg.CreateMap<CreateNewDeviceTaskRequest, CreateRequestDeviceTaskRequestDto>();
+            cfg.CreateMap<CreateTokenTaskRequest, CreateTokenTaskRequestDto>();
+            cfg.CreateMap<CreateNodePermissionTaskRequest, CreateNodePermissionTaskRequestDto>();
+            cfg.CreateMap<UpdateTaskRequest, UpdateTaskRequestDto>();
+            cfg.CreateMap<UpdateTaskRequest, UpdateProjectTaskRequestDto>();
 
-            Mapper.CreateMap<RequestDeviceTaskDto, RequestDeviceTask>();
-            Mapper.CreateMap<QsCheckTaskDto, QSCheckTask>();
-            Mapper.CreateMap<RequestManufacturerTaskDto, RequestManufacturerTask>();
-            Mapper.CreateMap<DeviceTaskDto, DeviceTask>();
-            Mapper.CreateMap<InquiryTaskDto, InquiryTask>();
-            Mapper.CreateMap<TokenTaskDto, TokenTask>();
-            Mapper.CreateMap<PartsListNotificationTaskDto, PartsListNotificationTask>();
-            Mapper.CreateMap<AddDeviceToMflTaskDto, AddDeviceToMflTask>();
-            Mapper.CreateMap<AddDeviceToProjectTaskDto, AddDeviceToProjectTask>();
-            Mapper.CreateMap<RequestNodePermissionTaskDto, RequestNodePermissionTask>();
+            cfg.CreateMap<RequestDeviceTaskDto, RequestDeviceTask>();
+            cfg.CreateMap<QsCheckTaskDto, QSCheckTask>();
+            cfg.CreateMap<RequestManufacturerTaskDto, RequestManufacturerTask>();
+            cfg.CreateMap<DeviceTaskDto, DeviceTask>();
+            cfg.CreateMap<InquiryTaskDto, InquiryTask>();
+            cfg.CreateMap<TokenTaskDto, TokenTask>();
+            cfg.CreateMap<PartsListNotificationTaskDto, PartsListNotificationTask>();
+            cfg.CreateMap<AddDeviceToMflTaskDto, AddDeviceToMflTask>();
+            cfg.CreateMap<AddDeviceToProjectTaskDto, AddDeviceToProjectTask>();
+            cfg.CreateMap<RequestNodePermissionTaskDto, RequestNodePermissionTask>();
 
-            Mapper.CreateMap<TaskRecipientDto, TaskRecipient>();
+            cfg.CreateMap<TaskRecipientDto, TaskRecipient>();
 
-            Mapper.CreateMap<InquiryTaskDto, RelatedInquiryTask>();
-            Mapper.CreateMap<RelatedInquiryTaskDto, RelatedInquiryTask>()
+            cfg.CreateMap<InquiryTaskDto, RelatedInquiryTask>();
+            cfg.CreateMap<RelatedInquiryTaskDto, RelatedInquiryTask>()
                   .ConstructUsing(s => Mapper.Map<InquiryTaskDto, RelatedInquiryTask>((s as RelatedInquiryTaskDto).InquiryTask));
 
-            Mapper.CreateMap<TaskDto, Task>()
+            cfg.CreateMap<TaskDto, Task>()
                 .AfterMap((dto, task) =>
                           task.Recipients = Mapper.Map<List<TaskRecipientDto>, List<TaskRecipient>>((dto as TaskDto).Recipients.ToList()))
                 .Include<RequestDeviceTaskDto, RequestDeviceTask>()
@@ -84,57 +76,57 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .Include<AddDeviceToProjectTaskDto, AddDeviceToProjectTask>();
         }
 
-        private static void RegisterTokenMapping()
+        private static void RegisterTokenMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<Token, TokenDto>();
-            CreateMapAndReverseMap<TokenAccessLog, TokenAccessLogDto>();
+            CreateMapAndReverseMap<Token, TokenDto>(cfg);
+            CreateMapAndReverseMap<TokenAccessLog, TokenAccessLogDto>(cfg);
         }
 
-        private static void RegisterUpdateMapping()
+        private static void RegisterUpdateMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<ServerFileInformationDto, ServerFileInformation>();
-            Mapper.CreateMap<ClientFileInformation, ClientFileInformationDto>();
+            cfg.CreateMap<ServerFileInformationDto, ServerFileInformation>();
+            cfg.CreateMap<ClientFileInformation, ClientFileInformationDto>();
         }
 
-        private static void RegisterUserAndContactDataMapping()
+        private static void RegisterUserAndContactDataMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<User, UserDto>();
-            CreateMapAndReverseMap<UserWithContactData, UserWithContactDataDto>();
-            CreateMapAndReverseMap<UserGroup, GroupDto>();
+            CreateMapAndReverseMap<User, UserDto>(cfg);
+            CreateMapAndReverseMap<UserWithContactData, UserWithContactDataDto>(cfg);
+            CreateMapAndReverseMap<UserGroup, GroupDto>(cfg);
             
-            CreateMapAndReverseMap<SessionDetailsDto, SessionDetails>();
-            CreateMapAndReverseMap<FullUserInformationDto, FullUserInformation>();
-            CreateMapAndReverseMap<UserAttribute, UserAttributeDto>();
-            CreateMapAndReverseMap<ContactData, ContactDataDto>();
+            CreateMapAndReverseMap<SessionDetailsDto, SessionDetails>(cfg);
+            CreateMapAndReverseMap<FullUserInformationDto, FullUserInformation>(cfg);
+            CreateMapAndReverseMap<UserAttribute, UserAttributeDto>(cfg);
+            CreateMapAndReverseMap<ContactData, ContactDataDto>(cfg);
 
-            Mapper.CreateMap<CurrentUser, LoginResponseDto>();
-            Mapper.CreateMap<ClientDebugInformationDto, ClientDebugInformation>();
-            Mapper.CreateMap<OnlineUserDto, OnlineOrOfflineUser>()
+            cfg.CreateMap<CurrentUser, LoginResponseDto>();
+            cfg.CreateMap<ClientDebugInformationDto, ClientDebugInformation>();
+            cfg.CreateMap<OnlineUserDto, OnlineOrOfflineUser>()
                 .ForMember(d => d.UserName, (a) => a.MapFrom(s => s.User.UserName))
                 .ForMember(d => d.Id, (a) => a.MapFrom(s => s.User.Id))
                 .ForMember(d => d.CompanyName, (a) => a.MapFrom(s => s.User.CompanyName))
-                .ForMember(d => d.FullName, (a) => a.ResolveUsing(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
+                .ForMember(d => d.FullName, (a) => a.MapFrom(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
                 .AfterMap((s, d) => d.IsOnline = true);
-            Mapper.CreateMap<OfflineUserDto, OnlineOrOfflineUser>()
+            cfg.CreateMap<OfflineUserDto, OnlineOrOfflineUser>()
                 .ForMember(d => d.UserName, (a) => a.MapFrom(s => s.User.UserName))
                 .ForMember(d => d.Id, (a) => a.MapFrom(s => s.User.Id))
                 .ForMember(d => d.CompanyName, (a) => a.MapFrom(s => s.User.CompanyName))
-                .ForMember(d => d.FullName, (a) => a.ResolveUsing(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
+                .ForMember(d => d.FullName, (a) => a.MapFrom(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
                 .AfterMap((s, d) => d.IsOnline = false);
 
-            Mapper.CreateMap<UserDto, ManufacturerManager>();
-            Mapper.CreateMap<ManufacturerManagerDto, ManufacturerManager>()
+            cfg.CreateMap<UserDto, ManufacturerManager>();
+            cfg.CreateMap<ManufacturerManagerDto, ManufacturerManager>()
                 .ConstructUsing(s => Mapper.Map<UserDto, ManufacturerManager>(s.User))
                 .ForMember(s=>s.ManufacturerName, d=>d.MapFrom(a=>a.Manufacturer.ManufacturerName))
                 .ForMember(s=>s.ManufacturerRanking, d=>d.MapFrom(a=>a.Manufacturer.ManufacturerRanking))
-                .ForMember(d => d.FullName, (a) => a.ResolveUsing(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
+                .ForMember(d => d.FullName, (a) => a.MapFrom(s => UserDisplayTextFormatter.FormatUserName(s.User.UserName, s.User.LastName, s.User.FirstName)))
                 .AfterMap((s,t)=>t.Manufacturer=Mapper.Map<ManufacturerDto,Manufacturer>(s.Manufacturer));
         }
 
-        private static void CreateMapAndReverseMap<TClient, TDto>()
+        private static void CreateMapAndReverseMap<TClient, TDto>(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<TClient, TDto>();
-            Mapper.CreateMap<TDto, TClient>();
+            cfg.CreateMap<TClient, TDto>();
+            cfg.CreateMap<TDto, TClient>();
         }
 
         private static void MapPartsListItemDtoToPartsListItem(PartsListItemDto dto, PartsListItem partsListItem)
@@ -212,15 +204,13 @@ namespace Lanvolia.WcfClient.Business.Mapping
         /// Ensures that each class that is the destination of a 
         /// map of classes that realizes <see cref="IHaveDynamicProperties"/> is instantiated directly after being mapped
         /// </summary>
-        private static void RegisterEnsureForIHaveDynamicPropertiesClasses()
+        private static void RegisterEnsureForIHaveDynamicPropertiesClasses(IMapperConfigurationExpression cfg)
         {
-            var allMaps = Mapper.GetAllTypeMaps();
-
-            foreach (var map in allMaps)
+            cfg.ForAllMaps((map, mapping) =>
             {
                 if (map.DestinationType.GetInterface(typeof(IHaveDynamicProperties).FullName) != null)
                 {
-                    map.AddAfterMapAction((from, to) =>
+                    mapping.AfterMap((from, to) =>
                     {
                         IHaveDynamicProperties dynamicTo = to as IHaveDynamicProperties;
                         dynamicTo.EnsureDynamicProperties();
@@ -228,7 +218,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 }
                 else if (typeof(IEnumerable<IHaveDynamicProperties>).IsAssignableFrom(map.DestinationType))
                 {
-                    map.AddAfterMapAction((from, to) =>
+                    mapping.AfterMap((from, to) =>
                     {
                         foreach (IHaveDynamicProperties item in (IEnumerable)to)
                         {
@@ -236,7 +226,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                         }
                     });
                 }
-            }
+            });
         }
     }
 }

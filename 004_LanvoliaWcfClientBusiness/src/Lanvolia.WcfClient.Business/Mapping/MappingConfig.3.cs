@@ -16,71 +16,71 @@ namespace Lanvolia.WcfClient.Business.Mapping
 {
     public static partial class MappingConfig
     {
-        private static void RegisterJobParameters()
+        private static void RegisterJobParameters(IMapperConfigurationExpression cfg)
         {
             // register sub-classes for mappings
-            Mapper.CreateMap<PartsListToReanalyzeDto, PartsListToReanalyze>();
+            cfg.CreateMap<PartsListToReanalyzeDto, PartsListToReanalyze>();
 
             // job parameters
-            Mapper.CreateMap<CatalogArticleExcelImportJobParametersDto, CatalogArticleExcelImportJobParameters>();
-            Mapper.CreateMap<PartsListCadImportJobParametersDto, PartsListCadImportJobParameters>();
-            Mapper.CreateMap<PartsListExcelImportJobParametersDto, PartsListExcelImportJobParameters>();
-            Mapper.CreateMap<PartsListItemsPerNodeAnalyzerExportJobParametersDto, PartsListItemsPerNodeAnalyzerExportJobParameters>();
-            Mapper.CreateMap<ReanalyzeMultiplePartsListsJobParametersDto, ReanalyzeMultiplePartsListsJobParameters>();
-            Mapper.CreateMap<ReanalyzePartsListJobParametersDto, ReanalyzePartsListJobParameters>();
-            Mapper.CreateMap<PartsListStatusReportExportJobParametersDto, PartsListStatusReportExportJobParameters>();
-            Mapper.CreateMap<UsedDevicesReportJobParametersDto, UsedDevicesReportJobParameters>();
-            Mapper.CreateMap<NumberOfPartsListsReportJobParametersDto, NumberOfPartsListsReportJobParameters>();
-            Mapper.CreateMap<NoChapterLinkReportJobParametersDto, NoChapterLinkReportJobParameters>();
-            Mapper.CreateMap<NoProjectOrMflApprovalReportJobParametersDto, NoProjectOrMflApprovalReportJobParameters>();
-            Mapper.CreateMap<NumberOfApprovalsReportJobParametersDto, NumberOfApprovalsReportJobParameters>();
-            Mapper.CreateMap<MflAndSpecialApprovalsReportJobParametersDto, MflAndSpecialApprovalsReportJobParameters>();
-            Mapper.CreateMap<MissingDocumentsReportJobParametersDto, MissingDocumentsReportJobParameters>();
-            Mapper.CreateMap<DuplicateDevicesReportJobParametersDto, DuplicateDevicesReportJobParameters>();
-            Mapper.CreateMap<LockedDevicesReportJobParametersDto, LockedDevicesReportJobParameters>();
-            Mapper.CreateMap<MflApprovalHistoryReportJobParametersDto, MflApprovalHistoryReportJobParameters>();
-            Mapper.CreateMap<RequestForNewDeviceReportJobParametersDto, RequestForNewDeviceReportJobParameters>();
-            Mapper.CreateMap<PartsListItemsReportJobParametersDto, PartsListItemsReportJobParameters>();
+            cfg.CreateMap<CatalogArticleExcelImportJobParametersDto, CatalogArticleExcelImportJobParameters>();
+            cfg.CreateMap<PartsListCadImportJobParametersDto, PartsListCadImportJobParameters>();
+            cfg.CreateMap<PartsListExcelImportJobParametersDto, PartsListExcelImportJobParameters>();
+            cfg.CreateMap<PartsListItemsPerNodeAnalyzerExportJobParametersDto, PartsListItemsPerNodeAnalyzerExportJobParameters>();
+            cfg.CreateMap<ReanalyzeMultiplePartsListsJobParametersDto, ReanalyzeMultiplePartsListsJobParameters>();
+            cfg.CreateMap<ReanalyzePartsListJobParametersDto, ReanalyzePartsListJobParameters>();
+            cfg.CreateMap<PartsListStatusReportExportJobParametersDto, PartsListStatusReportExportJobParameters>();
+            cfg.CreateMap<UsedDevicesReportJobParametersDto, UsedDevicesReportJobParameters>();
+            cfg.CreateMap<NumberOfPartsListsReportJobParametersDto, NumberOfPartsListsReportJobParameters>();
+            cfg.CreateMap<NoChapterLinkReportJobParametersDto, NoChapterLinkReportJobParameters>();
+            cfg.CreateMap<NoProjectOrMflApprovalReportJobParametersDto, NoProjectOrMflApprovalReportJobParameters>();
+            cfg.CreateMap<NumberOfApprovalsReportJobParametersDto, NumberOfApprovalsReportJobParameters>();
+            cfg.CreateMap<MflAndSpecialApprovalsReportJobParametersDto, MflAndSpecialApprovalsReportJobParameters>();
+            cfg.CreateMap<MissingDocumentsReportJobParametersDto, MissingDocumentsReportJobParameters>();
+            cfg.CreateMap<DuplicateDevicesReportJobParametersDto, DuplicateDevicesReportJobParameters>();
+            cfg.CreateMap<LockedDevicesReportJobParametersDto, LockedDevicesReportJobParameters>();
+            cfg.CreateMap<MflApprovalHistoryReportJobParametersDto, MflApprovalHistoryReportJobParameters>();
+            cfg.CreateMap<RequestForNewDeviceReportJobParametersDto, RequestForNewDeviceReportJobParameters>();
+            cfg.CreateMap<PartsListItemsReportJobParametersDto, PartsListItemsReportJobParameters>();
 
             // job results
-            Mapper.CreateMap<CatalogArticleExcelImportJobResultDto, CatalogArticleExcelImportJobResult>();
-            Mapper.CreateMap<PartsListExcelImportJobResultDto, PartsListExcelImportJobResult>();
-            Mapper.CreateMap<PartsListItemsPerNodeAnalyzerExportJobResultDto, PartsListItemsPerNodeAnalyzerExportJobResult>();
-            Mapper.CreateMap<PartsListStatusReportExportJobResultDto, PartsListStatusReportExportJobResult>();
-            Mapper.CreateMap<PartsListCadImportJobResultDto, PartsListCadImportJobResult>();
-            Mapper.CreateMap<NoJobResultDto, NoJobResult>();
-            Mapper.CreateMap<UsedDevicesReportJobResultDto, UsedDevicesReportJobResult>();
-            Mapper.CreateMap<NumberOfPartsListsReportJobResultDto, NumberOfPartsListsReportJobResult>();
-            Mapper.CreateMap<NoChapterLinkReportJobResultDto, NoChapterLinkReportJobResult>();
-            Mapper.CreateMap<NoProjectOrMflApprovalReportJobResultDto, NoProjectOrMflApprovalReportJobResult>();
-            Mapper.CreateMap<NumberOfApprovalsReportJobResultDto, NumberOfApprovalsReportJobResult>();
-            Mapper.CreateMap<MflAndSpecialApprovalsReportJobResultDto, MflAndSpecialApprovalsReportJobResult>();
-            Mapper.CreateMap<MissingDocumentsReportJobResultDto, MissingDocumentsReportJobResult>();
-            Mapper.CreateMap<DuplicateDevicesReportJobResultDto, DuplicateDevicesReportJobResult>();
-            Mapper.CreateMap<LockedDevicesReportJobResultDto, LockedDevicesReportJobResult>();
-            Mapper.CreateMap<MflApprovalHistoryReportJobResultDto, MflApprovalHistoryReportJobResult>();
-            Mapper.CreateMap<RequestForNewDeviceReportJobResultDto, RequestForNewDeviceReportJobResult>();
-            Mapper.CreateMap<PartsListItemsReportJobResultDto, PartsListItemsReportJobResult>();
+            cfg.CreateMap<CatalogArticleExcelImportJobResultDto, CatalogArticleExcelImportJobResult>();
+            cfg.CreateMap<PartsListExcelImportJobResultDto, PartsListExcelImportJobResult>();
+            cfg.CreateMap<PartsListItemsPerNodeAnalyzerExportJobResultDto, PartsListItemsPerNodeAnalyzerExportJobResult>();
+            cfg.CreateMap<PartsListStatusReportExportJobResultDto, PartsListStatusReportExportJobResult>();
+            cfg.CreateMap<PartsListCadImportJobResultDto, PartsListCadImportJobResult>();
+            cfg.CreateMap<NoJobResultDto, NoJobResult>();
+            cfg.CreateMap<UsedDevicesReportJobResultDto, UsedDevicesReportJobResult>();
+            cfg.CreateMap<NumberOfPartsListsReportJobResultDto, NumberOfPartsListsReportJobResult>();
+            cfg.CreateMap<NoChapterLinkReportJobResultDto, NoChapterLinkReportJobResult>();
+            cfg.CreateMap<NoProjectOrMflApprovalReportJobResultDto, NoProjectOrMflApprovalReportJobResult>();
+            cfg.CreateMap<NumberOfApprovalsReportJobResultDto, NumberOfApprovalsReportJobResult>();
+            cfg.CreateMap<MflAndSpecialApprovalsReportJobResultDto, MflAndSpecialApprovalsReportJobResult>();
+            cfg.CreateMap<MissingDocumentsReportJobResultDto, MissingDocumentsReportJobResult>();
+            cfg.CreateMap<DuplicateDevicesReportJobResultDto, DuplicateDevicesReportJobResult>();
+            cfg.CreateMap<LockedDevicesReportJobResultDto, LockedDevicesReportJobResult>();
+            cfg.CreateMap<MflApprovalHistoryReportJobResultDto, MflApprovalHistoryReportJobResult>();
+            cfg.CreateMap<RequestForNewDeviceReportJobResultDto, RequestForNewDeviceReportJobResult>();
+            cfg.CreateMap<PartsListItemsReportJobResultDto, PartsListItemsReportJobResult>();
 
             // report larg job data content
-            Mapper.CreateMap<LargeJobDataContentDto, LargeJobDataContent>();
-            Mapper.CreateMap<DuplicateDevicesReportLargeJobDataContentDto, DuplicateDevicesReportLargeJobDataContent>();
-            Mapper.CreateMap<LockedDevicesReportLargeJobDataContentDto, LockedDevicesReportLargeJobDataContent>();
-            Mapper.CreateMap<MflAndSpecialApprovalsReportLargeJobDataContentDto, MflAndSpecialApprovalsReportLargeJobDataContent>();
-            Mapper.CreateMap<NoChapterLinkReportLargeJobDataContentDto, NoChapterLinkReportLargeJobDataContent>();
-            Mapper.CreateMap<NoProjectOrMflApprovalReportLargeJobDataContentDto, NoProjectOrMflApprovalReportLargeJobDataContent>();
-            Mapper.CreateMap<NumberOfApprovalsReportLargeJobDataContentDto, NumberOfApprovalsReportLargeJobDataContent>();
-            Mapper.CreateMap<NumberOfPartsListsReportLargeJobDataContentDto, NumberOfPartsListsReportLargeJobDataContent>();
-            Mapper.CreateMap<PartsListItemsReportLargeJobDataContentDto, PartsListItemsReportLargeJobDataContent>();
-            Mapper.CreateMap<RequestForNewDeviceReportLargeJobDataContentDto, RequestForNewDeviceReportLargeJobDataContent>();
-            Mapper.CreateMap<UsedDevicesReportLargeJobDataContentDto, UsedDevicesReportLargeJobDataContent>();
-            Mapper.CreateMap<MissingDocumentsReportLargeJobDataContentDto, MissingDocumentsReportLargeJobDataContent>()
+            cfg.CreateMap<LargeJobDataContentDto, LargeJobDataContent>();
+            cfg.CreateMap<DuplicateDevicesReportLargeJobDataContentDto, DuplicateDevicesReportLargeJobDataContent>();
+            cfg.CreateMap<LockedDevicesReportLargeJobDataContentDto, LockedDevicesReportLargeJobDataContent>();
+            cfg.CreateMap<MflAndSpecialApprovalsReportLargeJobDataContentDto, MflAndSpecialApprovalsReportLargeJobDataContent>();
+            cfg.CreateMap<NoChapterLinkReportLargeJobDataContentDto, NoChapterLinkReportLargeJobDataContent>();
+            cfg.CreateMap<NoProjectOrMflApprovalReportLargeJobDataContentDto, NoProjectOrMflApprovalReportLargeJobDataContent>();
+            cfg.CreateMap<NumberOfApprovalsReportLargeJobDataContentDto, NumberOfApprovalsReportLargeJobDataContent>();
+            cfg.CreateMap<NumberOfPartsListsReportLargeJobDataContentDto, NumberOfPartsListsReportLargeJobDataContent>();
+            cfg.CreateMap<PartsListItemsReportLargeJobDataContentDto, PartsListItemsReportLargeJobDataContent>();
+            cfg.CreateMap<RequestForNewDeviceReportLargeJobDataContentDto, RequestForNewDeviceReportLargeJobDataContent>();
+            cfg.CreateMap<UsedDevicesReportLargeJobDataContentDto, UsedDevicesReportLargeJobDataContent>();
+            cfg.CreateMap<MissingDocumentsReportLargeJobDataContentDto, MissingDocumentsReportLargeJobDataContent>()
                 .ForMember(dest => dest.ApprovedDevicesAnalyzerInformation, m => m.Ignore());
-            Mapper.CreateMap<MflApprovalHistoryReportLargeJobDataContentDto, MflApprovalHistoryReportLargeJobDataContent>()
+            cfg.CreateMap<MflApprovalHistoryReportLargeJobDataContentDto, MflApprovalHistoryReportLargeJobDataContent>()
                 .ForMember(dest => dest.NodeDeviceLinkHistoryActionsForNodes, m => m.Ignore());
 
             // polymorphic mappings for job-classes (inheritance)
-            Mapper.CreateMap<JobParametersDto, JobParameters>()
+            cfg.CreateMap<JobParametersDto, JobParameters>()
                 .Include<CatalogArticleExcelImportJobParametersDto, CatalogArticleExcelImportJobParameters>()
                 .Include<PartsListCadImportJobParametersDto, PartsListCadImportJobParameters>()
                 .Include<PartsListExcelImportJobParametersDto, PartsListExcelImportJobParameters>()
@@ -100,7 +100,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .Include<RequestForNewDeviceReportJobParametersDto, RequestForNewDeviceReportJobParameters>()
                 .Include<PartsListItemsReportJobParametersDto, PartsListItemsReportJobParameters>();
 
-            Mapper.CreateMap<JobResultDto, JobResult>()
+            cfg.CreateMap<JobResultDto, JobResult>()
                 .Include<CatalogArticleExcelImportJobResultDto, CatalogArticleExcelImportJobResult>()
                 .Include<PartsListExcelImportJobResultDto, PartsListExcelImportJobResult>()
                 .Include<PartsListItemsPerNodeAnalyzerExportJobResultDto, PartsListItemsPerNodeAnalyzerExportJobResult>()
@@ -120,7 +120,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .Include<RequestForNewDeviceReportJobResultDto, RequestForNewDeviceReportJobResult>()
                 .Include<PartsListItemsReportJobResultDto, PartsListItemsReportJobResult>();
 
-            Mapper.CreateMap<LargeJobDataContentDto, LargeJobDataContent>()
+            cfg.CreateMap<LargeJobDataContentDto, LargeJobDataContent>()
                 .Include<DuplicateDevicesReportLargeJobDataContentDto, DuplicateDevicesReportLargeJobDataContent>()
                 .Include<LockedDevicesReportLargeJobDataContentDto, LockedDevicesReportLargeJobDataContent>()
                 .Include<MflAndSpecialApprovalsReportLargeJobDataContentDto, MflAndSpecialApprovalsReportLargeJobDataContent>()
@@ -135,22 +135,22 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .Include<UsedDevicesReportLargeJobDataContentDto, UsedDevicesReportLargeJobDataContent>();
 
             // top-level entities
-            Mapper.CreateMap<JobDto, Job>();
-            Mapper.CreateMap<JobDetailsDto, JobDetails>();
-            Mapper.CreateMap<PartsListToImportInCadDto, PartsListToImportInCad>();
-            Mapper.CreateMap<LargeJobDataDto, LargeJobData>();
+            cfg.CreateMap<JobDto, Job>();
+            cfg.CreateMap<JobDetailsDto, JobDetails>();
+            cfg.CreateMap<PartsListToImportInCadDto, PartsListToImportInCad>();
+            cfg.CreateMap<LargeJobDataDto, LargeJobData>();
 
-            Mapper.CreateMap<ReanalyzePartsListJobParametersDto, ReanalyzePartsListJobParameters>()
+            cfg.CreateMap<ReanalyzePartsListJobParametersDto, ReanalyzePartsListJobParameters>()
                 .AfterMap((dto, result) =>
                 {
                     // map the inner class (parts list to reanalyze)
                     result.PartsList = Mapper.Map<PartsListToReanalyzeDto, PartsListToReanalyze>(dto.PartsList);
                 });
 
-            Mapper.CreateMap<DownloadInformationDto, DownloadInformation>();
-            Mapper.CreateMap<FailedPartsListImportResultDto, FailedPartsListImportResult>();
-            Mapper.CreateMap<PartsListImportSummaryDto, PartsListImportSummary>();
-            Mapper.CreateMap<SuccessfulPartsListImportResultDto, SuccessfulPartsListImportResult>();
+            cfg.CreateMap<DownloadInformationDto, DownloadInformation>();
+            cfg.CreateMap<FailedPartsListImportResultDto, FailedPartsListImportResult>();
+            cfg.CreateMap<PartsListImportSummaryDto, PartsListImportSummary>();
+            cfg.CreateMap<SuccessfulPartsListImportResultDto, SuccessfulPartsListImportResult>();
         }
 
         private static List<NodeDeviceLinkHistoryActionEntryForNode> MapDevicesToNodeDeviceLinkHistoryActionEntryForNode(NodeDeviceLinkHistoryActionEntryForNodeDto s)
@@ -163,7 +163,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                         ? MflHistoryChangeLogState.Added
                         : (ndlhaefn.ChangeLogChangeState == "Deleted"
                             ? MflHistoryChangeLogState.Deleted
-                            : MflHistoryChangeLogState.Updated);
+                            : MflHistoryChangeLogState.Modified);
 
                     item.NodeName = (MultilanguageString)s.Node.NodeName;
                     item.NodeNamePath = (MultilanguageString)s.Node.NodeNamePath;

@@ -7,23 +7,16 @@ namespace Lanvolia.WcfClient.Business.Mapping
   using AutoMapper;
 
   using Lanvolia.Common;
-  using Lanvolia.WcfClient.Business.Services.Authentication;
   using Lanvolia.WcfClient.Common.Enums;
   using Lanvolia.WcfClient.Common.Entities;
-  using Lanvolia.WcfClient.Common.Entities.Assortments;
   using Lanvolia.WcfClient.Common.Entities.Devices;
   using Lanvolia.WcfClient.Common.Entities.Devices.DeviceProperties;
   using Lanvolia.WcfClient.Common.Entities.Devices.PredecessorAndSuccesor;
   using Lanvolia.WcfClient.Common.Entities.Documents;
-  using Lanvolia.WcfClient.Common.Entities.Levels;
   using Lanvolia.WcfClient.Common.Entities.Manufacturers;
   using Lanvolia.WcfClient.Common.Entities.Nodes;
   using Lanvolia.WcfClient.Common.Entities.NodeLinks;
-  using Lanvolia.WcfClient.Common.Entities.Projects;
-  using Lanvolia.WcfClient.Common.Entities.Projects.ProjectDevices;
-  using Lanvolia.WcfClient.Common.Entities.Properties;
   using Lanvolia.WcfClient.Common.Entities.Responses;
-  using Lanvolia.WcfClient.Common.Entities.Roles;
   using Lanvolia.WcfClient.Common.Entities.UniversalApprovals;
   using Lanvolia.WcfDto.Enums;
   using Lanvolia.WcfClient.Common.Extensions;
@@ -40,14 +33,14 @@ namespace Lanvolia.WcfClient.Business.Mapping
     /// <summary>
     /// Registers the composed device mapping.
     /// </summary>
-    private static void RegisterComposedDeviceMapping()
+    private static void RegisterComposedDeviceMapping(IMapperConfigurationExpression cfg)
     {
-      Mapper.CreateMap<UniversalApprovalDto, UniversalApproval>().
+      cfg.CreateMap<UniversalApprovalDto, UniversalApproval>().
         AfterMap(
           (s, t) =>
             {
-              t.KindOfDevice = KindOfDevice.ApprovedNonAntareusDevice;
-              t.DeviceStatus = DeviceStatus.Approved;
+              t.KindOfDevice = KindOfDevice.UniversalApproval;
+              t.DeviceStatus = DeviceStatus.UniversalApproval;
 
               t.ManufacturerPermissionsForCurrentUser = t.ManufacturerPermissionsForCurrentUser.EmptyListIfNull();
               t.ApprovedInNodePermissionsForCurrentUser = t.ApprovedInNodePermissionsForCurrentUser.EmptyListIfNull();
@@ -67,12 +60,12 @@ namespace Lanvolia.WcfClient.Business.Mapping
               t.Denomination = s.Denomination;
             });
 
-      Mapper.CreateMap<UniversalApprovalDto, Device>().
+      cfg.CreateMap<UniversalApprovalDto, Device>().
         AfterMap(
           (s, t) =>
             {
-              t.KindOfDevice = KindOfDevice.ApprovedNonAntareusDevice;
-              t.DeviceStatus = DeviceStatus.Approved;
+              t.KindOfDevice = KindOfDevice.UniversalApproval;
+              t.DeviceStatus = DeviceStatus.UniversalApproval;
 
               if (s.ManufacturerId == null)
               {
@@ -87,9 +80,9 @@ namespace Lanvolia.WcfClient.Business.Mapping
               t.Denomination = s.Denomination;
             });
 
-      Mapper.CreateMap<DeviceListResponseDto, List<ComposedDevice>>()
+      cfg.CreateMap<DeviceListResponseDto, List<ComposedDevice>>()
        .ConstructUsing(
-          c =>
+          (c, context) =>
             {
               var approvals =
                 c.UniversalApprovals.EmptyListIfNull().Select(x => Mapper.Map<UniversalApprovalDto, UniversalApproval>(x)).ToList();
@@ -106,7 +99,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
               return devices;
             });
 
-      Mapper.CreateMap<UniversalApproval, UniversalApprovalDto>().AfterMap(
+      cfg.CreateMap<UniversalApproval, UniversalApprovalDto>().AfterMap(
         (s, t) =>
           {
             if (s.ManufacturerId == DefaultManufacturers.Independent.Id.Value)
@@ -115,7 +108,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
             }
           });
 
-      Mapper.CreateMap<ComposedDeviceDto, ComposedDevice>().ConstructUsing(
+      cfg.CreateMap<ComposedDeviceDto, ComposedDevice>().ConstructUsing(
           c => Mapper.Map<DeviceDto, ComposedDevice>(c.Device)).AfterMap(
           (dto, device) =>
             {
@@ -136,7 +129,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 Mapper.Map<IList<DeviceGroupItemDto>, List<DeviceGroupItem>>(dto.DeviceGroupItems).EmptyListIfNull();
             });
 
-      Mapper.CreateMap<ComposedDevice, ComposedDeviceDto>().ConstructUsing(
+      cfg.CreateMap<ComposedDevice, ComposedDeviceDto>().ConstructUsing(
         c => new ComposedDeviceDto { Device = Mapper.Map<ComposedDevice, DeviceDto>(c) }).AfterMap(
         (device, dto) =>
           {
@@ -151,8 +144,8 @@ namespace Lanvolia.WcfClient.Business.Mapping
             dto.DeviceGroupItems = Mapper.Map<IList<DeviceGroupItem>, List<DeviceGroupItemDto>>(device.DeviceGroupItems);
           });
 
-      Mapper.CreateMap<DeviceResponseDto, List<UniversalApproval>>().ConstructUsing(
-           c =>
+      cfg.CreateMap<DeviceResponseDto, List<UniversalApproval>>().ConstructUsing(
+           (c, context) =>
                {
                  var result =
                    c.UniversalApprovals.EmptyListIfNull().Select(x => Mapper.Map<UniversalApprovalDto, UniversalApproval>(x))
@@ -171,8 +164,8 @@ namespace Lanvolia.WcfClient.Business.Mapping
                      ((Device)approval).Description = new MultilanguageString(approval.Description);
                    }
 
-                   approval.KindOfDevice = KindOfDevice.ApprovedNonAntareusDevice;
-                   approval.DeviceStatus = DeviceStatus.Approved;
+                   approval.KindOfDevice = KindOfDevice.UniversalApproval;
+                   approval.DeviceStatus = DeviceStatus.UniversalApproval;
 
                    if (!approval.Id.HasValue)
                    {
@@ -193,8 +186,8 @@ namespace Lanvolia.WcfClient.Business.Mapping
                return result;
                });
 
-      Mapper.CreateMap<DeviceResponseDto, List<ComposedDevice>>().ConstructUsing(
-             c =>
+      cfg.CreateMap<DeviceResponseDto, List<ComposedDevice>>().ConstructUsing(
+             (c, context) =>
                {
                  var dictDeviceProperties =
                    c.DeviceProperties.EmptyListIfNull().GroupBy(x => x.DeviceId).ToDictionary(
@@ -220,8 +213,8 @@ namespace Lanvolia.WcfClient.Business.Mapping
                        var dev = Mapper.Map<DeviceDto, ComposedDevice>(x);
 
                        dev.KindOfDevice = x.IsDeviceGroup
-                                            ? KindOfDevice.Device_Group
-                                            : KindOfDevice.Device_NoGroup;
+                                            ? KindOfDevice.DeviceGroup
+                                            : KindOfDevice.Device;
 
                        dev.ManufacturerPermissionsForCurrentUser = dev.ManufacturerPermissionsForCurrentUser.EmptyListIfNull();
 
@@ -258,10 +251,10 @@ namespace Lanvolia.WcfClient.Business.Mapping
             });
 
 
-      Mapper.CreateMap<DeviceDto, ComposedDeviceDto>().ConstructUsing(c => new ComposedDeviceDto { Device = c });
+      cfg.CreateMap<DeviceDto, ComposedDeviceDto>().ConstructUsing(c => new ComposedDeviceDto { Device = c });
 
-      Mapper.CreateMap<DeviceResponseDto, List<ComposedDeviceDto>>().ConstructUsing(
-              c =>
+      cfg.CreateMap<DeviceResponseDto, List<ComposedDeviceDto>>().ConstructUsing(
+              (c, context) =>
                 {
                   var dictDeviceProperties =
                     c.DeviceProperties.EmptyListIfNull().GroupBy(x => x.DeviceId).ToDictionary(
@@ -312,14 +305,12 @@ namespace Lanvolia.WcfClient.Business.Mapping
                    return result;
                 });
 
-      Mapper.CreateMap<DeviceResponseDto, List<ComposedDeviceDto>>();
 
 
-      Mapper.CreateMap<ComposedDeviceDto, ComposedDevice>();
 
-      Mapper.CreateMap<AddComposedDeviceInformationResponseDto, AddComposedDeviceInformationResponse>();
+      cfg.CreateMap<AddComposedDeviceInformationResponseDto, AddComposedDeviceInformationResponse>();
 
-      Mapper.CreateMap<EditComposedDeviceInformationResponseDto, EditComposedDeviceInformationResponse>().ForMember(
+      cfg.CreateMap<EditComposedDeviceInformationResponseDto, EditComposedDeviceInformationResponse>().ForMember(
         dest => dest.ComposedDevice,
         m => m.Ignore());
     }

@@ -16,5 +16,10 @@ namespace Lanvolia.WcfClient.Business.Mapping
         {
             get { return string.Empty; }
         }
+
+        public string ReplaceValue(Match match)
+        {
+            return match.Value;
+        }
     }
 }

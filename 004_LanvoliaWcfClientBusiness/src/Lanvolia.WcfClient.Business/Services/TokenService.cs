@@ -34,7 +34,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 throw new Exception("Can not retrieve token for a non existing node");
             }
-            List<TokenDto> tokenDtos = _tokenServiceAccess.GetAllTokensForNode(node.Id.Value);
+            IEnumerable<TokenDto> tokenDtos = _tokenServiceAccess.GetAllTokensForNode(node.Id.Value);
             return tokenDtos.Map<TokenDto, Token>();
         }
 
@@ -44,7 +44,7 @@ namespace Lanvolia.WcfClient.Business.Services
             {
                 throw new Exception("Can not retrieve access log for a non existing token");
             }
-            List<TokenAccessLogDto> tokenAccessLogDtos = _tokenServiceAccess.GetTokenAccessLogForToken(token.Id.Value);
+            IEnumerable<TokenAccessLogDto> tokenAccessLogDtos = _tokenServiceAccess.GetTokenAccessLogForToken(token.Id.Value);
             return tokenAccessLogDtos.Map<TokenAccessLogDto, TokenAccessLog>();
         }
 

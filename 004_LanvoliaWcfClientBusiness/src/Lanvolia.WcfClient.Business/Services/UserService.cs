@@ -116,7 +116,7 @@ namespace Lanvolia.WcfClient.Business.Services
                 return;
             }
 
-            if (currentUser.HasPermission(GlobalPermissionFunction.UserAdministrationPage))
+            if (currentUser.HasPermission(GlobalPermissionFunction.UpdateConfigData))
             {
                 var userSettingDto = new UserSettingDto
                 {

@@ -22,18 +22,18 @@ namespace Lanvolia.WcfClient.Business.Update
         {
             switch (processFileState.ServerFileInformation.UpdateState)
             {
-                case UpdateState.NewerVersionAvailable:
-                case UpdateState.NewFileOnServer:
+                case UpdateState.Update:
+                case UpdateState.Add:
                     var fileContent = this._updateServiceAccess.GetFileContent(processFileState.ServerFileInformation.FileName);
                     this._fileHandler.WriteFileSafeAtLocation(Path.Combine(processFileState.ApplicationDirectoryPath, processFileState.ServerFileInformation.FileName), fileContent);
 
                     break;
-                case UpdateState.DeleteLocalFile:
+                case UpdateState.Delete:
                     this._fileHandler.DeleteFileIfExists(
                         Path.Combine(processFileState.ApplicationDirectoryPath, processFileState.ServerFileInformation.FileName));
 
                     break;
-                case UpdateState.AlreadyUpToDate:
+                case UpdateState.Unchanged:
                     this._fileHandler.CopyFileFromBasePathToDirectory(
                         processFileState.ServerFileInformation.FileName, 
                         processFileState.UniqueBackupDirectoryPath, 

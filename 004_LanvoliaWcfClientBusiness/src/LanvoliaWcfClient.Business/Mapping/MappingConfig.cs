@@ -23,105 +23,105 @@ namespace Lanvolia.WcfClient.Business.Mapping
 {
     public static partial class MappingConfig
     {
-        private static void RegisterDocumentMapping()
+        private static void RegisterDocumentMapping(AutoMapper.IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceDocumentLink, DeviceDocumentLinkDto>();
+            CreateMapAndReverseMap<DeviceDocumentLink, DeviceDocumentLinkDto>(cfg);
 
-            AutoMapper.Mapper.CreateMap<NodeDocument, NodeDocumentDto>()
+            cfg.CreateMap<NodeDocument, NodeDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore()); 
-            AutoMapper.Mapper.CreateMap<UniversalApprovalDocument, UniversalApprovalDocumentDto>()
+            cfg.CreateMap<UniversalApprovalDocument, UniversalApprovalDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore());
-            AutoMapper.Mapper.CreateMap<DeviceDocument, DeviceDocumentDto>()
+            cfg.CreateMap<DeviceDocument, DeviceDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore()); 
-            AutoMapper.Mapper.CreateMap<ManufacturerDocument, ManufacturerDocumentDto>()
+            cfg.CreateMap<ManufacturerDocument, ManufacturerDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore()); 
-            AutoMapper.Mapper.CreateMap<PartsListManualDocument, PartsListManualDocumentDto>()
+            cfg.CreateMap<PartsListManualDocument, PartsListManualDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore());
-            AutoMapper.Mapper.CreateMap<EplanDataPortalDocument, EplanDataPortalDocumentDto>()
+            cfg.CreateMap<EplanDataPortalDocument, EplanDataPortalDocumentDto>()
                 .ForMember(x => x.DocumentSize, c => c.Ignore());
 
-            AutoMapper.Mapper.CreateMap<NodeDocumentDto, NodeDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0));
-            AutoMapper.Mapper.CreateMap<UniversalApprovalDocumentDto, UniversalApprovalDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0));
-            AutoMapper.Mapper.CreateMap<DeviceDocumentDto, DeviceDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0));
-            AutoMapper.Mapper.CreateMap<ManufacturerDocumentDto, ManufacturerDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0));
-            AutoMapper.Mapper.CreateMap<PartsListManualDocumentDto, PartsListManualDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0)); 
-            AutoMapper.Mapper.CreateMap<EplanDataPortalDocumentDto, EplanDataPortalDocument>()
-                .ForMember(x => x.DocumentSize, c => c.ResolveUsing(dto => dto.DocumentSize / 1024.0));
+            cfg.CreateMap<NodeDocumentDto, NodeDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0));
+            cfg.CreateMap<UniversalApprovalDocumentDto, UniversalApprovalDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0));
+            cfg.CreateMap<DeviceDocumentDto, DeviceDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0));
+            cfg.CreateMap<ManufacturerDocumentDto, ManufacturerDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0));
+            cfg.CreateMap<PartsListManualDocumentDto, PartsListManualDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0)); 
+            cfg.CreateMap<EplanDataPortalDocumentDto, EplanDataPortalDocument>()
+                .ForMember(x => x.DocumentSize, c => c.MapFrom(dto => dto.DocumentSize / 1024.0));
 
-            AutoMapper.Mapper.CreateMap<StartedFileDownloadDto, StartedFileDownload>();
-            AutoMapper.Mapper.CreateMap<DownloadFileChunkPackage, DownloadFileChunkPackageDto>();
-            AutoMapper.Mapper.CreateMap<DownloadedFileChunkPackageDto, DownloadedFileChunkPackage>();
-            AutoMapper.Mapper.CreateMap<VerifyFileDownload, VerifyFileDownloadDto>();
+            cfg.CreateMap<StartedFileDownloadDto, StartedFileDownload>();
+            cfg.CreateMap<DownloadFileChunkPackage, DownloadFileChunkPackageDto>();
+            cfg.CreateMap<DownloadedFileChunkPackageDto, DownloadedFileChunkPackage>();
+            cfg.CreateMap<VerifyFileDownload, VerifyFileDownloadDto>();
         }
 
-        private static void RegisterLanguageMapping()
+        private static void RegisterLanguageMapping(AutoMapper.IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<Language, LanguageDto>();
+            CreateMapAndReverseMap<Language, LanguageDto>(cfg);
         }
 
-        private static void RegisterLogbookMapping()
+        private static void RegisterLogbookMapping(AutoMapper.IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<LogbookEntry, LogbookEntryWithNodeOrDevice>();
-            CreateMapAndReverseMap<LogbookEntry, LogbookEntryDto>();
-            CreateMapAndReverseMap<LogbookEntryPermission, LogbookEntryPermissionDto>();
-            CreateMapAndReverseMap<LogbookEntityTypeDefaultPermission, LogbookEntityTypeDefaultPermissionDto>();
-            CreateMapAndReverseMap<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>();
-            CreateMapAndReverseMap<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>();
+            CreateMapAndReverseMap<LogbookEntry, LogbookEntryWithNodeOrDevice>(cfg);
+            CreateMapAndReverseMap<LogbookEntry, LogbookEntryDto>(cfg);
+            CreateMapAndReverseMap<LogbookEntryPermission, LogbookEntryPermissionDto>(cfg);
+            CreateMapAndReverseMap<LogbookEntityTypeDefaultPermission, LogbookEntityTypeDefaultPermissionDto>(cfg);
+            CreateMapAndReverseMap<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>(cfg);
+            CreateMapAndReverseMap<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>(cfg);
 
-            AutoMapper.Mapper.CreateMap<LogbookEntryDto, LogbookEntryWithNodeOrDevice>();
+            cfg.CreateMap<LogbookEntryDto, LogbookEntryWithNodeOrDevice>();
 
             // map DeviceWithLogbookEntryDto to LogbookEntryWithNodeOrDevice
-            AutoMapper.Mapper.CreateMap<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>()
+            cfg.CreateMap<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>()
                 .ConstructUsing(s => AutoMapper.Mapper.Map<LogbookEntryDto, LogbookEntryWithNodeOrDevice>(s.LogbookEntry))
                 .AfterMap((s, d) =>
                 {
                     d.Device = AutoMapper.Mapper.Map<DeviceDto, Device>(s.Device);
-                    d.KindOfLogbookEntry = KindOfLogbookEntry.Device;
+                    d.KindOfLogbookEntry = KindOfLogbookEntry.DeviceEntry;
                 });
 
             // map NodeWithLogbookEntryDto to LogbookEntryWithNodeOrDevice
-            AutoMapper.Mapper.CreateMap<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>()
+            cfg.CreateMap<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>()
                 .ConstructUsing(s => AutoMapper.Mapper.Map<LogbookEntryDto, LogbookEntryWithNodeOrDevice>(s.LogbookEntry))
                 .AfterMap((s, d) =>
                 {
                     d.Node = AutoMapper.Mapper.Map<NodeDto, Node>(s.Node);
-                    d.KindOfLogbookEntry = KindOfLogbookEntry.ProductGroup;
+                    d.KindOfLogbookEntry = KindOfLogbookEntry.NodeEntry;
                 });
 
             // map LogbookEntryResponseDto
-            AutoMapper.Mapper.CreateMap<LogbookEntryResponseDto, List<LogbookEntryWithNodeOrDevice>>()
+            cfg.CreateMap<LogbookEntryResponseDto, List<LogbookEntryWithNodeOrDevice>>()
                 .ConstructUsing(s => s.LogbookEntries.EmptyListIfNull().Select(AutoMapper.Mapper.Map<LogbookEntryDto, LogbookEntryWithNodeOrDevice>).ToList());
 
             // map LogbookEntriesResponseDto
-            AutoMapper.Mapper.CreateMap<LogbookEntriesResponseDto, List<LogbookEntryWithNodeOrDevice>>()
+            cfg.CreateMap<LogbookEntriesResponseDto, List<LogbookEntryWithNodeOrDevice>>()
                 .ConstructUsing(s =>
                     s.DeviceWithLogbookEntries.EmptyListIfNull().Select(AutoMapper.Mapper.Map<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>)
                         .Concat(s.NodeWithLogbookEntries.EmptyListIfNull().Select(AutoMapper.Mapper.Map<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>)).ToList());
         }
 
-        private static void RegisterLoginMapping()
+        private static void RegisterLoginMapping(AutoMapper.IMapperConfigurationExpression cfg)
         {
             // map LoginResponseDto
-            AutoMapper.Mapper.CreateMap<LoginResponseDto, CurrentUser>()
+            cfg.CreateMap<LoginResponseDto, CurrentUser>()
                 .AfterMap((s, d) => { d.GlobalPermissionFunctions = d.GlobalPermissionFunctions.EmptyListIfNull(); });
         }
 
-        private static void RegisterManufacturerMapping()
+        private static void RegisterManufacturerMapping(AutoMapper.IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<CompanyData, CompanyDataDto>();
-            CreateMapAndReverseMap<ManufacturerRanking, ManufacturerRankingEnum>();
-            AutoMapper.Mapper.CreateMap<Manufacturer, ManufacturerDto>();
-            AutoMapper.Mapper.CreateMap<ManufacturerDto, Manufacturer>()
+            CreateMapAndReverseMap<CompanyData, CompanyDataDto>(cfg);
+            CreateMapAndReverseMap<ManufacturerRanking, ManufacturerRankingEnum>(cfg);
+            cfg.CreateMap<Manufacturer, ManufacturerDto>();
+            cfg.CreateMap<ManufacturerDto, Manufacturer>()
                 .AfterMap((s, d) => { d.ManufacturerPermissionsForCurrentUser = d.ManufacturerPermissionsForCurrentUser.EmptyListIfNull(); });
-            CreateMapAndReverseMap<ManufacturerGroup, ManufacturerGroupDto>();
-            CreateMapAndReverseMap<ManufacturerNameMapping, ManufacturerNameMappingDto>();
-			CreateMapAndReverseMap<ManufacturerPropertyDefinition, ManufacturerPropertyDefinitionDto>();
-			CreateMapAndReverseMap<ManufacturerProperty, ManufacturerPropertyDto>();
+            CreateMapAndReverseMap<ManufacturerGroup, ManufacturerGroupDto>(cfg);
+            CreateMapAndReverseMap<ManufacturerNameMapping, ManufacturerNameMappingDto>(cfg);
+			CreateMapAndReverseMap<ManufacturerPropertyDefinition, ManufacturerPropertyDefinitionDto>(cfg);
+			CreateMapAndReverseMap<ManufacturerProperty, ManufacturerPropertyDto>(cfg);
         }
     }
 }

@@ -29,103 +29,103 @@ namespace Lanvolia.WcfClient.Business.Mapping
 
     public static partial class MappingConfig
     {
-        private static void RegisterDeviceClassMapping()
+        private static void RegisterDeviceClassMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceClass, DeviceClassDto>();
+            CreateMapAndReverseMap<DeviceClass, DeviceClassDto>(cfg);
         }
 
-        private static void RegisterDeviceDocumentLinkMapping()
+        private static void RegisterDeviceDocumentLinkMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceDocumentLink, DeviceDocumentLinkDto>();
+            CreateMapAndReverseMap<DeviceDocumentLink, DeviceDocumentLinkDto>(cfg);
         }
 
-        private static void RegisterCatalogArticleDocumentLinkMapping()
+        private static void RegisterCatalogArticleDocumentLinkMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<CatalogArticleDocumentLink, CatalogArticleDocumentLinkDto>();
+            CreateMapAndReverseMap<CatalogArticleDocumentLink, CatalogArticleDocumentLinkDto>(cfg);
         }
 
-        private static void RegisterDeviceDocumentMapping()
+        private static void RegisterDeviceDocumentMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceDocument, DeviceDocumentDto>();
-            CreateMapAndReverseMap<DeviceDocumentsImporterResult, DeviceDocumentsImporterResultDto>();
-            CreateMapAndReverseMap<DeviceDocumentsImporterSettings, DeviceDocumentsImporterSettingsDto>();
+            CreateMapAndReverseMap<DeviceDocument, DeviceDocumentDto>(cfg);
+            CreateMapAndReverseMap<DeviceDocumentsImporterResult, DeviceDocumentsImporterResultDto>(cfg);
+            CreateMapAndReverseMap<DeviceDocumentsImporterSettings, DeviceDocumentsImporterSettingsDto>(cfg);
         }
 
-        private static void RegisterDeviceAndUniversalApprovalHistoryMapping()
+        private static void RegisterDeviceAndUniversalApprovalHistoryMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<UniversalApprovalDto, DeviceOrUniversalApprovalHistoryEntry>();
-            Mapper.CreateMap<DeviceOrUniversalApprovalHistoryEntry, ComposedDevice>();
+            cfg.CreateMap<UniversalApprovalDto, DeviceOrUniversalApprovalHistoryEntry>();
+            cfg.CreateMap<DeviceOrUniversalApprovalHistoryEntry, ComposedDevice>();
 
-            Mapper.CreateMap<DeviceDto, DeviceOrUniversalApprovalHistoryEntry>();
-            Mapper.CreateMap<DocumentLinkHistoryEntryDto, DeviceDocument>()
+            cfg.CreateMap<DeviceDto, DeviceOrUniversalApprovalHistoryEntry>();
+            cfg.CreateMap<DocumentLinkHistoryEntryDto, DeviceDocument>()
                 .ForMember(dest => dest.Id, m => m.MapFrom(source => source.DocumentId))
                 .ForMember(dest => dest.DocumentName, m => m.MapFrom(source => source.DocumentName));
             
-            Mapper.CreateMap<DeviceHistoryEntryDto, DeviceOrUniversalApprovalHistoryEntry>()
+            cfg.CreateMap<DeviceHistoryEntryDto, DeviceOrUniversalApprovalHistoryEntry>()
                 .AfterMap((dto, historyEntry) => historyEntry.IsUniversalApproval = false)
                 .AfterMap((dto, historyEntry) => historyEntry.ComposedDevice = Mapper.Map<DeviceDto, ComposedDevice>(dto.Device))
                 .AfterMap((dto, historyEntry) => historyEntry.ComposedDevice.DeviceCaeRuplan = Mapper.Map<DeviceCaeRuplanDto, DeviceCaeRuplan>(dto.DeviceCaeRuplan));
 
-            Mapper.CreateMap<UniversalApprovalHistoryEntryDto, DeviceOrUniversalApprovalHistoryEntry>()
+            cfg.CreateMap<UniversalApprovalHistoryEntryDto, DeviceOrUniversalApprovalHistoryEntry>()
                 .AfterMap((dto, historyEntry) => historyEntry.IsUniversalApproval = true)
                 .AfterMap((dto, historyEntry) => historyEntry.UniversalApproval = Mapper.Map<UniversalApprovalDto, UniversalApproval>(dto.UniversalApproval))
-                .AfterMap((dto, historyEntry) => historyEntry.UniversalApproval.KindOfDevice = KindOfDevice.Universal);
+                .AfterMap((dto, historyEntry) => historyEntry.UniversalApproval.KindOfDevice = KindOfDevice.UniversalApproval);
         }
 
-        private static void RegisterDeviceImportMapping()
+        private static void RegisterDeviceImportMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<DeviceImportEntryAnalyzationInformationDto, DeviceImportEntryAnalyzationInformation>();
-            Mapper.CreateMap<DeviceImportEntryDto, DeviceImportEntry>()
+            cfg.CreateMap<DeviceImportEntryAnalyzationInformationDto, DeviceImportEntryAnalyzationInformation>();
+            cfg.CreateMap<DeviceImportEntryDto, DeviceImportEntry>()
                 .AfterMap((s, t) => t.Denomination = new MultilanguageString(s.Denomination))
                 .AfterMap((s, t) => t.Description = new MultilanguageString(s.Description))
                 .AfterMap((s, t) => t.DeviceType = new MultilanguageString(s.DeviceType))
                 .AfterMap((s, t) => t.Remark = new MultilanguageString(s.Remark));
-            Mapper.CreateMap<DeviceImportEntry, DeviceImportEntryDto>();
+            cfg.CreateMap<DeviceImportEntry, DeviceImportEntryDto>();
 
-            CreateMapAndReverseMap<DevicePropertyImportEntryDto, DevicePropertyImportEntry>();
-            CreateMapAndReverseMap<DeviceImportSettingsDto, DeviceImportSettings>();
-            CreateMapAndReverseMap<DeviceImportResultDto, DeviceImportResult>();
+            CreateMapAndReverseMap<DevicePropertyImportEntryDto, DevicePropertyImportEntry>(cfg);
+            CreateMapAndReverseMap<DeviceImportSettingsDto, DeviceImportSettings>(cfg);
+            CreateMapAndReverseMap<DeviceImportResultDto, DeviceImportResult>(cfg);
 
-            CreateMapAndReverseMap<FieldToUpdate, FieldToUpdateDto>();
-            CreateMapAndReverseMap<MultilanguageFieldToUpdate, MultilanguageFieldToUpdateDto>();
+            CreateMapAndReverseMap<FieldToUpdate, FieldToUpdateDto>(cfg);
+            CreateMapAndReverseMap<MultilanguageFieldToUpdate, MultilanguageFieldToUpdateDto>(cfg);
 
-            Mapper.CreateMap<FieldToUpdateDto, FieldToUpdate>()
+            cfg.CreateMap<FieldToUpdateDto, FieldToUpdate>()
                 .Include<MultilanguageFieldToUpdateDto, MultilanguageFieldToUpdate>();
 
-            CreateMapAndReverseMap<DevicePropertyDefinitionDto, DevicePropertyDefinition>();
-            CreateMapAndReverseMap<DevicePropertyDefinitionDto, DevicePropertyDefinitionSetup>();
+            CreateMapAndReverseMap<DevicePropertyDefinitionDto, DevicePropertyDefinition>(cfg);
+            CreateMapAndReverseMap<DevicePropertyDefinitionDto, DevicePropertyDefinitionSetup>(cfg);
         }
 
-        private static void RegisterDeviceListMapping()
+        private static void RegisterDeviceListMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceList, DeviceListDto>();
+            CreateMapAndReverseMap<DeviceList, DeviceListDto>(cfg);
 
-            CreateMapAndReverseMap<DeviceListType, DeviceListTypeEnum>();
+            CreateMapAndReverseMap<DeviceListType, DeviceListTypeEnum>(cfg);
         }
 
-        private static void RegisterDeviceMapping()
+        private static void RegisterDeviceMapping(IMapperConfigurationExpression cfg)
         {
             // Enums
-            CreateMapAndReverseMap<DeviceColumnEnum, DeviceColumn>();
-            CreateMapAndReverseMap<AdditionalDeviceInformationSelectorEnum, AdditionalDeviceInformationSelector>();
+            CreateMapAndReverseMap<DeviceColumnEnum, DeviceColumn>(cfg);
+            CreateMapAndReverseMap<AdditionalDeviceInformationSelectorEnum, AdditionalDeviceInformationSelector>(cfg);
 
             // Entities
-            Mapper.CreateMap<DevicePropertyDefinitionDto, DevicePropertyDefinition>();
+            cfg.CreateMap<DevicePropertyDefinitionDto, DevicePropertyDefinition>();
 
-            Mapper.CreateMap<Device, ComposedDevice>();
-            CreateMapAndReverseMap<ComposedDevice, ComposedDeviceWithNodeNameAndType>();
-            CreateMapAndReverseMap<UniversalApproval, ComposedDeviceWithNodeNameAndType>();
-            CreateMapAndReverseMap<ComposedDevice, DeviceWithNeglectedDocumentInformation>();
-            CreateMapAndReverseMap<ComposedDeviceResponse, DeviceResponseDto>();
+            cfg.CreateMap<Device, ComposedDevice>();
+            CreateMapAndReverseMap<ComposedDevice, ComposedDeviceWithNodeNameAndType>(cfg);
+            CreateMapAndReverseMap<UniversalApproval, ComposedDeviceWithNodeNameAndType>(cfg);
+            CreateMapAndReverseMap<ComposedDevice, DeviceWithNeglectedDocumentInformation>(cfg);
+            CreateMapAndReverseMap<ComposedDeviceResponse, DeviceResponseDto>(cfg);
 
-            Mapper.CreateMap<Device, DeviceDto>();
-            Mapper.CreateMap<DeviceDto, Device>()
+            cfg.CreateMap<Device, DeviceDto>();
+            cfg.CreateMap<DeviceDto, Device>()
                 .AfterMap((s, d) => d.ManufacturerPermissionsForCurrentUser = d.ManufacturerPermissionsForCurrentUser.EmptyListIfNull())
                 .AfterMap((s, d) => d.Description = s.Description)
                 .AfterMap((s, d) => d.Remark = s.Remark)
                 .AfterMap((s, d) => d.DeviceTypeName = s.DeviceTypeName);
 
-            Mapper.CreateMap<ComposedDevice, DeviceDto>()
+            cfg.CreateMap<ComposedDevice, DeviceDto>()
                 .AfterMap((s, d) =>
                     {
                         if (s.KindOfDevice == KindOfDevice.DeviceGroup)
@@ -133,7 +133,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                             d.IsDeviceGroup = true;
                         }
                     });
-            Mapper.CreateMap<DeviceDto, ComposedDevice>()
+            cfg.CreateMap<DeviceDto, ComposedDevice>()
                 .AfterMap((s, d) =>
                     {
                         if (s.IsDeviceGroup)
@@ -142,18 +142,18 @@ namespace Lanvolia.WcfClient.Business.Mapping
                         }
                     });
 
-            CreateMapAndReverseMap<DeviceCaeRuplan, DeviceCaeRuplanDto>();
+            CreateMapAndReverseMap<DeviceCaeRuplan, DeviceCaeRuplanDto>(cfg);
 
-            CreateMapAndReverseMap<DeviceProperty, DevicePropertyDto>();
+            CreateMapAndReverseMap<DeviceProperty, DevicePropertyDto>(cfg);
 
-            CreateMapAndReverseMap<RequestDeviceTaskSummaryDto, RequestDeviceTaskSummary>();
-            Mapper.CreateMap<ApprovedDeviceLinkTypeInformationDto, ApprovedDeviceLinkTypeInformation>();
+            CreateMapAndReverseMap<RequestDeviceTaskSummaryDto, RequestDeviceTaskSummary>(cfg);
+            cfg.CreateMap<ApprovedDeviceLinkTypeInformationDto, ApprovedDeviceLinkTypeInformation>();
 
-            Mapper.CreateMap<DeviceDto, DeviceWithApprovementCountInformation>();
-            Mapper.CreateMap<ComposedDeviceDto, DeviceWithApprovementCountInformation>()
+            cfg.CreateMap<DeviceDto, DeviceWithApprovementCountInformation>();
+            cfg.CreateMap<ComposedDeviceDto, DeviceWithApprovementCountInformation>()
                 .ConstructUsing(a => Mapper.Map<DeviceDto, DeviceWithApprovementCountInformation>(a.Device));
 
-            Mapper.CreateMap<DeviceDto, PartsListItem>()
+            cfg.CreateMap<DeviceDto, PartsListItem>()
                 .ForMember(dest => dest.OriginalPartsListItemId, m => m.Ignore())
                 .ForMember(dest => dest.DeviceId, m => m.MapFrom(source => source.Id))
                 .AfterMap((s, d) => d.ManufacturerPermissionsForCurrentUser = d.ManufacturerPermissionsForCurrentUser.EmptyListIfNull())
@@ -162,7 +162,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .AfterMap((s, d) => d.DeviceTypeName = s.DeviceTypeName)
                 .AfterMap((s, d) => d.KindOfDevice = s.IsDeviceGroup ? KindOfDevice.DeviceGroup : KindOfDevice.Device);
 
-            Mapper.CreateMap<DeviceDto, PartsListItemWithPartsListAndNode>()
+            cfg.CreateMap<DeviceDto, PartsListItemWithPartsListAndNode>()
                 .ForMember(dest => dest.OriginalPartsListItemId, m => m.Ignore())
                 .ForMember(dest => dest.DeviceId, m => m.MapFrom(source => source.Id))
                 .AfterMap((s, d) => d.ManufacturerPermissionsForCurrentUser = d.ManufacturerPermissionsForCurrentUser.EmptyListIfNull())
@@ -171,13 +171,13 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .AfterMap((s, d) => d.DeviceTypeName = s.DeviceTypeName)
                 .AfterMap((s, d) => d.KindOfDevice = s.IsDeviceGroup ? KindOfDevice.DeviceGroup : KindOfDevice.Device);
 
-            Mapper.CreateMap<ApprovedDeviceWithNodeDeviceLinksInformationDto, DeviceWithApprovementCountInformation>()
+            cfg.CreateMap<ApprovedDeviceWithNodeDeviceLinksInformationDto, DeviceWithApprovementCountInformation>()
                 .ConstructUsing(a => Mapper.Map<ComposedDeviceDto, DeviceWithApprovementCountInformation>(a.ComposedDevice))
                 .AfterMap((s, d) => d.ManufacturerPermissionsForCurrentUser = d.ManufacturerPermissionsForCurrentUser.EmptyListIfNull())
                 .AfterMap((s, d) => d.ApprovedNodeDeviceLinkInformationEntries = Mapper.Map<IList<ApprovedDeviceLinkTypeInformationDto>, List<ApprovedDeviceLinkTypeInformation>>(s.ApprovedNodeDeviceLinkInformationEntries));
 
-            Mapper.CreateMap<DeviceGroupItem, DeviceGroupItemDto>();
-            Mapper.CreateMap<DeviceGroupItemDto, DeviceGroupItem>()
+            cfg.CreateMap<DeviceGroupItem, DeviceGroupItemDto>();
+            cfg.CreateMap<DeviceGroupItemDto, DeviceGroupItem>()
                 .AfterMap((s, d) =>
                     {
                         if (s.Device.Device.Id != null)
@@ -191,27 +191,27 @@ namespace Lanvolia.WcfClient.Business.Mapping
                             d.DetachedManufacturerName = s.Device.Device.ManufacturerName;
                         }
                     });
-            Mapper.CreateMap<DeviceGroupItem, DeviceGroupItem>();
+            cfg.CreateMap<DeviceGroupItem, DeviceGroupItem>();
         }
 
-        private static void RegisterDeviceRelationsMapping()
+        private static void RegisterDeviceRelationsMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<DeviceRelationResponseDto, DeviceRelations>();
+            cfg.CreateMap<DeviceRelationResponseDto, DeviceRelations>();
 
-            CreateMapAndReverseMap<DeviceRelationRequestDto, DeviceRelationRequest>();
+            CreateMapAndReverseMap<DeviceRelationRequestDto, DeviceRelationRequest>(cfg);
         }
 
-        private static void RegisterNodeRelationsMapping()
+        private static void RegisterNodeRelationsMapping(IMapperConfigurationExpression cfg)
         {
-            Mapper.CreateMap<NodeRelationResponseDto, NodeRelations>();
+            cfg.CreateMap<NodeRelationResponseDto, NodeRelations>();
 
-            CreateMapAndReverseMap<NodeRelationRequestDto, NodeRelationRequest>();
+            CreateMapAndReverseMap<NodeRelationRequestDto, NodeRelationRequest>(cfg);
         }
 
-        private static void RegisterDeviceTypeMapping()
+        private static void RegisterDeviceTypeMapping(IMapperConfigurationExpression cfg)
         {
-            CreateMapAndReverseMap<DeviceType, DeviceTypeDto>();
-            CreateMapAndReverseMap<ApprovedDeviceLinkTypeInformation, ApprovedDeviceLinkTypeInformationDto>();
+            CreateMapAndReverseMap<DeviceType, DeviceTypeDto>(cfg);
+            CreateMapAndReverseMap<ApprovedDeviceLinkTypeInformation, ApprovedDeviceLinkTypeInformationDto>(cfg);
         }
     }
 }

@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using Autofac;
 using AutoMapper;
 using Lanvolia.WcfClient.Business.Interfaces;
-using Lanvolia.WcfClient.Common.Entities.DeviceClasses;
-using Lanvolia.WcfClient.Common.Entities.MasterDataLists;
 using Lanvolia.WcfClient.Common.Entities.Tasks;
 using Lanvolia.WcfClient.Common.Entities.Users;
 using Lanvolia.WcfClient.DataAccess.Interfaces;

@@ -5,6 +5,9 @@ namespace Lanvolia.WcfClient.Common.Configuration
         Undefined = 0,
         Manual,
         Direct,
-        Automatic
+        Automatic,
+        Global,
+        Custom,
+        System
     }
 }

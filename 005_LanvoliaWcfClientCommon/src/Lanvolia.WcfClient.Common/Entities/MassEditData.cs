@@ -6,7 +6,6 @@ namespace Lanvolia.WcfClient.Common.Entities
     using System.Linq;
     using System.Reflection;
 
-    using Lanvolia.WcfClient.Common.CodeGeneration;
     using Lanvolia.WcfClient.Common.Extensions;
 
     public class MassEditData

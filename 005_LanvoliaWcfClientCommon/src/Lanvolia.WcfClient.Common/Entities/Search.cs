@@ -1,6 +1,5 @@
 namespace Lanvolia.WcfClient.Common.Entities
 {
-    using Lanvolia.WcfClient.Common.CodeGeneration;
 
     public class Search
     {

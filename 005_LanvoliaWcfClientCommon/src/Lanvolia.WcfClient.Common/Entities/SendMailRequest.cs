@@ -2,7 +2,6 @@ namespace Lanvolia.WcfClient.Common.Entities
 {
     using System.Collections.Generic;
 
-    using Lanvolia.WcfClient.Common.CodeGeneration;
     using Lanvolia.WcfClient.Common.Entities.Users;
     using Lanvolia.WcfClient.Common.Enums;
 

@@ -3,7 +3,6 @@ namespace Lanvolia.WcfClient.Common.Entities
     using System;
   using System.Windows;
 
-  using Lanvolia.WcfClient.Common.CodeGeneration;
   using Lanvolia.WcfClient.Common.Entities.Users;
 
   public class SessionDetails

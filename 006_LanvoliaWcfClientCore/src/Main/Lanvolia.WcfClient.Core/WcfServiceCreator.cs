@@ -2,9 +2,11 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
 using Autofac;
 using Lanvolia.WcfClient.Common.Configuration;
 using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfDto.Attributes;
 
 namespace Lanvolia.WcfClient.Core
 {
@@ -32,6 +34,7 @@ namespace Lanvolia.WcfClient.Core
                 configuration.OnCreation(context, (ChannelFactory)channelFactory);
             }
 
+            DeclareStandardFaults((ChannelFactory)channelFactory);
             return channelFactory;
         }
 
@@ -44,6 +47,21 @@ namespace Lanvolia.WcfClient.Core
         {
             Type channelFactoryType = typeof(ChannelFactory<>).MakeGenericType(new[] { serviceType });
             return channelFactoryType;
+        }
+
+        /// <summary>
+        /// [StandardFaults] on a contract declares the faults every operation may answer with, when the contract is validated.
+        /// Mono neither takes contract behaviours from the contract's attributes nor validates before it builds the client
+        /// runtime: declared here, before the first channel, the faults come back typed.
+        /// </summary>
+        private static void DeclareStandardFaults(ChannelFactory channelFactory)
+        {
+            ContractDescription contract = channelFactory.Endpoint.Contract;
+            var standardFaults = (StandardFaultsAttribute)Attribute.GetCustomAttribute(contract.ContractType, typeof(StandardFaultsAttribute));
+            if (standardFaults != null && contract.Behaviors.Find<StandardFaultsAttribute>() == null)
+            {
+                standardFaults.Validate(contract, channelFactory.Endpoint);
+            }
         }
 
         private static ServerSetting TryReadSelectedServerFromConfiguration(IComponentContext context)

@@ -5,19 +5,15 @@ namespace Lanvolia.WcfClient.Business.Mapping
 	using System.Linq;
 	using AutoMapper;
 	using Common;
-	using Common.Attributes;
-	using Common.Entities.Attributes;
 	using Common.Entities.CatalogArticles;
 	using Common.Entities.Devices;
 	using Common.Entities.NodeLinks;
 	using Common.Entities.Nodes;
-	using Common.Entities.SapPackages;
 	using Common.Entities.UniversalApprovals;
 	using Common.Enums;
 	using Lanvolia.Common;
 	using Evlevel.Common.Extensions;
 	using WcfDto.Dtos;
-	using WcfDto.Dtos.Attributes;
 	using ImportedNodeResult = Common.Entities.Nodes.ImportedNodeResult;
 	using NodesImporterResult = Common.Entities.Nodes.NodesImporterResult;
 
@@ -25,9 +21,9 @@ namespace Lanvolia.WcfClient.Business.Mapping
 	{
 		#region Methods
 
-		private static void RegisterCatalogArticleMapping()
+		private static void RegisterCatalogArticleMapping(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<CatalogArticleDto, CatalogArticle>()
+			cfg.CreateMap<CatalogArticleDto, CatalogArticle>()
 			      .ForMember(a => a.Properties, c => c.Ignore())
 				  .AfterMap((dto, catalogArticle) =>
 					  {
@@ -45,46 +41,45 @@ namespace Lanvolia.WcfClient.Business.Mapping
 			      .AfterMap((s, t) => { t.Denomination = new MultilanguageString(s.Denomination); })
 			      .AfterMap((s, t) => { t.Remark = new MultilanguageString(s.Remark); });
 
-			Mapper.CreateMap<CatalogArticle, CatalogArticleDto>()
+			cfg.CreateMap<CatalogArticle, CatalogArticleDto>()
 			      .ForMember(a => a.Properties, c => c.Ignore())
 					.AfterMap((catalogArticle, dto) =>
 						{
 							dto.Properties = Mapper.Map<List<CatalogArticleProperty>, List<CatalogArticlePropertyDto>>(catalogArticle.Properties.Where(p => p.DisplayValue != null).ToList());
 						});
 
-			Mapper.CreateMap<CatalogArticleImportAnalyzationResultDto, CatalogArticleImportAnalyzationResult>();
+			cfg.CreateMap<CatalogArticleImportAnalyzationResultDto, CatalogArticleImportAnalyzationResult>();
 
-			CreateMapAndReverseMap<CatalogArticle, CatalogArticleDto>();
-			CreateMapAndReverseMap<CatalogArticleImportSettings, CatalogArticleImportSettingsDto>();
-			CreateMapAndReverseMap<CatalogArticleTemplateInformation, CatalogArticleTemplateInformationDto>();
+			CreateMapAndReverseMap<CatalogArticleImportSettings, CatalogArticleImportSettingsDto>(cfg);
+			CreateMapAndReverseMap<CatalogArticleTemplateInformation, CatalogArticleTemplateInformationDto>(cfg);
 
-			Mapper.CreateMap<CatalogArticleProperty, CatalogArticlePropertyDto>()
+			cfg.CreateMap<CatalogArticleProperty, CatalogArticlePropertyDto>()
 					.Include<CatalogArticleStringProperty, CatalogArticleStringPropertyDto>()
 					.Include<CatalogArticleNumberProperty, CatalogArticleNumberPropertyDto>()
 					.Include<CatalogArticleVirtualProperty, CatalogArticleVirtualPropertyDto>();
-			Mapper.CreateMap<CatalogArticlePropertyDto, CatalogArticleProperty>()
+			cfg.CreateMap<CatalogArticlePropertyDto, CatalogArticleProperty>()
 					.Include<CatalogArticleStringPropertyDto, CatalogArticleStringProperty>()
 					.Include<CatalogArticleNumberPropertyDto, CatalogArticleNumberProperty>()
 					.Include<CatalogArticleVirtualPropertyDto, CatalogArticleVirtualProperty>();
 
-			CreateMapAndReverseMap<CatalogArticleStringPropertyDto, CatalogArticleStringProperty>();
-			CreateMapAndReverseMap<CatalogArticleNumberPropertyDto, CatalogArticleNumberProperty>();
-			CreateMapAndReverseMap<CatalogArticleVirtualPropertyDto, CatalogArticleVirtualProperty>();
+			CreateMapAndReverseMap<CatalogArticleStringPropertyDto, CatalogArticleStringProperty>(cfg);
+			CreateMapAndReverseMap<CatalogArticleNumberPropertyDto, CatalogArticleNumberProperty>(cfg);
+			CreateMapAndReverseMap<CatalogArticleVirtualPropertyDto, CatalogArticleVirtualProperty>(cfg);
 
-			Mapper.CreateMap<CatalogArticlePropertyDefinition, CatalogArticlePropertyDefinitionDto>();
-			Mapper.CreateMap<CatalogArticlePropertyDefinitionDto, CatalogArticlePropertyDefinition>()
+			cfg.CreateMap<CatalogArticlePropertyDefinition, CatalogArticlePropertyDefinitionDto>();
+			cfg.CreateMap<CatalogArticlePropertyDefinitionDto, CatalogArticlePropertyDefinition>()
 					.Include<CatalogArticleNumberPropertyDefinitionDto, CatalogArticleNumberPropertyDefinition>()
 					.Include<CatalogArticleStringPropertyDefinitionDto, CatalogArticleStringPropertyDefinition>()
 					.Include<CatalogArticleVirtualPropertyDefinitionDto, CatalogArticleVirtualPropertyDefinition>();
 
-			Mapper.CreateMap<CatalogArticleNumberPropertyDefinition, CatalogArticleNumberPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
-			Mapper.CreateMap<CatalogArticleNumberPropertyDefinitionDto, CatalogArticleNumberPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.Number);
+			cfg.CreateMap<CatalogArticleNumberPropertyDefinition, CatalogArticleNumberPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
+			cfg.CreateMap<CatalogArticleNumberPropertyDefinitionDto, CatalogArticleNumberPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.Number);
 
-			Mapper.CreateMap<CatalogArticleStringPropertyDefinition, CatalogArticleStringPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
-			Mapper.CreateMap<CatalogArticleStringPropertyDefinitionDto, CatalogArticleStringPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.String);
+			cfg.CreateMap<CatalogArticleStringPropertyDefinition, CatalogArticleStringPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
+			cfg.CreateMap<CatalogArticleStringPropertyDefinitionDto, CatalogArticleStringPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.String);
 
-			Mapper.CreateMap<CatalogArticleVirtualPropertyDefinition, CatalogArticleVirtualPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
-			Mapper.CreateMap<CatalogArticleVirtualPropertyDefinitionDto, CatalogArticleVirtualPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.Virtual);
+			cfg.CreateMap<CatalogArticleVirtualPropertyDefinition, CatalogArticleVirtualPropertyDefinitionDto>().AfterMap((s, t) => t.DeviceClassIds = null);
+			cfg.CreateMap<CatalogArticleVirtualPropertyDefinitionDto, CatalogArticleVirtualPropertyDefinition>().AfterMap((s, t) => t.FormatType = CatalogArticlePropertyDefinitionFormatType.Virtual);
 		}
 
 		private static void SetPropertyValue(CatalogArticleProperty fromProperty, CatalogArticleProperty toProperty)
@@ -113,29 +108,29 @@ namespace Lanvolia.WcfClient.Business.Mapping
 			throw new InvalidOperationException("Unknown CatalogArticleProperty.");
 		}
 
-		private static void RegisterMultilanguageStringMapping()
+		private static void RegisterMultilanguageStringMapping(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<string, MultilanguageString>().ConvertUsing(s => new MultilanguageString(s));
-			Mapper.CreateMap<MultilanguageString, string>().ConvertUsing(m => m?.Xml() ?? string.Empty);
+			cfg.CreateMap<string, MultilanguageString>().ConvertUsing(s => new MultilanguageString(s));
+			cfg.CreateMap<MultilanguageString, string>().ConvertUsing((m, d) => m?.Xml() ?? string.Empty);
 		}
 
-		private static void RegisterNodeDeviceLinkHistoryMapping()
+		private static void RegisterNodeDeviceLinkHistoryMapping(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<ComposedDeviceDto, NodeDeviceLinkHistoryActionEntryForNode>();
-			Mapper.CreateMap<DeviceDto, NodeDeviceLinkHistoryActionEntryForNode>();
+			cfg.CreateMap<ComposedDeviceDto, NodeDeviceLinkHistoryActionEntryForNode>();
+			cfg.CreateMap<DeviceDto, NodeDeviceLinkHistoryActionEntryForNode>();
 
-			Mapper.CreateMap<ComposedDeviceDto, NodeDeviceLinkHistoryActionEntryWithDevice>();
-			Mapper.CreateMap<NodeDeviceLinkHistoryActionEntryWithDevice, UniversalApproval>().AfterMap((s, d) =>
+			cfg.CreateMap<ComposedDeviceDto, NodeDeviceLinkHistoryActionEntryWithDevice>();
+			cfg.CreateMap<NodeDeviceLinkHistoryActionEntryWithDevice, UniversalApproval>().AfterMap((s, d) =>
 				{
 					d.Denomination = s.Denomination["de"];
 					d.Description = s.Description["de"];
 					d.Remark = (MultilanguageString)s.Remark["de"];
 				});
 
-			Mapper.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryWithDevice>()
+			cfg.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryWithDevice>()
 			      .ConstructUsing(s => Mapper.Map<ComposedDeviceDto, NodeDeviceLinkHistoryActionEntryWithDevice>(s.ComposedDevice))
 			      .AfterMap((s, d) => Mapper.Map(s.ComposedDevice.Device, (Device)d));
-			Mapper.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryWithDevice>().AfterMap((dto, ndlhaewd) =>
+			cfg.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryWithDevice>().AfterMap((dto, ndlhaewd) =>
 					{
 						Mapper.Map(dto.UniversalApproval, (Device)ndlhaewd);
 						ndlhaewd.ApprovedInNodeId = dto.UniversalApproval.ApprovedInNodeId;
@@ -145,34 +140,34 @@ namespace Lanvolia.WcfClient.Business.Mapping
 						ndlhaewd.ApprovedInNodePermissionsForCurrentUser = ndlhaewd.ApprovedInNodePermissionsForCurrentUser.EmptyListIfNull();
 					});
 
-			Mapper.CreateMap<Device, NodeDeviceLinkHistoryActionEntryWithDevice>();
-			Mapper.CreateMap<Device, NodeDeviceLinkHistoryActionEntryForNode>();
+			cfg.CreateMap<Device, NodeDeviceLinkHistoryActionEntryWithDevice>();
+			cfg.CreateMap<Device, NodeDeviceLinkHistoryActionEntryForNode>();
 
-			Mapper.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryForNode>()
+			cfg.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryForNode>()
 				  .AfterMap((s, d) => Mapper.Map(s.ComposedDevice.Device, (ComposedDevice)d));
-			Mapper.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntry>();
+			cfg.CreateMap<NodeDeviceLinkHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntry>();
 
-			Mapper.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryForNode>();
-			Mapper.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntry>();
+			cfg.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntryForNode>();
+			cfg.CreateMap<UniversalApprovalHistoryActionEntryDto, NodeDeviceLinkHistoryActionEntry>();
 
-			Mapper.CreateMap<NodeDeviceLinkHistoryActionEntryForNodeDto, List<NodeDeviceLinkHistoryActionEntryForNode>>()
-				.ConstructUsing(s => {
+			cfg.CreateMap<NodeDeviceLinkHistoryActionEntryForNodeDto, List<NodeDeviceLinkHistoryActionEntryForNode>>()
+				.ConstructUsing((s, context) => {
 					List<NodeDeviceLinkHistoryActionEntryForNode> parmList = MapDevicesToNodeDeviceLinkHistoryActionEntryForNode(s);
 					parmList.AddRange(MapUniversalApprovalsToNodeDeviceLinkHistoryActionEntryForNode(s));
 					return parmList;
 				});
 		}
 
-		private static void RegisterNodeMapping()
+		private static void RegisterNodeMapping(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<Node, NodeDto>();
-			Mapper.CreateMap<NodeDto, Node>().AfterMap((s, d) => { if (d != null) { d.NodePermissionsForCurrentUser = d.NodePermissionsForCurrentUser.EmptyListIfNull(); } });
+			cfg.CreateMap<Node, NodeDto>();
+			cfg.CreateMap<NodeDto, Node>().AfterMap((s, d) => { if (d != null) { d.NodePermissionsForCurrentUser = d.NodePermissionsForCurrentUser.EmptyListIfNull(); } });
 
-			CreateMapAndReverseMap<NodeNodeLink, NodeNodeLinkDto>();
-			CreateMapAndReverseMap<NodeDeviceLink, NodeDeviceLinkDto>();
+			CreateMapAndReverseMap<NodeNodeLink, NodeNodeLinkDto>(cfg);
+			CreateMapAndReverseMap<NodeDeviceLink, NodeDeviceLinkDto>(cfg);
 
-			CreateMapAndReverseMap<NodesImporterResultDto, NodesImporterResult>();
-			CreateMapAndReverseMap<ImportedNodeResultDto, ImportedNodeResult>();
+			CreateMapAndReverseMap<NodesImporterResultDto, NodesImporterResult>(cfg);
+			CreateMapAndReverseMap<ImportedNodeResultDto, ImportedNodeResult>(cfg);
 		}
 
 		#endregion

@@ -54,7 +54,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
         public ComposedDevice GetComposedDeviceForDetailControl(int deviceId)
         {
-            var composedDeviceDto = _composedDeviceServiceAccess.GetComposedDeviceByDeviceId(deviceId, AdditionalDeviceInformationSelectorEnum.Ce | AdditionalDeviceInformationSelectorEnum.EnergyReleated | AdditionalDeviceInformationSelectorEnum.Doc | AdditionalDeviceInformationSelectorEnum.Cert);
+            var composedDeviceDto = _composedDeviceServiceAccess.GetComposedDeviceByDeviceId(deviceId, AdditionalDeviceInformationSelectorEnum.DeviceDataForDetailShell);
 
             var mappedComposedDevice = Mapper.Map<ComposedDeviceDto, ComposedDevice>(composedDeviceDto);
             return mappedComposedDevice;
@@ -86,7 +86,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
         public ComposedDevice GetComposedDeviceWithPureDeviceData(int deviceId)
         {
-            var composedDeviceDto = _composedDeviceServiceAccess.GetComposedDeviceByDeviceId(deviceId, AdditionalDeviceInformationSelectorEnum.Ce);
+            var composedDeviceDto = _composedDeviceServiceAccess.GetComposedDeviceByDeviceId(deviceId, AdditionalDeviceInformationSelectorEnum.DeviceInformationOnly);
             if (composedDeviceDto != null)
             {
                 var mappedComposedDevice = Mapper.Map<ComposedDeviceDto, ComposedDevice>(composedDeviceDto);

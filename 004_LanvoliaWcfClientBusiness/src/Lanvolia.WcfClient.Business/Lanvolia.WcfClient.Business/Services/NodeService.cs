@@ -1,3 +1,4 @@
+using AutoMapper;
 using Lanvolia.Common;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Business.Mapping;
@@ -9,7 +10,6 @@ using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.DataAccess.Interfaces;
 using Lanvolia.WcfDto.Dtos;
-using Lanvolia.WcfDto.Dtos.NodeLinks;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Enums;
 using System;

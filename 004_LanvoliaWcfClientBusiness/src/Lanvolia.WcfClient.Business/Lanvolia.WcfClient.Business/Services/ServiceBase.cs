@@ -1,3 +1,4 @@
+using System;
 using Lanvolia.WcfClient.Business.Mapping;
 
 namespace Lanvolia.WcfClient.Business.Services
@@ -9,6 +10,26 @@ namespace Lanvolia.WcfClient.Business.Services
         static ServiceBase()
         {
             MappingConfig.Configure();
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Runs the function and returns its result; an exception of the given type is swallowed and gives the default result.
+        /// </summary>
+        protected static TResult IgnoreSpecificException<TException, TResult>(Func<TResult> func)
+            where TException : Exception
+        {
+            try
+            {
+                return func();
+            }
+            catch (TException)
+            {
+                return default(TResult);
+            }
         }
 
         #endregion

@@ -68,7 +68,7 @@ namespace Lanvolia.WcfClient.Business.Services
 
         public CatalogArticlePropertyDefinition SaveCatalogArticlePropertyDefinition(CatalogArticlePropertyDefinition catalogArticlePropertyDefinition)
         {
-            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.NumberType)
+            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.Number)
             {
                 var catalogArticleNumberPropertyDefinitionDto =
                     Mapper.Map<CatalogArticleNumberPropertyDefinition, CatalogArticleNumberPropertyDefinitionDto>(
@@ -78,7 +78,7 @@ namespace Lanvolia.WcfClient.Business.Services
                 return Mapper.Map<CatalogArticleNumberPropertyDefinitionDto, CatalogArticleNumberPropertyDefinition>(
                     catalogArticleNumberPropertyDefinitionResultDto);
             }
-            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.TextType)
+            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.String)
             {
                 var catalogArticleStringPropertyDefinitionDto =
                     Mapper.Map<CatalogArticleStringPropertyDefinition, CatalogArticleStringPropertyDefinitionDto>(
@@ -88,7 +88,7 @@ namespace Lanvolia.WcfClient.Business.Services
                 return Mapper.Map<CatalogArticleStringPropertyDefinitionDto, CatalogArticleStringPropertyDefinition>(
                     catalogArticleStringPropertyDefinitionResultDto);
             }
-            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.VirtualType)
+            if (catalogArticlePropertyDefinition.FormatType == CatalogArticlePropertyDefinitionFormatType.Virtual)
             {
                 var catalogArticleVirtualPropertyDefinitionDto =
                     Mapper.Map<CatalogArticleVirtualPropertyDefinition, CatalogArticleVirtualPropertyDefinitionDto>(

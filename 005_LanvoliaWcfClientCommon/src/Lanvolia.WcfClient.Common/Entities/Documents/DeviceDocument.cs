@@ -1,4 +1,3 @@
-using Lanvolia.WcfClient.Common.Entities.DeviceLists;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 
 using System;

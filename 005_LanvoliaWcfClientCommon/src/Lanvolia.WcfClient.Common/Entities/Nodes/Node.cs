@@ -71,7 +71,7 @@ namespace Lanvolia.WcfClient.Common.Entities.Nodes
 			{
 				if (NodeType == NodeType.Mfl)
 				{
-                    return "NodeType" + NodeType + (NodeStatus == NodeStatus.None ?  string.Empty : "_" + NodeStatus);
+                    return "NodeType" + NodeType + (NodeStatus == NodeStatus.Undefined ?  string.Empty : "_" + NodeStatus);
                 }
 
 				return "NodeType" + NodeType;

@@ -1,6 +1,5 @@
 namespace Lanvolia.WcfClient.Common.Entities.Users
 {
-  using Lanvolia.WcfClient.Common.CodeGeneration;
 
   public class ClientDebugInformation
   {

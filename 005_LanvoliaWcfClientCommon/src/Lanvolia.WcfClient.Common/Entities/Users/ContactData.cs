@@ -1,8 +1,6 @@
 namespace Lanvolia.WcfClient.Common.Entities.Users
 {
-  using Lanvolia.WcfClient.Common.CodeGeneration;
   using Lanvolia.WcfClient.Common.Interfaces;
-  using Lanvolia.WcfClient.Common.Resources;
 
   public class ContactData : IBaseItem, IIdentity
   {

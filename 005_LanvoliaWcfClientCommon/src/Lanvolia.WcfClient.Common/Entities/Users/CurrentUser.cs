@@ -3,9 +3,7 @@ namespace Lanvolia.WcfClient.Common.Entities.Users
     using System;
     using System.Collections.Generic;
 
-    using Lanvolia.WcfClient.Common.CodeGeneration;
     using Lanvolia.WcfClient.Common.Enums;
-    using Lanvolia.WcfClient.Common.Resources;
 
     public class CurrentUser
     {

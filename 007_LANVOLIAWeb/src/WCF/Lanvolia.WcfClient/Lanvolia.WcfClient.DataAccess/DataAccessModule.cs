@@ -1,5 +1,6 @@
 using System.Reflection;
 using Autofac;
+using Autofac.Extras.DynamicProxy;
 using Lanvolia.WcfClient.DataAccess.Aspects;
 using Lanvolia.WcfClient.DataAccess.Interfaces;
 using Module = Autofac.Module;
@@ -10,6 +11,10 @@ namespace Lanvolia.WcfClient.DataAccess
     {
         protected override void Load(ContainerBuilder builder)
         {
+            builder.RegisterType<TryInvokeServiceInterceptor>();
+            builder.RegisterType<ExceptionPolicyInterceptor>();
+            builder.RegisterType<WcfOperationProvider>();
+
             builder
                 .RegisterAssemblyTypes(ThisAssembly)
                 .AssignableTo<IServiceAccess>()

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Lanvolia.WcfClient.DataAccess.Aspects;
 using Lanvolia.WcfDto.Dtos;
+using Lanvolia.WcfDto.ServiceContract;
 using Autofac.Extras.DynamicProxy;
 
 namespace Lanvolia.WcfClient.DataAccess.Interfaces
@@ -11,7 +12,7 @@ namespace Lanvolia.WcfClient.DataAccess.Interfaces
     /// used to communicate with users
     /// </summary>
     [Intercept(typeof(WcfOperationProvider))]
-    [WcfServiceProvider(typeof(IUserService))]
+    [WcfServiceProvider(typeof(IWcfUserService))]
     public interface IUserServiceAccess : IServiceAccess
     {
         /// <summary>

@@ -55,7 +55,7 @@ namespace Lanvolia.WcfClient.DataAccess.ServiceAccess
 
         public List<ComposedDeviceDto> GetComposedDevicesByDeviceIds(List<int> deviceIds)
         {
-            return _wcfComposedDeviceService.GetComposedDevicesForDeviceIds(deviceIds, AdditionalDeviceInformationSelectorEnum.Device).ToList();
+            return _wcfComposedDeviceService.GetComposedDevicesForDeviceIds(deviceIds, AdditionalDeviceInformationSelectorEnum.Devices).ToList();
         }
     }
 }

@@ -6,43 +6,25 @@ namespace Lanvolia.WcfClient.Business.Mapping {
 	using Lanvolia.WcfClient.Common.Entities;
 	using Lanvolia.WcfClient.Common.Entities.CatalogArticles;
 	using Lanvolia.WcfClient.Common.Entities.Companies;
-	using Lanvolia.WcfClient.Common.Entities.DeviceConfigurations;
 	using Lanvolia.WcfClient.Common.Entities.Devices;
 	using Lanvolia.WcfClient.Common.Entities.Devices.DeviceProperties;
 	using Lanvolia.WcfClient.Common.Entities.Documents;
 	using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 	using Lanvolia.WcfClient.Common.Entities.Nodes;
 	using Lanvolia.WcfClient.Common.Entities.PartsLists;
-	using Lanvolia.WcfClient.Common.Entities.ServiceAgents;
-	using Lanvolia.WcfClient.Common.Entities.Service;
 	using Lanvolia.WcfClient.Common.Entities.Tasks;
 	using Lanvolia.WcfClient.Common.Entities.UniversalApprovals;
 	using Lanvolia.WcfClient.Common.Entities.Users;
-	using Lanvolia.WcfClient.Common.Entities.ArticlesForDevice;
-	using ServiceAgent = Lanvolia.WcfClient.Common.Entities.ServiceAgents.ServiceAgent;
 	using LogbookEntry = Lanvolia.WcfClient.Common.Entities.Logbooks.LogbookEntry;
 	using Token = Lanvolia.WcfClient.Common.Entities.Token.Token;
-	using Lanvolia.WcfClient.Common.Entities.QualitySafety;
-	using Lanvolia.WcfClient.Common.Entities.StockManagement;
 
 	using Lanvolia.WcfClient.Common.Entities.Logbooks;
 	using Lanvolia.WcfClient.Common.Entities.NodeLinks;
-	using Lanvolia.WcfClient.Common.Entities.Tokens;
-	using Lanvolia.WcfClient.Common.Entities.Tokens.TokenInformation;
-	using Lanvolia.WcfClient.Common.Entities.Documents.DocumentDetails;
-	using Lanvolia.WcfClient.Common.Entities.MultilanguageStrings;
-	using Lanvolia.WcfClient.Common.Entities.MultilanguageStrings.Factory;
-	using Lanvolia.WcfClient.Common.Entities.Devices.DevicesForMfl;
 	using Lanvolia.WcfDto;
-	using Lanvolia.WcfClient.Common.Entities.Requests;
-	using Lanvolia.WcfClient.Common.Entities.Tasks.TaskDetails;
-	using Lanvolia.WcfClient.Common.Entities.Users.Syncfusion;
 	using Lanvolia.WcfDto.Dtos;
 	using Lanvolia.WcfDto.Dtos.Request;
 	using Lanvolia.WcfDto.Dtos.Response;
-	using Lanvolia.WcfClient.Common.Entities.Requests.RequestDetails;
 	using Lanvolia.WcfClient.Common.Entities.Responses;
-	using UserAndContactData = Lanvolia.WcfClient.Common.Entities.Users.UserAndContactData;
 	using Lanvolia.WcfClient.Common.Entities.Jobs;
 
 	public static partial class MappingConfig {
@@ -50,106 +32,108 @@ namespace Lanvolia.WcfClient.Business.Mapping {
 			Mapper.Initialize(
 				m => {
 					m.DestinationMemberNamingConvention = new SimpleNamingConvention();
-				});
 
 			// Create Clone mappings
-			RegisterCloneMappings();
+			RegisterCloneMappings(m);
 
-			RegisterCadDeviceMapping();
+			RegisterCadDeviceMapping(m);
 
 			// register entity to dto mappings
-			RegisterCatalogArticleDocumentLinkMapping();
-			RegisterCatalogArticleMapping();
-			RegisterCompanyMapping();
-			RegisterComposedDeviceMapping();
-			RegisterCurrentUserConfigDataMapping();
-			RegisterDeviceCacheMapping();
-			RegisterDeviceClassMapping();
-			RegisterDeviceDocumentLinkMapping();
-			RegisterDeviceDocumentMapping();
-			RegisterDeviceAndUniversalApprovalHistoryMapping();
-			RegisterDeviceListMapping();
-			RegisterDeviceTypeMapping();
-			RegisterDeviceImportMapping();
-			RegisterDeviceMapping();
-			RegisterDeviceRelationsMapping();
-			RegisterDocumentMapping();
-			RegisterEmailMapping();
-			RegisterJobParameters();
-			RegisterLanguageMapping();
-			RegisterLogbookMapping();
-			RegisterLoginMapping();
-			RegisterManufacturerMapping();
-			RegisterMultilanguageStringMapping();
-			RegisterNodeDeviceLinkHistoryMapping();
-			RegisterNodeMapping();
-			RegisterNodeRelationsMapping();
-			RegisterPartsListMapping();
-			RegisterSearchMappings();
-			RegisterSuccessorDeviceMapping();
-			RegisterTaskMapping();
-			RegisterTokenMapping();
-			RegisterUpdateMapping();
-			RegisterUserAndContactDataMapping();
-			RegisterEnsureForIHaveDynamicPropertiesClasses();
+			RegisterCatalogArticleDocumentLinkMapping(m);
+			RegisterCatalogArticleMapping(m);
+			RegisterCompanyMapping(m);
+			RegisterComposedDeviceMapping(m);
+			RegisterCurrentUserConfigDataMapping(m);
+			RegisterDeviceCacheMapping(m);
+			RegisterDeviceClassMapping(m);
+			RegisterDeviceDocumentLinkMapping(m);
+			RegisterDeviceDocumentMapping(m);
+			RegisterDeviceAndUniversalApprovalHistoryMapping(m);
+			RegisterDeviceListMapping(m);
+			RegisterDeviceTypeMapping(m);
+			RegisterDeviceImportMapping(m);
+			RegisterDeviceMapping(m);
+			RegisterDeviceRelationsMapping(m);
+			RegisterDocumentMapping(m);
+			RegisterEmailMapping(m);
+			RegisterJobParameters(m);
+			RegisterLanguageMapping(m);
+			RegisterLogbookMapping(m);
+			RegisterLoginMapping(m);
+			RegisterManufacturerMapping(m);
+			RegisterMultilanguageStringMapping(m);
+			RegisterNodeDeviceLinkHistoryMapping(m);
+			RegisterNodeMapping(m);
+			RegisterNodeRelationsMapping(m);
+			RegisterPartsListMapping(m);
+			RegisterSearchMappings(m);
+			RegisterSuccessorDeviceMapping(m);
+			RegisterTaskMapping(m);
+			RegisterTokenMapping(m);
+			RegisterUpdateMapping(m);
+			RegisterUserAndContactDataMapping(m);
+			RegisterEnsureForIHaveDynamicPropertiesClasses(m);
+				});
 		}
 
-		private static void RegisterCloneMappings()
+		private static void RegisterCloneMappings(IMapperConfigurationExpression cfg)
 		{
 			// Transform Clone from one type into the same type
-			Mapper.CreateMap<MultilanguageString, MultilanguageString>();
-			Mapper.CreateMap<UniversalApproval, UniversalApproval>();            
-			Mapper.CreateMap<DeviceClass, DeviceClass>();
-			Mapper.CreateMap<DevicePropertyDefinition, DevicePropertyDefinition>();
-			Mapper.CreateMap<DeviceList, DeviceList>();
-			Mapper.CreateMap<ComposedDevice, ComposedDevice>();
-			Mapper.CreateMap<DeviceType, DeviceType>();
-			Mapper.CreateMap<Manufacturer, Manufacturer>();
-			Mapper.CreateMap<ManufacturerPropertyDefinition, ManufacturerPropertyDefinition>();
-			Mapper.CreateMap<CompanyData, CompanyData>();
-			Mapper.CreateMap<LogbookEntry, LogbookEntry>();
-			Mapper.CreateMap<MultilanguageString, MultilanguageString>();
-			Mapper.CreateMap<Node, Node>();
-			Mapper.CreateMap<NodeNodeLink, NodeNodeLink>();
-			Mapper.CreateMap<Token, Token>();
-			Mapper.CreateMap<PartsList, PartsList>();
-			Mapper.CreateMap<PartsListItem, PartsListItem>();
-			Mapper.CreateMap<DeviceComparableGroup, DeviceComparableGroup>();
-			Mapper.CreateMap<Task, Task>();
-			Mapper.CreateMap<RequestDeviceTask, RequestDeviceTask>();
-			Mapper.CreateMap<QSCheckTask, QSCheckTask>();
-			Mapper.CreateMap<RequestManufacturerTask, RequestManufacturerTask>();
-			Mapper.CreateMap<DeviceTask, DeviceTask>();
-			Mapper.CreateMap<InquiryTask, InquiryTask>();
-			Mapper.CreateMap<RelatedInquiryTask, RelatedInquiryTask>();
-			Mapper.CreateMap<TokenTask, TokenTask>();
-			Mapper.CreateMap<PartsListNotificationTask, PartsListNotificationTask>();
-			Mapper.CreateMap<AddDeviceToMflTask, AddDeviceToMflTask>();
-			Mapper.CreateMap<AddDeviceToProjectTask, AddDeviceToProjectTask>();
-			Mapper.CreateMap<RequestNodePermissionTask, RequestNodePermissionTask>();
-			Mapper.CreateMap<CatalogArticle, CatalogArticle>();
-			Mapper.CreateMap<CatalogArticlePropertyDefinition, CatalogArticlePropertyDefinition>()
+			cfg.CreateMap<MultilanguageString, MultilanguageString>();
+			cfg.CreateMap<UniversalApproval, UniversalApproval>();            
+			cfg.CreateMap<DeviceClass, DeviceClass>();
+			cfg.CreateMap<DevicePropertyDefinition, DevicePropertyDefinition>();
+			cfg.CreateMap<DeviceList, DeviceList>();
+			cfg.CreateMap<ComposedDevice, ComposedDevice>();
+			cfg.CreateMap<DeviceType, DeviceType>();
+			cfg.CreateMap<Manufacturer, Manufacturer>();
+			cfg.CreateMap<ManufacturerPropertyDefinition, ManufacturerPropertyDefinition>();
+			cfg.CreateMap<CompanyData, CompanyData>();
+			cfg.CreateMap<LogbookEntry, LogbookEntry>();
+			cfg.CreateMap<MultilanguageString, MultilanguageString>();
+			cfg.CreateMap<Node, Node>();
+			cfg.CreateMap<NodeNodeLink, NodeNodeLink>();
+			cfg.CreateMap<Token, Token>();
+			cfg.CreateMap<PartsList, PartsList>();
+			cfg.CreateMap<PartsListItem, PartsListItem>();
+			cfg.CreateMap<DeviceComparableGroup, DeviceComparableGroup>();
+			cfg.CreateMap<Task, Task>();
+			cfg.CreateMap<RequestDeviceTask, RequestDeviceTask>();
+			cfg.CreateMap<QSCheckTask, QSCheckTask>();
+			cfg.CreateMap<RequestManufacturerTask, RequestManufacturerTask>();
+			cfg.CreateMap<DeviceTask, DeviceTask>();
+			cfg.CreateMap<InquiryTask, InquiryTask>();
+			cfg.CreateMap<RelatedInquiryTask, RelatedInquiryTask>();
+			cfg.CreateMap<TokenTask, TokenTask>();
+			cfg.CreateMap<PartsListNotificationTask, PartsListNotificationTask>();
+			cfg.CreateMap<AddDeviceToMflTask, AddDeviceToMflTask>();
+			cfg.CreateMap<AddDeviceToProjectTask, AddDeviceToProjectTask>();
+			cfg.CreateMap<RequestNodePermissionTask, RequestNodePermissionTask>();
+			cfg.CreateMap<CatalogArticle, CatalogArticle>();
+			cfg.CreateMap<CatalogArticlePropertyDefinition, CatalogArticlePropertyDefinition>()
 				.Include<CatalogArticleNumberPropertyDefinition, CatalogArticleNumberPropertyDefinition>()
 				.Include<CatalogArticleStringPropertyDefinition, CatalogArticleStringPropertyDefinition>()
 				.Include<CatalogArticleVirtualPropertyDefinition, CatalogArticleVirtualPropertyDefinition>();
+			cfg.CreateMap<CatalogArticleNumberPropertyDefinition, CatalogArticleNumberPropertyDefinition>();
+			cfg.CreateMap<CatalogArticleStringPropertyDefinition, CatalogArticleStringPropertyDefinition>();
+			cfg.CreateMap<CatalogArticleVirtualPropertyDefinition, CatalogArticleVirtualPropertyDefinition>();
 		}
 
 		#region Register entity to dto mappings
 
-		private static void RegisterSearchMappings()
+		private static void RegisterSearchMappings(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<UniversalApprovalFilter, UniversalApprovalFilterDto>()
+			cfg.CreateMap<UniversalApprovalFilter, UniversalApprovalFilterDto>()
 				.AfterMap((s, t) => {
 					// Normally the independent manufacturer is set. In search mode we need to set it to null
 					if (s.ManufacturerIdPattern == DefaultManufacturers.Independent.Id) {
 						t.ManufacturerIdPattern = null;
 					}
 				});
-			Mapper.CreateMap<UniversalApprovalFilter, UniversalApprovalFilterDto>();
 
-			Mapper.CreateMap<UniversalApprovalTestData, UniversalApprovalTestDataDto>();
+			cfg.CreateMap<UniversalApprovalTestData, UniversalApprovalTestDataDto>();
 			
-			Mapper.CreateMap<UniversalApprovalFilterCheck, UniversalApprovalFilterCheckDto>()
+			cfg.CreateMap<UniversalApprovalFilterCheck, UniversalApprovalFilterCheckDto>()
 				.AfterMap((s, t) => {
 					t.Filter = Mapper.Map<UniversalApprovalFilter, UniversalApprovalFilterDto>(s.Filter);
 					t.TestData = Mapper.Map<UniversalApprovalTestData, UniversalApprovalTestDataDto>(s.TestData);
@@ -161,22 +145,22 @@ namespace Lanvolia.WcfClient.Business.Mapping {
 		// eigentliche Neuerzeugungs-Mappings werden in Anderen partial-Klassen ausgelagert
 
 		
-		private static void RegisterDeviceCacheMapping()
+		private static void RegisterDeviceCacheMapping(IMapperConfigurationExpression cfg)
 		{
-			Mapper.CreateMap<CacheResponseDto, CacheResponse>();
+			cfg.CreateMap<CacheResponseDto, CacheResponse>();
 		}
 
-		private static void RegisterCompanyMapping()
+		private static void RegisterCompanyMapping(IMapperConfigurationExpression cfg)
 		{
-			CreateMapAndReverseMap<Company, CompanyDto>();
+			CreateMapAndReverseMap<Company, CompanyDto>(cfg);
 		}
 
-		private static void RegisterEmailMapping()
+		private static void RegisterEmailMapping(IMapperConfigurationExpression cfg)
 		{
-			CreateMapAndReverseMap<SendMailRequest, SendMailRequestDto>();
+			CreateMapAndReverseMap<SendMailRequest, SendMailRequestDto>(cfg);
 		}
 
-		private static void RegisterCurrentUserConfigDataMapping()
+		private static void RegisterCurrentUserConfigDataMapping(IMapperConfigurationExpression cfg)
 		{
 		}
 
@@ -185,9 +169,9 @@ namespace Lanvolia.WcfClient.Business.Mapping {
 
 		#region Cad
 
-		private static void RegisterCadDeviceMapping()
+		private static void RegisterCadDeviceMapping(IMapperConfigurationExpression cfg)
 		{
-			CreateMapAndReverseMap<CadDeviceDto, CadDevice>();
+			CreateMapAndReverseMap<CadDeviceDto, CadDevice>(cfg);
 		}
 
 

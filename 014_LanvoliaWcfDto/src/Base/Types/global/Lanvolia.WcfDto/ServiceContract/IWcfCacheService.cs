@@ -1,8 +1,10 @@
 namespace Lanvolia.WcfDto.ServiceContract
 {
+    using System.Collections.Generic;
     using System.ServiceModel;
 
     using Lanvolia.WcfDto.Attributes;
+    using Lanvolia.WcfDto.Dtos;
     using Lanvolia.WcfDto.Dtos.Response;
 
     /// <summary>
@@ -25,6 +27,18 @@ namespace Lanvolia.WcfDto.ServiceContract
         /// </returns>
         [OperationContract]
         CacheResponseDto GetDevicesForCache(long? cacheId);
+
+        /// <summary>
+        /// Gets the manufacturers for cache.
+        /// </summary>
+        /// <param name="cacheId">
+        /// The cache id (null: all manufacturers).
+        /// </param>
+        /// <returns>
+        /// The manufacturers.
+        /// </returns>
+        [OperationContract]
+        IList<ManufacturerDto> GetManufacturersForCache(long? cacheId);
 
         #endregion
     }

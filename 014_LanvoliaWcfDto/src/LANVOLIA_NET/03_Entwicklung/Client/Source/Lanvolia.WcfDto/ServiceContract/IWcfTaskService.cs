@@ -484,6 +484,13 @@ namespace Lanvolia.WcfDto.ServiceContract
 		void CancelMultipleQsTasks( IList<UpdateTaskRequestDto> updateTaskRequestDtos );
 
 		/// <summary>
+		/// Mehrere QsTasks abschliessen (erledigt schliessen)
+		/// </summary>
+		/// <param name="updateTaskRequestDtos"></param>
+		[OperationContract]
+		void CloseMultipleQsTasks( IList<UpdateTaskRequestDto> updateTaskRequestDtos );
+
+		/// <summary>
 		/// Mehrere QsTasks um Empfänger erweitern
 		/// </summary>
 		/// <param name="updateTaskRequestDtos"></param>

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Lanvolia.WcfClient.Common.Entities.Jobs.Parameters
+{
+    public class MflAndSpecialApprovalsReportJobParameters : JobParameters
+    {
+        public IList<int> ManufacturerIds { get; set; }
+        public DateTime From { get; set; }
+        public DateTime To { get; set; }
+        public int OnlyBeneathNodeId { get; set; }
+    }
+}

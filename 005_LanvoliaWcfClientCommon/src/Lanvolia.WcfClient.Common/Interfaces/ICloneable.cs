@@ -1,0 +1,7 @@
+namespace Lanvolia.WcfClient.Common.Interfaces
+{
+    public interface ICloneable<T>
+    {
+        T GetClone();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvolia.WcfClient.Common.Interfaces
+{
+    /// <summary>
+    /// Marks a task whose device status matters for the task (the add-device tasks).
+    /// </summary>
+    public interface IHaveDeviceStatusForTasks
+    {
+    }
+}
