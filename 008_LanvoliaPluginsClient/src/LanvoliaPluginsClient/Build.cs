@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using Lanvolia.WcfClient.Plugins.Common;
 using Lanvolia.WcfClient.Plugins.Common.Interfaces;
+using ServiceConfiguration = Lanvolia.WcfClient.Plugins.Common.ServiceConfiguration;
 
 namespace Lanvolia.WcfClient.Plugins.Client
 {

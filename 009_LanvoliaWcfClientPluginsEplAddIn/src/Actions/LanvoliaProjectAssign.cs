@@ -27,7 +27,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2.Actions
                     return true;
                 }
 
-                lanvoliaService.EnsureNodeExists(ignoreLocalNodeId: true);
+                lanvoliaService.EnsureNodeExists(onlyIfAssigned: true);
 
                 var oldNode = EplanHelper.GetCurrentLanvoliaNodeId();
 

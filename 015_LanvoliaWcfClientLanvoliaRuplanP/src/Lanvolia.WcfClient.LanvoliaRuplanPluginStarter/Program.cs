@@ -27,7 +27,7 @@ namespace Lanvolia.WcfClient.LanvoliaRuplanPluginStarter
                 Console.WriteLine("GetDirectoryName returned null");
                 return -3;
             }
-            var startPath = Path.Combine(dir, @"Plugins\Ruplan\Lanvolia.WcfClient.Plugins.Ruplan.exe");
+            var startPath = Path.Combine(dir, "Plugins", "Ruplan", "Lanvolia.WcfClient.Plugins.Ruplan.exe");
             if (!File.Exists(startPath))
             {
                 Console.WriteLine("PluginStartupPath '{0}' not found.", startPath);

@@ -16,7 +16,7 @@ namespace Lanvolia.WcfClient.Business.EntityTypeFormatter
         {
             var icon = "NodeType" + entity.NodeType;
 
-            if (entity.NodeType == NodeType.Node)
+            if (entity.NodeType == NodeType.Mfl)
             {
                 icon += "_" + entity.NodeStatus;
             }

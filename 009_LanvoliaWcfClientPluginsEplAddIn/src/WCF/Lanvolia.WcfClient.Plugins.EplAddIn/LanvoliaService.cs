@@ -6,6 +6,7 @@ using System.Windows;
 using Eplan.EplApi.Gui;
 using Lanvolia.Common.Extensions;
 using Lanvolia.WcfClient.Common.Exceptions;
+using Lanvolia.WcfClient.Plugins.Common;
 using Lanvolia.WcfClient.Plugins.Common.Interfaces;
 using Lanvolia.WcfClient.Plugins.Client;
 using Lanvolia.WcfClient.Plugins.Eplan2.Data;
@@ -250,7 +251,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
 		/// </summary>
 		/// <param name="onlyIfAssigned">if set to <c>true</c> [only if assigned].</param>
 		/// <returns></returns>
-		public bool EnsureNodeExists(bool onlyIfAssigned)
+		public bool EnsureNodeExists(bool onlyIfAssigned = false)
 		{
 			var nodeId = EplanHelper.GetCurrentLanvoliaNodeId();
 			if (!nodeId.HasValue)
@@ -378,7 +379,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
 		/// <param name="currentlySelected">The currently selected lanvolia devices - mark as "just selected" in the selection dialog</param>
 		/// <param name="nodeId">Node id to determine "active" properties</param>
 		/// <returns>A list of devices or null if canceled</returns>
-		public IList<ComposedDeviceDto> SelectDevices(IEnumerable<ComposedDeviceDto> currentlySelected, int? nodeId)
+		public IList<ComposedDeviceDto> SelectDevices(IEnumerable<ComposedDeviceDto> currentlySelected = null, int? nodeId = null)
 		{
 			return _pluginService.ShowLanvoliaDeviceSelection(currentlySelected, nodeId, true);
 		}

@@ -12,7 +12,7 @@ namespace Lanvolia.WcfClient.ProxyServer.Helper
         {
             get
             {
-                string programFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"EVLEVEL\LANVOLIA\");
+                string programFolderPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLEVEL", "LANVOLIA");
                 return Path.Combine(programFolderPath, "Proxy.config");
             }
         }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Lanvolia.WcfClient.Plugins.Common;
-using Lanvolia.WcfClient.Plugins.Common.Extensions;
 
 using Eplan.EplApi.ApplicationFramework;
 using Eplan.EplApi.Base;

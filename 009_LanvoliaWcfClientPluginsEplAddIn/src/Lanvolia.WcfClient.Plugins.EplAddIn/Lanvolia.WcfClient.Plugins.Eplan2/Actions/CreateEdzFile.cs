@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Lanvolia.WcfClient.Plugins.Common;
-using Lanvolia.WcfClient.Plugins.Common.Extensions;
 
 using Eplan.EplApi.HEServices;
 using Eplan.EplApi.Base;

@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Lanvolia.WcfClient.Plugins.Common.Extensions;
 
 using Eplan.EplApi.ApplicationFramework;
 using Lanvolia.WcfClient.Plugins.Eplan2.Data;

@@ -1096,7 +1096,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
             return manDesr.Properties.get_Property(LongManufacturerNamePropertyId).ToStringSafe();
         }
 
-        public static MDPart CreatePart(MDPartsDatabase database, LanvoliaDevice lanvoliaDevice, string partNumber, ArticlesCreationLog log)
+        public static MDPart CreatePart(MDPartsDatabase database, LanvoliaDevice lanvoliaDevice, string partNumber, ArticlesCreationLog log = null)
         {
             MDPart part;
             if (database.ExistsPart(partNumber))

@@ -77,7 +77,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2.Data
             var partsListItem = new PartsListItemDto
             {
                 IsNeutral = this.Attributes.GetIsManufactureNeutral(),
-                Neutralisation = this.Attributes.GetNeutralization(),
+                Neutralisation = (Lanvolia.WcfDto.Enums.CadDeviceNeutralisationEnum)this.Attributes.GetNeutralization(),
             };
 
             // Device id exists only for standard or optional mechanic/fluid/electric

@@ -1,5 +1,5 @@
 using Eplan.EplApi.DataModel;
-using Lanvolia.Common.Devices;
+using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Plugins.Common;
 using Lanvolia.WcfClient.Plugins.Eplan2.Data.Properties;
 using Lanvolia.WcfDto.Enums;
@@ -105,7 +105,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2.Data
 
                 case CadDeviceNeutralisation.OptionalFluid:
                 {
-                    neutralizedText = LanvoliaService.GetStatusText(DeviceStatusTextEnum.OptionalFluid);
+                    neutralizedText = LanvoliaService.GetStatusText(DeviceStatusTextEnum.OptionalFluidic);
                     break;
                 }
 

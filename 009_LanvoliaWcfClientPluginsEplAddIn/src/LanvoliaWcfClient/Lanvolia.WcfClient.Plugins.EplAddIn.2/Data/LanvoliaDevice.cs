@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Enums;
 using Lanvolia.WcfClient.Plugins.Eplan2.Data.Properties;
-using Lanvolia.Common.Devices;
 using System.Linq;
 using System.Reflection;
 using Lanvolia.WcfClient.Plugins.Common;

@@ -192,7 +192,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2.Dialogs
 					.Where(y => y.ManufacturerName == x.Manufacturer && y.ArticleNumber == x.OrderNumber &&
 											y.ArticleType == x.TypeNumber)
 					.ToList();
-				var info = candidates.FirstOrDefault(y => y.ComposedDevice.Device.DeviceStatus != DeviceStatusEnum.Obsolete) ?? candidates.FirstOrDefault();
+				var info = candidates.FirstOrDefault(y => y.ComposedDevice.Device.DeviceStatus != DeviceStatusEnum.Locked) ?? candidates.FirstOrDefault();
 				if (info == null)
 					return;
 

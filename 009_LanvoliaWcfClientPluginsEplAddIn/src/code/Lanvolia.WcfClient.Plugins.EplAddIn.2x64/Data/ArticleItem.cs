@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Eplan.EplApi.DataModel;
-using Eplan.EplApi.DataModel.Graphics;
-using Lanvolia.WcfClient.Plugins.Common.Config;
 using Lanvolia.WcfClient.Plugins.Eplan2.Properties;
 using Lanvolia.WcfDto.Dtos;
 using Evlevel.Common.Extensions;

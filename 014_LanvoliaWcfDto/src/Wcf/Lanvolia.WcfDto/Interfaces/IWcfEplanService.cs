@@ -2,7 +2,6 @@ using Lanvolia.WcfDto.Attributes;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Dtos.Response;
-using Lanvolia.WcfDto.Enums;
 using System.Collections.Generic;
 using System.ServiceModel;
 
@@ -56,12 +55,5 @@ namespace Lanvolia.WcfDto.ServiceContract
 
 		[OperationContract]
 		bool NodeExistsForCad(int nodeId);
-
-		/// <summary>
-		/// Used for EPLAN - Search.
-		/// Gets the display text of every device status, in the language of the logged on user.
-		/// </summary>
-		[OperationContract]
-		IDictionary<DeviceStatusTextEnum, string> GetDeviceStatusTexts();
 	}
 }

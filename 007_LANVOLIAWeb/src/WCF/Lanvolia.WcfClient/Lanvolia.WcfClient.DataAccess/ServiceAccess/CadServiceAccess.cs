@@ -12,11 +12,13 @@ namespace Lanvolia.WcfClient.DataAccess.ServiceAccess
     {
         private readonly IWcfEplanService _eplanService;
         private readonly IWcfRuplanService _ruplanService;
+        private readonly IWcfLanguageService _languageService;
 
-        public CadServiceAccess(IWcfEplanService eplanService, IWcfRuplanService ruplanService)
+        public CadServiceAccess(IWcfEplanService eplanService, IWcfRuplanService ruplanService, IWcfLanguageService languageService)
         {
             _eplanService = eplanService;
             _ruplanService = ruplanService;
+            _languageService = languageService;
         }
 
         public void CreateEplanPartsListImportJob(CreateEplanPartsListRequestDto request)
@@ -41,7 +43,7 @@ namespace Lanvolia.WcfClient.DataAccess.ServiceAccess
 
         public IDictionary<DeviceStatusTextEnum, string> GetDeviceStatusTexts()
         {
-            return _eplanService.GetDeviceStatusTexts();
+            return _languageService.GetDeviceStatusTexts();
         }
 
         public CadSearchDeviceResponseDto SearchDevices(CadSearchDeviceRequestDto request)

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows;
 using System.Xml;
 using Eplan.EplApi.Base;
-using Lanvolia.WcfClient.Plugins.Common.Config;
 using Lanvolia.WcfClient.Plugins.Eplan2.EplAddin;
 using Lanvolia.WcfClient.Plugins.Eplan2.LocalConfig;
 using Lanvolia.WcfClient.Plugins.Eplan2.Properties;
