@@ -6,7 +6,6 @@ using Lanvolia.WcfClient.Presenter.Interfaces.General;
 using Lanvolia.WcfClient.ProxyServer.Interfaces;
 using Microsoft.Practices.Prism.Events;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
-using Lanvolia.WcfClient.Presenter.Resources.Texts;
 
 namespace Lanvolia.WcfClient.Presenter.Login
 {

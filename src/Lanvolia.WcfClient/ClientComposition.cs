@@ -15,6 +15,10 @@ using Lanvolia.WcfClient.Common.Services;
 using Lanvolia.WcfClient.Configuration;
 using Lanvolia.WcfClient.Core;
 using Lanvolia.WcfClient.DataAccess;
+using Lanvolia.WcfClient.Plugins.Service;
+using Lanvolia.WcfClient.Presenter;
+using Lanvolia.WcfClient.ProxyServer;
+using Lanvolia.WcfClient.ProxyServer.Interfaces;
 
 namespace Lanvolia.WcfClient
 {
@@ -38,9 +42,14 @@ namespace Lanvolia.WcfClient
             builder.RegisterModule<BusinessModule>();
             builder.RegisterModule<CommonModule>();
             builder.RegisterModule<ValidationModule>();
+            builder.RegisterModule<PresenterModule>();
+            builder.RegisterModule<ProxyModule>();
+            builder.RegisterModule<ServiceModule>();
 
             builder.RegisterType<PathBuilder>().As<IPathBuilder>().SingleInstance();
             builder.RegisterType<FileScanner>().As<IFileScanner>().SingleInstance();
+            builder.RegisterType<FileReader>().As<IFileReader>().SingleInstance();
+            builder.RegisterType<FileWriter>().As<IFileWriter>().SingleInstance();
             builder.RegisterType<Md5Hasher>().As<IMd5Hasher>().SingleInstance();
             builder.RegisterType<PermissionResolver>().As<IPermissionResolver>().SingleInstance();
             builder.RegisterType<Serialize>().As<ISerialize>().SingleInstance();
@@ -49,6 +58,7 @@ namespace Lanvolia.WcfClient
             builder.Register(c => UserSettings.Load(userSettingsFile)).As<IUserSettings>().SingleInstance();
             builder.RegisterType<SessionManager>().As<ISessionManager>().SingleInstance();
             builder.RegisterType<ApplicationContextProvider>().As<IApplicationContextProvider>().SingleInstance();
+            builder.RegisterType<ApplicationLifetimeContext>().As<IApplicationLifetimeContext>().SingleInstance();
 
             return builder.Build();
         }
@@ -61,6 +71,7 @@ namespace Lanvolia.WcfClient
             var settings = container.Resolve<IUserSettings>();
             var applicationContextProvider = container.Resolve<IApplicationContextProvider>();
             var session = applicationContextProvider.SessionManager.GetFirstSession() ?? applicationContextProvider.SessionManager.CreateNew();
+            container.Resolve<IProxyServerHelper>().InitializeProxy(container.Resolve<IProxyConfigLoader>().LoadOrCreateNew());
 
             container.Resolve<ILoginService>().Login(
                 settings.Username,

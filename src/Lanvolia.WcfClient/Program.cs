@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Threading;
 using Autofac;
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Plugins.Service.Interfaces;
 
 namespace Lanvolia.WcfClient
 {
@@ -13,7 +15,7 @@ namespace Lanvolia.WcfClient
     {
         public static int Main(string[] args)
         {
-            var settingsFile = args.FirstOrDefault(a => !a.StartsWith("/")) ?? ClientComposition.DefaultUserSettingsFile;
+            var settingsFile = args.FirstOrDefault(a => !string.Equals(a, "/hideUI", StringComparison.OrdinalIgnoreCase)) ?? ClientComposition.DefaultUserSettingsFile;
             Console.WriteLine("Lanvolia client: reading the user's settings from " + settingsFile);
 
             using (var container = ClientComposition.Build(settingsFile))
@@ -29,14 +31,17 @@ namespace Lanvolia.WcfClient
                     return 1;
                 }
 
-                Console.WriteLine("Signed in; running without a shell (/hideUI) until stopped (Ctrl+C)");
-                var stopped = new ManualResetEvent(false);
+                Console.WriteLine("Signed in as " + container.Resolve<IApplicationContextProvider>().User.LoggedInUser.UserName + "; starting the plugin service");
+                container.Resolve<IPluginServiceRunner>().Run();
+
+                Console.WriteLine("Running without a shell (/hideUI) until stopped (Ctrl+C)");
+                var lifetime = (ApplicationLifetimeContext)container.Resolve<IApplicationLifetimeContext>();
                 Console.CancelKeyPress += (sender, e) =>
                 {
                     e.Cancel = true;
-                    stopped.Set();
+                    lifetime.QuitApplication();
                 };
-                stopped.WaitOne();
+                lifetime.QuitRequested.WaitOne();
                 Console.WriteLine("Stopping");
             }
 

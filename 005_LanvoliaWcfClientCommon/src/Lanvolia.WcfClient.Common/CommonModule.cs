@@ -22,6 +22,7 @@ namespace Lanvolia.WcfClient.Common
 			builder.RegisterType<NetFrameworkVersionsReader>().As<INetFrameworkVersionsReader>().SingleInstance();
 			builder.RegisterType<CheckIfFullNetFrameworkIs>().As<ICheckIfFullNetFrameworkIs>().SingleInstance();
 			builder.RegisterType<GlobalEntityTypeFormatter>().As<IGlobalEntityTypeFormatter>().SingleInstance();
+			builder.RegisterType<ReadDisplayLayout>().As<IReadDisplayLayout>().SingleInstance();
 			builder.RegisterType<Open>().As<IOpen>();
 		}
 	}

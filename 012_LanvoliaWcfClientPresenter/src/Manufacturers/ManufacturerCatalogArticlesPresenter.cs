@@ -70,12 +70,12 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             get
             {
                 if (View.SelectedDeviceClass == null || _selectedManufacturer == null) return false;
-                return _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.UpdateDeviceClass);
+                return _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDeviceClasses);
             }
         }
 
         private bool AllowedToAddDevices => _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.AddDevice);
-        private bool AllowedToRequestNewDevice => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CreateNewRequestNewDeviceTask);
+        private bool AllowedToRequestNewDevice => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.RequestDeviceTask);
         private bool AllowedToCreateDeviceFromCatalogArticle => _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.AddDevice);
 
         #region Interface implementation
@@ -129,7 +129,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.CatalogArticleDetail,
+                ShellName = ShellCreatorNames.CatalogArticleDetails,
                 Parameter = CreateCatalogArticleDetailParameterToEditCatalogArticle(CreateNewCatalogArticleFromSelection())
             });
         }
@@ -158,7 +158,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.CatalogArticleMassEdit,
+                    ShellName = ShellCreatorNames.MassEditCatalogArticles,
                     Parameter = parameter,
                 });
 
@@ -259,7 +259,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceDetailFromCatalogArticle,
+                ShellName = ShellCreatorNames.DeviceDetailShell,
                 Parameter = new DeviceDetailFromCatalogArticleParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -294,7 +294,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.CatalogArticleRequestNewDevice,
+                    ShellName = ShellCreatorNames.TaskRequestNewDevice,
                     Parameter = CreateRequestNewDeviceParameter(),
                 });
         }
@@ -305,7 +305,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
             if (string.IsNullOrEmpty(fileName)) return;
 
-            var result = _manufacturerCatalogService.CreateBrileVioInDesignExportFor(_selectedManufacturer.Id.Value);
+            var result = _manufacturerCatalogService.CreatePrintoLuxInDesignExportFor(_selectedManufacturer.Id.Value);
             _fileWriter.SaveBinaryFile(fileName, result);
         }
 
@@ -359,7 +359,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ManufacturerCatalogArticleImport);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.CatalogArticleExcelImportVersion1);
         }
 
         private TaskRequestNewDeviceParameter CreateRequestNewDeviceParameter()
@@ -548,7 +548,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             View.EnableReanalyzeCatalogArticlesButton(EditMode && AllowedToUpdateCatalogArticles);
             View.EnableImportCatalogArticlesButton(EditMode && AllowedToAddCatalogArticles);
 
-            View.ShowIndesignExportRibbonGroup(_selectedManufacturer.HasPermission(ManufacturerPermissionFunction.IndesignExport));
+            View.ShowIndesignExportRibbonGroup(_selectedManufacturer.HasPermission(ManufacturerPermissionFunction.AllowInDesignExport));
 
             View.EnableCreateDeviceFromCatalogArticleButton(EditMode && AllowedToAddDevices && View.IsExactlyOneCatalogArticleSelected && !View.SelectedCatalogArticle.DeviceId.HasValue);
             View.EnableAddCatalogArticleButton(EditMode && AllowedToAddCatalogArticles && View.IsExactlyOneDeviceClassSelected);

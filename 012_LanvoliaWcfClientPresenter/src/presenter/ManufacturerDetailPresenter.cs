@@ -50,7 +50,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 			        _allowEditManufacturerRanking = parameter.AllowEditManufacturerRanking;
 			        _allowEditManufacturerProprietaryData = parameter.AllowEditManufacturerProprietaryData;
 
-			        bool withContacts = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.MFR_ContactReadAllManufacturers);
+			        bool withContacts = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons);
 
 			        View.ResponsibleUsers = withContacts ? _permissionService.GetResponsibleUserForManufacturer(_originalManufacturer.Id.Value) : new List<User>();
 			    }
@@ -88,7 +88,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
 	    public bool AllowToReadContactData()
         {
-            return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.MFR_ContactReadAllManufacturers);
+            return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons);
         }
 
 	    public void CancelButtonClicked()

@@ -35,8 +35,8 @@ namespace Lanvolia.Tests.Business
             builder.RegisterModule<DataAccessModule>();
             builder.RegisterModule<CommonModule>();
             builder.RegisterModule<BusinessModule>();
-            // what the program's start supplies besides the modules: part 002's helpers, part 003's validators,
-            // the configuration, the user's settings and the application context
+            // what the program's start adds: the proxy and validation modules, part 002's helpers, the configuration,
+            // the user's settings and the application context of a signed-in user (the entity formatters read its data language)
             builder.RegisterModule<ProxyModule>();
             builder.RegisterModule<ValidationModule>();
             builder.RegisterTypes(typeof(PathBuilder), typeof(FileScanner), typeof(Md5Hasher), typeof(PermissionResolver), typeof(Serialize), typeof(Deserialize))
@@ -45,8 +45,6 @@ namespace Lanvolia.Tests.Business
             builder.RegisterInstance(new Fake<IUserSettings>().On("get_LastServer", a => "Test").On("get_CustomServers", a => new List<ServerSetting>()).Object);
             builder.RegisterInstance(new Fake<IApplicationContextProvider>()
                 .On("get_User", a => new CurrentUser { ConfigData = new UserSetting { Custom = new CustomUserSettings() } }).Object);
-            // nothing in the repository implements IReadDisplayLayout yet (asked of part 005)
-            builder.RegisterInstance(new Fake<IReadDisplayLayout>().On("ForThisPc", a => string.Empty).Object);
             using (var container = builder.Build())
             {
                 var failures = services

@@ -73,7 +73,7 @@ namespace Lanvolia.Tests.Business
             updater.Stop();
             Assert.True(cache.IsCacheInitialized);
             Assert.Equal(new long?[] { null, 1, 2 }, askedFrom);
-            Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Where(id => cache.TryGetComposedDevice(id) != null));
+            Assert.All(new[] { 1, 2, 3 }, id => Assert.NotNull(cache.TryGetComposedDevice(id)));
         }
     }
 }

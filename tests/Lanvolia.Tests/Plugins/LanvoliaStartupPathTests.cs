@@ -1,7 +1,13 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.ServiceModel;
+using Autofac;
+using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Plugins.Common;
+using Lanvolia.WcfClient.Plugins.Service;
+using Lanvolia.WcfClient.Plugins.Service.Interfaces;
 using Xunit;
 
 namespace Lanvolia.Tests.Plugins
@@ -78,6 +84,21 @@ namespace Lanvolia.Tests.Plugins
             File.Copy(Assembly.Load("Lanvolia.WcfClient.Plugins.Ruplan").Location, pluginPath);
 
             Assert.Equal(0, StartRuplanPlugin("no-such-parameter-file"));
+        }
+    
+        [Fact]
+        public void RunnerOpensThePluginServiceOnItsNamedPipeAndKeepsTheClientsPath()
+        {
+            using (var container = InProcessPluginService.Build(new Session()))
+            {
+                var runner = container.Resolve<IPluginServiceRunner>();
+                runner.Run();
+
+                var host = (ServiceHost)typeof(PluginServiceRunner).GetField("_service", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(runner);
+                Assert.Equal(CommunicationState.Opened, host.State);
+                Assert.Equal(new Uri(Lanvolia.WcfClient.Plugins.Common.ServiceConfiguration.EndPointAddress), host.Description.Endpoints.Single().Address.Uri);
+                Assert.Equal(InProcessPluginService.ClientPath, LanvoliaStartupPath.Get());
+            }
         }
     }
 }

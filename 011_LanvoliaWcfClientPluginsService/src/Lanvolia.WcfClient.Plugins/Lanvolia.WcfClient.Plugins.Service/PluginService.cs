@@ -17,7 +17,6 @@ using Lanvolia.WcfClient.Common.Events.Jobs;
 using Lanvolia.WcfClient.Common.Events.Nodes;
 using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Interfaces;
-using Lanvolia.WcfClient.Common.JsonRpc.Extensions;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.UI;
@@ -70,7 +69,7 @@ namespace Lanvolia.WcfClient.Plugins.Service
     public void CreateEplanPartsListImportJob(CreateEplanPartsListRequestDto request)
     {
       _cadService().CreateEplanPartsListImportJob(request);
-      _applicationContextProvider.SessionManager.GetFirstSession().EventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.EplanPartsList);
+      _applicationContextProvider.SessionManager.GetFirstSession().EventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.PartsListCadImport);
     }
 
     public IList<ComposedDeviceDto> GetComposedDevices(IList<int> deviceIds, int? oemId)
@@ -147,7 +146,7 @@ namespace Lanvolia.WcfClient.Plugins.Service
 
     public NodeDto GetNode(int nodeId)
     {
-      return _cadService().GetNode(nodeId);
+      return _cadService().GetNode(nodeId, null);
     }
 
     public IList<LanguageDto> GetLanguages()
@@ -188,10 +187,10 @@ namespace Lanvolia.WcfClient.Plugins.Service
           new CreateShellRequest
           {
             SessionId = session.SessionId,
-            ShellName = ShellCreatorNames.SelectCadDevicesShell,
+            ShellName = ShellCreatorNames.SelectCadDevices,
             Parameter = new SelectCadDevicesParameter
             {
-              GridSelectionMode = multiSelectionAllowed ? GridSelectionMode.Multi : GridSelectionMode.Simple,
+              GridSelectionMode = multiSelectionAllowed ? GridSelectionMode.MultiSelectionMode : GridSelectionMode.SingleSelectionMode,
               NodeId = nodeId,
               Mode = SelectCadDevicesShellMode.LanvoliaDevices,
               SelectedDevices = selectedDevicesCadEntity,
@@ -272,7 +271,7 @@ namespace Lanvolia.WcfClient.Plugins.Service
       var request = new CreateShellRequest
       {
         SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-        ShellName = ShellCreatorNames.SelectCadDeviceShell,
+        ShellName = ShellCreatorNames.SelectCadDevice,
         Parameter = parameter,
       };
 

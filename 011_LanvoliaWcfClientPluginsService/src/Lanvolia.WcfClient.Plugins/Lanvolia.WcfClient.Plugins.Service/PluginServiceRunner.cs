@@ -3,6 +3,7 @@ using System.ServiceModel;
 using Lanvolia.Common.Interfaces;
 using Lanvolia.WcfClient.Plugins.Common;
 using Lanvolia.WcfClient.Plugins.Common.Interfaces;
+using ServiceConfiguration = Lanvolia.WcfClient.Plugins.Common.ServiceConfiguration;
 using Lanvolia.WcfClient.Plugins.Service.Interfaces;
 
 // ReSharper disable ExceptionNotDocumented

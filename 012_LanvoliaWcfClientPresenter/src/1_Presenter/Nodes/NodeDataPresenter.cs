@@ -59,7 +59,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
         {
             get
             {
-                return (_currentNode != null) && (_currentNode.HasPermission(NodePermissionFunction.UpdateNodePrimaryData));
+                return (_currentNode != null) && (_currentNode.HasPermission(NodePermissionFunction.UpdateNode));
             }
         }
 
@@ -72,12 +72,12 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.Localize,
+                ShellName = ShellCreatorNames.LocalizeShell,
                 Parameter = new LocalizeParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
                     Title = StringResources.LID_StructureNodeLongtext,
-                    ReadOnly = !_currentNode.HasPermission(NodePermissionFunction.UpdateNodePrimaryData),
+                    ReadOnly = !_currentNode.HasPermission(NodePermissionFunction.UpdateNode),
                     EditMode = EditMode,
                     MultiLanguageString = _currentNode.Description
                 }
@@ -93,12 +93,12 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.Localize,
+                ShellName = ShellCreatorNames.LocalizeShell,
                 Parameter = new LocalizeParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
                     Title = StringResources.LID_StructureNodeName,
-                    ReadOnly = !_currentNode.HasPermission(NodePermissionFunction.UpdateNodePrimaryData),
+                    ReadOnly = !_currentNode.HasPermission(NodePermissionFunction.UpdateNode),
                     EditMode = EditMode,
                     MultiLanguageString = _currentNode.NodeName
                 }
@@ -216,7 +216,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private void ConfigDataChanged(ConfigDataKeys key)
         {
-            if (key == ConfigDataKeys.CustomSettings)
+            if (key == ConfigDataKeys.All)
             {
                 var customSettings = _applicationContextProvider.User.ConfigData.Custom;
 
@@ -285,7 +285,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     View.Node = _currentNode;
                 }
 
-                if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadSupplierManager))
+                if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons))
                 {
                     await LoadOemAndSupplierNodeManagerAsync(_cancellationTokenSource.Token);
                 }
@@ -373,7 +373,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
             View.CheckRibbonButtonEditMode(isEditingAllowedForCurrentNode);
             View.EnableRibbonButtonEditMode(AllowedToUpdate);
-            View.SetVisiblityByNodeType(_currentNode?.NodeType ?? NodeType.None);
+            View.SetVisiblityByNodeType(_currentNode?.NodeType ?? NodeType.Undefined);
 
             if (_currentNode != null)
             {
@@ -407,8 +407,8 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             View.ShowOemIsUnderContractProperty(HasPermissionForOemIsUnderContractProperty.Read(_applicationContextProvider, _currentNode));
             View.EnableOemIsUnderContractProperty(isEditingAllowedForCurrentNode && HasPermissionForOemIsUnderContractProperty.Update(_applicationContextProvider, _currentNode));
 
-            View.ShowEquipmentNumber(_currentNode?.NodeType == NodeType.ProjectMfl
-                                    || _currentNode?.NodeType == NodeType.ProjectStructureItem);
+            View.ShowEquipmentNumber(_currentNode?.NodeType == NodeType.Mfl
+                                    || _currentNode?.NodeType == NodeType.Project);
         }
     }
 }

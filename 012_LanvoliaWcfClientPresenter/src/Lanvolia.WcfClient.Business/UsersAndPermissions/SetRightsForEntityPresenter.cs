@@ -63,7 +63,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectUserView,
+                ShellName = ShellCreatorNames.SelectUserShell,
                 Parameter = CreateSelectUserParameter()
             });
 
@@ -99,14 +99,14 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void LoadDefaultPermissions(NodeType nodeType)
         {
             _currentNodeType = nodeType;
-            _currentEntityType = EntityType.TreeNode;
+            _currentEntityType = EntityType.Node;
             _targetDefaultUsers = new BindingList<User>(_logbookService.LoadDefaultPermissionsForNodeType(nodeType, out _targetPermissions));
             View.DestinationTreeUserList = _targetDefaultUsers;
         }
 
         public void LoadDefaultPermissionsForDevices()
         {
-            _currentEntityType = EntityType.ManagedDevice;
+            _currentEntityType = EntityType.Device;
             _targetDefaultUsers = new BindingList<User>(_logbookService.LoadDefaultPermissionsForDevice(out _targetPermissions));
             View.DestinationTreeUserList = _targetDefaultUsers;
         }
@@ -127,7 +127,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multiple,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.DestinationTreeUserList
             };
         }
@@ -140,7 +140,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
                 {
                     if (usr.Id != null)
                     {
-                        _targetPermissions.Add(_currentEntityType == EntityType.ManagedDevice ? _logbookService.AddNewDefaultPermissionForDevices(usr.Id.Value) : _logbookService.AddNewDefaultPermissionForNode((int)usr.Id, _currentNodeType));
+                        _targetPermissions.Add(_currentEntityType == EntityType.Device ? _logbookService.AddNewDefaultPermissionForDevices(usr.Id.Value) : _logbookService.AddNewDefaultPermissionForNode((int)usr.Id, _currentNodeType));
                         _targetDefaultUsers.Add(usr);
                     }
                 }

@@ -66,7 +66,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectUserView,
+                ShellName = ShellCreatorNames.SelectUserShell,
                 Parameter = CreateSelectUserParameter()
             });
 
@@ -97,7 +97,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multiple,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.DestinationTreeUserList
             };
         }

@@ -35,7 +35,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.General
         void RenameUserGroup();
         void SelectManufacturersForPermission(int manufacturerId);
         void SelectNodesForPermission(int nodeId);
-        void SelectUsersForPermission(int userId, Common.Interfaces.IBaseItem item);
+        void SelectUsersForPermission(int userId, WcfClient.Common.Interfaces.IBaseItem item);
         void ShowContactDataForUser(User user);
         void ShowPermissionsForManufacturerOrGroup();
         void ShowPermissionsForNodes();

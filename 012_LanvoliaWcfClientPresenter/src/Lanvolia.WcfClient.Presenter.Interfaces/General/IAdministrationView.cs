@@ -33,7 +33,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.General
         void RemoveUserOrGroupFromCurrentGroup(UserTreeNode selectedUser);
         void SelectManufacturerById(int manufacturerOrGroupId, System.Type myType);
         void SelectNodeById(int nodeId);
-        void SelectUserById(int userId, Common.Interfaces.IBaseItem item);
+        void SelectUserById(int userId, WcfClient.Common.Interfaces.IBaseItem item);
         void SetFilteredManufacturerTree(IEnumerable<ManufacturerTreeNode> filteredTree);
         void EnableManufacturerCopyButton(bool isEnabled);
         void EnableManufacturerCutButton(bool isEnabled);

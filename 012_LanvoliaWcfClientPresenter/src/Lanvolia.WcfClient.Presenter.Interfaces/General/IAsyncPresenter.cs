@@ -4,6 +4,6 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.General
 {
     public interface IAsyncPresenter<TView> : IBasePresenter<TView>
     {
-        Task OnViewLoaded();
+        System.Threading.Tasks.Task OnViewLoaded();
     }
 }

@@ -5,7 +5,6 @@ using Lanvolia.WcfClient.Common.Entities.Devices;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Events.Devices;
-using Lanvolia.WcfClient.Common.Events.Errors;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Devices;
@@ -13,8 +12,6 @@ using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Devices;
 using Microsoft.Practices.Prism.Events;
-using Lanvolia.WcfClient.Common.Resources;
-using Evlevel.Common.Mappers.AutoMapper;
 
 namespace Lanvolia.WcfClient.Presenter.Devices
 {
@@ -82,7 +79,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.NodeDetailViewShell,
+                ShellName = ShellCreatorNames.NodeDetail,
                 Parameter = parameter
             });
         }
@@ -92,7 +89,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PersonWithContactDataViewShell,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = new PersonWithContactDataParameter
                 {
                     CallingForm = View.ParentFormOrSelf,

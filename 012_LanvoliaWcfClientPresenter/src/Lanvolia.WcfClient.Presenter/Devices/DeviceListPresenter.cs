@@ -45,7 +45,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceListDetailView,
+                ShellName = ShellCreatorNames.DeviceListDetail,
                 Parameter = new DeviceListDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -76,12 +76,12 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public LevelIndicator GetLevelIndicator(DeviceList item)
         {
             if (item == null || _currentNode == null || !_currentNode.Id.HasValue)
-                return LevelIndicator.None;
+                return LevelIndicator.Undefined;
 
             if (_currentNode.Id.Value != item.NodeId)
-                return LevelIndicator.InheritFromParent;
+                return LevelIndicator.FromUpper;
 
-            return LevelIndicator.Self;
+            return LevelIndicator.Direct;
         }
 
         public override void OnViewLoaded()
@@ -122,7 +122,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceListDetailView,
+                ShellName = ShellCreatorNames.DeviceListDetail,
                 Parameter = deviceListDetailParameter
             });
         }
@@ -137,7 +137,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public void StartDragDropAction()
         {
             _dragDrop.IsAllowedToMove = false;
-            _dragDrop.Drag(GetDevicesForClipboard());
+            _dragDrop.Drag(GetDevicesForClipboard(), null);
         }
 
         public void SelectedDeviceChanged()
@@ -212,9 +212,9 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         private void UpdateViewButtons()
         {
-            var nodeActionAvailable = _currentNode.HasPermission(NodePermissionFunction.AddOrDeleteDeviceList)
-                || _currentNode.HasPermission(NodePermissionFunction.DeleteDeviceListOnSameLevel)
-                || _currentNode.HasPermission(NodePermissionFunction.UpdateDeviceListOnSameLevel);
+            var nodeActionAvailable = _currentNode.HasPermission(NodePermissionFunction.AddPartsList)
+                || _currentNode.HasPermission(NodePermissionFunction.DeletePartsList)
+                || _currentNode.HasPermission(NodePermissionFunction.UpdatePartsList);
 
             View.CheckRibbonButtonEditMode(EditMode && nodeActionAvailable);
             View.EnableRibbonButtonEditMode(nodeActionAvailable);
@@ -230,7 +230,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             {
                 if (_currentNode == null)
                     return false;
-                return _currentNode.HasPermission(NodePermissionFunction.AddOrDeleteDeviceList);
+                return _currentNode.HasPermission(NodePermissionFunction.AddPartsList);
             }
         }
 
@@ -238,9 +238,9 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         {
             get
             {
-                if (_currentNode == null || _selectedDeviceList == null || GetLevelIndicator(_selectedDeviceList) != LevelIndicator.Self)
+                if (_currentNode == null || _selectedDeviceList == null || GetLevelIndicator(_selectedDeviceList) != LevelIndicator.Direct)
                     return false;
-                return _currentNode.HasPermission(NodePermissionFunction.DeleteDeviceListOnSameLevel);
+                return _currentNode.HasPermission(NodePermissionFunction.DeletePartsList);
             }
         }
 
@@ -248,9 +248,9 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         {
             get
             {
-                if (_currentNode == null || _selectedDeviceList == null || GetLevelIndicator(_selectedDeviceList) == LevelIndicator.InheritFromParent)
+                if (_currentNode == null || _selectedDeviceList == null || GetLevelIndicator(_selectedDeviceList) == LevelIndicator.FromUpper)
                     return false;
-                return _currentNode.HasPermission(NodePermissionFunction.UpdateDeviceListOnSameLevel);
+                return _currentNode.HasPermission(NodePermissionFunction.UpdatePartsList);
             }
         }
 

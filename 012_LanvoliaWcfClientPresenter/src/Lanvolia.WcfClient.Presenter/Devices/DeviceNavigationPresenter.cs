@@ -94,7 +94,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DeviceDetailView,
+                    ShellName = ShellCreatorNames.DeviceDetailShell,
                     Parameter = new DeviceDetailParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -130,7 +130,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.NodeDetailView,
+                        ShellName = ShellCreatorNames.NodeDetail,
                         Parameter = nodeDetailParameter,
                     });
         }
@@ -141,7 +141,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.PartslistDetailView,
+                        ShellName = ShellCreatorNames.PartsListDetail,
                         Parameter = new PartsListDetailParameter
                                         {
                                             CallingForm = View.ParentFormOrSelf,

@@ -50,7 +50,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DeviceDetailView,
+                    ShellName = ShellCreatorNames.DeviceDetailShell,
                     Parameter = new DeviceDetailHistoryParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -72,7 +72,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.UniversalApprovalHistoryView,
+                    ShellName = ShellCreatorNames.DeviceOrUniversalApprovalHistoryShell,
                     Parameter = new UniversalApprovalHistoryParameter
                     {
                         CallingForm = View.ParentFormOrSelf,

@@ -280,7 +280,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         public bool UserHasDevicesCartLicence()
         {
-            return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.DevicesCart);
+            return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ModuleDevicesCart);
         }
 
         public bool DragSourceEqualsDropTarget()
@@ -339,7 +339,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             var content = _createXml.ForSavingDeviceCart(
                 customColumnNames,
                 composedDevices: View.ComposedDevices,
-                getCustomFieldValueFromComposedDevice: (device, columnName) =>
+                func: (device, columnName) =>
                     View.GetCustomFieldsValuesForColumnByDevice(device, columnName));
 
             _fileWriter.SaveTextFile(fileName, content);

@@ -64,8 +64,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = this.View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicesShell,
-                    Parameter = new MainShellParameter() { CallingForm = this.View.ParentFormOrSelf, OemId = this.CurrentOemId, RouteToView = new RouteToDevices() { SearchParameter = new SearchDevicesParameter() {SearchMode = SearchMode.All, CallingForm = this.View.ParentFormOrSelf} } }
+                    ShellName = ShellCreatorNames.MainShell,
+                    Parameter = new MainShellParameter() { CallingForm = this.View.ParentFormOrSelf, OemId = this.CurrentOemId, RouteToView = new RouteToDevices() { SearchParameter = new SearchDevicesParameter() {SearchMode = SearchMode.SearchAllDevices, CallingForm = this.View.ParentFormOrSelf} } }
                 });
             }
             else
@@ -105,7 +105,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = this.View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicesShell,
+                    ShellName = ShellCreatorNames.MainShell,
                     Parameter =
                         new MainShellParameter()
                         {
@@ -116,7 +116,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                                 {
                                     SearchParameter = new SearchDevicesParameter()
                                     {
-                                        SearchMode = SearchMode.ManufacturerId,
+                                        SearchMode = SearchMode.SearchByManufacturer,
                                         CallingForm = View.ParentFormOrSelf,
                                         ManufacturerId = manufacturer.Id.Value
                                     }
@@ -145,7 +145,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public void StartDragDropAction()
         {
             this._dragDrop.IsAllowedToMove = false;
-            this._dragDrop.Drag(this.GetDevicesForClipboard());
+            this._dragDrop.Drag(this.GetDevicesForClipboard(), null);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         /// </summary>
         public bool HasUserBetaFeaturePermissions()
         {
-            return this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CanUseBetaFeatures);
+            return this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EnableBetaFeatures);
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
             if (!showInNewWindow)
             {
-                if (deviceColumns.Count == 1 && deviceColumns.First() == DeviceColumn.ID)
+                if (deviceColumns.Count == 1 && deviceColumns.First() == DeviceColumn.LanvoliaId)
                 {
                     this.View.ComposedDevices = this._queryDevicesService.SearchForDevicesLanvoliaIDs(_applicationContextProvider.User.ConfigData.Custom.DataLanguage, text);
                 }
@@ -185,8 +185,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = this.View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicesShell,
-                    Parameter = new MainShellParameter() { CallingForm = this.View.ParentFormOrSelf, OemId = this.CurrentOemId, RouteToView = new RouteToDevices() { SearchParameter = new SearchDevicesParameter() { SearchMode = SearchMode.FreeTextSearch, CallingForm = View.ParentFormOrSelf, FreeTextSearchFilter = text, FreeTextSearchColumns = deviceColumns } } }
+                    ShellName = ShellCreatorNames.MainShell,
+                    Parameter = new MainShellParameter() { CallingForm = this.View.ParentFormOrSelf, OemId = this.CurrentOemId, RouteToView = new RouteToDevices() { SearchParameter = new SearchDevicesParameter() { SearchMode = SearchMode.SearchByText, CallingForm = View.ParentFormOrSelf, FreeTextSearchFilter = text, FreeTextSearchColumns = deviceColumns } } }
                 });
             }
         }
@@ -227,7 +227,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = this.View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicesShell,
+                    ShellName = ShellCreatorNames.MainShell,
                     Parameter =
                         new MainShellParameter()
                         {
@@ -238,7 +238,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                                 {
                                     SearchParameter = new SearchDevicesParameter()
                                     {
-                                        SearchMode = SearchMode.LanvoliaIds,
+                                        SearchMode = SearchMode.SearchByLanvoliaId,
                                         CallingForm = View.ParentFormOrSelf,
                                         LanvoliaIds = View.LanvoliaIdsToSearchFor
                                     }
@@ -261,7 +261,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             {
                 switch (viewParameter.SearchParameter.SearchMode)
                 {
-                    case SearchMode.ManufacturerId:
+                    case SearchMode.SearchByManufacturer:
                         this.View.SelectManufacturerById(viewParameter.SearchParameter.ManufacturerId);
                         this.SearchDevicesByManufacturer(
                             this.View.Manufacturers.Single(
@@ -269,18 +269,18 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                             showInNewWindow: false);
                         break;
 
-                    case SearchMode.LanvoliaIds:
+                    case SearchMode.SearchByLanvoliaId:
                         this.View.SetLanvoliaIdsToSearchFor(viewParameter.SearchParameter.LanvoliaIds);
                         this.SearchByLanvoliaId(viewParameter.SearchParameter.LanvoliaIds, showInNewWindow: false);
                         break;
 
-                    case SearchMode.FreeTextSearch:
+                    case SearchMode.SearchByText:
                         this.View.SetFreeTextSearchText(viewParameter.SearchParameter.FreeTextSearchFilter);
                         this.SearchByText(viewParameter.SearchParameter.FreeTextSearchFilter,
                             viewParameter.SearchParameter.FreeTextSearchColumns, showInNewWindow: false);
                         break;
 
-                    case SearchMode.All:
+                    case SearchMode.SearchAllDevices:
                         this.View.CheckAllManufacturersCheckBox();
                         this.ShowAllDevices(showInNewWindow: false);
                         break;
@@ -322,11 +322,11 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         {
             this.View.EnableEditModeButton(this._manufacturerService
                 .GetAllManufacturersFromCache()
-                .Any(m => m.HasPermission(ManufacturerPermissionFunction.CanEditAndSaveMultiValueDeviceProperties)) ||
+                .Any(m => m.HasPermission(ManufacturerPermissionFunction.UpdateDevice)) ||
                                            this._manufacturerService.GetAllManufacturersFromCache()
                 .Any(
                     m =>
-                    m.HasPermission(ManufacturerPermissionFunction.CanEditAndSaveSingleValueDeviceProperties)));
+                    m.HasPermission(ManufacturerPermissionFunction.UpdateDevice)));
         }
 
         private DevicesClipboard GetDevicesForClipboard()
@@ -344,7 +344,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             this.View.CheckRibbonButtonEditMode(this.EditMode);
             this.View.SetCopyDevicesButton(this.View.SelectedDevices != null && this.View.SelectedDevices.Count != 0);
 
-            var hasPermissions = this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CanUseBetaFeatures);
+            var hasPermissions = this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EnableBetaFeatures);
 
             this.View.SetGetAllDeviceDocuments(hasPermissions && this.View.SelectedDevices != null && this.View.SelectedDevices.Count > 0);
         }

@@ -14,13 +14,10 @@ using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Common.Interfaces;
-using Lanvolia.WcfClient.Presenter.Interfaces.Components;
 using Lanvolia.WcfClient.Presenter.Interfaces.Devices;
 using Lanvolia.WcfClient.Presenter.Interfaces.MassEdit;
 using Microsoft.Practices.Prism.Events;
 using Evlevel.Common.Extensions;
-using Evlevel.Common.Mappers.AutoMapper;
 
 namespace Lanvolia.WcfClient.Presenter.Devices
 {
@@ -55,48 +52,48 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         {
             if (View.CurrentCellHasStringValue)
             {
-                ShowMassEditShell(ShellCreatorNames.MassEditSetValueViewShell);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForStrings);
             }
 
             if (View.CurrentCellHasNumericValue)
             {
-                ShowMassEditShell(ShellCreatorNames.MassEditSetValueViewShell);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForStrings);
             } 
             else if (View.CurrentCellHasValueListValue)
             {
-                ShowMassEditShell(ShellCreatorNames.MassEditSetValueValueListViewShell);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForValueLists);
             }
             else if (View.CurrentCellHasDateValue)
             {
-                ShowMassEditShell(ShellCreatorNames.MassEditSetValueDateViewShell);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForDates);
             }
         }
 
         public void ShowMassEditSearchAndReplaceShell()
         {
-            ShowMassEditShell(ShellCreatorNames.MassEditSearchAndReplaceViewShell);
+            ShowMassEditShell(ShellCreatorNames.MassEditSearchAndReplaceValue);
         }
 
         
         public void ShowMassEditAddValueShell()
         {
-            ShowMassEditShell(ShellCreatorNames.MassEditAddValueViewShell);
+            ShowMassEditShell(ShellCreatorNames.MassEditAddValue);
         }
 
 
         public void ShowMassEditCleanupValuesShell()
         {
-            ShowMassEditShell(ShellCreatorNames.MassEditCleanupValuesViewShell);
+            ShowMassEditShell(ShellCreatorNames.MassEditCleanupValue);
         }
 
         public void ShowMassEditEditSpacingShell()
         {
-            ShowMassEditShell(ShellCreatorNames.MassEditEditSpacingViewShell);
+            ShowMassEditShell(ShellCreatorNames.MassEditEditSpacing);
         }
 
         public void ShowMassEditEditCaseShell()
         {
-            ShowMassEditShell(ShellCreatorNames.MassEditEditCaseViewShell);
+            ShowMassEditShell(ShellCreatorNames.MassEditEditCase);
         }
         
         public void EnableMassEditMode()
@@ -148,7 +145,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressViewShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,

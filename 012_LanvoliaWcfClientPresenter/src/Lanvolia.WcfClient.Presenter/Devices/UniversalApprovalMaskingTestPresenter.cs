@@ -43,15 +43,15 @@ namespace Lanvolia.WcfClient.Presenter.Devices
      
         private bool AllowedToUpdateCatalogArticles
         {
-            get { return View.SelectedManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateCatalogArticlesByManufacturerDataManagers); }
+            get { return View.SelectedManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateCatalogArticle); }
         }
 
         private bool AllowedToCreateDeviceFromCatalogArticle
         {
-            get { return View.SelectedManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.CreateDeviceFromCatalogArticleByDataManagers); }
+            get { return View.SelectedManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.AddDevice); }
         }
 
-        public void SelectedDeviceRowChanged(Common.Entities.Devices.Device device)
+        public void SelectedDeviceRowChanged(WcfClient.Common.Entities.Devices.Device device)
         {
             SetViewButtons();
             SessionEventAggregator.GetEvent<DeviceChangedEvent>().Publish(device);
@@ -127,7 +127,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.CatalogArticleDetailShell,
+                ShellName = ShellCreatorNames.CatalogArticleDetails,
                 Parameter = CreateCatalogArticleDetailParameterToEditCatalogArticle(View.SelectedCatalogArticle)
             });   
         }

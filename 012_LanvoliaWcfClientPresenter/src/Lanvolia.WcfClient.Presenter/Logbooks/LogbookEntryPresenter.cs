@@ -52,7 +52,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
         {
             View.LogbookEntry.CloneTo(_originalLogbookEntry);
 
-            _result.Value = ResultParameter.ResultEnum.Save;
+            _result.Value = ResultParameter.ResultEnum.Ok;
 
             View.Close();
         }

@@ -71,12 +71,12 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                         logbookEntries.ForEach(
                             e =>
                             {
-                                e.KindOfLogbookEntry = KindOfLogbookEntry.Node;
+                                e.KindOfLogbookEntry = KindOfLogbookEntry.NodeEntry;
                                 e.Node = (Node)logbookParameter.NodeOrDeviceItem;
                             }
                         );
 
-                        _initialKindOfLogbookEntry = KindOfLogbookEntry.Node;
+                        _initialKindOfLogbookEntry = KindOfLogbookEntry.NodeEntry;
                         _initialNode = node;
 
                         _hasInitialCreatePermission = PermissionHelper.Nodes.HasPermissionForNodeLogbook.CreateAndUpdate(node);
@@ -94,12 +94,12 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                         logbookEntries.ForEach(
                             e =>
                             {
-                                e.KindOfLogbookEntry = KindOfLogbookEntry.Device;
+                                e.KindOfLogbookEntry = KindOfLogbookEntry.DeviceEntry;
                                 e.Device = (Device)logbookParameter.NodeOrDeviceItem;
                             }
                         );
 
-                        _initialKindOfLogbookEntry = KindOfLogbookEntry.Device;
+                        _initialKindOfLogbookEntry = KindOfLogbookEntry.DeviceEntry;
                         _initialDevice = device;
 
                         _hasInitialCreatePermission = PermissionHelper.Devices.HasPermissionForDeviceLogbook.CreateAndUpdate(device);
@@ -141,20 +141,20 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                 }
             );
 
-            if (resultParameter.Value != ResultParameter.ResultEnum.Save)
+            if (resultParameter.Value != ResultParameter.ResultEnum.Ok)
             {
                 return;
             }
 
             if (_selectedLogbookEntryItem == null)
             {
-                logbookEntry = _initialKindOfLogbookEntry == KindOfLogbookEntry.Device
+                logbookEntry = _initialKindOfLogbookEntry == KindOfLogbookEntry.DeviceEntry
                     ? AddDeviceLogbookEntry(logbookEntry, _initialDevice)
                     : AddNodeLobgookEntry(logbookEntry, _initialNode);
             }
             else
             {
-                if (_selectedLogbookEntryItem.KindOfLogbookEntry == KindOfLogbookEntry.Device)
+                if (_selectedLogbookEntryItem.KindOfLogbookEntry == KindOfLogbookEntry.DeviceEntry)
                 {
                     logbookEntry = AddDeviceLogbookEntry(logbookEntry, _selectedLogbookEntryItem.Device);
                 }
@@ -192,7 +192,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                 }
             );
 
-            if (resultParameter.Value != ResultParameter.ResultEnum.Save)
+            if (resultParameter.Value != ResultParameter.ResultEnum.Ok)
             {
                 return;
             }
@@ -225,7 +225,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                 }
             );
 
-            if (resultParameter.Value != ResultParameter.ResultEnum.Save)
+            if (resultParameter.Value != ResultParameter.ResultEnum.Ok)
             {
                 return;
             }
@@ -286,7 +286,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
                 Parameter = new SetRightsForEntityShellParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
-                    NodeType = _initialNode?.NodeType ?? NodeType.Default
+                    NodeType = _initialNode?.NodeType ?? NodeType.Undefined
                 }
             });
         }
@@ -305,7 +305,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
             );
 
             logbookEntry.Node = node;
-            logbookEntry.KindOfLogbookEntry = KindOfLogbookEntry.Node;
+            logbookEntry.KindOfLogbookEntry = KindOfLogbookEntry.NodeEntry;
 
             return logbookEntry;
         }
@@ -318,7 +318,7 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
             );
 
             logbookEntry.Device = device;
-            logbookEntry.KindOfLogbookEntry = KindOfLogbookEntry.Device;
+            logbookEntry.KindOfLogbookEntry = KindOfLogbookEntry.DeviceEntry;
 
             return logbookEntry;
         }
@@ -350,11 +350,11 @@ namespace Lanvolia.WcfClient.Presenter.Logbooks
 
             var hasPermissionForSelectedLogbookEntryItem = false;
 
-            if (_selectedLogbookEntryItem?.KindOfLogbookEntry == KindOfLogbookEntry.Node)
+            if (_selectedLogbookEntryItem?.KindOfLogbookEntry == KindOfLogbookEntry.NodeEntry)
             {
                 hasPermissionForSelectedLogbookEntryItem = PermissionHelper.Nodes.HasPermissionForNodeLogbook.CreateAndUpdate(_selectedLogbookEntryItem.Node);
             }
-            else if (_selectedLogbookEntryItem?.KindOfLogbookEntry == KindOfLogbookEntry.Device)
+            else if (_selectedLogbookEntryItem?.KindOfLogbookEntry == KindOfLogbookEntry.DeviceEntry)
             {
                 hasPermissionForSelectedLogbookEntryItem = PermissionHelper.Devices.HasPermissionForDeviceLogbook.CreateAndUpdate(_selectedLogbookEntryItem.Device);
             }

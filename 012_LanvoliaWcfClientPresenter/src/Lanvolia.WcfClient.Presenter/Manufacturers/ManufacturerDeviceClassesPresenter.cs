@@ -34,7 +34,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         private bool AllowedToAddDeviceClasses
         {
-            get { return _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditDeviceClasses); }
+            get { return _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDeviceClasses); }
         }
 
         private bool AllowedToDeleteDeviceClasses
@@ -46,7 +46,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         {
             get
             {
-                return View.SelectedDeviceClass != null && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditDeviceClasses);
+                return View.SelectedDeviceClass != null && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDeviceClasses);
             }
         }
 

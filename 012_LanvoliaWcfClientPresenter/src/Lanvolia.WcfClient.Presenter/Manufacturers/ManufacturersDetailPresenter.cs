@@ -48,7 +48,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         {
             get
             {
-                return _currentManufacturer != null && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdministrateManufacturerPermissions);
+                return _currentManufacturer != null && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers);
             }
         }
 
@@ -70,7 +70,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             get
             {
                 return (_currentManufacturer != null) && (
-                    _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdministrateManufacturers) ||
+                    _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers) ||
                     _currentManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturer));
             }
         }
@@ -84,8 +84,8 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                     return false;
                 }
 
-                return _currentManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerCompanyData) ||
-                       _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdministrateManufacturerPermissions);
+                return _currentManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerProprietaryData) ||
+                       _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers);
             }
         }
 
@@ -98,11 +98,11 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.SelectUsers,
+                        ShellName = ShellCreatorNames.SelectUserShell,
                         Parameter = new SelectUserParameter
                         {
                             CallingForm = View.ParentFormOrSelf,
-                            GridSelectionMode = GridSelectionMode.Multi,
+                            GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                             UsersWhichAreAlreadySelected = View.ResponsibleUsers
                         }
                     });
@@ -173,8 +173,8 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 return;
             }
 
-            _permissionService.DeleteManufacturerPermission(manager.Id.GetValueOrDefault(), _currentManufacturer.Id.GetValueOrDefault(), ManufacturerPermissionFunction.ResponsibilityForStandardManufacturer);
-            _permissionService.DeleteManufacturerPermission(manager.Id.GetValueOrDefault(), _currentManufacturer.Id.GetValueOrDefault(), ManufacturerPermissionFunction.ResponsibilityForKeyAccountManufacturer);
+            _permissionService.DeleteManufacturerPermission(manager.Id.GetValueOrDefault(), _currentManufacturer.Id.GetValueOrDefault(), ManufacturerPermissionFunction.ManufacturerManagerForUndefinedAndLimited);
+            _permissionService.DeleteManufacturerPermission(manager.Id.GetValueOrDefault(), _currentManufacturer.Id.GetValueOrDefault(), ManufacturerPermissionFunction.ManufacturerManager);
             View.ResponsibleUsers.Remove(manager);
         }
 
@@ -236,7 +236,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             View.EnableRibbonButtonEditMode(allowed);
 
 
-            View.AllowReadContactPersons(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadResponsibleUsers));
+            View.AllowReadContactPersons(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons));
             View.EditPropertiesEnable(EditMode && AllowedToUpdate);
             View.EnableManufacturerCompanyData(EditMode && AllowedToEditManufacturerCompanyData);
             View.EnableVariantsButtons(EditMode && AllowedToEditVariants);
@@ -283,7 +283,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 return;
             }
 
-            var allowed = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadResponsibleUsers);
+            var allowed = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons);
 
             View.ResponsibleUsers = allowed
                 ? _permissionService.GetResponsibleUserForManufacturer(_currentManufacturer.Id.Value)
@@ -366,9 +366,9 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         private void UsersSelectedToAddAsManagers(List<User> users)
         {
-            var function = _currentManufacturer.ManufacturerRanking == ManufacturerRanking.Standard
-                ? ManufacturerPermissionFunction.ResponsibilityForStandardManufacturer
-                : ManufacturerPermissionFunction.ResponsibilityForKeyAccountManufacturer;
+            var function = _currentManufacturer.ManufacturerRanking == ManufacturerRanking.Limited
+                ? ManufacturerPermissionFunction.ManufacturerManagerForUndefinedAndLimited
+                : ManufacturerPermissionFunction.ManufacturerManager;
 
             foreach (User user in users)
             {

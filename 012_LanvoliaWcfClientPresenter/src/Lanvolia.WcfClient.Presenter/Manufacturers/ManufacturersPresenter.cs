@@ -80,7 +80,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var manufacturer = new Manufacturer
                                    {
                                        ManufacturerName = manufacturerName + " " + DateTime.Now.Ticks,
-                                       ManufacturerRanking = ManufacturerRanking.None
+                                       ManufacturerRanking = ManufacturerRanking.Undefined
                                    };
 
             var edmsCompanyContactData = new CompanyData();
@@ -91,7 +91,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                     {
                         SessionId = this.View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ManufacturerDetailView,
+                        ShellName = ShellCreatorNames.ManufacturerDetail,
                         Parameter = new ManufacturerDetailParameter
                                         {
                                             CallingForm = this.View.ParentFormOrSelf,
@@ -179,7 +179,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                     {
                         SessionId = this.View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellTaskRequestNewManufacturer,
+                        ShellName = ShellCreatorNames.TaskRequestNewManufacturer,
                         Parameter = new TaskRequestNewManufacturerParameter { CallingForm = this.View.ParentFormOrSelf }
                     });
         }
@@ -206,24 +206,24 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                     {
                         SessionId = this.View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ManufacturerDetailView,
+                        ShellName = ShellCreatorNames.ManufacturerDetail,
                         Parameter = new ManufacturerDetailParameter
                                         {
                                             CallingForm = this.View.ParentFormOrSelf,
                                             Manufacturer = manufacturer,
                                             CompanyData = edmsCompanyContactData,
                                             EditMode = this.EditMode,
-                                            AllowSwitchEditMode = manufacturer.IsAllowedToUpdateManufacturer(this.wl.User),
+                                            AllowSwitchEditMode = manufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User),
                                             AllowEditManufacturerData =
-                                                manufacturer.IsAllowedToUpdateManufacturer(this.wl.User) || this.wl.User.HasPermission(GlobalPermissionFunction.ManufacturerEditManufacturerData),
+                                                manufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User) || this.applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers),
                                             AllowEditManufacturerRanking = manufacturer.IsAllowedToEditManufacturerRanking(),
                                             AllowEditManufacturerProprietaryData =
-                                                manufacturer.IsAllowedToEditManufacturerProprietaryData() || this.wl.User.HasPermission(GlobalPermissionFunction.EditManufacturerProp),
+                                                manufacturer.IsAllowedToEditManufacturerProprietaryData() || this.applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers),
                                             Result = result
                                         }
                     });
 
-            if (!manufacturer.IsAllowedToUpdateManufacturer(this.wl.User))
+            if (!manufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User))
             {
                 return;
             }
@@ -240,19 +240,19 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         public void UpdateViewButtons()
         {
-            var isAllowedDataChange = this.wl.User.IsAllowedToAddManufacturer() || this._selectedManufacturer.IsAllowedToUpdateManufacturer(this.wl.User) || _selectedManufacturer.IsAllowedToEditManufacturerProprietaryData();
+            var isAllowedDataChange = this.applicationContextProvider.User.IsAllowedToAddManufacturer() || this._selectedManufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User) || _selectedManufacturer.IsAllowedToEditManufacturerProprietaryData();
 
             this.View.CheckRibbonButtonEditMode(this.EditMode & isAllowedDataChange);
             this.View.EnableRibbonButtonEditMode(isAllowedDataChange);
 
             this.View.EnableShowManufacturerDetailsButton(this.View.SelectedManufacturer != null);
 
-            this.View.EnableAddManufacturerButton((this.EditMode && this.wl.User.IsAllowedToAddManufacturer()));
+            this.View.EnableAddManufacturerButton((this.EditMode && this.applicationContextProvider.User.IsAllowedToAddManufacturer()));
             this.View.EnableDeleteManufacturerButton(
                 this.EditMode &&
-                this._selectedManufacturer.IsAllowedToDeleteManufacturer(this.wl.User));
+                this._selectedManufacturer.IsAllowedToDeleteManufacturer(this.applicationContextProvider.User));
 
-            this.View.EnableRequestNewManufacturerButton(this.wl.User.HasPermission(GlobalPermissionFunction.ShellTaskRequestNewManufacturer));
+            this.View.EnableRequestNewManufacturerButton(this.applicationContextProvider.User.HasPermission(GlobalPermissionFunction.RequestManufacturerTask));
         }
 
         public void SetContextualElement(Manufacturer contextualElement)
@@ -262,7 +262,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         public bool ExportManufacturers(string fileName)
         {
-            var stream = this._manufacturersService.DownloadManufacturersAsXml(this.wl.User.ConfigData.Custom.GuiLanguage);
+            var stream = this._manufacturersService.DownloadManufacturersAsXml(this.applicationContextProvider.User.ConfigData.Custom.GuiLanguage);
 
             var result = true;
 
@@ -310,9 +310,9 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         private void UpdateView()
         {
             this.View.IsManufacturerPropertiesTabEnabled = 
-                this.wl.User.ConfigData.Oem.HasPermission(NodePermissionFunction.UpdateManufacturerPropertiesEditableTab) && this.wl.User.ConfigData.Oem.NodeType == NodeType.Oem;
+                this.applicationContextProvider.User.ConfigData.Oem.HasPermission(NodePermissionFunction.UpdateManufacturerProperties) && this.applicationContextProvider.User.ConfigData.Oem.NodeType == NodeType.Oem;
 
-            this.View.SetVisibilityOfExportManufacturersButton(this.wl.User.HasPermission(GlobalPermissionFunction.EdmsManufacturerExport));
+            this.View.SetVisibilityOfExportManufacturersButton(this.applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ExportManufacturers));
         }
 
         private void SelectedOemChanged(int? obj)
@@ -347,7 +347,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 new CreateShellRequest
                 {
                     SessionId = this.View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ManufacturerDetailView,
+                    ShellName = ShellCreatorNames.ManufacturerDetail,
                     Parameter = new ManufacturerDetailParameter
                     {
                         CallingForm = this.View.ParentFormOrSelf,

@@ -10,15 +10,12 @@ using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Events.CatalogArticles;
 using Lanvolia.WcfClient.Common.Exceptions;
 using Lanvolia.WcfClient.Common.Interfaces;
-using Lanvolia.WcfClient.Common.JavaScriptServices;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.TypeDescriptors;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.MassEdit;
-using Lanvolia.WcfClient.Presenter.Interfaces.Properties;
-using ApplicationContextProvider = Lanvolia.WcfClient.Common.Services.ApplicationContextProvider;
 
 namespace Lanvolia.WcfClient.Presenter.MassEdit
 {
@@ -72,20 +69,20 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         public void ShowMassEditSetValueShell()
         {
             if (View.CurrentCellHasStringValue)
-                ShowMassEditShell(ShellCreatorNames.SetValueForStrings);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForStrings);
             if (View.CurrentCellHasNumericValue)
             {
-                ShowMassEditShell(ShellCreatorNames.SetValueForStrings);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForStrings);
                 return;
             }
             if (View.CurrentCellHasValueListValue)
             {
-                ShowMassEditShell(ShellCreatorNames.SetValueForValueLists);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForValueLists);
                 return;
             }
             if (View.CurrentCellHasDateValue)
             {
-                ShowMassEditShell(ShellCreatorNames.SetValueForDates);
+                ShowMassEditShell(ShellCreatorNames.MassEditSetValueForDates);
             }
         }
 
@@ -102,7 +99,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         /// </summary>
         public void ShowMassEditSearchAndReplaceShell()
         {
-            ShowMassEditShell(ShellCreatorNames.SearchAndReplaceValue);
+            ShowMassEditShell(ShellCreatorNames.MassEditSearchAndReplaceValue);
         }
 
         /// <summary>
@@ -110,7 +107,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         /// </summary>
         public void ShowMassEditAddValueShell()
         {
-            ShowMassEditShell(ShellCreatorNames.AddValue);
+            ShowMassEditShell(ShellCreatorNames.MassEditAddValue);
         }
 
         /// <summary>
@@ -118,7 +115,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         /// </summary>
         public void ShowMassEditCleanupValuesShell()
         {
-            ShowMassEditShell(ShellCreatorNames.CleanupValue);
+            ShowMassEditShell(ShellCreatorNames.MassEditCleanupValue);
         }
 
         /// <summary>
@@ -126,7 +123,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         /// </summary>
         public void ShowMassEditEditSpacingShell()
         {
-            ShowMassEditShell(ShellCreatorNames.EditSpacing);
+            ShowMassEditShell(ShellCreatorNames.MassEditEditSpacing);
         }
 
         /// <summary>
@@ -134,7 +131,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
         /// </summary>
         public void ShowMassEditEditCaseShell()
         {
-            ShowMassEditShell(ShellCreatorNames.EditCase);
+            ShowMassEditShell(ShellCreatorNames.MassEditEditCase);
         }
 
         /// <summary>
@@ -195,7 +192,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.GenericProgress,
+                        ShellName = ShellCreatorNames.GenericProgressView,
                         Parameter = new GenericProgressParameter
                         {
                             CallingForm = View.ParentFormOrSelf,

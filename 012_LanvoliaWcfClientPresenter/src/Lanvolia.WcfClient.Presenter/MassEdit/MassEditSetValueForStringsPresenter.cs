@@ -8,8 +8,6 @@ using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.MassEdit;
-using Lanvolia.WcfClient.Presenter.Interfaces.Properties;
-using Lanvolia.WcfClient.Presenter.MassEdit.MassEditValidationRules;
 using StringResources = Lanvolia.WcfClient.Presenter.Properties.StringResources;
 
 namespace Lanvolia.WcfClient.Presenter.MassEdit

@@ -8,7 +8,6 @@ using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.MassEdit;
 using Lanvolia.WcfClient.Common.Entities;
-using Lanvolia.WcfClient.Presenter.Interfaces.Properties;
 
 namespace Lanvolia.WcfClient.Presenter.MassEdit
 {

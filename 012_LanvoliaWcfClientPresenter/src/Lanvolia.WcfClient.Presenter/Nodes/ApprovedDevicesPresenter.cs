@@ -98,7 +98,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 }
 
                 // KMP alle Knotenbenutzer dürfen Geräte einer KMP joinen
-                if ((_currentNode.NodeType == NodeType.Kmp) && (_currentNode.NodeStatus == NodeStatus.Completed))
+                if ((_currentNode.NodeType == NodeType.MflPlant) && (_currentNode.NodeStatus == NodeStatus.Approved))
                 {
                     return false;
                 }
@@ -108,7 +108,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     return false;
                 }
 
-                return (_currentNode.HasPermission(NodePermissionFunction.AddDevicesToNode));
+                return (_currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink));
             }
         }
 
@@ -121,12 +121,12 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     return false;
                 }
 
-                if (_currentNode.NodeType == NodeType.Kmp && _currentNode.NodeStatus == NodeStatus.Completed)
+                if (_currentNode.NodeType == NodeType.MflPlant && _currentNode.NodeStatus == NodeStatus.Approved)
                 {
                     return false;
                 }
 
-                if (!_currentNode.HasPermission(NodePermissionFunction.RemoveDevicesFromNode))
+                if (!_currentNode.HasPermission(NodePermissionFunction.DeleteNodeDeviceLink))
                 {
                     return false;
                 }
@@ -163,17 +163,17 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectDeviceInformationDataSource,
+                ShellName = ShellCreatorNames.SelectDevice,
                 Parameter = new SelectDeviceParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
                     NotSelectableDevices = notSelectableDevices,
-                    GridSelectionMode = GridSelectionMode.MultiSelect,
+                    GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                     AllowedKindsOfDevice = GetAllowedKindOfDevicesForApproval(),
                     AllowedDeviceStatus = new List<DeviceStatus>
                     {
-                        DeviceStatus.Released,
-                        DeviceStatus.ReleasedWithOriginaldata
+                        DeviceStatus.Active,
+                        DeviceStatus.Active
                     }
                 }
             });
@@ -228,7 +228,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgress,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -265,27 +265,27 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             {
                 if (linkedToTheCurrentNodeAndSubNodes)
                 {
-                    return LevelIndicator.ProjectItemApprovedByTheProjectAndIndirect;
+                    return LevelIndicator.FromUpperAndDirect;
                 }
 
                 if (deviceLinkedToTheCurrentNode)
                 {
-                    return LevelIndicator.ProjectItemApprovedByTheProject;
+                    return LevelIndicator.FromUpper;
                 }
 
-                return LevelIndicator.ProjectItemApprovedIndirect;
+                return LevelIndicator.FromLower;
             }
 
             if (linkedToTheCurrentNodeAndSubNodes)
             {
-                return LevelIndicator.MflItemApprovedByTheMflAndIndirect;
+                return LevelIndicator.FromUpperAndDirect;
             }
             if (deviceLinkedToTheCurrentNode)
             {
-                return LevelIndicator.MflItemApprovedByTheMfl;
+                return LevelIndicator.FromUpper;
             }
 
-            return LevelIndicator.MflItemApprovedIndirect;
+            return LevelIndicator.FromLower;
         }
 
         public bool IsDeviceLinkedToNode(ComposedDevice device, Node node)
@@ -305,7 +305,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 return false;
             }
 
-            return device.NodeDeviceLinks.Any(link => link.LinkType == NodeDeviceLinkType.Mfl);
+            return device.NodeDeviceLinks.Any(link => link.LinkType == NodeDeviceLinkType.MflLink);
         }
 
         public bool IsDeviceSpecialApproved(ComposedDevice device)
@@ -315,7 +315,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 return false;
             }
 
-            return device.NodeDeviceLinks.Any(link => link.LinkType == NodeDeviceLinkType.Special);
+            return device.NodeDeviceLinks.Any(link => link.LinkType == NodeDeviceLinkType.SpecialApproved);
         }
 
         public override void OnViewLoaded()
@@ -365,7 +365,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.StructureNodeHistory,
+                ShellName = ShellCreatorNames.StructureNodeHistoryShell,
                 Parameter = new StructureNodeHistoryParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -440,7 +440,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
             if (devices != null)
             {
-                _devicesClipboard.Cut(devices, GetCutOrMoveAction(devices));
+                _devicesClipboard.Cut(devices, GetCutOrMoveAction(devices), null);
             }
         }
 
@@ -526,7 +526,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 isConcernedClipboardActionCut = false;
             }
 
-            if (EditMode && _currentNode.HasPermission(NodePermissionFunction.AddDevicesToNode))
+            if (EditMode && _currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink))
             {
                 if (clipboardContent.SourceNodeId != null &&
                     clipboardContent.SourceNodeType != null &&
@@ -564,7 +564,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     UniversalApproval = new UniversalApproval
                     {
                         ApprovedInNodeId = _currentNode.Id,
-                        DeviceStatus = DeviceStatus.InProgress,
+                        DeviceStatus = DeviceStatus.Temporary,
                         KindOfDevice = KindOfDevice.UniversalApproval,
                         Remark = new MultilanguageString(),
                         Nodes = new List<Node> {_currentNode}
@@ -598,7 +598,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.StructureNodeHistory,
+                ShellName = ShellCreatorNames.StructureNodeHistoryShell,
                 Parameter = new StructureNodeHistoryParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -619,7 +619,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             return new List<KindOfDevice>
             {
                 KindOfDevice.Device,
-                KindOfDevice.DeviceGroupItem,
+                KindOfDevice.Device,
                 KindOfDevice.UniversalApproval
             };
         }
@@ -628,19 +628,19 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
         {
             switch (node.NodeType)
             {
-                case NodeType.Manufacturer:
-                case NodeType.DesignServiceProvider:
-                case NodeType.ConsultingEngineerOffice:
-                case NodeType.PlanningOffice:
-                case NodeType.ArchitectOffice:
-                case NodeType.DesignAirConditioningInstallationCompany:
-                case NodeType.DesignSanitaryInstallationCompany:
-                    return NodeDeviceLinkType.Special;
+                case NodeType.ManufacturerRoot:
+                case NodeType.Project:
+                case NodeType.ProjectContract:
+                case NodeType.ProjectPlant:
+                case NodeType.ProjectFolder:
+                case NodeType.ProjectSubSection:
+                case NodeType.ProjectSubsystem:
+                    return NodeDeviceLinkType.SpecialApproved;
                 case NodeType.Mfl:
-                case NodeType.Tab:
-                    return NodeDeviceLinkType.Mfl;
-                case NodeType.MflChapter:
-                    return NodeDeviceLinkType.MflIndirect;
+                case NodeType.MflPlant:
+                    return NodeDeviceLinkType.MflLink;
+                case NodeType.MflFolder:
+                    return NodeDeviceLinkType.ChapterLink;
             }
 
             return NodeDeviceLinkType.Undefined;
@@ -878,7 +878,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.CopyUniversalApprovalPre,
+                ShellName = ShellCreatorNames.CopyUniversalApprovalsPreShell,
                 Parameter = shell
             });
 
@@ -920,7 +920,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgress,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -1035,7 +1035,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
         {
             var language = _applicationContextProvider.User.ConfigData.Custom.DataLanguage;
 
-            if (_currentNode.NodeType.IsMflItem() || (_currentNode.NodeType.IsManufacturerItem() && _currentNode.NodeType != NodeType.Manufacturer))
+            if (_currentNode.NodeType.IsMflItem() || (_currentNode.NodeType.IsManufacturerItem() && _currentNode.NodeType != NodeType.ManufacturerRoot))
             {
                 View.GenerateDynamicNodeDeviceLinkColumnsByNodes(_nodesForApprovedColumns, language, true);
             }
@@ -1238,7 +1238,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             if (showHistoryButtonEnable)
             {
                 if (View.SelectedDevices == null || View.SelectedDevices.Count == 0 ||
-                    View.SelectedDevices.Select(selectedDevice => GetLevelIndicator(selectedDevice)).Any(li => li != LevelIndicator.ProjectItemApprovedByTheProject && li != LevelIndicator.MflItemApprovedByTheMfl && li != LevelIndicator.ProjectItemApprovedByTheProjectAndIndirect && li != LevelIndicator.MflItemApprovedByTheMflAndIndirect))
+                    View.SelectedDevices.Select(selectedDevice => GetLevelIndicator(selectedDevice)).Any(li => li != LevelIndicator.FromUpper && li != LevelIndicator.FromUpper && li != LevelIndicator.FromUpperAndDirect && li != LevelIndicator.FromUpperAndDirect))
                 {
                     showHistoryButtonEnable = false;
                 }
@@ -1269,8 +1269,8 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private bool OneEditPermissionExists()
         {
-            return _currentNode.HasPermission(NodePermissionFunction.RemoveDevicesFromNode) ||
-                    _currentNode.HasPermission(NodePermissionFunction.AddDevicesToNode);
+            return _currentNode.HasPermission(NodePermissionFunction.DeleteNodeDeviceLink) ||
+                    _currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink);
         }
         #endregion
 

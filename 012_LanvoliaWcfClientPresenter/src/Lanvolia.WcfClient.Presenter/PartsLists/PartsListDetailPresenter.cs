@@ -77,7 +77,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 if (_allowSwitchEditMode)
                 {
                     _partsListNode = _nodeService.LoadNodeById(_originalPartsList.NodeId);
-                    _allowSwitchEditMode = _partsListNode.HasPermission(NodePermissionFunction.ChangePartsLists);
+                    _allowSwitchEditMode = _partsListNode.HasPermission(NodePermissionFunction.UpdatePartsList);
                 }
             }
 
@@ -121,7 +121,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.NodeOpenViewFromCatalog,
+                ShellName = ShellCreatorNames.NodeDetail,
                 Parameter = nodeDetailParameter
             });
         }
@@ -143,7 +143,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ContactDetailView,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = personWithContactDataParameter
             });
         }

@@ -111,7 +111,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
             {
                 return
                     _currentNode != null &&
-                    _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentCreate) &&
+                    _currentNode.HasPermission(NodePermissionFunction.AddPartsList) &&
                     _currentNode.AllowAssignmentToCae;
             }
         }
@@ -123,7 +123,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 return
                    _currentNode != null &&
                    _selectedPartsLists != null &&
-                   _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentDelete);
+                   _currentNode.HasPermission(NodePermissionFunction.DeletePartsList);
             }
         }
 
@@ -134,7 +134,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 return
                     _currentNode != null &&
                     _selectedPartsLists != null &&
-                    _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentEdit);
+                    _currentNode.HasPermission(NodePermissionFunction.UpdatePartsList);
             }
         }
 
@@ -143,9 +143,9 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
             get
             {
                 return
-                    _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentCreate) ||
-                    _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentDelete) ||
-                    _currentNode.HasPermission(NodePermissionFunction.PartsListAssignmentEdit);
+                    _currentNode.HasPermission(NodePermissionFunction.AddPartsList) ||
+                    _currentNode.HasPermission(NodePermissionFunction.DeletePartsList) ||
+                    _currentNode.HasPermission(NodePermissionFunction.UpdatePartsList);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                                     .Publish(new CreateShellRequest
                                     {
                                         SessionId = View.CurrentSessionId,
-                                        ShellName = ShellCreatorNames.SelectDeviceList,
+                                        ShellName = ShellCreatorNames.SelectStoredDevicesStateShell,
                                         Parameter = deviceListSelection
                                     });
 
@@ -205,15 +205,15 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
         {
             if (NoLevelIndicatorCanBeDeterminedFor(item) || !_currentNode.Id.HasValue)
             {
-                return LevelIndicator.NotEditable;
+                return LevelIndicator.FromUpper;
             }
 
             if (_currentNode.Id.Value != item.NodeId)
             {
-                return LevelIndicator.OutsideOfScope;
+                return LevelIndicator.Undefined;
             }
 
-            return LevelIndicator.Editable;
+            return LevelIndicator.Direct;
         }
 
         public void ImportPartsListFromExcel(string fileName, string filePath)
@@ -247,7 +247,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
 
             if (showJobCreatedMessage)
             {
-                PublishJobCreatedEvent(JobType.PartsListImport);
+                PublishJobCreatedEvent(JobType.PartsListExcelImportVersion2);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
 
             _partsListService.ReanalyzeAndValidateMultiplePartsLists(_selectedPartsLists.Select(x => x.Id.Value));
             View.DisableReanalyzeButton();
-            PublishJobCreatedEvent(_selectedPartsLists.Count == 1 ? JobType.PartsListAnalyse : JobType.PartsListsReanalyze);
+            PublishJobCreatedEvent(_selectedPartsLists.Count == 1 ? JobType.ReanalyzePartsList : JobType.ReanalyzeMultiplePartsLists);
         }
 
         public async void SelectedPartsListsChanged()
@@ -296,7 +296,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                             .Publish(new CreateShellRequest
                             {
                                 SessionId = View.CurrentSessionId,
-                                ShellName = ShellCreatorNames.PartslistDetail,
+                                ShellName = ShellCreatorNames.PartsListDetail,
                                 Parameter = new PartsListDetailParameter
                                 {
                                     CallingForm = View.ParentFormOrSelf,
@@ -398,7 +398,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 _applicationContextProvider.User.ConfigData.Custom.GuiLanguage,
                 _currentNode.Id.Value);
 
-            PublishJobCreatedEvent(JobType.PartsListAnalyse);
+            PublishJobCreatedEvent(JobType.ReanalyzePartsList);
             _showMessage.Show(View.ParentFormOrSelf, StringResources.SpecialJobIsBeingProcessed);
         }
 
@@ -448,7 +448,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
 
         public bool DeviceIsApproved(PartsListItem partsListItem)
         {
-            return partsListItem?.KindOfApproval != null && partsListItem.KindOfApproval != KindOfApproval.Nothing;
+            return partsListItem?.KindOfApproval != null && partsListItem.KindOfApproval != KindOfApproval.None;
         }
 
         public void ShowUniversalApprovalDetails()
@@ -532,7 +532,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 },
                 EditMode = EditMode,
                 OriginalComposedDevices = universalApproval.AsList<ComposedDevice>(),
-                AllowSwitchEditMode = universalApproval.ApprovedInNodePermissionsForCurrentUser.Contains(NodePermissionFunction.UniversalApprovalsReplace),
+                AllowSwitchEditMode = universalApproval.ApprovedInNodePermissionsForCurrentUser.Contains(NodePermissionFunction.UpdateStoredApprovedDevices),
                 IsNewUniversalApproval = false
             };
         }
@@ -559,7 +559,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
         {
             return await Task.Run(() =>
                 _deviceListService.HasDeviceListsForNode(nodeId) &&
-                _currentNode.HasPermission(NodePermissionFunction.DeviceListRead)
+                _currentNode.HasPermission(NodePermissionFunction.ReadPartsList)
             );
         }
 

@@ -13,7 +13,6 @@ using Microsoft.Practices.Prism.Events;
 using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Modules;
 using Lanvolia.WcfClient.Presenter.Properties;
 
 namespace Lanvolia.WcfClient.Presenter.PartsLists
@@ -99,7 +98,7 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
                 Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.PartsListDetailView,
+                    ShellName = ShellCreatorNames.PartsListDetail,
                     Parameter = new PartsListDetailParameter
                     {
                         CallingForm = View.ParentFormOrSelf,

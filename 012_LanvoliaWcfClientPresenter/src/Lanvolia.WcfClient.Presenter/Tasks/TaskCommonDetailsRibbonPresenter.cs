@@ -37,7 +37,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
       _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
       {
         SessionId = View.CurrentSessionId,
-        ShellName = ShellCreatorNames.PersonDetailShellCreator,
+        ShellName = ShellCreatorNames.UserDetail,
         Parameter = new PersonWithContactDataParameter
         {
           ListOfUser = users,

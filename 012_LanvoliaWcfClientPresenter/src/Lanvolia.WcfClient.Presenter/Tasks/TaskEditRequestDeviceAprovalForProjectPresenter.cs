@@ -94,9 +94,9 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 {
                     RetryRejectWithEnforcedDeletionOfTemporaryDevice(
                         () => _projectTaskService.RejectMultipleProjectTasks(
-                            new List<AddDeviceToProjectTask> { View.Task }, enforceTemporaryDeviceDeletion: false),
+                            new List<AddDeviceToProjectTask> { View.Task }, enforceDeleteTemporaryDevice: false),
                         () => _projectTaskService.RejectMultipleProjectTasks(
-                            new List<AddDeviceToProjectTask> { View.Task }, enforceTemporaryDeviceDeletion: true));
+                            new List<AddDeviceToProjectTask> { View.Task }, enforceDeleteTemporaryDevice: true));
                 });
             SendTaskSavedEvent();
             View.CloseShell(true);
@@ -115,7 +115,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorSelectNodeView,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameterToForwardTask()
                 });
 
@@ -164,9 +164,9 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 {
                     RetryCancelWithEnforcedDeletionOfTemporaryDevice(
                         () => _projectTaskService.CancelMultipleProjectTasks(
-                            new List<AddDeviceToProjectTask> { View.Task }, enforceTemporaryDeviceDeletion: false),
+                            new List<AddDeviceToProjectTask> { View.Task }, enforceDeleteTemporaryDevice: false),
                         () => _projectTaskService.CancelMultipleProjectTasks(
-                            new List<AddDeviceToProjectTask> { View.Task }, enforceTemporaryDeviceDeletion: true));
+                            new List<AddDeviceToProjectTask> { View.Task }, enforceDeleteTemporaryDevice: true));
                 });
 
             SendTaskSavedEvent();
@@ -183,7 +183,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellCreatorSelectUserView,
+                        ShellName = ShellCreatorNames.SelectUserShell,
                         Parameter = CreateSelectUserParameter(),
                     });
 
@@ -198,7 +198,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendTaskToSender))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -212,7 +212,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendTaskToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -235,7 +235,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorDeviceDetailView,
+                    ShellName = ShellCreatorNames.DeviceDetailShell,
                     Parameter = new DeviceDetailParameter { CallingForm = View.ParentFormOrSelf, DeviceIdToLoad = View.Device.Id.Value, ReadOnly = true }
                 });
         }
@@ -306,7 +306,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorNodeDetailName,
+                    ShellName = ShellCreatorNames.NodeDetail,
                     Parameter = param
                 });
         }
@@ -332,7 +332,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             SessionEventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ShellCreatorPersonWithContactDataView,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = new PersonWithContactDataParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -360,7 +360,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellCreatorTaskBaseCommentView,
+                        ShellName = ShellCreatorNames.TaskBaseComment,
                         Parameter = parameter
                     });
 
@@ -417,7 +417,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorTaskInquiryViews,
+                    ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                     Parameter = new ShowAccompanyingInquiryTasksParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -434,21 +434,21 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             }
 
             View.EnableCommitButton(
-                View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit)
+                View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed)
                         && View.Device != null 
-                        && View.Device.DeviceStatus != DeviceStatus.WrongDeviceIdFormat 
+                        && View.Device.DeviceStatus != DeviceStatus.Erroneous 
                         && View.CheckMandatoryFields());
 
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipient));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CreateInquiry));
-            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Forward));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddProtocol));
-            View.EnableUpdateNode(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.UpdateNode));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendTaskToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendTaskToRecipient));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableUpdateNode(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingNodeAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableReadRequestedNode(View.RequestedNode != null);
             View.EnableReadTargetNode(View.TargetNode != null);
             View.EnableDeviceDetailsButton();
@@ -462,7 +462,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorTaskInquiryDutyResponsiblePersonView,
+                    ShellName = ShellCreatorNames.TaskInquiryTask,
                     Parameter = new TaskInquiryTaskParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -530,11 +530,11 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {   
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorTaskProtocolView,
+                    ShellName = ShellCreatorNames.TaskComment,
                     Parameter = parameter
                 });
 
-            if (parameter.Result != ResultParameter.ResultEnum.Save)
+            if (parameter.Result != ResultParameter.ResultEnum.Ok)
             {
                 return false;
             }
@@ -549,7 +549,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var parameter = new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multiselection,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'))
             };
 
@@ -629,7 +629,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShellCreatorSelectNodeView,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameterToSelectProjectOrMfl(nodes)
                 });
 
@@ -686,7 +686,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipients))
             {
                 return;
             }

@@ -22,7 +22,6 @@ using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Extensions;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Lanvolia.WcfClient.Presenter.Properties;
 
@@ -136,7 +135,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             List<Device> devices = clipboardContent.ComposedDevices.Cast<Device>().ToList();
 
-            bool publicationContentRulesCheckOkay = PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(Working,devices);
+            bool publicationContentRulesCheckOkay = PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(applicationContextProvider,devices);
 
             return pasteIsCorrect && publicationContentRulesCheckOkay;
         }
@@ -159,7 +158,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.NodeDetailShell,
+                    ShellName = ShellCreatorNames.NodeDetail,
                     Parameter = nodeDetailParameter
                 });
         }
@@ -193,7 +192,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId, 
-                        ShellName = ShellCreatorNames.PersonWithContactDataShell, 
+                        ShellName = ShellCreatorNames.UserDetail, 
                         Parameter = new PersonWithContactDataParameter
                                     {
                                         CallingForm = View.ParentFormOrSelf, 
@@ -298,17 +297,17 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         SelectDeviceParameter selectDeviceParameter = new SelectDeviceParameter()
         {
           CallingForm = View.ParentFormOrSelf,
-          GridSelectionMode = GridSelectionMode.MultiSelect,
+          GridSelectionMode = GridSelectionMode.MultiSelectionMode,
           AllowedManufacturerRankings = new List<ManufacturerRanking>()
                                           {
-                                            ManufacturerRanking.Basic,
+                                            ManufacturerRanking.Limited,
                                             ManufacturerRanking.Premium,
                                           },
           AllowedDeviceStatus = new List<DeviceStatus>()
                                 {
-                                  DeviceStatus.Published,
-                                  DeviceStatus.Edit,
-                                  DeviceStatus.EditDataNewRetailer,
+                                  DeviceStatus.Active,
+                                  DeviceStatus.Temporary,
+                                  DeviceStatus.Temporary,
                                 },
           NotSelectableDevices = View.Devices,
         };
@@ -316,7 +315,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                                                      {
                                                        SessionId = View.CurrentSessionId,
                                                        ShellName = ShellCreatorNames
-                                                                     .SelectDeviceShell,
+                                                                     .SelectDevice,
                                                        Parameter = selectDeviceParameter
                                                      });
 

@@ -13,7 +13,6 @@ using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Extensions;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Lanvolia.WcfClient.Common.Enums;
@@ -147,7 +146,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                                                           };
 
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(
-                new CreateShellRequest { SessionId = View.CurrentSessionId, ShellName = ShellCreatorNames.NodeDetailShell, Parameter = nodeDetailParameter });
+                new CreateShellRequest { SessionId = View.CurrentSessionId, ShellName = ShellCreatorNames.NodeDetail, Parameter = nodeDetailParameter });
         }
 
         /// <summary>
@@ -177,7 +176,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.PersonWithContactDataShell,
+                        ShellName = ShellCreatorNames.UserDetail,
                         Parameter = new PersonWithContactDataParameter
                                         {
                                             CallingForm = View.ParentFormOrSelf,

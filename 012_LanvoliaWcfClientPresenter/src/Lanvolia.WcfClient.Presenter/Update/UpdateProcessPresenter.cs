@@ -129,7 +129,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
                         _applicationLifetimeContext.InvokeThreadSafe(() =>
                         {
                             View.Close();
-                            PublishUpdateFinishedState(UpdateFinishedState.NoUpdateNecessary);
+                            PublishUpdateFinishedState(UpdateFinishedState.NoUpdateAvailable);
                         });
                     }
                 }
@@ -178,7 +178,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
         {
             View.SetIsWorkingState(false);
             View.DisplayFileUpdateResults(fileUpdateResults);
-            PublishUpdateFinishedState(UpdateFinishedState.UpdatedSuccessfully);
+            PublishUpdateFinishedState(UpdateFinishedState.UpdateSuccessful);
 
             _applicationLifetimeContext.RestartApplicationWithAutologin();
         }
@@ -205,7 +205,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
                 View.UpdateCanceledWithError(exception);
             }
             
-            PublishUpdateFinishedState(UpdateFinishedState.ErrorOccured);
+            PublishUpdateFinishedState(UpdateFinishedState.UpdateFailed);
 
             View.Close();
 
@@ -232,7 +232,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
                 View.DisplayFileUpdateResults(fileUpdateResults);
             }
 
-            PublishUpdateFinishedState(UpdateFinishedState.ErrorOccured);
+            PublishUpdateFinishedState(UpdateFinishedState.UpdateFailed);
         }
 
         private void PublishUpdateFinishedState(UpdateFinishedState updateFinishedState)
@@ -242,7 +242,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
 
         private bool IsNewVersionAvailable()
         {
-            return LoadedServerFileInformation.Any(s => s.UpdateState != UpdateState.NoUpdateRequired);
+            return LoadedServerFileInformation.Any(s => s.UpdateState != UpdateState.Unchanged);
         }
 
         private bool ProcessHasWritePermissionsInLanvoliaDirectory()
@@ -255,7 +255,7 @@ namespace Lanvolia.WcfClient.Presenter.Update
                 _applicationLifetimeContext.InvokeThreadSafe(() =>
                 {
                     View.Close();
-                    PublishUpdateFinishedState(UpdateFinishedState.ErrorOccured);
+                    PublishUpdateFinishedState(UpdateFinishedState.UpdateFailed);
                 });
             }
 

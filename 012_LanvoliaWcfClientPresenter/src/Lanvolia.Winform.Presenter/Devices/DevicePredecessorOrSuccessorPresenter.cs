@@ -54,8 +54,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 		{
 			get
 			{
-				return View.Device != null && View.Device.DeviceStatus != DeviceStatus.MarkedForDeletion &&
-				       View.Device.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.DeviceMasterData);
+				return View.Device != null && View.Device.DeviceStatus != DeviceStatus.FakeDeleted &&
+				       View.Device.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.AddDevice);
 			}
 		}
 
@@ -68,15 +68,15 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = this.View.CurrentSessionId,
-					ShellName = ShellCreatorNames.SelectDeviceView,
+					ShellName = ShellCreatorNames.SelectDevice,
 					Parameter = new SelectDeviceParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
 						SingleManufacturerName = View.Device.ManufacturerName,
 						SingleManufacturerId = View.Device.ManufacturerId,
 						NotSelectableDevices = devicesToExclude,
-						GridSelectionMode = GridSelectionMode.MultiSelectRows,
-						AllowedDeviceStatus = new List<DeviceStatus> {DeviceStatus.CreatedManually, DeviceStatus.IncomingDevice},
+						GridSelectionMode = GridSelectionMode.MultiSelectionMode,
+						AllowedDeviceStatus = new List<DeviceStatus> {DeviceStatus.Temporary, DeviceStatus.Temporary},
 						AllowedKindsOfDevice =  new List<KindOfDevice> {View.Device.KindOfDevice},
 					}
 				});
@@ -137,14 +137,14 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = this.View.CurrentSessionId,
-					ShellName = ShellCreatorNames.DeviceDetailView,
+					ShellName = ShellCreatorNames.DeviceDetailShell,
 					Parameter = new DeviceDetailParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
 						DeviceIdToLoad = View.SelectedDevice.Device.Id.Value,
 						ReadOnly = false,
 						IsNewDevice = false,
-						EnableEditMode = EnableAndDisableEditModes.None,
+						EnableEditMode = false,
 					}
 				});
 		}
@@ -181,10 +181,10 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 			var devicesList = View.DeviceList.Select((dev) => dev.Device).ToList();
 			return (_editMode  &&
 			        dc != null &&
-			       View.Device.DeviceStatus != DeviceStatus.Obsolete &&
-			       View.Device.DeviceStatus != DeviceStatus.MarkedForDeletion &&
+			       View.Device.DeviceStatus != DeviceStatus.Deleted &&
+			       View.Device.DeviceStatus != DeviceStatus.FakeDeleted &&
 			        dc.ComposedDevices.Count == 1 && dc.ComposedDevices.All(d => d.KindOfDevice == View.Device.KindOfDevice) &&
-			        dc.ComposedDevices.All(d => d.DeviceStatus != DeviceStatus.MarkedForDeletion && d.DeviceStatus != DeviceStatus.Obsolete)
+			        dc.ComposedDevices.All(d => d.DeviceStatus != DeviceStatus.FakeDeleted && d.DeviceStatus != DeviceStatus.Deleted)
 			        && dc.ComposedDevices.All(d => d.ManufacturerId == View.DeviceList[0].Device.ManufacturerId)
 			        && !devicesList.Any(d => d.Id.Value == dc.ComposedDevices[0].Id.Value)
 			        && AllowToUpdate);
@@ -192,7 +192,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
 		public void DoDragDrop(bool isMoveAction)
 		{
-			_dragDrop.DropAction = isMoveAction ? DropAction.MoveWithoutDeleting: DropAction.Copy;
+			_dragDrop.DropAction = isMoveAction ? DropAction.Move: DropAction.Copy;
 			_dragDrop.DevicesAreFromDevicesCart = false;
 			if (!_dragDrop.Has<DevicesClipboard>() || _dragDrop.Peek<DevicesClipboard>().ComposedDevices.Count != 1) return;
 			DeviceSelectedAsFollower(_dragDrop.Peek<DevicesClipboard>().ComposedDevices);
@@ -246,7 +246,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 					new CreateShellRequest
 					{
 						SessionId = this.View.CurrentSessionId,
-						ShellName = ShellCreatorNames.InputAsDockWindow,
+						ShellName = ShellCreatorNames.InputShell,
 						Parameter = inputShellParameter,
  					});
 

@@ -77,7 +77,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectDeviceForm,
+                ShellName = ShellCreatorNames.SelectDevice,
                 Parameter = CreateSelectDeviceParameter(notSelectableDevices)
             });
             SessionEventAggregator.GetEvent<DevicesSelectedEvent>().Unsubscribe(DevicesSelectedForComparableGroup);
@@ -123,7 +123,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public override void OnViewLoaded()
         {
             RegisterEvents();
-            bool hasEditPermission = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.Devices_Compareables_Edit);
+            bool hasEditPermission = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditDeviceSubstitutionComparable);
             View.EnableEditButton(hasEditPermission);
             ChangeEditMode(hasEditPermission && EditMode);
             if (Parameter is DeviceComparablesParameter)
@@ -172,7 +172,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceCompareableGroupDetailForm,
+                ShellName = ShellCreatorNames.DeviceCompareableGroupDetail,
                 Parameter = deviceCompareableGroupDetailParameter
             });
             _eventAggregator.GetEvent<DeviceCompareableGroupSavedEvent>().Unsubscribe(DeviceCompareableGroupAdded);
@@ -184,7 +184,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceCompareableGroupDetailForm,
+                ShellName = ShellCreatorNames.DeviceCompareableGroupDetail,
                 Parameter = CreateDeviceCompareableGroupDetailParameterToEditDeviceComparableGroup(group)
             });
             SaveComparableGroup(group);
@@ -199,7 +199,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceDetailForm,
+                ShellName = ShellCreatorNames.DeviceDetailShell,
                 Parameter = CreateDeviceDetailParameter()
             });
         }
@@ -234,7 +234,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public bool IsAllowedToPasteOrDropDeviceComparable(DevicesClipboard dc)
         {
             return dc != null && _editMode && View.SelectedComparableGroup != null && View.Devices.Select(d => d.Id.Value).Intersect(dc.ComposedDevices.Select(d => d.Id.Value)).Any() == false &&
-                dc.ComposedDevices.All(d => d.DeviceStatus != DeviceStatus.UPDATED && d.DeviceStatus != DeviceStatus.OLD_SHD);
+                dc.ComposedDevices.All(d => d.DeviceStatus != DeviceStatus.Deleted && d.DeviceStatus != DeviceStatus.Locked);
         }
 
         public void DoDragDrop(bool isMoveAction)
@@ -260,8 +260,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             {
                 CallingForm = View.ParentFormOrSelf,
                 NotSelectableDevices = notSelectableDevices,
-                GridSelectionMode = GridSelectionMode.Multiple,
-                AllowedDeviceStatus = new List<DeviceStatus> { DeviceStatus.APPROVED, DeviceStatus.OLD_OPTION }
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
+                AllowedDeviceStatus = new List<DeviceStatus> { DeviceStatus.Active, DeviceStatus.Locked }
             };
         }
 
@@ -348,7 +348,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             }
 
             View.EnableAddSelectedDeviceButton(groupSelected && SelectedDevice != null && View.Devices.All(x => x.Id != SelectedDevice.Id)
-                                               && (SelectedDevice.DeviceStatus != DeviceStatus.OLD_SHD) && _editMode);
+                                               && (SelectedDevice.DeviceStatus != DeviceStatus.Locked) && _editMode);
         }
 
         private DevicesClipboard GetDevicesForClipboard()
@@ -430,7 +430,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressForm,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = CreateGenericProgressParameter(devices, actionList)
                 });
             }

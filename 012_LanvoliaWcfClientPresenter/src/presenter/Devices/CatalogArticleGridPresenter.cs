@@ -39,7 +39,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
     {
       get
       {
-        return View.CurrentManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateCatalogArticles);
+        return View.CurrentManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateCatalogArticle);
       }
     }
 
@@ -47,7 +47,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
     {
       get
       {
-        return View.CurrentManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.CreateDeviceFromCatalogArticle);
+        return View.CurrentManufacturer.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.AddDevice);
       }
     }
 
@@ -62,7 +62,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
       _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
       {
         SessionId = View.CurrentSessionId,
-        ShellName = ShellCreatorNames.CatalogArticleDetailView,
+        ShellName = ShellCreatorNames.CatalogArticleDetails,
         Parameter = CreateCatalogArticleDetailParameterToEditCatalogArticle(View.SelectedCatalogArticle)
       });
     }
@@ -77,7 +77,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
       _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
       {
         SessionId = View.CurrentSessionId,
-        ShellName = ShellCreatorNames.DeviceDetailView,
+        ShellName = ShellCreatorNames.DeviceDetailShell,
         Parameter = CreateDeviceDetailParameter()
       });
     }

@@ -97,7 +97,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
     public override void OnViewLoaded()
     {
       _suppressEvents = true;
-      var allowEditingDeviceGroupItems = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UpdateDeviceGroupItems);
+      var allowEditingDeviceGroupItems = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.DeviceTask);
       ChangeEditMode(allowEditingDeviceGroupItems && EditMode);
       var parameter = Parameter as DeviceGroupItemDetailParameter;
       if (parameter != null)
@@ -128,7 +128,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         new CreateShellRequest
         {
           SessionId = View.CurrentSessionId,
-          ShellName = ShellCreatorNames.LocalizeView,
+          ShellName = ShellCreatorNames.LocalizeShell,
           Parameter = CreateLocalizeParameterToEditDeviceDescription()
         });
 

@@ -70,16 +70,16 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         private bool UserIsAllowedToReadContactPerson =>
             _selectedDevice != null 
-            && wl.User.HasPermission(GlobalPermissionFunction.ReadManufacturerContactPerson)
-            && _selectedDevice.ManufacturerRanking == ManufacturerRanking.High;
+            && applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons)
+            && _selectedDevice.ManufacturerRanking == ManufacturerRanking.Premium;
 
         private bool UserIsAllowedToAddNewDevicesForAtLeastOneManufacturer =>
-            _manufacturerService.GetAllManufacturersFromCache().Any(m => m.HasPermission(ManufacturerPermissionFunction.AddNewDeviceToManufacturer));
+            _manufacturerService.GetAllManufacturersFromCache().Any(m => m.HasPermission(ManufacturerPermissionFunction.AddDevice));
 
         private bool UserIsAllowedToUpdateDevicesForAllSelectedDevices =>
             View.SelectedDevices.All(d => d.IsDeviceOrDeviceGroupItem()
                 && d.ManufacturerPermissionsForCurrentUser != null
-                && d.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateExistingDevice));
+                && d.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.UpdateDevice));
 
         #endregion
 
@@ -158,7 +158,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceComparables,
+                ShellName = ShellCreatorNames.DeviceComparablesShell,
                 Parameter = new DeviceComparablesParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -286,8 +286,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             }
 
             // at least one node has write permission
-            var userIsAllowedToAddOrUpdateUniversalApproval = selectedItem.Nodes.Any(n => n.HasPermission(NodePermissionFunction.UpdateUniversalApproval))
-                || (selectedItem.ApprovedInNodePermissionsForCurrentUser?.EmptyListIfNull().Contains(NodePermissionFunction.UpdateUniversalApproval) ?? false);
+            var userIsAllowedToAddOrUpdateUniversalApproval = selectedItem.Nodes.Any(n => n.HasPermission(NodePermissionFunction.UpdateStoredApprovedDevices))
+                || (selectedItem.ApprovedInNodePermissionsForCurrentUser?.EmptyListIfNull().Contains(NodePermissionFunction.UpdateStoredApprovedDevices) ?? false);
 
             var isThereAtLeastOneComposedDeviceInDevices = View.Devices.OfType<ComposedDevice>().Any();
             var isReferenceDataset = selectedItem.ReferenceUniversalApprovalId == null;
@@ -316,7 +316,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceHistoryShell,
+                ShellName = ShellCreatorNames.DeviceOrUniversalApprovalHistoryShell,
                 Parameter = new DeviceOrUniversalApprovalHistoryParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -358,7 +358,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.MassEditComposedDeviceExportShell,
+                ShellName = ShellCreatorNames.MassEditComposedDevices,
                 Parameter = parameter
             });
         }
@@ -392,7 +392,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DevicePredecessorOrSuccessorShell,
+                ShellName = ShellCreatorNames.PredecessorOrSuccessorDeviceShell,
                 Parameter = new DeviceSuccessorsParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -407,7 +407,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.RequestDeviceMflApprovalShell,
+                ShellName = ShellCreatorNames.TaskRequestDeviceAprovalForMfl,
                 Parameter = new TaskRequestDeviceApprovalParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -421,7 +421,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.RequestDeviceProjectApprovalShell,
+                ShellName = ShellCreatorNames.TaskRequestDeviceAprovalForProject,
                 Parameter = new TaskRequestDeviceApprovalParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -440,7 +440,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ManufacturerContactPersonShell,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = new PersonWithContactDataParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -463,7 +463,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.LinkedDataForDeviceShell,
+                ShellName = ShellCreatorNames.ShowLinkedDataForDevice,
                 Parameter = new LinkedDataForDeviceParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -477,7 +477,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.TaskDeviceTaskShell,
+                ShellName = ShellCreatorNames.TaskDeviceTask,
                 Parameter = new TaskDeviceTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -501,13 +501,13 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             View.EnableShowResponsibleManufacturerUsersButton(UserIsAllowedToReadContactPerson);
             View.EnableShowPredecessorOrSuccessorDeviceButton(isDevice);
             View.EnableComparablesButton(isDevice);
-            View.EnableShowLogbookButton(isDevice && !LanvoliaSpecialUsers.IsSpecialUser(wl.User.LoggedInUser.UserName));
-            View.EnableAddLogbookEntriesButton(containsAtLeastOneDevice && containsOnlyDevices && !LanvoliaSpecialUsers.IsSpecialUser(wl.User.LoggedInUser.UserName) && EditMode);
+            View.EnableShowLogbookButton(isDevice && !LanvoliaSpecialUsers.IsSpecialUser(applicationContextProvider.User.LoggedInUser.UserName));
+            View.EnableAddLogbookEntriesButton(containsAtLeastOneDevice && containsOnlyDevices && !LanvoliaSpecialUsers.IsSpecialUser(applicationContextProvider.User.LoggedInUser.UserName) && EditMode);
             View.EnableShowRtfDataForAllLinkedItemsButton(isDevice);
             View.EnableManufacturerDetailsButton(isDevice || (isUniversalApproval && !isGlobalUniversalApproval));
-            View.EnableTaskDeviceTaskButton(PermissionHelper.Devices.HasPermissionForDeviceTask.Apply(wl, View.SelectedDevices));
-            View.EnableRequestDeviceForProjectTaskButton(PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(wl, View.SelectedDevices));
-            View.EnableRequestDeviceForMflTaskButton(PermissionHelper.Devices.HasPermissionForRequestMflApprovalTask.Apply(wl, View.SelectedDevices));
+            View.EnableTaskDeviceTaskButton(PermissionHelper.Devices.HasPermissionForDeviceTask.Apply(applicationContextProvider, View.SelectedDevices));
+            View.EnableRequestDeviceForProjectTaskButton(PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(applicationContextProvider, View.SelectedDevices));
+            View.EnableRequestDeviceForMflTaskButton(PermissionHelper.Devices.HasPermissionForRequestMflApprovalTask.Apply(applicationContextProvider, View.SelectedDevices));
             View.EnableMassEditButton(View.SelectedDevices.All(d => d.IsDeviceOrDeviceGroupItem()) && EditMode && UserIsAllowedToUpdateDevicesForAllSelectedDevices);
             View.EnableAddDeviceButton(UserIsAllowedToAddNewDevicesForAtLeastOneManufacturer && EditMode);
             View.EnableAddDeviceGroupButton(UserIsAllowedToAddNewDevicesForAtLeastOneManufacturer && EditMode);
@@ -528,22 +528,22 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ManufacturerDetailShell,
+                ShellName = ShellCreatorNames.ManufacturerDetail,
                 Parameter = new ManufacturerDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
                     Manufacturer = manufacturer,
                     CompanyData = companyData,
                     EditMode = EditMode,
-                    AllowSwitchEditMode = manufacturer.IsAllowedToUpdateManufacturer(wl.User),
-                    AllowEditManufacturerData = manufacturer.IsAllowedToUpdateManufacturer(wl.User),
+                    AllowSwitchEditMode = manufacturer.IsAllowedToUpdateManufacturer(applicationContextProvider.User),
+                    AllowEditManufacturerData = manufacturer.IsAllowedToUpdateManufacturer(applicationContextProvider.User),
                     AllowEditManufacturerRanking = manufacturer.IsAllowedToEditManufacturerRanking(),
                     AllowEditManufacturerProprietaryData = manufacturer.IsAllowedToEditManufacturerProprietaryData(),
                     Result = result
                 }
             });
 
-            if (!manufacturer.IsAllowedToUpdateManufacturer(wl.User))
+            if (!manufacturer.IsAllowedToUpdateManufacturer(applicationContextProvider.User))
             {
                 return;
             }
@@ -567,7 +567,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
            _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.UniversalApprovalDetailShell,
+                ShellName = ShellCreatorNames.UniversalApprovalDetail,
                 Parameter = new UniversalApprovalDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -592,7 +592,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.UniversalApprovalDetailShell,
+                ShellName = ShellCreatorNames.UniversalApprovalDetail,
                 Parameter = new UniversalApprovalHistoryParameter
                 {
                     CallingForm = View.ParentFormOrSelf,

@@ -74,7 +74,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 	    public void StartDragDropAction()
 	    {
 			_dragDrop.IsAllowedToMove = false;
-			_dragDrop.Drag(GetDevicesForClipboard());
+			_dragDrop.Drag(GetDevicesForClipboard(), null);
         }
 
         private void RegisterEvents()
@@ -120,9 +120,9 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
 		private void UpdateViewButtons()
         {
-            var selectedManufacturerHasRights = _currentManufacturer != null && (_currentManufacturer.HasPermission(ManufacturerPermissionFunction.FUNC_20501_Devices) ||
-                                            _currentManufacturer.HasPermission(ManufacturerPermissionFunction.FUNC_20503_DeleteDevicesFromManufacturer) ||
-                                            _currentManufacturer.HasPermission(ManufacturerPermissionFunction.FUNC_20502_AddDevices_To_Manufacturer));
+            var selectedManufacturerHasRights = _currentManufacturer != null && (_currentManufacturer.HasPermission(ManufacturerPermissionFunction.UpdateDevice) ||
+                                            _currentManufacturer.HasPermission(ManufacturerPermissionFunction.DeleteDevice) ||
+                                            _currentManufacturer.HasPermission(ManufacturerPermissionFunction.AddDevice));
 
             View.CheckRibbonButtonEditMode(EditMode && selectedManufacturerHasRights);
             View.EnableRibbonButtonEditMode(selectedManufacturerHasRights);

@@ -41,9 +41,9 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             _eventAggregator = eventAggregator;
         }
 
-        private bool AllowedToAdd => _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.FUNC_22001_Documents);
+        private bool AllowedToAdd => _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDocuments);
 	    private bool AllowedToDelete => AllowedToUpdate;
-        private bool AllowedToUpdate => _selectedManufacturer != null && _selectedDocument != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.FUNC_22001_Documents);
+        private bool AllowedToUpdate => _selectedManufacturer != null && _selectedDocument != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDocuments);
 
 	    public void AddDocumentFile()
 	    {

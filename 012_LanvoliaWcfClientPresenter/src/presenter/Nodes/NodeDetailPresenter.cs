@@ -172,7 +172,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private void UpdateViewButtons()
         {
-            var enableButton = Node.HasPermission(NodePermissionFunction.BasedataNodeUpdate);
+            var enableButton = Node.HasPermission(NodePermissionFunction.UpdateNode);
             View.CheckEditModeButton(_editMode && enableButton);
             View.EnableGridEditMode(_editMode && enableButton);
             View.EnableEditModeButton(enableButton);

@@ -36,7 +36,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private bool AllowedToUpdate
         {
-            get { return _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.BaseDataOemSpecificFieldsUpdate); }
+            get { return _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.UpdateOemPropertyDefinitions); }
         }
 
         public override void OnViewCleanup()
@@ -81,7 +81,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicePropertyDefinitionDetailShellCreator,
+                    ShellName = ShellCreatorNames.DevicePropertyDefinitionDetail,
                     Parameter = new DevicePropertyDefinitionDetailParameter()
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -124,7 +124,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.DevicePropertyDefinitionDetailShellCreator,
+                    ShellName = ShellCreatorNames.DevicePropertyDefinitionDetail,
                     Parameter = new DevicePropertyDefinitionDetailParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -186,7 +186,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private void UpdateViewButtons()
         {
-            var enable = _currentNode.HasPermission(NodePermissionFunction.BaseDataOemSpecificFieldsUpdate);
+            var enable = _currentNode.HasPermission(NodePermissionFunction.UpdateOemPropertyDefinitions);
             var selected = View.SelectedDevicePropertyDefinition != null;
 
             View.CheckRibbonButtonEditMode(_editMode && enable);

@@ -88,7 +88,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.FormSelectOrCreateUser,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter()
                 });
 
@@ -125,7 +125,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     .Publish(new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.FormTaskProtocol,
+                        ShellName = ShellCreatorNames.TaskComment,
                         Parameter = taskProtocolParameter
                     });
 
@@ -154,7 +154,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendToSender))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -169,7 +169,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.ForwardToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -263,7 +263,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             .Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.FormDeviceDetail,
+                ShellName = ShellCreatorNames.DeviceDetailShell,
                 Parameter = new DeviceDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -340,7 +340,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             .Publish(new CreateShellRequest
             {
                 SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                ShellName = ShellCreatorNames.FormDeviceTaskListAccompanyingInquiryTasks,
+                ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                 Parameter = new ShowAccompanyingInquiryTasksParameter()
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -356,14 +356,14 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CommitTask));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CancelTask));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ForkTask));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.InquiryTask));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ReportTaskToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ForwardTask));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.WriteComment));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
             View.EnableReadUnreadTaskButton(true);
             View.EnableShowDeviceButton(true);
             View.EnableSaveAndCloseButton(false);
@@ -375,7 +375,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             .Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.FormInquiryTask,
+                ShellName = ShellCreatorNames.TaskInquiryTask,
                 Parameter = new TaskInquiryTaskParameter()
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -450,11 +450,11 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.FormTaskProtocolButton,
+                    ShellName = ShellCreatorNames.TaskComment,
                     Parameter = taskProtocolParameter
                 });
 
-            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.OkButton)
+            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Ok)
             {
                 return false;
             }
@@ -469,7 +469,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelect,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';')),
                 LimitManufacturerManagersToManufacturers = new List<int> { View.Device.ManufacturerId }
             };
@@ -517,7 +517,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipients))
             {
                 return;
             }

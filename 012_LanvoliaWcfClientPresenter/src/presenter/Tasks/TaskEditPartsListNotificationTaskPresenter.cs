@@ -49,7 +49,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CommitTask()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.Complete))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Commit))
             {
                 return;
             }
@@ -92,7 +92,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectUser,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter()
                 });
                 SessionEventAggregator
@@ -119,7 +119,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShowPartsListItemsForPartsListView,
+                    ShellName = ShellCreatorNames.ShowItemsForPartsList,
                     Parameter = new ShowPartsListItemsForPartsListParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -158,7 +158,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectTaskComment,
+                    ShellName = ShellCreatorNames.TaskBaseComment,
                     Parameter = taskBaseCommentParameter
                 });
 
@@ -248,7 +248,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                    ShellName = ShellCreatorNames.TaskInquiryAccompanyingTasksView,
+                    ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                     Parameter = new ShowAccompanyingInquiryTasksParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -259,7 +259,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.Send))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -279,7 +279,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.ContinueAsRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -303,15 +303,15 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             {
                 return;
             }
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Complete));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipients));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CreateInquiry));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CreateComment));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Send));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ContinueAsRecipient));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableReadUnreadTaskButton(true);
             View.EnableSaveAndCloseButton(false);
         }
@@ -325,7 +325,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     return;
                 }
 
-                if (!GetProtocolEntryForTaskAction(TaskAction.RemoveRecipients))
+                if (!GetProtocolEntryForTaskAction(TaskAction.RemoveRecipient))
                 {
                     return;
                 }
@@ -359,7 +359,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.TaskInquiryCreateTask,
+                    ShellName = ShellCreatorNames.TaskInquiryTask,
                     Parameter = new TaskInquiryTaskParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -464,7 +464,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.TaskProtocol,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = viewParameter
             });
 
@@ -482,7 +482,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var selectUserViewParameter = new SelectUserParameter();
 
             selectUserViewParameter.CallingForm = View.ParentFormOrSelf;
-            selectUserViewParameter.GridSelectionMode = GridSelectionMode.Multiple;
+            selectUserViewParameter.GridSelectionMode = GridSelectionMode.MultiSelectionMode;
             selectUserViewParameter.UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'));
 
             return selectUserViewParameter;
@@ -498,7 +498,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipients))
             {
                 return;
             }

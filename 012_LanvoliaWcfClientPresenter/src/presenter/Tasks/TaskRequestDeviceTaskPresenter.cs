@@ -105,7 +105,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             bool isCutAction = isCopyPaste && _clipboard.IsClipboardActionCut;
             var composedDevices = clipboardContent.ComposedDevices.Cast<Device>().ToList();
-            bool hasPermissionForDevices = HasPermissionForDeviceTask.Apply(wl, composedDevices);
+            bool hasPermissionForDevices = HasPermissionForDeviceTask.Apply(applicationContextProvider, composedDevices);
 
             return isCutAction == false & hasPermissionForDevices;
         }
@@ -163,7 +163,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectUsers,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter()
                 });
 
@@ -178,12 +178,12 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             SelectDeviceParameter selectDeviceParameter = new SelectDeviceParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelect,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 NotSelectableDevices = View.Devices
             };
 
             _eventAggregator.GetEvent<CreateShellEvent>()
-                .Publish(new CreateShellRequest { SessionId = View.CurrentSessionId, ShellName = ShellCreatorNames.SelectDevices, Parameter = selectDeviceParameter });
+                .Publish(new CreateShellRequest { SessionId = View.CurrentSessionId, ShellName = ShellCreatorNames.SelectDevice, Parameter = selectDeviceParameter });
 
             List<Device> addedDevices = new List<Device>();
             if (selectDeviceParameter.SelectedDevices != null)
@@ -266,7 +266,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelect,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.Users,
 
                 LimitManufacturerManagersToManufacturers = View.Devices.Select(d => d.ManufacturerId).ToList()

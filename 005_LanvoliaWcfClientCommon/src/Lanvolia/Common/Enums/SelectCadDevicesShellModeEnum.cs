@@ -4,6 +4,7 @@ namespace Lanvolia.WcfClient.Common.Enums
     {
         AddDevices,
         ReplaceDevices,
-        EdpSelection
+        EdpSelection,
+        LanvoliaDevices
     }
 }

@@ -159,7 +159,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 .Publish(new CreateShellRequest()
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectNodeShellCreator,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = GetSelectNodeParameterByCurrentSelection()
                 });
 
@@ -170,7 +170,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             _dragDrop.IsAllowedToMove = false;
             var clipboard = GetDevicesForClipboard();
-            _dragDrop.Drag(clipboard);
+            _dragDrop.Drag(clipboard, null);
         }
 
         private async Task GetJobDataWhenJobIsFinishedAsync(int jobId)
@@ -243,7 +243,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportDuplicateDevices);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.DuplicateDevicesReport);
         }
 
         private SelectNodeParameter GetSelectNodeParameterByCurrentSelection()
@@ -260,7 +260,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         private void UpdateViewButtons()
         {
             View.EnableCopyButton(View.SelectedDevices.Count > 0);
-            View.EnableSelectOemButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.OemFilterReport));
+            View.EnableSelectOemButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowRootAtOemSelection));
             View.EnableRunEvaluation(View.Manufacturers.Count > 0);
         }
 
@@ -276,7 +276,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         private void InitManufacturers()
         {
             View.Manufacturers = _manufacturerService.GetAllManufacturersFromCache()
-                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.MFL_Area_DuplicateDevicesReport)).ToList();
+                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDoubleId)).ToList();
         }
 
         private DevicesClipboard GetDevicesForClipboard()

@@ -111,7 +111,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 .Publish(new CreateShellRequest()
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectNodeShellCreator,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameter()
                 });
 
@@ -127,7 +127,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             _dragDrop.IsAllowedToMove = false;
             var clipboard = GetDevicesForClipboard();
-            _dragDrop.Drag(clipboard);
+            _dragDrop.Drag(clipboard, null);
         }
 
         public override void OnViewCleanup()
@@ -237,7 +237,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportLockedDevices);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.LockedDevicesReport);
         }
 
         private SelectNodeParameter CreateSelectNodeParameter()
@@ -276,7 +276,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         private void InitManufacturers()
         {
             var manufacturers = _manufacturerService.GetAllManufacturersFromCache().EmptyIfNull()
-                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.MFL_Area_LockedDevicesReport)).ToList();
+                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesLockedDevices)).ToList();
 
             View.Manufacturers = manufacturers;
             View.EnableRunEvaluation(manufacturers.Count > 0);

@@ -32,7 +32,7 @@ namespace Lanvolia.WcfClient.Presenter.DeviceClassesAndDeviceTypes
 
         private bool AllowedToAdd
         {
-            get { return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.DevicetypeAdministration); }
+            get { return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AddDeviceTypes); }
         }
 
         private bool AllowedToDelete
@@ -42,7 +42,7 @@ namespace Lanvolia.WcfClient.Presenter.DeviceClassesAndDeviceTypes
 
         private bool AllowedToUpdate
         {
-            get { return View.SelectedDeviceType != null && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.DevicetypeEdit); }
+            get { return View.SelectedDeviceType != null && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditDeviceTypes); }
         }
 
         public void AddNewDeviceType()

@@ -42,7 +42,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.Main,
+                ShellName = ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterToShowNewMainShell(route)
             });
         }
@@ -61,16 +61,16 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             var allManufacturers = _manufacturerService.GetAllManufacturersFromCache();
 
-            View.SetNoChapterLinkReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportDevicesWithoutMfl)));
-            View.SetNeglectedDocumentsReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportDocumentsNotUpToDate)));
-            View.SetApprovementCountReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportApproveDeviceCount)));
-            View.SetDevicesUsedAtPartsListsReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportObsoleteDevices)));
-            View.SetLockedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportLockedDevices)));
-            View.SetMflHistoryReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportHistoryMfl)));
-            View.SetApprovedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportApprovedDevices)));
-            View.SetDevicesWithoutProjectOrMflLinkReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportDeviceWithoutProjectLink)));
-            View.SetDuplicateDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportDuplicateDevices)));
-            View.SetRejectedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ReportRejectedDevices)));
+            View.SetNoChapterLinkReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDevicesWithoutProjectOrMflLink)));
+            View.SetNeglectedDocumentsReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesNeglectedDeviceDocuments)));
+            View.SetApprovementCountReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesApprovementCount)));
+            View.SetDevicesUsedAtPartsListsReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesLockedDevices)));
+            View.SetLockedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesLockedDevices)));
+            View.SetMflHistoryReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesMflHistory)));
+            View.SetApprovedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesApprovedDevices)));
+            View.SetDevicesWithoutProjectOrMflLinkReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDevicesWithoutProjectOrMflLink)));
+            View.SetDuplicateDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDoubleId)));
+            View.SetRejectedDevicesReportButton(allManufacturers.Any(m => m.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesRequestDeviceTaskSummary)));
         }
     }
 }

@@ -18,7 +18,6 @@ using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Events.Tasks;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Commands;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Lanvolia.WcfClient.Common.Entities.Nodes;
 using Lanvolia.WcfClient.Common.Events.Users;
@@ -94,8 +93,8 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             View.DoActionWithWaitCursor(() =>
             {
                 RetryRejectWithEnforcedDeletionOfTemporaryDevice(
-                    () => _mflTaskService.RejectMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeletionOfTemporaryDevice: false),
-                    () => _mflTaskService.RejectMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeletionOfTemporaryDevice: true));
+                    () => _mflTaskService.RejectMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeleteTemporaryDevice: false),
+                    () => _mflTaskService.RejectMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeleteTemporaryDevice: true));
             });
 
             SendTaskSavedEvent();
@@ -116,7 +115,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.NodeSelectionShell,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameterToSelectMfl()
                 });
 
@@ -141,7 +140,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.NodeSelectionShell,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameterToSelectMfl()
                 });
 
@@ -163,8 +162,8 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             View.DoActionWithWaitCursor(() =>
             {
                 RetryCancelWithEnforcedDeletionOfTemporaryDevice(
-                    () => _mflTaskService.CancelMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeletionOfTemporaryDevice: false),
-                    () => _mflTaskService.CancelMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeletionOfTemporaryDevice: true));
+                    () => _mflTaskService.CancelMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeleteTemporaryDevice: false),
+                    () => _mflTaskService.CancelMultipleMflTasks(new List<AddDeviceToMflTask> { View.Task }, enforceDeleteTemporaryDevice: true));
             });
 
             SendTaskSavedEvent();
@@ -179,17 +178,17 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit) && View.Device != null && View.Device.DeviceStatus != DeviceStatus.Archived && View.CheckMandatoryFields());
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipientToTask));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed) && View.Device != null && View.Device.DeviceStatus != DeviceStatus.Locked && View.CheckMandatoryFields());
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.CreateInquiryTask));
-            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Forward));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
-            View.EnableProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddComment));
-            View.EnableUpdateNode(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.RequestNewNode));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToRecipient));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableUpdateNode(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingNodeAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableReadRequestedNode(View.RequestedNode != null);
             View.EnableReadTargetNode(View.TargetNode != null);
             View.EnableDeviceDetailsButton();
@@ -207,7 +206,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.UserSelectionShell,
+                        ShellName = ShellCreatorNames.SelectUserShell,
                         Parameter = CreateSelectUserParameter()
                     });
 
@@ -221,7 +220,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendToSender))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -235,7 +234,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -323,7 +322,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.InquiryTaskEditShellForGivenTask,
+                    ShellName = ShellCreatorNames.TaskInquiryTask,
                     Parameter = new TaskInquiryTaskParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -350,7 +349,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.NodeDetailShell,
+                    ShellName = ShellCreatorNames.NodeDetail,
                     Parameter = parameter
                 });
         }
@@ -375,7 +374,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.NodeManagerListShell,
+                    ShellName = ShellCreatorNames.UserDetail,
                     Parameter = new PersonWithContactDataParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -403,7 +402,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.TaskBaseCommentShell,
+                        ShellName = ShellCreatorNames.TaskBaseComment,
                         Parameter = parameterTaskBaseComment
                     });
 
@@ -458,7 +457,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                    ShellName = ShellCreatorNames.TaskAccompanyingInquiryTaskListView,
+                    ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                     Parameter = new ShowAccompanyingInquiryTasksParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -545,7 +544,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.TaskProtocolShell,
+                    ShellName = ShellCreatorNames.TaskComment,
                     Parameter = protocolParameter
                 });
 
@@ -626,7 +625,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelection,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'))
             };
         }
@@ -695,7 +694,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipients))
             {
                 return;
             }

@@ -7,7 +7,6 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
     using Lanvolia.WcfClient.Common.Events;
     using Lanvolia.WcfClient.Common.Interfaces;
-    using Lanvolia.WcfClient.Common.Logging;
     using Lanvolia.WcfClient.Common.Parameters;
     using Lanvolia.WcfClient.Presenter.Interfaces.General;
     using Lanvolia.WcfClient.Presenter.Properties;

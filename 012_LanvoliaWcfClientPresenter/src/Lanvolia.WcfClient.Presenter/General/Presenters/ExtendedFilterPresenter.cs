@@ -10,10 +10,8 @@ namespace Lanvolia.WcfClient.Presenter.Common
     using Lanvolia.WcfClient.Common.Entities.Settings.FilterConditions;
     using Lanvolia.WcfClient.Common.Helpers;
     using Lanvolia.WcfClient.Common.Interfaces;
-    using Lanvolia.WcfClient.Common.Logging;
     using Lanvolia.WcfClient.Common.Parameters;
     using Lanvolia.WcfClient.Presenter.Interfaces.General;
-    using Lanvolia.WcfClient.Resources;
 
     using Newtonsoft.Json;
 

@@ -20,12 +20,12 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public void FormClosingByUser()
         {
-            SessionEventAggregator.GetEvent<DialogResultEvent>().Publish(new Lanvolia.WcfClient.Common.Parameters.ResultParameter { Value = Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.Abort });
+            SessionEventAggregator.GetEvent<DialogResultEvent>().Publish(new Lanvolia.WcfClient.Common.Parameters.ResultParameter { Value = Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.Cancel });
         }
 
         public void OkButtonClicked()
         {
-            var resultValue = View.SubscribeCheckboxChecked ? Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.SubscribeToNewsletterAndSendCreationNewsletter : Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.SendCreationNewsletter;
+            var resultValue = View.SubscribeCheckboxChecked ? Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.Yes : Lanvolia.WcfClient.Common.Parameters.ResultParameter.ResultEnum.No;
             SessionEventAggregator.GetEvent<DialogResultEvent>().Publish(new Lanvolia.WcfClient.Common.Parameters.ResultParameter { Value = resultValue});
         }
 

@@ -143,7 +143,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Devices
 
         void CancelPendingRequests();
 
-        Task LoadComposedDeviceEditInformationForCurrentComposedDevice();
+        System.Threading.Tasks.Task LoadComposedDeviceEditInformationForCurrentComposedDevice();
 
         void ShowExcelExport(object grid);
     }

@@ -29,7 +29,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Devices
         /// Saves the device.
         /// </summary>
         /// <param name="device">The device.</param>
-        void SaveSucessorDevice(Common.Entities.Devices.PredecessorAndSuccesor.PredecessorOrSuccessor device);
+        void SaveSucessorDevice(WcfClient.Common.Entities.Devices.PredecessorAndSuccesor.PredecessorOrSuccessor device);
 
         /// <summary>
         /// Shows the device details.

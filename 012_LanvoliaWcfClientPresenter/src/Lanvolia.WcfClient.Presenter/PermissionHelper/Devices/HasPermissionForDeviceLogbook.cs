@@ -7,7 +7,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Devices
   {
     public static bool CreateAndUpdate(Device device)
     {
-      if (device.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.ManageLogBook))
+      if (device.ManufacturerPermissionsForCurrentUser.Contains(ManufacturerPermissionFunction.CreateDeviceLogBook))
         return true;
       return false;
     }

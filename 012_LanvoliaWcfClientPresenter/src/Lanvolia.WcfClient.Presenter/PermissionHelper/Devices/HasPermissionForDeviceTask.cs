@@ -13,10 +13,10 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Devices
     public static bool Apply(IApplicationContextProvider applicationContextProvider, Device device)
     {
       if (GlobalFunctions.DeviceIsNotNullAndIsDeviceOrDeviceGroup(device) == false ||
-          device.ManufacturerRanking == ManufacturerRanking.Custom || device.DeviceStatus == DeviceStatus.Deleted)
+          device.ManufacturerRanking == ManufacturerRanking.Undefined || device.DeviceStatus == DeviceStatus.Deleted)
         return false;
 
-      return applicationContextProvider.User.HasPermission(GlobalPermissionFunction.TaskCreateForDevice);
+      return applicationContextProvider.User.HasPermission(GlobalPermissionFunction.DeviceTask);
     }
 
 

@@ -16,7 +16,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Devices
 
     private static bool Apply(IApplicationContextProvider applicationContextProvider, Device device)
     {
-      return !device.Id.HasValue && applicationContextProvider.User.HasPermission(GlobalPermissionFunction.RequestNewDeviceMfl);
+      return !device.Id.HasValue && applicationContextProvider.User.HasPermission(GlobalPermissionFunction.RequestDeviceTask);
     }
   }
 }

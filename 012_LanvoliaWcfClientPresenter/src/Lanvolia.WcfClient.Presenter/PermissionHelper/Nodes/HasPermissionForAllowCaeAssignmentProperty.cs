@@ -16,7 +16,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (Read(node) == false)
         return false;
 
-      if (node.NodeType == NodeType.ProjectGroupMaterial || node.NodeType == NodeType.ProjectItemMaterial)
+      if (node.NodeType == NodeType.ProjectFolder || node.NodeType == NodeType.ProjectSubSection)
         return false;
 
       return true;

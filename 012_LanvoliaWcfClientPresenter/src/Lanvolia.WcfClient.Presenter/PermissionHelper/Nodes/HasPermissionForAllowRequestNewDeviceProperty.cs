@@ -21,7 +21,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (node == null)
         return false;
 
-      return (node.NodeType.IsProjectItem() && node.NodeType != NodeType.ProjectMaterial) || node.NodeType == NodeType.OemCustom;
+      return (node.NodeType.IsProjectItem() && node.NodeType != NodeType.Project) || node.NodeType == NodeType.Oem;
     }
   }
 }

@@ -11,7 +11,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (node == null)
         return false;
 
-      return node.NodeType.IsProjectItem() && node.NodeType != NodeType.ProjectMaterial;
+      return node.NodeType.IsProjectItem() && node.NodeType != NodeType.Project;
     }
 
     public static bool Read(Node node)

@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
   {
     public static bool IsVisible(Node node)
     {
-      return node != null && node.NodeType != NodeType.DataRoot;
+      return node != null && node.NodeType != NodeType.Root;
     }
 
     public static bool Read(Node node)

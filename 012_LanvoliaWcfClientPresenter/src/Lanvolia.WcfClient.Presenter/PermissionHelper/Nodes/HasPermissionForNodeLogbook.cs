@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
   {
     public static bool CreateAndUpdate(Node node)
     {
-      if (node.HasPermission(NodePermissionFunction.LogbookCreateAndEdit))
+      if (node.HasPermission(NodePermissionFunction.CreateNodeLogBook))
         return true;
       return false;
     }

@@ -11,7 +11,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
     {
       if (node == null)
         return false;
-      if (applicationContextProvider.User.HasPermission(GlobalPermissionFunction.SupplierManage))
+      if (applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights))
         return true;
       return false;
     }

@@ -11,7 +11,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
     {
       if (!IsVisible(node))
         return false;
-      if (applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ManufacturerEdit))
+      if (applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers))
         return true;
       return false;
     }
@@ -21,7 +21,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (!Read(applicationContextProvider, node))
         return false;
 
-      if (node.HasPermission(NodePermissionFunction.PrimaryDataEdit))
+      if (node.HasPermission(NodePermissionFunction.UpdateNode))
         return true;
 
       return false;
@@ -32,7 +32,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (node == null)
         return false;
 
-      return node.NodeType == NodeType.OemRoot;
+      return node.NodeType == NodeType.Oem;
     }
   }
 }

@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
   {
     public static bool IsVisible(Node node)
     {
-      return node != null && node.NodeType.IsProjectItem() && node.NodeType != NodeType.ProjectMaterial;
+      return node != null && node.NodeType.IsProjectItem() && node.NodeType != NodeType.Project;
     }
 
     public static bool Read(Node node)

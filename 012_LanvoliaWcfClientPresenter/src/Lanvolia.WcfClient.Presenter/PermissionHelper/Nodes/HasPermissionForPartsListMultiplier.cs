@@ -21,7 +21,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (node == null)
         return false;
 
-      return node.NodeType.IsProjectItem() && (node.NodeType == NodeType.ProjectGroupMaterial || node.NodeType == NodeType.ProjectItemMaterial);
+      return node.NodeType.IsProjectItem() && (node.NodeType == NodeType.ProjectFolder || node.NodeType == NodeType.ProjectSubSection);
     }
   }
 }

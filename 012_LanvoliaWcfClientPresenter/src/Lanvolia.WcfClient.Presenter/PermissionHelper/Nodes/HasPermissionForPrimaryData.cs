@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
   {
     public static bool Update(Node node)
     {
-      if (Read(node) && node.HasPermission(NodePermissionFunction.PrimaryDataEdit))
+      if (Read(node) && node.HasPermission(NodePermissionFunction.UpdateNode))
         return true;
 
       return false;
@@ -19,7 +19,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Nodes
       if (node == null)
         return false;
 
-      if (node.HasPermission(NodePermissionFunction.PrimaryDataShow))
+      if (node.HasPermission(NodePermissionFunction.ReadNode))
         return true;
 
       return false;

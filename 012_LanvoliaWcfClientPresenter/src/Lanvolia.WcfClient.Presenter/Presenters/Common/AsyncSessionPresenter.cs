@@ -15,10 +15,10 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public override Task OnViewLoaded()
         {
-            if (ApplicationContextProvider != null)
+            if (applicationContextProvider != null)
             {
-                var colorStyle = ApplicationContextProvider.User?.ConfigData?.Custom != null
-                    ? ApplicationContextProvider.User.ConfigData.Custom.ColorStyle
+                var colorStyle = applicationContextProvider.User?.ConfigData?.Custom != null
+                    ? applicationContextProvider.User.ConfigData.Custom.ColorStyle
                     : "office2010|blue";
                 View.SetupVisualStyle(colorStyle);
             }

@@ -18,7 +18,6 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Routes;
 using Lanvolia.WcfClient.Common.UI;
-using Lanvolia.WcfClient.Common.Utils;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Jobs;
 using Microsoft.Practices.Prism.Events;
@@ -56,7 +55,7 @@ namespace Lanvolia.WcfClient.Presenter.Jobs
         public override void OnViewLoaded()
         {
             RefreshJobs();
-            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.FifWriteUsers))
+            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights))
                 View.HideAdminUI();
             base.OnViewLoaded();
         }
@@ -181,46 +180,46 @@ namespace Lanvolia.WcfClient.Presenter.Jobs
         {
             return job != null
                    && job.IsJobDataCleanedUp == false
-                   && job.JobStatus == JobStatus.S_COMPLETED
-                   && (job.JobType == JobType.J_REPORT_RESULT
-                       || job.JobType == JobType.J_REPORT_DUPLICATE_DEVICES
-                       || job.JobType == JobType.J_REPORT_LOCKED_DEVICES
-                       || job.JobType == JobType.J_REPORT_MFL_AND_SPECIAL_APPROVALS
-                       || job.JobType == JobType.J_REPORT_USED_DEVICES
-                       || job.JobType == JobType.J_REPORT_NUMBER_OF_APPROVALS
-                       || job.JobType == JobType.J_REPORT_MFL_APPROVAL_HISTORY
-                       || job.JobType == JobType.J_REPORT_NO_CHAPTER_LINK
-                       || job.JobType == JobType.J_REPORT_NO_PROJECT_OR_MFL_APPROVALLINK
-                       || job.JobType == JobType.J_REPORT_REQUEST_FOR_NEW_DEVICE
-                       || job.JobType == JobType.J_REPORT_MISSING_DOCUMENTS
-                       || job.JobType == JobType.J_REPORT_NUMBER_OF_PARTSLISTS
-                       || job.JobType == JobType.J_REPORT_PARTSLIST_ITEMS);
+                   && job.JobStatus == JobStatus.Completed
+                   && (job.JobType == JobType.PartsListStatusReportExport
+                       || job.JobType == JobType.DuplicateDevicesReport
+                       || job.JobType == JobType.LockedDevicesReport
+                       || job.JobType == JobType.MflAndSpecialApprovalsReport
+                       || job.JobType == JobType.UsedDevicesReport
+                       || job.JobType == JobType.NumberOfApprovalsReport
+                       || job.JobType == JobType.MflApprovalHistoryReport
+                       || job.JobType == JobType.NoChapterLinkReport
+                       || job.JobType == JobType.NoProjectOrMflApprovalReport
+                       || job.JobType == JobType.RequestForNewDeviceReport
+                       || job.JobType == JobType.MissingDocumentsReport
+                       || job.JobType == JobType.NumberOfPartsListsReport
+                       || job.JobType == JobType.PartsListItemsReport);
         }
 
         private static bool IsAllowedToCancelJob(Job job)
         {
             return job != null
                    && job.IsJobDataCleanedUp == false
-                   && job.AllowedJobFunctions.Contains(AllowedJobFunction.Cancel);
+                   && job.AllowedJobFunctions.Contains(AllowedJobFunction.IsCancelingAllowed);
         }
 
         private static bool IsAllowedToNavigateToJobResult(Job job)
         {
             return job != null
                    && job.IsJobDataCleanedUp == false
-                   && job.JobStatus == JobStatus.S_COMPLETED
-                   && (job.JobType == JobType.J_PARTSLIST_EXCEL_IMPORT
-                       || job.JobType == JobType.J_REANALYZE_PARTSLIST
-                       || job.JobType == JobType.J_PARTSLIST_CAD_IMPORT
-                       || job.JobType == JobType.J_PARTSLIST_CAD_IMPORT_MULTIPLE);
+                   && job.JobStatus == JobStatus.Completed
+                   && (job.JobType == JobType.PartsListExcelImportVersion1
+                       || job.JobType == JobType.ReanalyzePartsList
+                       || job.JobType == JobType.PartsListCadImport
+                       || job.JobType == JobType.PartsListCadImport);
         }
 
         private async Task<MainShellParameter> CreateMainShellParameterForNavigationToJobResult(Job job)
         {
-            if (job.JobType == JobType.J_PARTSLIST_EXCEL_IMPORT 
-                || job.JobType == JobType.J_REANALYZE_PARTSLIST 
-                || job.JobType == JobType.J_PARTSLIST_CAD_IMPORT 
-                || job.JobType == JobType.J_PARTSLIST_CAD_IMPORT_MULTIPLE)
+            if (job.JobType == JobType.PartsListExcelImportVersion1 
+                || job.JobType == JobType.ReanalyzePartsList 
+                || job.JobType == JobType.PartsListCadImport 
+                || job.JobType == JobType.PartsListCadImport)
             {
                 return await CreateMainShellParameterForNavigationToNodeAsync(job);
             }

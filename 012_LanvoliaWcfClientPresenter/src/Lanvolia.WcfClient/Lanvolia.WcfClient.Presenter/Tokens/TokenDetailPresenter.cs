@@ -81,7 +81,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.TokenNodeDetailViewCreator,
+                   ShellName = ShellCreatorNames.TokenDetail,
                    Parameter = param,
                });
         }
@@ -100,7 +100,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.PersonContactDetailView,
+                   ShellName = ShellCreatorNames.UserDetail,
                    Parameter = param,
                });
         }

@@ -1,9 +1,9 @@
 using Autofac;
 using Lanvolia.WcfClient.Business;
 using Lanvolia.WcfClient.Presenter.Common;
+using Lanvolia.WcfClient.Presenter.Company;
 using Lanvolia.WcfClient.Presenter.DeviceClassesAndDeviceTypes;
 using Lanvolia.WcfClient.Presenter.Devices;
-using Lanvolia.WcfClient.Presenter.Documents;
 using Lanvolia.WcfClient.Presenter.Infrastructure;
 using Lanvolia.WcfClient.Presenter.Interfaces;
 using Lanvolia.WcfClient.Presenter.Interfaces.Company;

@@ -17,7 +17,6 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Common.UI;
-using Lanvolia.WcfClient.Common.Utils;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Lanvolia.WcfClient.Presenter.PermissionHelper.Tasks;
@@ -74,7 +73,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public bool SaveAndClose()
         {
-            if (View.Task.TaskStatus != TaskStatus.Assigned)
+            if (View.Task.TaskStatus != TaskStatus.InProcessRecipient)
             {
                 return true;
             }
@@ -82,12 +81,12 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var taskProtocolParameter = new TaskProtocolParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                TaskAction = TaskAction.SendTaskToRecipient
+                TaskAction = TaskAction.ReturnToRecipient
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PopupTaskProtocol,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = taskProtocolParameter
             });
 
@@ -115,7 +114,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            if (!GetProtocolEntryForTaskAction(TaskAction.CommitTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Commit))
             {
                 return;
             }
@@ -127,7 +126,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void RejectRequestedPermissions()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.RejectTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Reject))
             {
                 return;
             }
@@ -139,7 +138,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void ForwardTask()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.ForwardTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Forward))
             {
                 return;
             }
@@ -148,7 +147,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.NodeView_SelectNode,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = CreateSelectNodeParameterToSelectTargetNodeAndForwardTask()
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(NodeSelectedToForwardTo);
@@ -156,7 +155,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CancelTask()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.CancelTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Cancel))
             {
                 return;
             }
@@ -168,7 +167,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendTaskToSender))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -180,7 +179,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendTaskToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -248,7 +247,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PopupNewInquiryTask,
+                ShellName = ShellCreatorNames.TaskInquiryTask,
                 Parameter = inquiryTaskParameter,
             });
         }
@@ -269,7 +268,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.NodeView_SelectNode,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = CreateSelectNodeParameterToSelectTargetNodeAndForwardTask()
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(NewNodeSelected);
@@ -287,22 +286,22 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit) && View.AllMandatoryFieldsAreValid());
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipient));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed) && View.AllMandatoryFieldsAreValid());
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddInquiryTask));
-            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Forward));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddComment));
-            View.EnableOperatorRolesGroup(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AllowCreatorChange));
-            View.EnableSelectProjectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AllowRequestedNodeChange));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToRecipient));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableForwardTaskToNodeButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableOperatorRolesGroup(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
+            View.EnableSelectProjectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingNodeAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableReadRequestedNode(View.RequestedNode != null);
             View.EnableReadTargetNode(View.TargetNode != null);
-            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddComment) ||
-                                          View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AllowCreatorChange));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
+            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed) ||
+                                          View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
             View.EnableReadUnreadTaskButton(true);
         }
 
@@ -314,7 +313,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.UserView_SelectUser,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter(),
                 });
                 SessionEventAggregator.GetEvent<UsersSelectedEvent>().Unsubscribe(UsersSelectedForAddRecipientToTask);
@@ -341,7 +340,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.NodeView_NodeDetail,
+                ShellName = ShellCreatorNames.NodeDetail,
                 Parameter = nodeParameter
             });
         }
@@ -366,7 +365,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PersonView_MultipleUserWithContact,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = new PersonWithContactDataParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -393,7 +392,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.PopupCommentRequest,
+                    ShellName = ShellCreatorNames.TaskBaseComment,
                     Parameter = taskBaseCommentParameter
                 });
 
@@ -461,7 +460,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                ShellName = ShellCreatorNames.PopupTaskView,
+                ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                 Parameter = new ShowAccompanyingInquiryTasksParameter()
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -555,7 +554,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PopupTaskProtocol,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = taskProtocolParameter
             });
 
@@ -572,7 +571,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             var selectUserParameter = new SelectUserParameter();
             selectUserParameter.CallingForm = View.ParentFormOrSelf;
-            selectUserParameter.GridSelectionMode = GridSelectionMode.Multiple;
+            selectUserParameter.GridSelectionMode = GridSelectionMode.MultiSelectionMode;
             selectUserParameter.UsersWhichAreAlreadySelectedByUserName = new List<string>(
                 View.Task.ToUsers.Replace(" ", string.Empty).Split(';'));
             return selectUserParameter;
@@ -622,7 +621,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.AddRecipients))
             {
                 return;
             }

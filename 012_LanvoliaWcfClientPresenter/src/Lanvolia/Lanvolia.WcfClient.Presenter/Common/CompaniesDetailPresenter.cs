@@ -14,6 +14,8 @@ using System;
 
 namespace Lanvolia.WcfClient.Presenter.Common
 {
+    using Company = Lanvolia.WcfClient.Common.Entities.Companies.Company;
+
     public class CompaniesDetailPresenter : SessionPresenter<ICompaniesDetailView>, ICompaniesDetailPresenter
     {
         #region Fields
@@ -237,7 +239,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 {
                     return true;
                 }
-                return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditCompanies);
+                return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditContactDataOfAllUsers);
             }
         }
 

@@ -50,7 +50,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public void OkButtonClicked()
         {
-            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ViewContactInformation))
+            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons))
             {
                 return;
             }
@@ -89,7 +89,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _userSettings.Save();
 
             _contactDataService.SaveContactData(View.ContactData, _applicationContextProvider.User);
-            SessionEventAggregator.GetEvent<ConfigDataChangedEvent>().Publish(ConfigDataKeys.GuiLanguage);
+            SessionEventAggregator.GetEvent<ConfigDataChangedEvent>().Publish(ConfigDataKeys.All);
         }
 
         public void InitVisualStyleManagerWithCurrentData()
@@ -134,7 +134,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             View.ValueDataLanguage = _copyOfConfigData.DataLanguage;
             View.ValueReceiveNewsletter = isAllowedToReceiveNewsletter;
             View.ValueHideTooltip = _copyOfConfigData.HideNodesTooltip;
-            bool allowedToViewContactData = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ViewContactInformation);
+            bool allowedToViewContactData = _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons);
             View.EnableEditContactData(allowedToViewContactData);
             View.ContactData = allowedToViewContactData ? _contactDataService.GetUserContactDataById(_applicationContextProvider.User.Id) : new Lanvolia.WcfClient.Common.Entities.Users.ContactData();
             View.SetManufacturers(allowedToViewContactData ? _manufacturerService.GetAllManufacturersFromCache() : new System.Collections.Generic.List<Lanvolia.WcfClient.Common.Entities.Manufacturers.Manufacturer>());

@@ -60,7 +60,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectUser,
+                ShellName = ShellCreatorNames.SelectUserShell,
                 Parameter = CreateSelectUserParameterToAddRecipients()
             });
             SessionEventAggregator.GetEvent<UsersSelectedEvent>().Unsubscribe(UsersSelectedAsRecipients);
@@ -114,7 +114,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multi,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.Recipients.ToList()
             };
         }

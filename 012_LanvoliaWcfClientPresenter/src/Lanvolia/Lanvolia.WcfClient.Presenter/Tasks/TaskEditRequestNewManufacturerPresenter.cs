@@ -59,7 +59,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         #region ITaskEditRequestNewManufacturerPresenter Members
         public bool SaveAndClose()
         {
-            if (View.Task.TaskStatus != TaskStatus.LockedByCharacteristicUpdate)
+            if (View.Task.TaskStatus != TaskStatus.Waiting)
             {
                 return true;
             }
@@ -67,19 +67,19 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             TaskProtocolParameter parameter = new TaskProtocolParameter()
             {
                 CallingForm = View.ParentFormOrSelf,
-                TaskAction = TaskAction.SendToRecipient
+                TaskAction = TaskAction.ReturnToRecipient
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditTaskProtocolShell,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = parameter
             });
             if (parameter.Result == ResultParameter.ResultEnum.Cancel)
             {
                 return false;
             }
-            if (parameter.Result == ResultParameter.ResultEnum.Failed)
+            if (parameter.Result == ResultParameter.ResultEnum.No)
             {
                 return true;
             }
@@ -94,7 +94,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CommitNewManufacturer()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.CommitRequestNewManufacturer))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Commit))
             {
                 return;
             }
@@ -119,7 +119,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void RejectNewManufacturer()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.RejectRequestNewManufacturer))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Reject))
             {
                 return;
             }
@@ -137,7 +137,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectUser,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter()
                 });
 
@@ -152,7 +152,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CancelTask()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.CancelTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Cancel))
             {
                 return;
             }
@@ -165,7 +165,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendToSender))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -178,7 +178,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -294,11 +294,11 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.TaskCommentDialog,
+                    ShellName = ShellCreatorNames.TaskBaseComment,
                     Parameter = parameter
                 });
 
-                if (parameter.Result != ResultParameter.ResultEnum.Successful || string.IsNullOrEmpty(parameter.Comment))
+                if (parameter.Result != ResultParameter.ResultEnum.Ok || string.IsNullOrEmpty(parameter.Comment))
                 {
                     return;
                 }
@@ -354,7 +354,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
             {
                 SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasksShell,
+                ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                 Parameter = new ShowAccompanyingInquiryTasksParameter { CallingForm = View.ParentFormOrSelf, InquiredTask = View.Task }
             });
         }
@@ -366,17 +366,17 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipient));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.StartInquiryTask));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddProtocol));
-            View.EnableEditData(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.EditData));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToRecipient));
-            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddProtocol) || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.EditData));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableEditData(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
+            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed) || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
             View.EnableReadUnreadTaskButton(true);
         }
 
@@ -460,7 +460,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest()
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditTaskProtocolShell,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = parameter
             });
             if (parameter.Result != ResultParameter.ResultEnum.Ok)
@@ -476,7 +476,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             var parameter = new SelectUserParameter();
             parameter.CallingForm = View.ParentFormOrSelf;
-            parameter.GridSelectionMode = GridSelectionMode.MultiSelect;
+            parameter.GridSelectionMode = GridSelectionMode.MultiSelectionMode;
             parameter.UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'));
 
             return parameter;
@@ -492,7 +492,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<Lanvolia.WcfClient.Common.Entities.Users.User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.ForwardTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Forward))
             {
                 return;
             }

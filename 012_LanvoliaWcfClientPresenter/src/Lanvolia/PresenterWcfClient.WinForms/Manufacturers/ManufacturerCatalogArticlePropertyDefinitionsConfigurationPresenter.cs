@@ -42,7 +42,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             _manufacturerCatalogService = manufacturerCatalogService;
         }
 
-        private bool AllowedToEditCatalogArticlePropertyDefinitions => _manufacturer != null && _manufacturer.HasPermission(ManufacturerPermissionFunction.EditCatalogArticlePropertyDefinitions);
+        private bool AllowedToEditCatalogArticlePropertyDefinitions => _manufacturer != null && _manufacturer.HasPermission(ManufacturerPermissionFunction.EditCatalogArticlePropertyDefinition);
 
         public override void OnViewLoaded()
         {
@@ -81,17 +81,17 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         public void AddNewCatalogArticleStringPropertyDefinition()
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerCatalogArticlePropertyDefinitionDetailView, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.String) });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.CatalogArticlePropertyDefinitionDetails, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.String) });
         }
 
         public void AddNewCatalogArticleNumberPropertyDefinition()
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerCatalogArticlePropertyDefinitionDetailView, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.Number) });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.CatalogArticlePropertyDefinitionDetails, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.Number) });
         }
 
         public void AddNewCatalogArticleVirtualPropertyDefinition()
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerCatalogArticlePropertyDefinitionDetailView, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.Virtual) });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.CatalogArticlePropertyDefinitionDetails, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForAdding(CatalogArticlePropertyDefinitionFormatType.Virtual) });
         }
 
         public void DeleteCatalogArticlePropertyDefinition()
@@ -115,7 +115,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         public void ShowPropertyDefinitionDetailView()
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerCatalogArticlePropertyDefinitionDetailView, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForEditing() });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.CatalogArticlePropertyDefinitionDetails, Parameter = this.CreateCatalogArticlePropertyDefinitionDetailParameterForEditing() });
         }
 
         public void SelectedCatalogArticlePropertyDefinitionChanged()
@@ -133,7 +133,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         public void AddDeviceClassLinks()
         {
             var selectDeviceClassParameter = new SelectDeviceClassParameter { CallingForm = this.View.ParentFormOrSelf, DeviceClasses = _deviceClassesForCurrentManufacturer.Where(d => !this.View.SelectedCatalogArticlePropertyDefinition.DeviceClassIds.Contains(d.Id.Value)).ToList(), SelectedDeviceClasses = new List<DeviceClass>() };
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectDeviceClassView, Parameter = selectDeviceClassParameter });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectDeviceClasses, Parameter = selectDeviceClassParameter });
 
             if (selectDeviceClassParameter.SelectedDeviceClasses.Any())
             {

@@ -27,7 +27,6 @@ using Lanvolia.WcfClient.Common.StatusBarItemEntityFormatter;
 using Lanvolia.WcfClient.Common.TypeDescriptors;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Interfaces.General;
-using Lanvolia.WcfClient.ProxyServer.Dtos.Nodes;
 using Microsoft.Practices.Prism.Events;
 using Parameters = Lanvolia.WcfClient.Common.Parameters;
 using Enums = Lanvolia.WcfClient.Common.Enums;
@@ -266,7 +265,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.ChangePasswordShellCreator,
+                ShellName = Enums.ShellCreatorNames.ChangePassword,
                 Parameter = changePasswordSuccessParameter
             });
 
@@ -282,7 +281,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.ConfigDataShellCreator,
+                ShellName = Enums.ShellCreatorNames.ConfigData,
                 Parameter = CreateConfigDataParameter()
             });
         }
@@ -292,7 +291,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.DevicesForTokenShellCreator,
+                ShellName = Enums.ShellCreatorNames.ShowDevicesForTokenShell,
                 Parameter = CreateShowDevicesForTokenParameter()
             });
         }
@@ -302,7 +301,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.ExcelImportShellCreator,
+                ShellName = Enums.ShellCreatorNames.DeviceExcelImport,
                 Parameter = CreateExcelImportShellParameter()
             });
         }
@@ -312,7 +311,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.MainShellCreator,
+                ShellName = Enums.ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterToShowNewMainShell(route)
             });
         }
@@ -324,7 +323,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.SelectNodeShellCreator,
+                ShellName = Enums.ShellCreatorNames.SelectNodeShell,
                 Parameter = CreateSelectNodeParameterForOemSelection()
             });
 
@@ -338,7 +337,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.DeviceTaskShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskDeviceTask,
                 Parameter = CreateTaskDeviceTaskParameter()
             });
         }
@@ -348,7 +347,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.RequestDeviceApprovalForMflTaskShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskRequestDeviceAprovalForMfl,
                 Parameter = CreateTaskRequestDeviceApprovalParameterForMflApproval()
             });
         }
@@ -358,7 +357,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.RequestDeviceApprovalForProjectTaskShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskRequestDeviceAprovalForProject,
                 Parameter = CreateTaskRequestDeviceApprovalParameterForProjectApproval()
             });
         }
@@ -368,7 +367,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.RequestNewDeviceTaskShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskRequestNewDevice,
                 Parameter = CreateTaskRequestNewDeviceParameter()
             });
         }
@@ -378,7 +377,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.RequestNewManufacturerForDeviceShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskRequestNewManufacturer,
                 Parameter = CreateTaskRequestNewManufacturerParameter()
             });
         }
@@ -388,7 +387,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.RequestPermissionsTaskShellCreator,
+                ShellName = Enums.ShellCreatorNames.TaskRequestPermissions,
                 Parameter = CreateTaskRequestPermissionsParameter()
             });
         }
@@ -398,7 +397,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.HtmlPageShellCreator,
+                ShellName = Enums.ShellCreatorNames.DisplayHtmlPageShell,
                 Parameter = CreateShowTermsOfUseShellParameter(showAcceptCheckbox)
             });
         }
@@ -408,7 +407,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.ReceiveNewsletterShellCreator,
+                ShellName = Enums.ShellCreatorNames.NewsletterDecisionShell,
                 Parameter = CreateShowNewsletterDecisionParameter()
             });
         }
@@ -423,7 +422,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.DevicesCartShellCreator,
+                ShellName = Enums.ShellCreatorNames.DevicesCart,
                 Parameter = CreateDevicesCartParameter()
             });
         }
@@ -449,7 +448,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.PartsListEditorForCadTBForm,
+                ShellName = Enums.ShellCreatorNames.PartsListEditor,
                 Parameter = CreateShowPartsListEditorParameter()
             });
         }
@@ -459,13 +458,13 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.AssignEplanDevicesByWebServiceCreator,
+                ShellName = Enums.ShellCreatorNames.SelectCadDevices,
                 Parameter = new SelectCadDevicesParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
-                    GridSelectionMode = Enums.GridSelectionMode.SingleSelection,
+                    GridSelectionMode = Enums.GridSelectionMode.SingleSelectionMode,
                     NodeId = 10118,
-                    Mode = SelectCadDevicesShellMode.SelectCadDevicesProject
+                    Mode = SelectCadDevicesShellMode.AddDevices
                 }
             });
         }
@@ -475,7 +474,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.LogbookCreator,
+                ShellName = Enums.ShellCreatorNames.LogbookShell,
                 Parameter = new LogbookParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -504,7 +503,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.HtmlPageShellCreator,
+                ShellName = Enums.ShellCreatorNames.DisplayHtmlPageShell,
                 Parameter = CreateDisplayOfApprovedDatasetsHintShellParameter(showCheckBoxAccept)
             });
         }
@@ -731,7 +730,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.SelectCadDevicesShellCreator,
+                ShellName = Enums.ShellCreatorNames.SelectCadDevices,
                 Parameter = CreateSelectCadDeviceParameter(projectNodeId)
             });
         }
@@ -742,7 +741,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             param.NodeId = projectNodeId;
             param.Plant = "050";
             param.Identification = "Schuper Duhper";
-            param.CadType = Enums.CadType.Cabinet;
+            param.CadType = Enums.CadType.Eplan;
             param.CadDevice = new CadDevice
             {
                 Devices = _queryDevicesService.GetComposedDevicesByDeviceIds(new List<int> { 2080, 2068, 1986, 2072 }),
@@ -771,7 +770,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.EditPersonContactDataShellCreator,
+                ShellName = Enums.ShellCreatorNames.UserDetail,
                 Parameter = param
             });
 
@@ -861,7 +860,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             // ReSharper disable once SwitchStatementMissingSomeCases
             switch (key)
             {
-                case ConfigDataKeys.Custom:
+                case ConfigDataKeys.All:
                     _userService.SaveUserData(_applicationContextProvider.User.LoggedInUser, _applicationContextProvider.User);
                     break;
             }
@@ -884,16 +883,16 @@ namespace Lanvolia.WcfClient.Presenter.Common
         {
             var userGlobalPermissions = _applicationContextProvider.User.GlobalPermissionFunctions;
 
-            View.RibbonButtonGetDevicesForTokenEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.LANVOLIAToken));
-            View.RibbonButtonDeviceTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateDeviceTask));
-            View.RibbonButtonUserRightsEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreatePermissionTask));
-            View.RibbonButtonShowOnlineUserVisible(userGlobalPermissions.Contains(GlobalPermissionFunction.ReadOnlineUsers));
-            View.RibbonButtonRequestMflApprovalEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateRequestApproveDeviceMasterListTask));
-            View.RibbonButtonRequestNewDeviceTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateApproveNewDeviceForMflTask));
-            View.RibbonButtonRequestNewManufacturerTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateApproveNewManufacturerForMflTask));
-            View.RibbonButtonRequestPermissionTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateApproveUserPermissionsTask));
-            View.RibbonButtonRequestProjectApprovalEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.CreateApproveDevicesForProjectTask));
-            View.RibbonButtonExcelImportEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.ImportExcel));
+            View.RibbonButtonGetDevicesForTokenEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.GetDevicesByToken));
+            View.RibbonButtonDeviceTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.DeviceTask));
+            View.RibbonButtonUserRightsEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.RequestNodePermissionTask));
+            View.RibbonButtonShowOnlineUserVisible(userGlobalPermissions.Contains(GlobalPermissionFunction.ShowOnlineUsers));
+            View.RibbonButtonRequestMflApprovalEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.AddDeviceToMflTask));
+            View.RibbonButtonRequestNewDeviceTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.AddDeviceToMflTask));
+            View.RibbonButtonRequestNewManufacturerTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.RequestManufacturerTask));
+            View.RibbonButtonRequestPermissionTaskEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.RequestNodePermissionTask));
+            View.RibbonButtonRequestProjectApprovalEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.AddDeviceToProjectTask));
+            View.RibbonButtonExcelImportEnable(userGlobalPermissions.Contains(GlobalPermissionFunction.OverwriteExistingValuesInDeviceImport));
             View.RibbonButtonReportsEnable(!LanvoliaSpecialUsers.IsSpecialUser(_applicationContextProvider.User.LoggedInUser.UserName));
             View.RibbonButtonShowAllLogbookEntriesEnable(!LanvoliaSpecialUsers.IsSpecialUser(_applicationContextProvider.User.LoggedInUser.UserName));
         }
@@ -903,7 +902,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.MainShellCreator,
+                ShellName = Enums.ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterForNavigationToPartsList(ids)
             });
         }
@@ -929,7 +928,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.MainShellCreator,
+                ShellName = Enums.ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterForNavigationToApprovedDevices(ids)
             });
         }
@@ -955,7 +954,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.MainShellCreator,
+                ShellName = Enums.ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterForNavigationToAdministration(userName)
             });
         }
@@ -979,7 +978,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = Enums.ShellCreatorNames.MainShellCreator,
+                ShellName = Enums.ShellCreatorNames.MainShell,
                 Parameter = CreateMainShellParameterForNavigationToNode(nodeId)
             });
         }
@@ -1013,7 +1012,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             SessionEventAggregator.GetEvent<OemIdChangedEvent>().Publish(CurrentOemId);
 
             SetStatusbarInformations();
-            ConfigDataChanged(ConfigDataKeys.Oem);
+            ConfigDataChanged(ConfigDataKeys.LastOemId);
 
             _deviceCacheUpdater.Stop();
             _deviceCacheUpdater.Start();
@@ -1089,14 +1088,14 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         private void TermsOfUseCallBack(Parameters.ResultParameter result)
         {
-            if (result.Value == Parameters.ResultParameter.ResultEnum.Cancel || result.Value == Parameters.ResultParameter.ResultEnum.Abort)
+            if (result.Value == Parameters.ResultParameter.ResultEnum.Cancel || result.Value == Parameters.ResultParameter.ResultEnum.Cancel)
             {
                 _abortStartup = true;
             }
 
             if (result.Value != Parameters.ResultParameter.ResultEnum.Ok) return;
 
-            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.LANVOLIAMain))
+            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowRootAtOemSelection))
             {
                 _userAttributeService.SaveUserAttributeForLoggedInUser("TermsOfUseAccepted", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
             }
@@ -1104,12 +1103,12 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         private void NewsletterCallback(Parameters.ResultParameter result)
         {
-            if (result.Value == Parameters.ResultParameter.ResultEnum.Abort)
+            if (result.Value == Parameters.ResultParameter.ResultEnum.Cancel)
             {
                 _abortStartup = true;
             }
 
-            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.LANVOLIAMain))
+            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowRootAtOemSelection))
             {
                 _userAttributeService.SaveUserAttributeForLoggedInUser("NewsletterDecisionMade", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
             }
@@ -1131,14 +1130,14 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         private void DisplayOfApprovedDevicesHintCallBack(Parameters.ResultParameter result)
         {
-            if (result.Value == Parameters.ResultParameter.ResultEnum.Cancel || result.Value == Parameters.ResultParameter.ResultEnum.Abort)
+            if (result.Value == Parameters.ResultParameter.ResultEnum.Cancel || result.Value == Parameters.ResultParameter.ResultEnum.Cancel)
             {
                 _abortStartup = true;
             }
 
             if (result.Value != Parameters.ResultParameter.ResultEnum.Ok) return;
 
-            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.LANVOLIAMain))
+            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowRootAtOemSelection))
             {
                 _userAttributeService.SaveUserAttributeForLoggedInUser("DisplayOfApprovedDatasetsHintRead", DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
             }

@@ -13,7 +13,6 @@ using Lanvolia.WcfClient.Common.Events.Users;
 using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
-using Lanvolia.WcfClient.Common.Tools.ExceptionHandling;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Nodes;
@@ -110,20 +109,20 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
         {
             var result = new List<NodePermissionFunction>();
 
-            if (_currentNode.HasPermission(NodePermissionFunction.ShowAllOemUsers))
+            if (_currentNode.HasPermission(NodePermissionFunction.ReadOemUserPermissions))
             {
                 return null;
             }
-            if (_currentNode.HasPermission(NodePermissionFunction.ShowAllOemUsersBelow))
+            if (_currentNode.HasPermission(NodePermissionFunction.ReadOemUserPermissions))
             {
-                result.Add(NodePermissionFunction.OemNodeManager);
+                result.Add(NodePermissionFunction.NodeManager);
                 result.Add(NodePermissionFunction.OemUserReadOnly);
                 result.Add(NodePermissionFunction.OemUserReadWrite);
             }
 
-            if (_currentNode.HasPermission(NodePermissionFunction.ShowAllSupplierUsers))
+            if (_currentNode.HasPermission(NodePermissionFunction.ReadSupplierUserPermissions))
             {
-                result.Add(NodePermissionFunction.SupplierNodeManager);
+                result.Add(NodePermissionFunction.SupplierManager);
                 result.Add(NodePermissionFunction.SupplierUserReadOnly);
                 result.Add(NodePermissionFunction.SupplierUserReadWrite);
             }
@@ -141,9 +140,9 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 return;
             }
 
-            var possibleOemUserNodePermissoin = _currentNode.HasPermission(NodePermissionFunction.AddOemUsersBelow);
+            var possibleOemUserNodePermissoin = _currentNode.HasPermission(NodePermissionFunction.UpdateOemUserPermissions);
             var possibleSupplierUserNodePermission = _currentNode.NodeType.IsProjectItem() && 
-                _currentNode.HasPermission(NodePermissionFunction.AddSupplierUsersBelow);
+                _currentNode.HasPermission(NodePermissionFunction.UpdateSupplierUserPermissions);
 
             View.EnableAddOemUsersButton(possibleOemUserNodePermissoin && EditMode);
             View.EnableAddSupplierUsersButton(possibleSupplierUserNodePermission && EditMode);
@@ -156,7 +155,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     var permissoin = item.Function;
                     switch (permissoin)
                     {
-                        case NodePermissionFunction.OemNodeManager:
+                        case NodePermissionFunction.NodeManager:
                         case NodePermissionFunction.OemUserReadOnly:
                         case NodePermissionFunction.OemUserReadWrite:
                             if (possibleOemUserNodePermissoin && item.Indicator != LevelIndicator.Direct)
@@ -166,7 +165,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
                             View.EnableDeleteButton(false);
                             return;
-                        case NodePermissionFunction.SupplierNodeManager:
+                        case NodePermissionFunction.SupplierManager:
                         case NodePermissionFunction.SupplierUserReadOnly:
                         case NodePermissionFunction.SupplierUserReadWrite:
                             if (possibleSupplierUserNodePermission && item.Indicator != LevelIndicator.Direct)
@@ -209,7 +208,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 return;
             }
 
-            SetPermissions(_currentNode.Id.Value, NodePermissionFunction.OemNodeManager);
+            SetPermissions(_currentNode.Id.Value, NodePermissionFunction.NodeManager);
         }
 
         public void AddOemUserReadOnly()
@@ -239,7 +238,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 return;
             }
 
-            SetPermissions(_currentNode.Id.Value, NodePermissionFunction.SupplierNodeManager);
+            SetPermissions(_currentNode.Id.Value, NodePermissionFunction.SupplierManager);
         }
 
         public void AddSupplierUserReadOnly()
@@ -349,11 +348,11 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 .Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectUserForm,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = new SelectUserParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
-                        GridSelectionMode = GridSelectionMode.Multiple,
+                        GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                         UsersWhichAreAlreadySelected = View.ListOfUsersWhichHaveDirectPermissionOnCurrentNode
                     }
                 });

@@ -9,7 +9,6 @@ using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events.Nodes;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
-using Lanvolia.WcfClient.Common.Tools.ExceptionHandling;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Nodes;
 
@@ -115,7 +114,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private async void InitFavorites()
         {
-            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UseFavoritesFilter))
+            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UpdateConfigData))
             {
                 return;
             }

@@ -6,9 +6,7 @@ using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Helpers;
 using Lanvolia.WcfClient.Common.Interfaces;
-using Lanvolia.WcfClient.Common.NodePositionFolder;
 using Lanvolia.WcfClient.Common.Parameters;
-using Lanvolia.WcfClient.Common.Tools.ExceptionHandling;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Nodes;
@@ -49,7 +47,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
             UpdateView();
 
-            View.VisibleAdminFunctionGroup(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.Administrator));
+            View.VisibleAdminFunctionGroup(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights));
 
             base.OnViewLoaded();
         }

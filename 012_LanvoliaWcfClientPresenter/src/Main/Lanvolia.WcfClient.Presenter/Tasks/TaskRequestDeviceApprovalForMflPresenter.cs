@@ -185,7 +185,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectNodeForMfl,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameterToSelectMfl()
                 });
 
@@ -200,13 +200,13 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var parameter = new SelectDeviceParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelect,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 AllowedManufacturerRankings = new List<ManufacturerRanking>
                     {
                         ManufacturerRanking.Premium,
-                        ManufacturerRanking.Classic
+                        ManufacturerRanking.Limited
                     },
-                AllowedDeviceStatus = new List<DeviceStatus> { DeviceStatus.Active, DeviceStatus.Advised, DeviceStatus.Verifying },
+                AllowedDeviceStatus = new List<DeviceStatus> { DeviceStatus.Active, DeviceStatus.Active, DeviceStatus.Temporary },
                 NotSelectableDevices = View.Devices
             };
 
@@ -281,7 +281,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var copyIsPossible = !isCopyPaste || !_clipboard.IsClipboardActionCut;
 
             var devices = clipboardContent.ComposedDevices.Cast<Device>().ToList();
-            var permission = HasPermissionForRequestMflApprovalTask.Apply(WorkIdentity, devices);
+            var permission = HasPermissionForRequestMflApprovalTask.Apply(applicationContextProvider, devices);
 
             return copyIsPossible && permission;
         }
@@ -343,7 +343,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ShowContactPersons,
+                    ShellName = ShellCreatorNames.UserDetail,
                     Parameter = parameter
                 });
         }

@@ -141,7 +141,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             InitManufacturers();
             
             var nodeName = string.Empty;
-            var nodeType = NodeType.OEM;
+            var nodeType = NodeType.Oem;
             
             if (_applicationContextProvider.User.ConfigData.Oem != null
                 && !string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem.NodeName))
@@ -233,7 +233,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.MissingLinksOrApprovalsNoChapterJob);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.NoChapterLinkReport);
         }
 
         private void StructureNodeSelected(Node node)
@@ -256,7 +256,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void InitManufacturers()
         {
-            var manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(x => x.HasPermission(ManufacturerPermissionFunction.ReportMissingLinksOrApprovalsWithoutChapterLinks)).ToList();
+            var manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(x => x.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDevicesWithoutChapterLink)).ToList();
             View.Manufacturers = manufacturers;
             View.EnableRunEvaluation(manufacturers.Count > 0);
         }

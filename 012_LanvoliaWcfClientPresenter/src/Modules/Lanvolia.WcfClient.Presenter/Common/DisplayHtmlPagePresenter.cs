@@ -28,7 +28,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public void FormClosingByUser()
         {
-            SessionEventAggregator.GetEvent<DialogResultEvent>().Publish(new ResultParameter { Value = ResultParameter.ResultEnum.UserClosed });
+            SessionEventAggregator.GetEvent<DialogResultEvent>().Publish(new ResultParameter { Value = ResultParameter.ResultEnum.ClosedByUser });
         }
 
         public void OkButtonClicked()

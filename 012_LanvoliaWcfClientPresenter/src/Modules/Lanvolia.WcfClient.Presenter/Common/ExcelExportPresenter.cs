@@ -89,7 +89,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             return new PartsListExportInformation
             {
                 Items = View.Devices.Where(
-                        x => x.KindOfDevice != KindOfDevice.Folder)
+                        x => x.KindOfDevice != KindOfDevice.DeviceGroup)
                     .Select(d => new PartsListExportItemInformation { DeviceId = d.Id.Value, Count = 1 }).ToList()
             };
         }
@@ -99,7 +99,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             return new PartsListExportInformation
             {
                 Items = View.Devices.Where(
-                        x => x.KindOfDevice != KindOfDevice.Folder)
+                        x => x.KindOfDevice != KindOfDevice.DeviceGroup)
                     .Select(d => new PartsListExportItemInformation
                     {
                         DeviceId = d.Id.Value,

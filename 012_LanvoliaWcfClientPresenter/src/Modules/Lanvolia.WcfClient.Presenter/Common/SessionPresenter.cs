@@ -12,9 +12,9 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public override void OnViewLoaded()
         {
-            if (wl != null)
+            if (applicationContextProvider != null)
             {
-                View.SetupVisualStyle(wl.User?.ConfigData?.Custom != null ? wl.User.ConfigData.Custom.ColorStyle : "office2010|blue");
+                View.SetupVisualStyle(applicationContextProvider.User?.ConfigData?.Custom != null ? applicationContextProvider.User.ConfigData.Custom.ColorStyle : "office2010|blue");
             }
             base.OnViewLoaded();
         }

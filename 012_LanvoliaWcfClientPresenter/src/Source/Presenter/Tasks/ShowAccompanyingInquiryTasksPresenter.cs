@@ -72,7 +72,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var eventArgs = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.InquiryTaskShell,
+                ShellName = ShellCreatorNames.TaskInquiryTask,
                 Parameter = new TaskInquiryTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -92,7 +92,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UpdateViewButtons()
         {
-            View.EnableCreateInquiryTaskButton(_inquiredTask.AllowedTaskFunctions.Contains(AllowedTaskFunction.CreateInquiryTask));
+            View.EnableCreateInquiryTaskButton(_inquiredTask.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
         }
 
         private void RegisterEvents()
@@ -136,7 +136,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 Task = inquiryTask
             };
 
-            ShowTaskDetailShell(parameter, ShellCreatorNames.InquiryDetailTaskShell);
+            ShowTaskDetailShell(parameter, ShellCreatorNames.TaskInquiryTask);
         }
 
         private void ShowTaskDetailShell(IViewParameter parameter, ShellCreatorNames shellCreatorName)

@@ -9,7 +9,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
     {
         string Comment { get; }
         IList<User> Users { get; set; }
-        Common.Entities.Tasks.Task InquiredTask {  set; }
+        WcfClient.Common.Entities.Tasks.Task InquiredTask {  set; }
         bool IsUserSelected { get; }
 
         List<User> SelectedUsers { get; }

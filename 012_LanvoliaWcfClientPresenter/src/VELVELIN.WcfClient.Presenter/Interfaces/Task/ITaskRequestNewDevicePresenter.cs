@@ -17,8 +17,8 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
         void UpdateViewButtons();
         void AddNewDocumentFile();
         void AddNewDocumentUrl();
-        void ShowDocument(Common.Entities.Documents.DeviceDocument document);
-        void ShowDetailViewForDocument(Common.Entities.Documents.DeviceDocument document);
+        void ShowDocument(WcfClient.Common.Entities.Documents.DeviceDocument document);
+        void ShowDetailViewForDocument(WcfClient.Common.Entities.Documents.DeviceDocument document);
 
         void RemoveSelectedDocument();
         void AddExistingDocument();

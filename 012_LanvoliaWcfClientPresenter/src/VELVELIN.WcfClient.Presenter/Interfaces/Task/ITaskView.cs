@@ -13,7 +13,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
     {
         #region Properties
 
-        IList<Common.Entities.Tasks.Task> AllTasks { get; set; }
+        IList<WcfClient.Common.Entities.Tasks.Task> AllTasks { get; set; }
 
         IList<DeviceTask> DeviceTasks { get; set; }
         IList<AddDeviceToMflTask> MflApprovalTasks { get; set; }
@@ -25,7 +25,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
         IList<AddDeviceToProjectTask> ProjectApprovalTasks { get; set; }
 
         IList<QSCheckTask> QsTasks { get; set; }
-        List<Common.Entities.Tasks.Task> SelectedTasks { get; }
+        List<WcfClient.Common.Entities.Tasks.Task> SelectedTasks { get; }
 
         IList<TokenTask> TokenTasks { get; set; }
         IList<PartsListNotificationTask> PartsListNotificationTasks { get; set; }
@@ -120,7 +120,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
 
         string GetForwardTasksToNodeFormCaption();
         
-        void RemoveTasks(List<Common.Entities.Tasks.Task> tasksToRemove);
+        void RemoveTasks(List<WcfClient.Common.Entities.Tasks.Task> tasksToRemove);
         
         void RefreshGrids();
 

@@ -5,6 +5,6 @@ namespace Lanvolia.WcfClient.Presenter.Tasks.Infrastructure
 {
     public interface ITaskProvider
     {
-        List<Common.Entities.Tasks.Task> GetTasks(ITaskService taskService);
+        List<WcfClient.Common.Entities.Tasks.Task> GetTasks(ITaskService taskService);
     }
 }

@@ -78,8 +78,8 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                         View.DateTo,
                         View.ResolvePartsListItems,
                         _applicationContextProvider.User.ConfigData.Custom.GuiLanguage,
-                        _applicationContextProvider.User.ConfigData.Custom.DataLanguage);
-                    PublishJobCreatedEvent(JobType.GenerateExportPartsListAreaPartsListItemsReport);
+                        _applicationContextProvider.User.ConfigData.Custom.DataLanguage, false);
+                    PublishJobCreatedEvent(JobType.PartsListItemsReport);
 
                     await _pollForReport.WaitUntilJobIsFinished(jobId, _tokenSource.Token);
 
@@ -119,8 +119,8 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 View.ResolvePartsListItems,
                 _applicationContextProvider.User.ConfigData.Custom.GuiLanguage,
                 _applicationContextProvider.User.ConfigData.Custom.DataLanguage,
-                exportAsCondensedJob: true);
-            PublishJobCreatedEvent(JobType.GenerateExportOrderListItemsPerNode);
+                hasLargeDataAmount: true);
+            PublishJobCreatedEvent(JobType.PartsListItemsPerNodeAnalyzerExport);
         }
 
         public void ShowNodeSelection()
@@ -131,7 +131,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectNodeShellCreator,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameter()
                 });
 

@@ -96,7 +96,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectNodeShellCreator,
+                    ShellName = ShellCreatorNames.SelectNodeShell,
                     Parameter = CreateSelectNodeParameter()
                 });
 
@@ -196,7 +196,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.GenerateNumberOfPartsListsReport);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.NumberOfPartsListsReport);
         }
 
         private SelectNodeParameter CreateSelectNodeParameter()

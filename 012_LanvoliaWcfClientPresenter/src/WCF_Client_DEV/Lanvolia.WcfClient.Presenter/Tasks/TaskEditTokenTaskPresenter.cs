@@ -59,7 +59,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public bool SaveAndClose()
         {
-            if (View.Task.TaskStatus != TaskStatus.InactiveComment)
+            if (View.Task.TaskStatus != TaskStatus.Done)
             {
                 return true;
             }
@@ -67,23 +67,23 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var parameters = new TaskProtocolParameter 
                                  {
                                      CallingForm = View.ParentFormOrSelf,
-                                     TaskAction = TaskAction.SendSentStateCommit
+                                     TaskAction = TaskAction.Commit
                                  };
 
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellTaskProtocolCreator,
+                        ShellName = ShellCreatorNames.TaskComment,
                         Parameter = parameters
                     });
 
-            if (parameters.Result.Equals(ResultParameter.ResultEnum.Canceled))
+            if (parameters.Result.Equals(ResultParameter.ResultEnum.Cancel))
             {
                 return false;
             }
 
-            if (parameters.Result.Equals(ResultParameter.ResultEnum.NO))
+            if (parameters.Result.Equals(ResultParameter.ResultEnum.No))
             {
                 return true;
             }
@@ -138,7 +138,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                         {
                             SessionId = View.CurrentSessionId,
-                            ShellName = ShellCreatorNames.ShellUserManagement,
+                            ShellName = ShellCreatorNames.SelectUserShell,
                             Parameter = CreateSelectUserParameter()
                         });
 
@@ -166,7 +166,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellDevices,
+                        ShellName = ShellCreatorNames.ShowDevicesForTokenShell,
                         Parameter = new ShowDevicesForTokenParameter
                                         {
                                             CallingForm = View.ParentFormOrSelf,
@@ -184,7 +184,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     new CreateShellRequest
                         {
                             SessionId = View.CurrentSessionId,
-                            ShellName = ShellCreatorNames.ShellAddTaskProtocolCreator,
+                            ShellName = ShellCreatorNames.TaskComment,
                             Parameter = protocolParameter
                         });
 
@@ -209,7 +209,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendSentStateReject))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Reject))
             {
                 return;
             }
@@ -224,7 +224,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.SendSentStateCommit))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Commit))
             {
                 return;
             }
@@ -247,7 +247,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     return;
                 }
 
-                if (!GetProtocolEntryForTaskAction(TaskAction.Delete))
+                if (!GetProtocolEntryForTaskAction(TaskAction.Cancel))
                 {
                     return;
                 }
@@ -360,7 +360,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                     {
                         SessionId = _applicationContextProvider.SessionManager.GetFirstSession().SessionId,
-                        ShellName = ShellCreatorNames.ShellTaskInquiry,
+                        ShellName = ShellCreatorNames.ShowAccompanyingInquiryTasks,
                         Parameter = new ShowAccompanyingInquiryTasksParameter
                                         {
                                             CallingForm = View.ParentFormOrSelf,
@@ -376,18 +376,18 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendSentStateCancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Forward));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Inquiry));
-            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Reject));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddEntry));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Return));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Send));
+            View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
+            View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableSaveAndCloseButton(
-                View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddEntry)
-                || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.SaveAndClose));
+                View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed)
+                || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
             View.EnableReadUnreadTaskButton(true);
         }
 
@@ -397,7 +397,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellTaskInquiryTaskCreator,
+                        ShellName = ShellCreatorNames.TaskInquiryTask,
                         Parameter = new TaskInquiryTaskParameter
                                         {
                                             CallingForm = View.ParentFormOrSelf,
@@ -475,18 +475,18 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                                         {
                                             CallingForm = View.ParentFormOrSelf,
                                             TaskAction = taskAction,
-                                            NotAllowedResultButtons = new List<ResultParameter.ResultEnum> { ResultParameter.ResultEnum.Canceled }
+                                            NotAllowedResultButtons = new List<ResultParameter.ResultEnum> { ResultParameter.ResultEnum.Cancel }
                                         };
 
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(
                 new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.ShellTaskProtocolCreator,
+                        ShellName = ShellCreatorNames.TaskComment,
                         Parameter = protocolParameter
                     });
 
-            if (!protocolParameter.Result.Equals(ResultParameter.ResultEnum.YES))
+            if (!protocolParameter.Result.Equals(ResultParameter.ResultEnum.Yes))
             {
                 return false;
             }
@@ -500,7 +500,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var selectUserParameter = new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.MultiSelect,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'))
             };
 

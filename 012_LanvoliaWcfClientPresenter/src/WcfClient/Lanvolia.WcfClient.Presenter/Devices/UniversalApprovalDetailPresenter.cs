@@ -88,7 +88,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateTranslationControl,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.LocalizeShell,
 					Parameter = new LocalizeParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -107,7 +107,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateTranslationControl,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.LocalizeShell,
 					Parameter = new LocalizeParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -322,10 +322,10 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				View.IsReferenceOrTargetDatasetTabPageSelected() &&
 				View.IsAnyReferenceOrTargetDatasetSelected());
 
-			View.EnableManufacturerPersonsResponsibleButton(_applicationContextProvider.User.HasPermission(WcfClient.Common.Enums.GlobalPermissionFunction.ViewResponsibleUsersForManufacturers)
+			View.EnableManufacturerPersonsResponsibleButton(_applicationContextProvider.User.HasPermission(WcfClient.Common.Enums.GlobalPermissionFunction.ReadContactPersons)
 			                                                && _isHistoryUniversalApproval == false
 			                                                && View.SelectedManufacturer != null
-																&& View.SelectedManufacturer.ManufacturerRanking == WcfClient.Common.Enums.ManufacturerRanking.IndependentManufacturer
+																&& View.SelectedManufacturer.ManufacturerRanking == WcfClient.Common.Enums.ManufacturerRanking.Undefined
 			                                                && View.SelectedManufacturer.Id != WcfClient.Common.Entities.Manufacturers.DefaultManufacturers.Independent.Id);
 
             View.EnableAddDocumentButton(_isHistoryUniversalApproval == false && View.IsEditButtonChecked && !childItems);
@@ -345,7 +345,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.ShowPersonWithContactData,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.UserDetail,
 					Parameter = new PersonWithContactDataParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -364,7 +364,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.UniversalApprovalMaskingTest,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.UniversalApprovalDetail,
 					Parameter = new UniversalApprovalMaskingTestParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -436,7 +436,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.LeftMainDevicesAndDynamicCategories,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.MainShell,
 					Parameter = CreateMainShellParameterForNavigationToNode(universalApproval)
 				});
 		}
@@ -452,7 +452,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.DeviceHistory,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.DeviceOrUniversalApprovalHistoryShell,
 					Parameter = new DeviceOrUniversalApprovalHistoryParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -471,7 +471,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				UniversalApproval = View.SelectedReferenceOrTargetDataset,
 				DeviceIdsToBrowse = new List<DeviceIdWithKindOfDeviceToBrowse>(),
 				EditMode = false,
-				OriginalComposedDevices = View.SelectedReferenceOrTargetDataset.AsEnumerable().Cast<ComposedDevice>().ToList(),
+				OriginalComposedDevices = View.SelectedReferenceOrTargetDataset.AsList().Cast<ComposedDevice>().ToList(),
 				AllowSwitchEditMode = false,
 				IsNewUniversalApproval = false
 			};
@@ -480,7 +480,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateUniversalApprovalDetailView,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.UniversalApprovalDetail,
 					Parameter = uniAppProp
 				});
 		}
@@ -499,7 +499,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateDocumentDetailView,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.DocumentDetail,
 					Parameter = new DocumentDetailParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -510,7 +510,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 					}
 				});
 
-			if (result.Value != ResultParameter.ResultEnum.Okay)
+			if (result.Value != ResultParameter.ResultEnum.Ok)
 			{
 				return;
 			}
@@ -568,7 +568,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateDocumentDetailView,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.DocumentDetail,
 					Parameter = new DocumentDetailParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -579,7 +579,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 					}
 				});
 
-			if (result.Value != ResultParameter.ResultEnum.Okay)
+			if (result.Value != ResultParameter.ResultEnum.Ok)
 			{
 				return;
 			}
@@ -655,7 +655,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 				new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = WcfClient.Common.Enums.ShellCreatorNames.CreateDeviceDetailView,
+					ShellName = WcfClient.Common.Enums.ShellCreatorNames.DeviceDetailShell,
 					Parameter = browseCommandParameters
 				});
 

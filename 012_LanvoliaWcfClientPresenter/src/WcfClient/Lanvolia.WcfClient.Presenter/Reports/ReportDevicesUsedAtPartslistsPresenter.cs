@@ -139,7 +139,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ShellTransparent,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = selectableParameters
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(StructureNodeSelected);
@@ -197,7 +197,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             InitManufacturers();
 
             var nodeName = string.Empty;
-            var nodeType = NodeType.Area;
+            var nodeType = NodeType.ProjectFolder;
             if (_applicationContextProvider.User.ConfigData.Oem != null &&
                 !string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem.NodeName))
             {
@@ -304,7 +304,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportDevicesUsedAtPartsLists);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.UsedDevicesReport);
         }
 
         private void UpdateViewButtons()
@@ -315,7 +315,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         private void InitManufacturers()
         {
             var manufacturers = _manufacturerService.GetAllManufacturersFromCache()
-                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ReportDeviceUsedAtPartslist))
+                .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesDevicesUsedAtPartslist))
                 .ToList();
             View.Manufacturers = manufacturers;
             View.EnableRunEvaluation(manufacturers.Count > 0);

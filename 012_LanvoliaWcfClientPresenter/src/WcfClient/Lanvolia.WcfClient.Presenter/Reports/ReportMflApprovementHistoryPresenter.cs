@@ -151,7 +151,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.ShellTransparent,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = CreateSelectNodeParameter()
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(StructureNodeSelected); 
@@ -180,7 +180,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             InitManufacturers();
 
             var nodeName = string.Empty;
-            var nodeType = NodeType.Area;
+            var nodeType = NodeType.ProjectFolder;
             if (!string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem?.NodeName))
             {
                 if (_applicationContextProvider.User.ConfigData.Oem.Id != null)
@@ -283,7 +283,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportMflApprovalHistory);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.MflApprovalHistoryReport);
         }
 
         private SelectNodeParameter CreateSelectNodeParameter()
@@ -330,7 +330,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         private void InitManufacturers()
         {
             var manufacturers = _manufacturerService.GetAllManufacturersFromCache()
-               .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ReportMflApproveHistory))
+               .Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesMflHistory))
                .ToList();
             View.Manufacturers = manufacturers;
             View.EnableRunEvaluation(manufacturers.Count > 0);

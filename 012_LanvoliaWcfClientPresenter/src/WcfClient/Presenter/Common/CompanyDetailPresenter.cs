@@ -50,7 +50,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                     .Publish(_originalgridCompanyData);
             }
 
-            _result.Value = ResultParameter.ResultEnum.OK;
+            _result.Value = ResultParameter.ResultEnum.Ok;
             View.Close();
         }
 

@@ -23,6 +23,8 @@ using Microsoft.Practices.Prism.Events;
 
 namespace Lanvolia.WcfClient.Presenter.Common
 {
+    using Company = Lanvolia.WcfClient.Common.Entities.Companies.Company;
+
     public class CompanyEmployeesPresenter : SessionPresenter<ICompanyEmployeesView>, ICompanyEmployeesPresenter
     {
         private readonly IApplicationContextProvider _applicationContextProvider;
@@ -51,7 +53,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                     if (_applicationContextProvider.User.LoggedInUser.CompanyId.Value == CurrentCompany.Id.Value)
                         return true;
 
-                return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AssignCustomerEmployees);
+                return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights);
             }
         }
 
@@ -115,7 +117,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectUserForm,
+                ShellName = ShellCreatorNames.SelectUserShell,
                 Parameter = selectUserParameter
             });
 
@@ -136,7 +138,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.PersonWithContactDataView,
+                ShellName = ShellCreatorNames.UserDetail,
                 Parameter = CreatePersonWithContactDataParameter()
             });
         }
@@ -152,11 +154,11 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.CompanyDetailView,
+                ShellName = ShellCreatorNames.CompanyDetail,
                 Parameter = CreateCompanyDetailParameterToAddNewCompany(addedCompany, addedCompanyData, result)
             });
 
-            if (result.Value != ResultParameter.ResultEnum.OK)
+            if (result.Value != ResultParameter.ResultEnum.Ok)
                 return;
 
             SessionEventAggregator.GetEvent<CompanyAddedEvent>().Publish(new CompanyWithCompanyData
@@ -179,7 +181,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
         public void StartDragDropAction()
         {
             _dragDrop.IsAllowedToMove = false;
-            _dragDrop.Drag(GetUsersForClipboard());
+            _dragDrop.Drag(GetUsersForClipboard(), null);
         }
 
         public bool UsersCanBePasted()
@@ -237,7 +239,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 CallingForm = View.ParentFormOrSelf,
                 DefaultButtonStateForDeactivated = true,
                 DefaultButtonStateForSelectedUsers = false,
-                GridSelectionMode = GridSelectionMode.Multiple,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.Employees.Select(u => u.User).ToList()
             };
         }
@@ -314,7 +316,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             SetAddEmployeeButtonEnabledState();
             SetRemoveEmployeeButtonEnabledState();
             SetCreateCompanyFromEmployeeButtonEnabledState();
-            View.ShowAdministrationRibbonGroup(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AssignCustomerEmployees));
+            View.ShowAdministrationRibbonGroup(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights));
         }
 
         private void SetEmployeeDetailButtonEnabledState()
@@ -334,7 +336,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         private void SetCreateCompanyFromEmployeeButtonEnabledState()
         {
-            View.EnableCreateCompanyFromEmployeeButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AssignCustomerEmployees) && _isDummyCompany && EditMode && View.SelectedEmployees != null && View.SelectedEmployees.Count > 0);
+            View.EnableCreateCompanyFromEmployeeButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights) && _isDummyCompany && EditMode && View.SelectedEmployees != null && View.SelectedEmployees.Count > 0);
 
         }
 

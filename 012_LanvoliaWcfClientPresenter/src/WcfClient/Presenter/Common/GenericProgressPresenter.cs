@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Lanvolia.WcfClient.Common.Events.Common;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Presenter.Interfaces.General;
 using Lanvolia.WcfClient.Common.Interfaces;

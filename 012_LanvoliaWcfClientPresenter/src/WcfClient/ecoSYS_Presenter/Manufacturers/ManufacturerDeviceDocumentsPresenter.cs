@@ -144,7 +144,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         /// </summary>
         private bool AllowedToAdd
         {
-            get { return _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.DocumentVisibility); }
+            get { return _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDocuments); }
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         /// </summary>
         private bool AllowedToUpdate
         {
-            get { return _selectedDocuments != null && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.DocumentVisibility); }
+            get { return _selectedDocuments != null && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDocuments); }
         }
 
         #endregion
@@ -217,7 +217,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                 var request = new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ProgressForm,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -255,12 +255,12 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var request = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceSelectView,
+                ShellName = ShellCreatorNames.SelectDevice,
                 Parameter = new SelectDeviceParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
                     NotSelectableDevices = notSelectableDevices,
-                    GridSelectionMode = GridSelectionMode.MultiSelect,
+                    GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                     SingleManufacturerName = _selectedManufacturer.ManufacturerName,
                     SingleManufacturerId = _selectedManufacturer.Id
                 }
@@ -286,7 +286,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var request = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.InputShellView,
+                ShellName = ShellCreatorNames.InputShell,
                 Parameter = param
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(request);
@@ -428,7 +428,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var request = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.InputShellView,
+                ShellName = ShellCreatorNames.InputShell,
                 Parameter = param
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(request);
@@ -472,7 +472,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var request = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DocumentDetailView,
+                ShellName = ShellCreatorNames.DocumentDetail,
                 Parameter = new DocumentDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -484,7 +484,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(request);
 
-            if (param.Value != ResultParameter.ResultEnum.OK)
+            if (param.Value != ResultParameter.ResultEnum.Ok)
             {
                 return;
             }
@@ -500,7 +500,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             if (!IsExactlyOneValidDocumentSelected()) return;
 
             _downloadDocument.GetDataAndShowDocument(document: _selectedDocuments.First(),
-                showErrorMessage: () => ShowMessageShell(View, View.GetDownloadErrorMessage()));
+                showDownloadErrorAction: () => ShowMessageShell(View, View.GetDownloadErrorMessage()));
         }
 
         /// <summary>
@@ -512,11 +512,11 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             var request = new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectManufacturerView,
+                ShellName = ShellCreatorNames.SelectManufacturerShell,
                 Parameter = new SelectManufacturerParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
-                    GridSelectionMode = GridSelectionMode.SingleSelect,
+                    GridSelectionMode = GridSelectionMode.SingleSelectionMode,
                     NotAllowedManufacturedId = _selectedManufacturer.Id
                 }
             };
@@ -880,7 +880,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
             View.EnableAddDocumentDeviceLinkButton(EditMode && AllowedToUpdate && IsExactlyOneValidDocumentSelected());
             View.EnableDeleteDocumentDeviceLinkButton(EditMode && AllowedToUpdate && _selectedDevices != null && _selectedDevices.Count > 0 && IsExactlyOneValidDocumentSelected());
-            View.EnableImportDocumentsButton(EditMode && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.DocumentVisibility));
+            View.EnableImportDocumentsButton(EditMode && _selectedManufacturer != null && _selectedManufacturer.HasPermission(ManufacturerPermissionFunction.EditManufacturerDocuments));
         }
         #endregion
     }

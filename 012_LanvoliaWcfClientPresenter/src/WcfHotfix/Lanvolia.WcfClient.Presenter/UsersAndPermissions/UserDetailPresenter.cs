@@ -21,6 +21,8 @@ using Microsoft.Practices.Prism.Events;
 
 namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 {
+    using Company = Lanvolia.WcfClient.Common.Entities.Companies.Company;
+
     public class UserDetailPresenter : AsyncSessionPresenter<IUserDetailView>, IUserDetailPresenter
     {
         #region Members
@@ -46,9 +48,9 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 
         public User SelectedUser { get; set; }
 
-        public bool IsAdministrationAllowed => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UserAdministrationPermissionAvailable);
+        public bool IsAdministrationAllowed => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.AdminUserRights);
 
-        private bool IsAllowedToReadContactData => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UserContactDataReadingPermissionAvailable);
+        private bool IsAllowedToReadContactData => _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons);
 
         private bool IsAllowedToEdit
         {
@@ -59,8 +61,8 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
                     return false;
                 }
 
-                return (_applicationContextProvider.User.Id == SelectedUser.Id.GetValueOrDefault() && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UserContactDataEditingPermissionAvailable)) ||
-                    _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.UserContactDataForAllUsersEditingPermissionAvailable);
+                return (_applicationContextProvider.User.Id == SelectedUser.Id.GetValueOrDefault() && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditContactDataOfAllUsers)) ||
+                    _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditContactDataOfAllUsers);
             }
         }
 

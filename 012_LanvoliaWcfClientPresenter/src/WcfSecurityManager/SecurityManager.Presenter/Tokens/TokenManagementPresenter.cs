@@ -43,11 +43,11 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
         {
             get
             {
-                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) == LevelIndicator.NodeToken) //level checks
+                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) == LevelIndicator.Direct) //level checks
                 {
                     return false;
                 }
-                return _currentNode.HasPermission(NodePermissionFunction.TokenOwnedNodeUpdatePermission);
+                return _currentNode.HasPermission(NodePermissionFunction.UpdateToken);
             }
         }
 
@@ -56,8 +56,8 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
             get
             {
                 if (_currentNode != null && !_currentNode.NodeType.IsRootOrOemItem() //can never add a token to a root item
-                    && (_currentNode.NodeType.IsProjectItem() || _currentNode.NodeType == NodeTypes.UserMasterData) //only on node types project or user master data item
-                    && _currentNode.HasPermission(NodePermissionFunction.NodeUpdatePermission))//only allowed when we have the permissions for updating nodes
+                    && (_currentNode.NodeType.IsProjectItem() || _currentNode.NodeType == NodeType.PoolSection) //only on node types project or user master data item
+                    && _currentNode.HasPermission(NodePermissionFunction.UpdateNode))//only allowed when we have the permissions for updating nodes
                 {
                     return true;
                 }
@@ -69,11 +69,11 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
         {
             get
             {
-                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) != LevelIndicator.DirectlyAssignedNodeToken)
+                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) != LevelIndicator.Direct)
                 {
                     return false;
                 }
-                return _currentNode.HasPermission(NodePermissionFunction.TokenOwnedNodeUpdatePermission);
+                return _currentNode.HasPermission(NodePermissionFunction.UpdateToken);
 
             }
         }
@@ -105,12 +105,12 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
         public LevelIndicator GetLevelIndicator(Token item)
         {
             if (item == null || _currentNode == null || !_currentNode.Id.HasValue)
-                return LevelIndicator.Unknown;
+                return LevelIndicator.Undefined;
 
             if (_currentNode.Id.Value != item.NodeId)
-                return LevelIndicator.ParentNodeToken;
+                return LevelIndicator.FromUpper;
 
-            return LevelIndicator.DirectlyAssignedNodeToken;
+            return LevelIndicator.Direct;
         }
 
         public void SelectedTokenChanged(Token token)
@@ -151,7 +151,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.PersonContactDetailView,
+                   ShellName = ShellCreatorNames.UserDetail,
                    Parameter = param
                });
         }
@@ -175,7 +175,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.TokenDetailViewCreator,
+                   ShellName = ShellCreatorNames.TokenDetail,
                    Parameter = new TokenDetailParameter
                    {
                        CallingForm = View.ParentFormOrSelf,
@@ -195,7 +195,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.TokenDetailViewCreator,
+                   ShellName = ShellCreatorNames.TokenDetail,
                    Parameter = new TokenDetailParameter
                    {
                        CallingForm = View.ParentFormOrSelf,
@@ -212,7 +212,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.ProjectTaskEditViewCreator,
+                   ShellName = ShellCreatorNames.TaskRequestTokenTask,
                    Parameter = new TaskRequestTokenTaskParameter
                    {
                        Token = View.SelectedToken,
@@ -248,9 +248,9 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
 
         private void UpdateViewButtons()
         {
-            var allowedToSeeButtons = _currentNode.HasPermission(NodePermissionFunction.NodeUpdatePermission)
-                || _currentNode.HasPermission(NodePermissionFunction.MemberGrantRevokeAdminToNodePermission)
-                || _currentNode.HasPermission(NodePermissionFunction.TokenOwnedNodeUpdatePermission);
+            var allowedToSeeButtons = _currentNode.HasPermission(NodePermissionFunction.UpdateNode)
+                || _currentNode.HasPermission(NodePermissionFunction.UpdateOemUserPermissions)
+                || _currentNode.HasPermission(NodePermissionFunction.UpdateToken);
             View.CheckRibbonButtonEditMode(EditMode && allowedToSeeButtons);
             View.EnableRibbonButtonEditMode(allowedToSeeButtons);
 

@@ -49,18 +49,18 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
 		private bool AllowedToAdd => _currentNode != null
 									  && _currentNode.NodeType.IsProjectItem()
-									  && _currentNode.NodeType != NodeType.TemplateRtfMfl
-									  && _currentNode.HasPermission(NodePermissionFunction.MflUsageDefinitionCreateRead);
+									  && _currentNode.NodeType != NodeType.Mfl
+									  && _currentNode.HasPermission(NodePermissionFunction.AddLinkedMfls);
 
 		private bool AllowedToDelete => _currentNode != null
 										 && _selectedLink != null
-										 && GetLevelIndicator(_selectedLink) == LevelIndicator.Source
-										 && _currentNode.HasPermission(NodePermissionFunction.MflUsageDefinitionDeleteRead);
+										 && GetLevelIndicator(_selectedLink) == LevelIndicator.Direct
+										 && _currentNode.HasPermission(NodePermissionFunction.DeleteLinkedMfls);
 
 		private bool AllowedToUpdate => _currentNode != null
 										 && _selectedLink != null
-										 && GetLevelIndicator(_selectedLink) == LevelIndicator.Source
-										 && _currentNode.HasPermission(NodePermissionFunction.MflUsageDefinitionWrite);
+										 && GetLevelIndicator(_selectedLink) == LevelIndicator.Direct
+										 && _currentNode.HasPermission(NodePermissionFunction.AddLinkedMfls);
 
 		#endregion NodePermission properties
 
@@ -77,7 +77,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 				.Publish(new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = ShellCreatorNames.NodeSelectionDialogShellCreator,
+					ShellName = ShellCreatorNames.SelectNodeShell,
 					Parameter = new SelectNodeParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -116,14 +116,14 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 		{
 			if (item == null || _currentNode == null || !_currentNode.Id.HasValue)
 			{
-				return LevelIndicator.None;
+				return LevelIndicator.Undefined;
 			}
 			if (_currentNode.Id.Value != item.SourceNodeId)
 			{
-				return LevelIndicator.Target;
+				return LevelIndicator.FromLower;
 			}
 
-			return LevelIndicator.Source;
+			return LevelIndicator.Direct;
 		}
 
 		public void NavigateToMflById(int nodeId)
@@ -165,7 +165,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 				.Publish(new CreateShellRequest
 				{
 					SessionId = View.CurrentSessionId,
-					ShellName = ShellCreatorNames.NodeLinkedMflDetail,
+					ShellName = ShellCreatorNames.NodeLinkedMflsDetail,
 					Parameter = new NodeLinkedMflsDetailParameter
 					{
 						CallingForm = View.ParentFormOrSelf,
@@ -256,8 +256,8 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
 			NodeNodeLink nodeNodeLink = new NodeNodeLink
 			{
-				LinkStatus = NodeNodeLinkStatus.Active,
-				LinkType = NodeNodeLinkType.NodeStrongMflItemStyle,
+				LinkStatus = NodeNodeLinkStatus.MflLinkAdditive,
+				LinkType = NodeNodeLinkType.ProjectMfl,
 				SourceNodeId = _currentNode.Id.Value,
 				TargetNodeId = node.Id.Value
 			};

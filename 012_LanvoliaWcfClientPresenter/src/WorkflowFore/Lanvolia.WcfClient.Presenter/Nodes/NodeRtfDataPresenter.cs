@@ -172,7 +172,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
 		private void UpdateViewFromModel()
 		{
-			var allowed = _currentNodeWithData.HasPermission(NodePermissionFunction.RtfDataWrite);
+			var allowed = _currentNodeWithData.HasPermission(NodePermissionFunction.UpdateRtf);
 			View.CheckRibbonButtonEditMode(EditMode && allowed);
 			View.EnableRibbonButtonEditMode(allowed);
 

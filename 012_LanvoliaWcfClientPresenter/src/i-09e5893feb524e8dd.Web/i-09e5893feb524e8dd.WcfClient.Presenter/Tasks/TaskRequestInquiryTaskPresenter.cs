@@ -76,7 +76,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectUsersForm,
+                ShellName = ShellCreatorNames.SelectUserShell,
                 Parameter = CreateSelectUserParameter()
             });
 
@@ -128,7 +128,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             return new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multiple,
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelected = View.Users
             };
         }

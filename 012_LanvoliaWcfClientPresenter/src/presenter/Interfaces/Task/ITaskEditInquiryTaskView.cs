@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
     {
         InquiryTask Task { get; set; }
         List<TaskComment> ProtocolHistory { set; }
-        Common.Entities.Tasks.Task InquiredTask { get; set; }
+        WcfClient.Common.Entities.Tasks.Task InquiredTask { get; set; }
         TaskRecipient SelectedRecipient { get; }
         int RecipientsCount { get; }
 

@@ -26,7 +26,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
         void EnableSaveAndCloseButton(bool value);
         void SetDeviceClasses(List<DeviceClass> deviceClasses);
         void SetDeviceTypes(List<DeviceType> deviceTypes);
-        void SetManufacturers(List<Common.Entities.Manufacturers.Manufacturer> manufacturers);
+        void SetManufacturers(List<WcfClient.Common.Entities.Manufacturers.Manufacturer> manufacturers);
         void ShowErrorMessageBox(string message);
         void SetHistoryDevices(List<DeviceOrUniversalApprovalHistoryEntry> historyDevices);
         void EnableHistoryControl();

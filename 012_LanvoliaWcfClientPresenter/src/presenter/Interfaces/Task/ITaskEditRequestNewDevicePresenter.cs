@@ -1,4 +1,3 @@
-using Lanvolia.WcfClient.Common.Entities.Catalogs.Articles;
 using Lanvolia.WcfClient.Common.Entities.Devices;
 using Lanvolia.WcfClient.Common.Entities.Documents;
 using Lanvolia.WcfClient.Presenter.Interfaces.General;

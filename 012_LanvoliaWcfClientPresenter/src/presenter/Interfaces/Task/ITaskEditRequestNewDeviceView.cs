@@ -41,7 +41,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
         void ResetDataChanged();
         void SetDeviceClasses(List<DeviceClass> deviceClasses);
         void SetDeviceTypes(List<DeviceType> deviceTypes);
-        void SetManufacturers(List<Common.Entities.Manufacturers.Manufacturer> manufacturers);
+        void SetManufacturers(List<WcfClient.Common.Entities.Manufacturers.Manufacturer> manufacturers);
         void ShowErrorMessageBox(string message);
         bool CancelTaskAlthoughDeviceIsAlreadyInUse();
         void ShowTaskCannotBeCanceledMessage();

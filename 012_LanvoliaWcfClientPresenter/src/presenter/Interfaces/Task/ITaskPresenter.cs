@@ -13,7 +13,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
         void RefreshTasks(ITaskProvider taskprovider, bool isFullRefresh);
         void RejectSelectedTasks();
         void UpdateViewButtons();
-        void ShowTaskDetails(IEnumerable<Common.Entities.Tasks.Task> task);
+        void ShowTaskDetails(IEnumerable<WcfClient.Common.Entities.Tasks.Task> task);
         void AddRecipientsToTask();
         void RemoveMeAsRecipientFromTask();
         void SetContextualElement(object contextualElement);

@@ -7,8 +7,8 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
     {
         DevicesClipboard DragDropContent { get; }
         bool DevicesAreFromDevicesCart { get; }
-        void RemoveDevices(System.Collections.Generic.IEnumerable<Common.Entities.Devices.Device> selectedDevices);
-        void RemoveMfls(System.Collections.Generic.IEnumerable<Common.Entities.Nodes.Node> selectedNodes);
+        void RemoveDevices(System.Collections.Generic.IEnumerable<WcfClient.Common.Entities.Devices.Device> selectedDevices);
+        void RemoveMfls(System.Collections.Generic.IEnumerable<WcfClient.Common.Entities.Nodes.Node> selectedNodes);
         void SelectDevices();
         void SelectMfls();
         void SendAndCloseButtonClicked();

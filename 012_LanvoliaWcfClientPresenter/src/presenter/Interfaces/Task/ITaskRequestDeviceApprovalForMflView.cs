@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Task
     public interface ITaskRequestDeviceApprovalForMflView : IView
     {
         string Description { get; set; }
-        BindingList<Common.Entities.Devices.Device> Devices { get; set; }
+        BindingList<WcfClient.Common.Entities.Devices.Device> Devices { get; set; }
         IList<Node> Nodes { get; set; }
         bool OkButtonEnabled { set; }
 

@@ -7,7 +7,7 @@ namespace Lanvolia.WcfClient.Presenter.PermissionHelper.Tasks
     {
         public static bool Remove(Task task, TaskRecipient recipient, int recipientCount, TaskRecipient currentUser)
         {
-            if (recipient != null && currentUser != null && task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Assign) && recipientCount > 1)
+            if (recipient != null && currentUser != null && task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed) && recipientCount > 1)
             {
                 if (recipient.IsDefault)
                 {

@@ -13,9 +13,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
     using Lanvolia.WcfClient.Common.Entities.Settings;
     using Lanvolia.WcfClient.Common.Exceptions;
     using Lanvolia.WcfClient.Common.Interfaces;
-    using Lanvolia.WcfClient.Common.Logging;
     using Lanvolia.WcfClient.Presenter.Interfaces.General;
-    using Lanvolia.WcfClient.Resources;
 
     using Evlevel.Common.Extensions;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Lanvolia.Common.Diagnostics;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Entities.Extensions;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
@@ -30,7 +29,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
     #region Properties
     public bool HasUpdateManufacturerPropertiesPermission
     {
-      get { return wl.User.ConfigData.Oem.HasPermission(NodePermissionFunction.UpdateManufacturerProperties); }
+      get { return applicationContextProvider.User.ConfigData.Oem.HasPermission(NodePermissionFunction.UpdateManufacturerProperties); }
     }
     #endregion
     #region Methods
@@ -42,7 +41,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
     public string GetGuiLanguage()
     {
-      return wl.User.ConfigData.Custom.GuiLanguage;
+      return applicationContextProvider.User.ConfigData.Custom.GuiLanguage;
     }
 
     public void MarkManufacturerPropertyAsChanged()

@@ -117,32 +117,32 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
       const bool visibleState = true;
       View.SetTabNodeDocuments(
-        currentNode.HasPermission(NodePermissionFunction.UpdateEDocDocuments),
+        currentNode.HasPermission(NodePermissionFunction.UpdateNodeDocuments),
         visibleState &&
         nodeType != NodeType.Root &&
         nodeType != NodeType.Oem &&
-        nodeType != NodeType.Manufacturer);
+        nodeType != NodeType.ManufacturerRoot);
 
-      View.SetTabNodeLinkedMfl(currentNode.HasPermission(NodePermissionFunction.UpdateNodeLinkedMfl), nodeType.IsProjectItem() && !nodeType.IsRootOrOemItem());
+      View.SetTabNodeLinkedMfl(currentNode.HasPermission(NodePermissionFunction.UpdateLinkedMfls), nodeType.IsProjectItem() && !nodeType.IsRootOrOemItem());
 
-      View.SetTabNodePartsLists(currentNode.HasPermission(NodePermissionFunction.UpdatePartsLists), !nodeType.IsRootOrOemItem() && (nodeType.IsProjectItem() || (nodeType.IsMflItem() && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CanHaveAccessToStandardPartslists))));
+      View.SetTabNodePartsLists(currentNode.HasPermission(NodePermissionFunction.UpdatePartsList), !nodeType.IsRootOrOemItem() && (nodeType.IsProjectItem() || (nodeType.IsMflItem() && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowPartsListAlsoAtMflNodeItems))));
 
-      View.SetTabStoredApprovedDevices(currentNode.HasPermission(NodePermissionFunction.ReadApprovedDevices), nodeType.IsProjectItem() && !nodeType.IsRootOrOemItem());
+      View.SetTabStoredApprovedDevices(currentNode.HasPermission(NodePermissionFunction.ReadStoredApprovedDevices), nodeType.IsProjectItem() && !nodeType.IsRootOrOemItem());
 
-      View.SetTabNodeRtfs(currentNode.HasPermission(NodePermissionFunction.UpdateNodeRtf), visibleState &&
+      View.SetTabNodeRtfs(currentNode.HasPermission(NodePermissionFunction.UpdateRtf), visibleState &&
                                                                               nodeType != NodeType.Root &&
                                                                               nodeType != NodeType.Oem &&
-                                                                              nodeType != NodeType.Manufacturer);
+                                                                              nodeType != NodeType.ManufacturerRoot);
 
-      View.SetTabToken(currentNode.HasPermission(NodePermissionFunction.UpdateToken), (nodeType.IsProjectItem() && nodeType != NodeType.Manufacturer) || (nodeType.IsManufacturerItem() && nodeType != NodeType.Manufacturer));
+      View.SetTabToken(currentNode.HasPermission(NodePermissionFunction.UpdateToken), (nodeType.IsProjectItem() && nodeType != NodeType.ManufacturerRoot) || (nodeType.IsManufacturerItem() && nodeType != NodeType.ManufacturerRoot));
 
-      View.SetTabNodeDeviceLinks(currentNode.HasPermission(NodePermissionFunction.UpdateDeviceLinks), nodeType.IsMflItem() || nodeType.IsPoolItem() || (nodeType.IsManufacturerItem() && nodeType != NodeType.Manufacturer) || (nodeType.IsProjectItem() && nodeType != NodeType.OemBrand));
+      View.SetTabNodeDeviceLinks(currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink), nodeType.IsMflItem() || nodeType.IsPoolItem() || (nodeType.IsManufacturerItem() && nodeType != NodeType.ManufacturerRoot) || (nodeType.IsProjectItem() && nodeType != NodeType.Oem));
 
-      View.SetTabNodeUserRights(currentNode.HasPermission(NodePermissionFunction.ReadUserNodeRights) || currentNode.HasPermission(NodePermissionFunction.UpdateUserNodeRights) || currentNode.HasPermission(NodePermissionFunction.ReadUserNodeHistory), true);
+      View.SetTabNodeUserRights(currentNode.HasPermission(NodePermissionFunction.ReadAllUserPermissions) || currentNode.HasPermission(NodePermissionFunction.UpdateOemUserPermissions) || currentNode.HasPermission(NodePermissionFunction.ReadNode), true);
 
-      View.SetTabOemSpecificFields(currentNode.HasPermission(NodePermissionFunction.SeeOemSpecificFields), currentNode.NodeType == NodeType.Oem);
+      View.SetTabOemSpecificFields(currentNode.HasPermission(NodePermissionFunction.ReadOemPropertyDefinitions), currentNode.NodeType == NodeType.Oem);
 
-      View.SetTabManufacturerSpecificFields(currentNode.HasPermission(NodePermissionFunction.SeeOemSpecificFields), currentNode.NodeType == NodeType.Oem);
+      View.SetTabManufacturerSpecificFields(currentNode.HasPermission(NodePermissionFunction.ReadOemPropertyDefinitions), currentNode.NodeType == NodeType.Oem);
     }
 
     private void NodeChanged(Node node)

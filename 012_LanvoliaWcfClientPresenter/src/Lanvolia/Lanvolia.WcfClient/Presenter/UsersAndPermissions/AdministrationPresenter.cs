@@ -192,7 +192,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 
         public void ShowContactDataForUser(User user)
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.PersonWithContactDataShellCreator, Parameter = new PersonWithContactDataParameter { CallingForm = this.View.ParentFormOrSelf, ListOfUser = new List<User> { user }, EditMode = false, AllowSwitchEditMode = true } });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.UserDetail, Parameter = new PersonWithContactDataParameter { CallingForm = this.View.ParentFormOrSelf, ListOfUser = new List<User> { user }, EditMode = false, AllowSwitchEditMode = true } });
         }
 
         public void FilterByManufacturerRanking(ManufacturerRanking filterRanking)
@@ -210,7 +210,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void ShowSelectUserShell()
         {
             this.SessionEventAggregator.GetEvent<UsersSelectedEvent>().Subscribe(this.UsersSelected);
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectUserShellCreator, Parameter = this.CreateSelectUserParameter() });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectUserShell, Parameter = this.CreateSelectUserParameter() });
             this.SessionEventAggregator.GetEvent<UsersSelectedEvent>().Unsubscribe(this.UsersSelected);
         }
 
@@ -279,7 +279,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void AddNewUserGroup()
         {
             var parameter = new InputShellParameter { CallingForm = this.View.ParentFormOrSelf, InputShellLabel = StringResources.LID_GroupName, InputShellTextboxValue = string.Empty, InputShellTitle = StringResources.LID_CreateNewGroup };
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShellCreator, Parameter = parameter });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShell, Parameter = parameter });
 
             if (parameter.InputShellTextboxValue == null)
             {
@@ -294,7 +294,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void AddNewManufacturerGroup()
         {
             var parameter = new InputShellParameter { CallingForm = this.View.ParentFormOrSelf, InputShellLabel = StringResources.LID_GroupName, InputShellTextboxValue = string.Empty, InputShellTitle = StringResources.LID_CreateNewGroup };
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShellCreator, Parameter = parameter });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShell, Parameter = parameter });
 
             if (parameter.InputShellTextboxValue == null)
             {
@@ -310,14 +310,14 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         {
             this._cachedUserOrGroupNodes.Clear();
             this._cachedUserOrGroupNodes.AddRange(this.View.SelectedUsersOrGroups);
-            this._userCopyPasteMode = CopyPasteMode.Cut;
+            this._userCopyPasteMode = CopyPasteMode.CutEntity;
         }
 
         public void CopyCurrentUserTreeNodes()
         {
             this._cachedUserOrGroupNodes.Clear();
             this._cachedUserOrGroupNodes.AddRange(this.View.SelectedUsersOrGroups);
-            this._userCopyPasteMode = CopyPasteMode.Copy;
+            this._userCopyPasteMode = CopyPasteMode.CopyEntity;
         }
 
         public void PasteCopiedUserTreeNodes()
@@ -335,7 +335,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
                 successfullyAddedUsers = this._groupService.TryAddUsersToGroupAndReturnSuccessfullyAddedUsers(this.View.SelectedUsersOrGroups[0].OriginalItemId.Value, userIds);
                 this.View.ExpandSelectedUserGroup();
 
-                if (this._userCopyPasteMode == CopyPasteMode.Cut && successfullyAddedUsers.Count > 0)
+                if (this._userCopyPasteMode == CopyPasteMode.CutEntity && successfullyAddedUsers.Count > 0)
                 {
                     // Remove cut users from tree
                     foreach (var node in this._cachedUserOrGroupNodes.Where(node => node.ParentId.HasValue && node.OriginalItemId.HasValue && this._cachedUserOrGroupNodes.Where(u => u.OriginalItemId.Value == node.OriginalItemId.Value).All(u => u.ParentId != this.View.SelectedUsersOrGroups[0].OriginalItemId.Value)))
@@ -377,13 +377,13 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         {
             this._cachedManufacturerOrGroupNodes.Clear();
             this._cachedManufacturerOrGroupNodes.AddRange(this.View.SelectedManufacturersOrGroups);
-            this._manufacturerCopyPasteMode = CopyPasteMode.Cut;
+            this._manufacturerCopyPasteMode = CopyPasteMode.CutEntity;
         }
 
         public void RenameUserGroup()
         {
             var parameter = new InputShellParameter { CallingForm = this.View.ParentFormOrSelf, InputShellLabel = StringResources.LID_GroupName, InputShellTextboxValue = this.View.SelectedUsersOrGroups[0].OriginalItem.Text, InputShellTitle = StringResources.LID_RenameGroup };
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShellCreator, Parameter = parameter });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShell, Parameter = parameter });
 
             if (!(this.View.SelectedUsersOrGroups[0].OriginalItem is UserGroup) || parameter.InputShellTextboxValue == null)
             {
@@ -398,7 +398,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void RenameManufacturerGroup()
         {
             var parameter = new InputShellParameter { CallingForm = this.View.ParentFormOrSelf, InputShellLabel = StringResources.LID_GroupName, InputShellTextboxValue = this.View.SelectedManufacturersOrGroups[0].OriginalItem.Text, InputShellTitle = StringResources.LID_RenameGroup };
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShellCreator, Parameter = parameter });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.InputShell, Parameter = parameter });
 
             if (!(this.View.SelectedManufacturersOrGroups[0].OriginalItem is ManufacturerGroup) || parameter.InputShellTextboxValue == null)
             {
@@ -502,7 +502,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         {
             this._cachedManufacturerOrGroupNodes.Clear();
             this._cachedManufacturerOrGroupNodes.AddRange(this.View.SelectedManufacturersOrGroups);
-            this._manufacturerCopyPasteMode = CopyPasteMode.Copy;
+            this._manufacturerCopyPasteMode = CopyPasteMode.CopyEntity;
         }
 
         public void PasteCopiedManufacturerTreeNode()
@@ -520,7 +520,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
                 successfullyAddedManufacturers = this._manufacturerGroupService.TryAddManufacturersToManufacturerGroupAndReturnSuccessfullyAddedManufacturers(this.View.SelectedManufacturersOrGroups[0].OriginalItemId.Value, manufacturerIds);
                 this.View.ExpandSelectedManufacturerGroup();
 
-                if (this._manufacturerCopyPasteMode == CopyPasteMode.Cut && successfullyAddedManufacturers.Count > 0)
+                if (this._manufacturerCopyPasteMode == CopyPasteMode.CutEntity && successfullyAddedManufacturers.Count > 0)
                 {
                     // Remove cut manufacturers from tree
                     foreach (var node in this._cachedManufacturerOrGroupNodes.Where(node => node.ParentId.HasValue && node.OriginalItemId.HasValue && this._cachedManufacturerOrGroupNodes.Where(m => m.OriginalItemId.Value == node.OriginalItemId.Value).All(m => m.ParentId != this.View.SelectedManufacturersOrGroups[0].OriginalItemId.Value)))
@@ -573,7 +573,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 
                 bool isUser = this.View.SelectedUsersOrGroups != null && !this.View.SelectedUsersOrGroups.Any(n => n.OriginalItem is User) && this.View.SelectedUsersOrGroups.Count == 1;
 
-                this.View.EnableSendEmailButton(isInUserOrUsersPath && this.View.SelectedUsersOrGroups.Count > 0 && this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReceiveEmails));
+                this.View.EnableSendEmailButton(isInUserOrUsersPath && this.View.SelectedUsersOrGroups.Count > 0 && this._applicationContextProvider.User.HasPermission(GlobalPermissionFunction.SendEMailTo));
                 this.View.EnableUserGroupAddButton(isUser);
                 this.View.EnableUserGroupRenameButton(isUser);
                 this.View.EnableUserGroupRemoveButton(isUser && !this.View.SelectedUserOrGroupHasChildren);
@@ -651,7 +651,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 
         public void SendEmail()
         {
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { ShellName = ShellCreatorNames.SendEmailShellCreator, SessionId = this.View.CurrentSessionId, Parameter = new SendEmailParameter { UserIds = this.View.SelectedUsersOrGroups.Select(u => u.OriginalItem.Id.Value).ToList(), CallingForm = this.View.ParentFormOrSelf } }); 
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { ShellName = ShellCreatorNames.SendEmail, SessionId = this.View.CurrentSessionId, Parameter = new SendEmailParameter { UserIds = this.View.SelectedUsersOrGroups.Select(u => u.OriginalItem.Id.Value).ToList(), CallingForm = this.View.ParentFormOrSelf } }); 
         }
 
         public void SaveCsv()
@@ -683,7 +683,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
             var companyData = this._manufacturerCompanyDataService.GetCompanyContactDataForManufacturer(manufacturer.Id.Value) ?? new CompanyData();
 
             var result = new ResultParameter();
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerShellCreator, Parameter = new ManufacturerDetailParameter { CallingForm = this.View.ParentFormOrSelf, Manufacturer = manufacturer, CompanyData = companyData, EditMode = false, AllowSwitchEditMode = false, AllowEditManufacturerData = false, AllowEditManufacturerRanking = false, AllowEditManufacturerProprietaryData = false, Result = result } });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.ManufacturerDetail, Parameter = new ManufacturerDetailParameter { CallingForm = this.View.ParentFormOrSelf, Manufacturer = manufacturer, CompanyData = companyData, EditMode = false, AllowSwitchEditMode = false, AllowEditManufacturerData = false, AllowEditManufacturerRanking = false, AllowEditManufacturerProprietaryData = false, Result = result } });
         }
 
         public string GetLastOpenFileDialogPath()
@@ -694,7 +694,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         public void ShowSelectManufacturerShell()
         {
             this.SessionEventAggregator.GetEvent<ManufacturersSelectedEvent>().Subscribe(this.ManufacturersSelected);
-            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectManufacturerShellCreator, Parameter = this.CreateSelectManufacturerParameter() });
+            this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest { SessionId = this.View.CurrentSessionId, ShellName = ShellCreatorNames.SelectManufacturerShell, Parameter = this.CreateSelectManufacturerParameter() });
             this.SessionEventAggregator.GetEvent<ManufacturersSelectedEvent>().Unsubscribe(this.ManufacturersSelected);
         }
 
@@ -719,12 +719,12 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
 
         private SelectManufacturerParameter CreateSelectManufacturerParameter()
         {
-            return new SelectManufacturerParameter { CallingForm = this.View.ParentFormOrSelf, GridSelectionMode = GridSelectionMode.Multiple };
+            return new SelectManufacturerParameter { CallingForm = this.View.ParentFormOrSelf, GridSelectionMode = GridSelectionMode.MultiSelectionMode };
         }
 
         private SelectUserParameter CreateSelectUserParameter()
         {
-            return new SelectUserParameter { CallingForm = this.View.ParentFormOrSelf, GridSelectionMode = GridSelectionMode.Multiple };
+            return new SelectUserParameter { CallingForm = this.View.ParentFormOrSelf, GridSelectionMode = GridSelectionMode.MultiSelectionMode };
         }
 
         private void UpdateViewFromModel()

@@ -35,7 +35,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 return;
             }
 
-            var permission = node.HasPermission(NodePermissionFunction.NodeData_read);
+            var permission = node.HasPermission(NodePermissionFunction.ReadNode);
 
             View.SetRtf(permission ? node.NodeData : null);
             View.SetRtfPermissions(permission);
@@ -96,7 +96,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _allNodesLinkedByDeviceAndReadNodesPersmissonExists = new List<Node>();
             foreach (var node in devicesLinkedToNodes)
             {
-                if (node.IsVisibleToAllUsers || node.HasPermission(NodePermissionFunction.Node))
+                if (node.IsVisibleToAllUsers || node.HasPermission(NodePermissionFunction.ReadNode))
                 {
                     _allNodesLinkedByDeviceAndReadNodesPersmissonExists.Add(node);
                 }

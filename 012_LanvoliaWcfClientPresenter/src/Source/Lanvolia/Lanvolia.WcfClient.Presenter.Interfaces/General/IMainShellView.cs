@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Lanvolia.WcfClient.Common;
 using Lanvolia.WcfClient.Common.Entities.Language;
-using Lanvolia.WcfClient.Common.Entities.SystemSettings;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Parameters.Routes;
 

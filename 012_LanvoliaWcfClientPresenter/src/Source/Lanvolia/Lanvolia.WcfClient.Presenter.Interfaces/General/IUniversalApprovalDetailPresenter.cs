@@ -41,7 +41,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.General
 
         void NavigateBack();
 
-        void NavigateTo(Common.Entities.UniversalApprovals.UniversalApproval universalApproval);
+        void NavigateTo(WcfClient.Common.Entities.UniversalApprovals.UniversalApproval universalApproval);
 
         void ShowUniversalApprovalHistoryShell();
 
@@ -49,7 +49,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.General
 
         void AddDocument();
 
-        void ShowDetailViewForUniversalApprovalDocument(Common.Entities.Documents.UniversalApprovalDocument document);
+        void ShowDetailViewForUniversalApprovalDocument(WcfClient.Common.Entities.Documents.UniversalApprovalDocument document);
 
         void DeleteDocument();
 

@@ -9,7 +9,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Jobs
     {
         #region Methods
 
-        Task NavigateToCorrespondingJobResultView(Job job);
+        System.Threading.Tasks.Task NavigateToCorrespondingJobResultView(Job job);
 
         void CancelJob(Job selectedJob);
 

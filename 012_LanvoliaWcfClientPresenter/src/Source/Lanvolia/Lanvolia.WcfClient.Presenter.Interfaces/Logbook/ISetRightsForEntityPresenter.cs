@@ -13,7 +13,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Logbook
 
         void LoadDefaultPermissionsForDevices();
 
-        void RemoveUsers(System.Collections.Generic.List<Common.Entities.Users.User> selectedUsers);
+        void RemoveUsers(System.Collections.Generic.List<WcfClient.Common.Entities.Users.User> selectedUsers);
 
         #endregion
     }

@@ -59,7 +59,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 			_eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
 			{
 				SessionId = View.CurrentSessionId,
-				ShellName = ShellCreatorNames.NodeDetailShell,
+				ShellName = ShellCreatorNames.NodeDetail,
 				Parameter = parameter
 			});
 		}
@@ -75,7 +75,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 			{
 				View.DataLanguageChanged();
 			}
-			if (key == ConfigDataKeys.HideNodesTooltip)
+			if (key == ConfigDataKeys.All)
 			{
 				View.HideToolTip = _applicationContextProvider.User.ConfigData.Custom.HideNodesTooltip;
 			}

@@ -46,7 +46,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 			_eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
 			{
 				SessionId = View.CurrentSessionId,
-				ShellName = ShellCreatorNames.NodeSelectionShell,
+				ShellName = ShellCreatorNames.SelectNodeShell,
 				Parameter = new SelectNodeParameter
 				{ 
 					CallingForm = View.ParentFormOrSelf,
@@ -120,7 +120,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 			_eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
 			{
 				SessionId = View.CurrentSessionId,
-				ShellName = ShellCreatorNames.NodeDetailShell,
+				ShellName = ShellCreatorNames.NodeDetail,
 				Parameter = parameter
 			});
 		}

@@ -64,7 +64,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 			_eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
 			{
 				SessionId = View.CurrentSessionId,
-				ShellName = ShellCreatorNames.NodeDetailShell,
+				ShellName = ShellCreatorNames.NodeDetail,
 				Parameter = parameter
 			});
 		}

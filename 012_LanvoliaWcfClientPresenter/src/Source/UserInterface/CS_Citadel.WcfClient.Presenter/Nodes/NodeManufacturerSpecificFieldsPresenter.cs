@@ -31,7 +31,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
       _manufacturerService = manufacturerService;
     }
 
-    private bool AllowedToUpdate => _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.NodeUpdateManufacturerProperties);
+    private bool AllowedToUpdate => _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.UpdateManufacturerProperties);
 
     public override void OnViewCleanup()
     {
@@ -70,7 +70,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
       _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
       {
         SessionId = View.CurrentSessionId,
-        ShellName = ShellCreatorNames.ManufacturerPropertyDefinitionDetailShell,
+        ShellName = ShellCreatorNames.ManufacturerPropertyDefinitionDetail,
         Parameter = new ManufacturerPropertyDefinitionDetailParameter
         {
           CallingForm = View.ParentFormOrSelf,
@@ -119,7 +119,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
       _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
       {
         SessionId = View.CurrentSessionId,
-        ShellName = ShellCreatorNames.ManufacturerPropertyDefinitionDetailShell,
+        ShellName = ShellCreatorNames.ManufacturerPropertyDefinitionDetail,
         Parameter = new ManufacturerPropertyDefinitionDetailParameter
         {
           CallingForm = View.ParentFormOrSelf,
@@ -187,7 +187,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
     private void UpdateViewButtons()
     {
-      var allowedToUpdate = _currentNode.HasPermission(NodePermissionFunction.NodeUpdateManufacturerProperties);
+      var allowedToUpdate = _currentNode.HasPermission(NodePermissionFunction.UpdateManufacturerProperties);
       var selectionExists = View.SelectedManufacturerPropertyDefinition != null;
       View.CheckRibbonButtonEditMode(_editMode && allowedToUpdate);
       View.EnableShowManufacturerPropertyDefinitionDetailsButton(selectionExists);

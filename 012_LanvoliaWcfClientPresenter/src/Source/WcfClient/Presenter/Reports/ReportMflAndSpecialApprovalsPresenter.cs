@@ -8,8 +8,6 @@ using Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData;
 using Lanvolia.WcfClient.Common.Entities.Jobs.Results;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 using Lanvolia.WcfClient.Common.Entities.Nodes;
-using Lanvolia.WcfClient.Common.Entities.Parameters;
-using Lanvolia.WcfClient.Common.Entities.Parameters.NodeQueryParameters;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Events.Jobs;
@@ -19,8 +17,6 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Extensions;
-using Lanvolia.WcfClient.Presenter.Helpers;
 using Lanvolia.WcfClient.Presenter.Interfaces.Reports;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Microsoft.Practices.Prism.Events;
@@ -121,7 +117,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectNode,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = query
             });
 
@@ -147,7 +143,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _dragDrop.IsAllowedToMove = false;
 
             var devicesClipboard = GetDevicesForClipboard();
-            _dragDrop.Drag(devicesClipboard);
+            _dragDrop.Drag(devicesClipboard, null);
         }
 
         #endregion
@@ -280,7 +276,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportmMflAndSpecialApprocals);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.MflAndSpecialApprovalsReport);
         }
 
         private DevicesClipboard GetDevicesForClipboard()
@@ -313,7 +309,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             var manufacturers = _manufacturerService.GetAllManufacturersFromCache()
                 .Where(manufacturer => manufacturer.HasPermission(
-                    ManufacturerPermissionFunction.ProcessesReport_MFL_and_Special_Approvals)).ToList();
+                    ManufacturerPermissionFunction.ManufacturerForAnalysesApprovedDevices)).ToList();
 
             View.SetManufacturers(manufacturers);
             View.EnableRunEvaluation(manufacturers.Count > 0);

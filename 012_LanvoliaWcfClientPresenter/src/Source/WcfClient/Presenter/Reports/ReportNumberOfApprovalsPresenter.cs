@@ -9,8 +9,6 @@ using Lanvolia.WcfClient.Common.Entities.Jobs.ReportLargeJobData;
 using Lanvolia.WcfClient.Common.Entities.Jobs.Results;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 using Lanvolia.WcfClient.Common.Entities.Nodes;
-using Lanvolia.WcfClient.Common.Entities.Parameters;
-using Lanvolia.WcfClient.Common.Entities.Parameters.NodeQueryParameters;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Events.Jobs;
@@ -20,8 +18,6 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Extensions;
-using Lanvolia.WcfClient.Presenter.Helpers;
 using Lanvolia.WcfClient.Presenter.Interfaces.Reports;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Microsoft.Practices.Prism.Events;
@@ -110,7 +106,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.SelectNode,
+                ShellName = ShellCreatorNames.SelectNodeShell,
                 Parameter = CreateSelectNodeParameter()
             });
 
@@ -136,7 +132,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             _dragDrop.IsAllowedToMove = false;
 
             var devicesClipboard = GetDevicesForClipboard();
-            _dragDrop.Drag(devicesClipboard);
+            _dragDrop.Drag(devicesClipboard, null);
         }
 
         #endregion
@@ -264,7 +260,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
 
         private void PublishJobCreatedEvent()
         {
-            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.ReportNumberOfApprovals);
+            SessionEventAggregator.GetEvent<JobCreatedEvent>().Publish(JobType.NumberOfApprovalsReport);
         }
 
         private SelectNodeParameter CreateSelectNodeParameter()
@@ -308,7 +304,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             var manufacturers = _manufacturerService.GetAllManufacturersFromCache()
                 .Where(manufacturer => manufacturer.HasPermission(
-                    ManufacturerPermissionFunction.ProcessesReport_Number_of_Approvals)).ToList();
+                    ManufacturerPermissionFunction.ManufacturerForAnalysesApprovementCount)).ToList();
 
             View.Manufacturers = manufacturers;
             View.EnableRunEvaluation(manufacturers.Count > 0);

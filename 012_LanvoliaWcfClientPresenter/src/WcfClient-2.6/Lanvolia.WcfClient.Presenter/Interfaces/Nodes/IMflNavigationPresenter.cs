@@ -8,7 +8,7 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Nodes
         #region Properties
 
         int NodeId { get; }
-        Common.Entities.Nodes.Node Node { get; }
+        WcfClient.Common.Entities.Nodes.Node Node { get; }
 
         #endregion
 

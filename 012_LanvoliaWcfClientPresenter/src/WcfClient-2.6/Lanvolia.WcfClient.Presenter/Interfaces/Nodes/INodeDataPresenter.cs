@@ -17,6 +17,6 @@ namespace Lanvolia.WcfClient.Presenter.Interfaces.Nodes
         void SelectedDefaultPropertyDefinitionChanged(int? id);
         void SetOrdererAt(DateTime? orderedAt);
         void CancelPendingRequests();
-        Task OnViewLoadedAsync();
+        System.Threading.Tasks.Task OnViewLoadedAsync();
     }
 }

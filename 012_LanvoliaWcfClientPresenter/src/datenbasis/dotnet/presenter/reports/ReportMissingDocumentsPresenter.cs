@@ -98,7 +98,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 		public void StartDragDropAction() {
 			_dragDrop.IsAllowedToMove = false;
 			var clipboard = GetDevicesForClipboard();
-			_dragDrop.Drag(clipboard);
+			_dragDrop.Drag(clipboard, null);
 		}
 
 		public void ShowNodeSelection() {
@@ -108,7 +108,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			_eventAggregator.GetEvent<CreateShellEvent>()
 				.Publish(new CreateShellRequest {
 					SessionId = View.CurrentSessionId,
-					ShellName = ShellCreatorNames.StructureSelection,
+					ShellName = ShellCreatorNames.SelectNodeShell,
 					Parameter = CreateSelectNodeParameterByCurrentSelection()
 				});
 
@@ -123,7 +123,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			View.SetEnabledStateOfRibbonGroups(false);
 			InitManufacturers();
 			var name = string.Empty;
-			var nodeType = NodeType.OEM;
+			var nodeType = NodeType.Oem;
 			if(_applicationContextProvider.User.ConfigData.Oem != null && !string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem.NodeName)) {
 				if(_applicationContextProvider.User.ConfigData.Oem.Id != null) {
 					_currentSelectedNodeId = _applicationContextProvider.User.ConfigData.Oem.Id.Value;
@@ -205,7 +205,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 		}
 		private void UpdateViewButtons() {
 			View.EnableCopyButton(View.SelectedDevices.Count > 0);
-			View.EnableSelectOemButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.SelectOemNode));
+			View.EnableSelectOemButton(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowRootAtOemSelection));
 			View.EnableRunEvaluation(View.Manufacturers.Count > 0);
 		}
 
@@ -221,7 +221,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			View.SetSelectedNode(node.NodeName[_applicationContextProvider.User.ConfigData.Custom.DataLanguage], node.NodeType);
 		}
 		private void InitManufacturers() {
-			View.Manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ShowDevicesMissingDocumentsReport)).ToList();		
+			View.Manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesNeglectedDeviceDocuments)).ToList();		
 		}
 
 		

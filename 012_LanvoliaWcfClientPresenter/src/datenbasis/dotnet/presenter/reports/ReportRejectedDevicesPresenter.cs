@@ -81,7 +81,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			_eventAggregator.GetEvent<CreateShellEvent>()
 				.Publish(new CreateShellRequest {
 					SessionId = View.CurrentSessionId,
-					ShellName = ShellCreatorNames.StructureSelection,
+					ShellName = ShellCreatorNames.SelectNodeShell,
 					Parameter = CreateSelectNodeParameter()
 				});
 
@@ -96,7 +96,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			View.SetEnabledStateOfRibbonGroups(false);
 			InitManufacturers();
 			var name = string.Empty;
-			var nodeType = NodeType.OEM;
+			var nodeType = NodeType.Oem;
 			if(!string.IsNullOrEmpty(_applicationContextProvider.User.ConfigData.Oem?.NodeName)) {
 				if(_applicationContextProvider.User.ConfigData.Oem.Id != null) {
 					_currentSelectedNodeId = _applicationContextProvider.User.ConfigData.Oem.Id.Value;
@@ -183,7 +183,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 			View.SetSelectedNode(node.NodeName[_applicationContextProvider.User.ConfigData.Custom.DataLanguage], node.NodeType);
 		}
 		private void InitManufacturers() {
-			var manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ShowDevicesWithNeglectedDocumentsReport)).ToList();
+			var manufacturers = _manufacturerService.GetAllManufacturersFromCache().Where(manufacturer => manufacturer.HasPermission(ManufacturerPermissionFunction.ManufacturerForAnalysesNeglectedDeviceDocuments)).ToList();
 			View.Manufacturers = manufacturers;
 			View.EnableRunEvaluation(manufacturers.Count > 0);
 		}

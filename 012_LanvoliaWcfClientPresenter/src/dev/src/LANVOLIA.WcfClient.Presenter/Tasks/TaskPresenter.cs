@@ -334,7 +334,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             View.EnableSwitchReadUnreadStateButtons(tasks.Count > 0);
             View.EnableTaskDetailsButton(tasks.Count > 0 && tasks.Count <= 10);
 
-            View.EnableRefreshButtons(_currentSelectedNode.HasPermission(NodePermissionFunction.ViewTaskAndTaskDetails), IsValidNodeTypeSelected(_currentSelectedNode));
+            View.EnableRefreshButtons(_currentSelectedNode.HasPermission(NodePermissionFunction.ReadTask), IsValidNodeTypeSelected(_currentSelectedNode));
         }
 
         public void CommitSelectedTasks()
@@ -357,7 +357,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.GenericProgressShell,
+                        ShellName = ShellCreatorNames.GenericProgressView,
                         Parameter = new GenericProgressParameter
                         {
                             CallingForm = View.ParentFormOrSelf,
@@ -400,7 +400,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -436,7 +436,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -479,7 +479,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -504,7 +504,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendSelectedTasksToSender()
         {
-            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.SendToSender))
+            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -520,7 +520,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -538,7 +538,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendSelectedTasksToRecipient()
         {
-            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.SendToRecipient))
+            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.ReturnToRecipient))
             {
                 return;
             }
@@ -554,7 +554,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -589,7 +589,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void ForwardSelectedTasksToNode()
         {
-            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.ForwardToNode))
+            if (!GetAuthorizationAndCommentForTaskAction(TaskAction.Forward))
             {
                 return;
             }
@@ -598,13 +598,13 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             switch (selectedTask.TaskType)
             {
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     DoNodeSelectionToForwardTasks(CreateSelectNodeParameterToForwardTaskForPermissionTask());
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     DoNodeSelectionToForwardTasks(CreateSelectNodeParameterToForwardTaskForProjectApprovalTask());
                     break;
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     DoNodeSelectionToForwardTasks(CreateSelectNodeParameterToForwardTaskForMflApprovalTask());
                     break;
             }
@@ -639,7 +639,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private static bool IsValidNodeTypeSelected(Node node)
         {
-            return node.HasPermission(NodePermissionFunction.ViewTaskAndTaskDetails) && !node.NodeType.IsRootOrOemItem();
+            return node.HasPermission(NodePermissionFunction.ReadTask) && !node.NodeType.IsRootOrOemItem();
         }
 
         private bool GetAuthorizationAndCommentForTaskAction(TaskAction taskAction)
@@ -652,13 +652,13 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 NumberOfTasks = View.SelectedTasks.Count,
                 NotAllowedResultButtons = new List<ResultParameter.ResultEnum>
                 {
-                    ResultParameter.ResultEnum.YesToAll
+                    ResultParameter.ResultEnum.Yes
                 }
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.TaskProtocolShell,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = taskProtocolParameter
             });
 
@@ -676,7 +676,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var filterArgs = new SelectUserParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                GridSelectionMode = GridSelectionMode.Multiselect
+                GridSelectionMode = GridSelectionMode.MultiSelectionMode
             };
 
             return filterArgs;
@@ -754,7 +754,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             _currentSelectedNode = node;
             View.SetSelectedNode(node.NodeName[_applicationContextProvider.User.ConfigData.Custom.DataLanguage], node.NodeType);
-            View.EnableRefreshButtons(_currentSelectedNode.HasPermission(NodePermissionFunction.ViewTaskAndTaskDetails), IsValidNodeTypeSelected(_currentSelectedNode));
+            View.EnableRefreshButtons(_currentSelectedNode.HasPermission(NodePermissionFunction.ReadTask), IsValidNodeTypeSelected(_currentSelectedNode));
         }
 
         private SelectNodeParameter CreateSelectNodeParameter()
@@ -807,7 +807,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private bool IfApprovalTaskNoErroroneousDevicesAreAllowed(IList<Task> tasks)
         {
-            if (!(tasks[0].TaskType == TaskType.AddDeviceToMflTask || tasks[0].TaskType == TaskType.AddDeviceToProjectTask))
+            if (!(tasks[0].TaskType == TaskType.AddDeviceToMfl || tasks[0].TaskType == TaskType.RequestDeviceForProject))
             {
                 return true;
             }
@@ -821,7 +821,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     return false;
                 }
 
-                if (taskDevice.TaskDevice.DeviceStatus == DeviceStatus.Error)
+                if (taskDevice.TaskDevice.DeviceStatus == DeviceStatus.Erroneous)
                 {
                     //erroneous device
                     return false;
@@ -831,25 +831,35 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             return true;
         }
 
+        private bool IsRejectingAllowedForAllSelectedTasks(IList<Task> tasks)
+        {
+            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+        }
+
+        private bool IsForwardingToNodeAllowedForAllSelectedTasks(IList<Task> tasks)
+        {
+            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
+        }
+
         private bool IsCommitingAllowedForAllSelectedTasks(IList<Task> tasks)
         {
             return CheckCountAndAllTasksHaveSameType(tasks) 
-                && CheckNotAllowedTaskTypes(tasks,TaskType.RequestNodePermissionTask)
+                && CheckNotAllowedTaskTypes(tasks,TaskType.RequestPermissions)
                 && IfApprovalTaskNoErroroneousDevicesAreAllowed(tasks)
-                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.Commit));
+                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
         }
 
         private bool IsSendingToRecipientAllowedForAllSelectedTasks(IList<Task> tasks)
         {
             return CheckCountAndAllTasksHaveSameType(tasks)
-                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToRecipient));
+                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
         }
 
         private bool IsSendingToSenderAllowedForAllSelectedTasks(IList<Task> tasks)
         {
             return CheckCountAndAllTasksHaveSameType(tasks)
-                && CheckNotAllowedTaskTypes(tasks, TaskType.QSCheckTask)
-                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.SendToSender));
+                && CheckNotAllowedTaskTypes(tasks, TaskType.QSCheck)
+                && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
         }
 
         private bool IsDeleteRecipientAtTaskAllowedForAllSelectedTasks(IList<Task> tasks)
@@ -858,18 +868,18 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             return CheckCountAndAllTasksHaveSameType(tasks)
                    && tasks.All(t => t.Recipients.Count > 1
-                                     && t.AllowedTaskFunctions.Contains(AllowedTaskFunction.DeleteRecipientAtTask)
+                                     && t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRemovingRecipientsAllowed)
                                      && t.Recipients.FirstIndexOrDefault(r => r.User.Id == currentUserId) != -1);
         }
 
         private bool IsAddRecipientToTaskAllowedForAllSelectedTasks(IList<Task> tasks)
         {
-            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddRecipientToTask));
+            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
         }
 
         private bool IsCancelingAllowedForAllSelectedTasks(IList<Task> tasks)
         {
-            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
+            return CheckCountAndAllTasksHaveSameType(tasks) && tasks.All(t => t.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
         }
 
         private List<List<Task>> CreateTasksPackage(List<Task> tasks)
@@ -929,31 +939,31 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             switch (tasks[0].TaskType)
             {
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     _mflTaskService.CommitMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>());
                     break;
                 case TaskType.DeviceTask:
                     _deviceTaskService.CommitMultipleDeviceTasks(tasks.Cast<DeviceTask>());
                     break;
-                case TaskType.RelatedInquiryTask:
+                case TaskType.InquiryTask:
                     _inquiryTaskService.CommitMultipleInquiryTasks(tasks.Cast<RelatedInquiryTask>());
                     break;
-                case TaskType.QSCheckTask:
+                case TaskType.QSCheck:
                     _qsTaskService.CommitMultipleQsTasks(tasks.Cast<QSCheckTask>());
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     _projectTaskService.CommitProjectTask(tasks.Cast<AddDeviceToProjectTask>());
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     _requestDeviceTaskService.CommitMultipleRequestDeviceTasks(tasks.Cast<RequestDeviceTask>());
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.CommitMultipleRequestNewManufacturerTasks(tasks.Cast<RequestManufacturerTask>());
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.CommitMultipleTokenTasks(tasks.Cast<TokenTask>());
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.CommitMultiplePartsListNotificationTasks(tasks.Cast<PartsListNotificationTask>());
                     break;
             }
@@ -963,35 +973,35 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             switch (tasks[0].TaskType)
             {
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     RetryRejectWithEnforcedDeletionOfTemporaryDevice(
                         () => _mflTaskService.RejectMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>(), false),
                         () => _mflTaskService.RejectMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>(), true));
                     break;
-                case TaskType.QSCheckTask:
+                case TaskType.QSCheck:
                     _qsTaskService.RejectMultipleQsTasks(tasks);
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     RetryRejectWithEnforcedDeletionOfTemporaryDevice(
                         () => _projectTaskService.RejectMultipleProjectTasks(tasks.Cast<AddDeviceToProjectTask>(), false),
                         () => _projectTaskService.RejectMultipleProjectTasks(tasks.Cast<AddDeviceToProjectTask>(), true));
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     RetryRejectWithEnforcedDeletionOfTemporaryDevice(
                         () => _requestDeviceTaskService.RejectMultipleRequestDeviceTasks(tasks, false),
                         () => _requestDeviceTaskService.RejectMultipleRequestDeviceTasks(tasks, true));
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.RejectMultipleRequestManufacturerTasks(tasks);
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.RejectMultipleTokenTasks(tasks);
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.RejectMultiplePartsListNotificationTasks(
                         tasks.Cast<PartsListNotificationTask>());
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.RejectMultipleRequestNodePermissionTasks(tasks);
                     break;
             }
@@ -1001,7 +1011,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             switch (tasks[0].TaskType)
             {
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     RetryCancelWithEnforcedDeletionOfTemporaryDevice(
                         () => _mflTaskService.CancelMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>(), false),
                         () => _mflTaskService.CancelMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>(), true));
@@ -1009,33 +1019,33 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 case TaskType.DeviceTask:
                     _deviceTaskService.CancelMultipleDeviceTasks(tasks);
                     break;
-                case TaskType.RelatedInquiryTask:
+                case TaskType.InquiryTask:
                     _inquiryTaskService.CancelMultipleInquiryTasks(tasks);
                     break;
-                case TaskType.QSCheckTask:
+                case TaskType.QSCheck:
                     _qsTaskService.CancelMultipleQsTasks(tasks);
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     RetryCancelWithEnforcedDeletionOfTemporaryDevice(
                         () => _projectTaskService.CancelMultipleProjectTasks(tasks.Cast<AddDeviceToProjectTask>(), false),
                         () => _projectTaskService.CancelMultipleProjectTasks(tasks.Cast<AddDeviceToProjectTask>(), true));
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     RetryCancelWithEnforcedDeletionOfTemporaryDevice(
                         () => _requestDeviceTaskService.CancelMultipleRequestDeviceTasks(tasks, false),
                         () => _requestDeviceTaskService.CancelMultipleRequestDeviceTasks(tasks, true));
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.CancelMultipleRequestManufacturerTasks(tasks);
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.CancelMultipleTokenTasks(tasks);
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.CancelMultiplePartsListNotificationTasks(
                         tasks.Cast<PartsListNotificationTask>());
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.CancelMultipleRequestNodePermissionTasks(tasks);
                     break;
             }
@@ -1089,32 +1099,32 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             switch (tasks[0].TaskType)
             {
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     _mflTaskService.SendMultipleMflTasksToSender(tasks.Cast<AddDeviceToMflTask>().ToList());
                     break;
                 case TaskType.DeviceTask:
                     _deviceTaskService.SendMultipleDeviceTasksToSender(tasks);
                     break;
-                case TaskType.RelatedInquiryTask:
+                case TaskType.InquiryTask:
                     _inquiryTaskService.SendMultipleInquiryTasksToSender(tasks);
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     _projectTaskService.SendMultipleProjectTasksToSender(tasks.Cast<AddDeviceToProjectTask>().ToList());
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     _requestDeviceTaskService.SendMultipleRequestDeviceTasksToSender(tasks);
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.SendMultipleRequestManufacturerTasksToSender(tasks);
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.SendMultipleTokenTasksToSender(tasks);
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.SendToSenderMultiplePartsListNotificationTasks(
                         tasks.Cast<PartsListNotificationTask>());
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.SendMultipleRequestNodePermissionTasksToSender(tasks);
                     break;
             }
@@ -1124,32 +1134,32 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             switch (tasks[0].TaskType)
             {
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     _mflTaskService.SendMultipleMflTasksToRecipient(tasks.Cast<AddDeviceToMflTask>().ToList());
                     break;
                 case TaskType.DeviceTask:
                     _deviceTaskService.SendMultipleDeviceTasksToRecipient(tasks);
                     break;
-                case TaskType.RelatedInquiryTask:
+                case TaskType.InquiryTask:
                     _inquiryTaskService.SendMultipleInquiryTasksToRecipient(tasks);
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     _projectTaskService.SendMultipleProjectTasksToRecipient(tasks.Cast<AddDeviceToProjectTask>().ToList());
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     _requestDeviceTaskService.SendMultipleRequestDeviceTasksToRecipient(tasks);
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.SendMultipleRequestManufacturerTasksToRecipient(tasks);
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.SendMultipleTokenTasksToRecipient(tasks);
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.SendToRecipientMultiplePartsListNotificationTasks(
                         tasks.Cast<PartsListNotificationTask>());
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.SendMultipleRequestNodePermissionTasksToRecipient(tasks);
                     break;
             }
@@ -1162,28 +1172,28 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 case TaskType.DeviceTask:
                     _deviceTaskService.ForwardMultipleDeviceTasks(tasks, users);
                     break;
-                case TaskType.QSCheckTask:
+                case TaskType.QSCheck:
                     _qsTaskService.ForwardMultipleQsTasks(tasks, users);
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.ForwardMultipleRequestManufacturerTasks(tasks, users);
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     _requestDeviceTaskService.AddRecipientsMultilpleRequestDeviceTasks(tasks, users.Select(x => x.Id.Value).ToList());
                     break;
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     _mflTaskService.AddRecipientsMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>().ToList(), users.Select(x => x.Id.Value).ToList());
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     _projectTaskService.AddRecipientsMultilpleProjectTasks(tasks.Cast<AddDeviceToProjectTask>().ToList(), users.Select(x => x.Id.Value).ToList());
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.ForwardMultipleTokenTasks(tasks, users.Select(x => x.Id.Value).ToList());
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.ForwardMultiplePartsListNotificationTasks((IEnumerable<Task>)tasks, users.Select(x => x.Id.Value).ToList());
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.AddRecipientsMultilpleRequestPermissionTasks(tasks, users.Select(x => x.Id.Value).ToList());
                     break;
             }
@@ -1197,28 +1207,28 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 case TaskType.DeviceTask:
                     _deviceTaskService.RemoveRecipientsMultipleDeviceTasks(tasks, userIds);
                     break;
-                case TaskType.QSCheckTask:
+                case TaskType.QSCheck:
                     _qsTaskService.RemoveRecipientsMultipleQSTasks(tasks, userIds);
                     break;
-                case TaskType.RequestManufacturerTask:
+                case TaskType.RequestNewManufacturer:
                     _requestManufacturerTaskService.RemoveRecipientsMultipleRequestManufacturerTasks(tasks, userIds);
                     break;
-                case TaskType.RequestDeviceTask:
+                case TaskType.RequestNewDevice:
                     _requestDeviceTaskService.RemoveRecipientsMultipleRequestDeviceTasks(tasks, userIds);
                     break;
-                case TaskType.AddDeviceToMflTask:
+                case TaskType.AddDeviceToMfl:
                     _mflTaskService.RemoveRecipientsMultipleMflTasks(tasks, userIds);
                     break;
-                case TaskType.AddDeviceToProjectTask:
+                case TaskType.RequestDeviceForProject:
                     _projectTaskService.RemoveRecipientsMultipleProjectTasks(tasks, userIds);
                     break;
                 case TaskType.TokenTask:
                     _tokenTaskService.RemoveRecipientsMultipleTokenTasks(tasks, userIds);
                     break;
-                case TaskType.PartsListNotificationTask:
+                case TaskType.PartsListNotification:
                     _partsListNotificationTaskService.RemoveRecipientsMultiplePartsListNotificationTasks(tasks, userIds);
                     break;
-                case TaskType.RequestNodePermissionTask:
+                case TaskType.RequestPermissions:
                     _requestNodePermissionTaskService.RemoveRecipientsMultipleRequestNodePermissionTasks(tasks, userIds);
                     break;
             }
@@ -1230,13 +1240,13 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             {
                 switch (tasks[0].TaskType)
                 {
-                    case TaskType.RequestNodePermissionTask:
+                    case TaskType.RequestPermissions:
                         _requestNodePermissionTaskService.ForwardMultipleRequestNodePermissionTasks(tasks, id);
                         break;
-                    case TaskType.AddDeviceToProjectTask:
+                    case TaskType.RequestDeviceForProject:
                         _projectTaskService.ForwardMultipleProjectTasks(tasks.Cast<AddDeviceToProjectTask>(), id);
                         break;
-                    case TaskType.AddDeviceToMflTask:
+                    case TaskType.AddDeviceToMfl:
                         _mflTaskService.ForwardMultipleMflTasks(tasks.Cast<AddDeviceToMflTask>(), id);
                         break;
                 }
@@ -1277,7 +1287,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -1296,7 +1306,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditQuestionnaireTaskShell,
+                ShellName = ShellCreatorNames.EditInquiryTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditQsTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1310,7 +1320,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditDeviceTaskShell,
+                ShellName = ShellCreatorNames.EditDeviceTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditDeviceTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1324,7 +1334,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditInquiryTaskShell,
+                ShellName = ShellCreatorNames.EditInquiryTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditInquiryTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1338,7 +1348,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditAddDeviceToMflTaskShell,
+                ShellName = ShellCreatorNames.EditAddDeviceToMflTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditAddDeviceToMflTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1352,7 +1362,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditAddDeviceToProjectTaskShell,
+                ShellName = ShellCreatorNames.EditAddDeviceToProjectTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditAddDeviceToProjectTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1366,7 +1376,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestNewDeviceShell,
+                ShellName = ShellCreatorNames.EditRequestNewDeviceTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditRequestNewDeviceParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1380,7 +1390,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestNewManufacturerShell,
+                ShellName = ShellCreatorNames.EditRequestNewManufacturerTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditRequestNewManufacturerParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1394,7 +1404,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestPermissionsShell,
+                ShellName = ShellCreatorNames.EditRequestNodePermissionsTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditRequestNodePermissionsParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1408,7 +1418,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditTokenTaskShell,
+                ShellName = ShellCreatorNames.EditTokenTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditTokenTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1422,7 +1432,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditPartsListNotificationTaskShell,
+                ShellName = ShellCreatorNames.EditPartsListNotificationTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditPartsListNotificationTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -1444,7 +1454,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.GenericProgressShell,
+                    ShellName = ShellCreatorNames.GenericProgressView,
                     Parameter = new GenericProgressParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
@@ -1460,7 +1470,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void CheckIfQsTaskTabShouldBeVisible()
         {
-            View.SetQsTaskTabVisibility(_applicationContextProvider.User.GlobalPermissionFunctions.Contains(GlobalPermissionFunction.AddUpdateDeleteQSTask));
+            View.SetQsTaskTabVisibility(_applicationContextProvider.User.GlobalPermissionFunctions.Contains(GlobalPermissionFunction.RecipientForQsTask));
         }
     }
 }

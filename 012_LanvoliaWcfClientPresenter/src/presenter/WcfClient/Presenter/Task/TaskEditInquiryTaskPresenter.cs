@@ -5,10 +5,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using AutoMapper;
-using Lanvolia.WcfClient.Business.EventAggregrator;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common;
-using Lanvolia.WcfClient.Common.CustomExceptions;
 using Lanvolia.WcfClient.Common.Entities.Tasks;
 using Lanvolia.WcfClient.Common.Entities.Users;
 using Lanvolia.WcfClient.Common.Enums;
@@ -20,9 +18,7 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
 using Lanvolia.WcfClient.Common.UI;
-using Lanvolia.WcfClient.Common.ViewConfig;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.History;
 using Lanvolia.WcfClient.Presenter.Interfaces;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
 using Microsoft.Practices.Prism.Events;
@@ -50,7 +46,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CommitTask()
         {
-            var taskAction = TaskAction.TaskResultCommit;
+            var taskAction = TaskAction.Commit;
 
             if (!GetProtocolEntryForTaskAction(taskAction))
             {
@@ -84,11 +80,11 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.TaskAddCommentShellCreator,
+                    ShellName = ShellCreatorNames.TaskComment,
                     Parameter = taskProtocolParameter
                 });
 
-                if (taskProtocolParameter.Result != ResultParameter.ResultEnum.ButtonOkClicked || string.IsNullOrEmpty(taskProtocolParameter.Comment))
+                if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Ok || string.IsNullOrEmpty(taskProtocolParameter.Comment))
                 {
                     return;
                 }
@@ -108,7 +104,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            var taskAction = TaskAction.TaskResultToSender;
+            var taskAction = TaskAction.ReturnToSender;
 
             if (!GetProtocolEntryForTaskAction(taskAction))
             {
@@ -123,7 +119,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToRecipient()
         {
-            var taskAction = TaskAction.TaskResultToRecipient;
+            var taskAction = TaskAction.ReturnToRecipient;
             if (!GetProtocolEntryForTaskAction(taskAction))
             {
                 return;
@@ -162,7 +158,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void CancelTask()
         {
-            var taskAction = TaskAction.TaskResultCancel;
+            var taskAction = TaskAction.Cancel;
 
             if (!GetProtocolEntryForTaskAction(taskAction))
             {
@@ -230,12 +226,12 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultCommit));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultCancel));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultToSender));
-            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultToRecipient));
-            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultWithComment));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ButtonTaskResultAddRecipient));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCommittingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
+            View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
+            View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingRecipientsAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
             View.EnableShowOriginalTaskButton(true);
             View.EnableReadUnreadTaskButton(true);
@@ -293,7 +289,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     return;
                 }
 
-                var taskAction = TaskAction.TaskResultRemoveRecipient;
+                var taskAction = TaskAction.RemoveRecipient;
 
                 if (!GetProtocolEntryForTaskAction(taskAction))
                 {
@@ -336,7 +332,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.UserSelectShellCreator,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter()
                 });
 
@@ -375,17 +371,17 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             {
                 CallingForm = View.ParentFormOrSelf,
                 TaskAction = taskAction,
-                NotAllowedResultButtons = new List<ResultParameter.ResultEnum>() { ResultParameter.ResultEnum.ButtonOkAllClicked }
+                NotAllowedResultButtons = new List<ResultParameter.ResultEnum>() { ResultParameter.ResultEnum.Ok }
             };
 
             this._eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.TaskProtocolShellCreator,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = taskProtocolParameter
             });
 
-            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.ButtonCancelClicked)
+            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Cancel)
             {
                 return false;
             }
@@ -411,7 +407,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditQsTaskShell,
+                ShellName = ShellCreatorNames.EditQsTask,
                 Parameter = parameter
             });
         }
@@ -423,7 +419,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditDeviceTaskShell,
+                ShellName = ShellCreatorNames.EditDeviceTask,
                 Parameter = parameter
             });
         }
@@ -435,7 +431,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditAddDeviceToMflTaskShell,
+                ShellName = ShellCreatorNames.EditAddDeviceToMflTask,
                 Parameter = parameter
             });
         }
@@ -447,7 +443,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditAddDeviceToProjectTaskShell,
+                ShellName = ShellCreatorNames.EditAddDeviceToProjectTask,
                 Parameter = parameter
             });
         }
@@ -459,7 +455,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestNewDeviceTaskShell,
+                ShellName = ShellCreatorNames.EditRequestNewDeviceTask,
                 Parameter = parameter
             });
         }
@@ -471,7 +467,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestNewManufacturerTaskShell,
+                ShellName = ShellCreatorNames.EditRequestNewManufacturerTask,
                 Parameter = parameter
             });
         }
@@ -483,7 +479,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditRequestNodePermissionsTaskShell,
+                ShellName = ShellCreatorNames.EditRequestNodePermissionsTask,
                 Parameter = parameter
             });
         }
@@ -495,7 +491,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditTokenTaskShell,
+                ShellName = ShellCreatorNames.EditTokenTask,
                 Parameter = parameter
             });
         }
@@ -507,7 +503,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditPartsListNotificationTaskShell,
+                ShellName = ShellCreatorNames.EditPartsListNotificationTask,
                 Parameter = parameter
             });
         }
@@ -516,7 +512,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             var parameter = new SelectUserParameter();
             parameter.CallingForm = View.ParentFormOrSelf;
-            parameter.GridSelectionMode = GridSelectionMode.Multiselect;
+            parameter.GridSelectionMode = GridSelectionMode.MultiSelectionMode;
             parameter.UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'));
 
             return parameter;
@@ -524,7 +520,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            var taskAction = TaskAction.TaskResultAddRecipient;
+            var taskAction = TaskAction.AddRecipients;
             if (!GetProtocolEntryForTaskAction(taskAction))
             {
                 return;

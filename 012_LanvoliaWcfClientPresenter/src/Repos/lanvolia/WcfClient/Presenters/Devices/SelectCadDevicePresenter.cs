@@ -114,13 +114,13 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectCadDevicesShell,
+                    ShellName = ShellCreatorNames.SelectCadDevices,
                     Parameter = new SelectCadDevicesParameter
                     {
                         CallingForm = View.ParentFormOrSelf,
-                        GridSelectionMode = replaceDeviceMode ? GridSelectionMode.Single : GridSelectionMode.Multiselect,
+                        GridSelectionMode = replaceDeviceMode ? GridSelectionMode.SingleSelectionMode : GridSelectionMode.MultiSelectionMode,
                         NodeId = _nodeId,
-                        Mode = replaceDeviceMode ? SelectCadDevicesShellMode.ReplaceCadDevice : SelectCadDevicesShellMode.CadDevice,
+                        Mode = replaceDeviceMode ? SelectCadDevicesShellMode.ReplaceDevices : SelectCadDevicesShellMode.AddDevices,
                         SelectedDevices = selectedDevices
                     }
                 });
@@ -216,7 +216,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
             var devices = _dragDrop.Peek<DevicesClipboard>().ComposedDevices.WithKindOfDevice().WithoutDeviceStatusErroneous().Select(d => d.GetClone()).ToList();
             View.AddSelectedDevices(devices);
-            _dragDrop.Drop(DropAction.Clone);
+            _dragDrop.Drop(DropAction.Copy);
         }
 
         public void FinishDragDropReplaceSelectedItem()
@@ -225,7 +225,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
             var devices = _dragDrop.Peek<DevicesClipboard>().ComposedDevices.WithKindOfDevice().WithoutDeviceStatusErroneous().Select(d => d.GetClone()).ToList();
             View.ReplaceSelectedDevice(devices);
-            _dragDrop.Drop(DropAction.Clone);
+            _dragDrop.Drop(DropAction.Copy);
         }
 
         public bool FileOrDirectoryExists(string fullPath)

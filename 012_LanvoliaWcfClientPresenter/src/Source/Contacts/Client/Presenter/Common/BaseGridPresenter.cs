@@ -32,7 +32,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ExcelExport,
+                    ShellName = ShellCreatorNames.GridExcelExport,
                     Parameter = CreateExcelExportParameter(grid)
                 }
                 );
@@ -44,7 +44,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.XmlExport,
+                    ShellName = ShellCreatorNames.GridXmlExport,
                     Parameter = CreateXmlExportParameter(grid)
                 }
                 );
@@ -56,7 +56,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.ExtendedFilter,
+                    ShellName = ShellCreatorNames.ExtendedFilterView,
                     Parameter = CreateExtendedFilterParameter(grid)
                 }
                 );
@@ -78,7 +78,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
         {
             return
                 _applicationContextProvider.User.HasPermission(
-                    GlobalPermissionFunction.ManufacturerSupplierReadContactData);
+                    GlobalPermissionFunction.ReadContactPersons);
         }
 
 
@@ -166,12 +166,12 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         private void UpdateViewButtons()
         {
-            View.EnableExportButtons(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.Export));
+            View.EnableExportButtons(_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ExcelExport));
         }
 
         private void ConfigDataChanged(ConfigDataKeys key)
         {
-            if (key == ConfigDataKeys.DataLanguageId)
+            if (key == ConfigDataKeys.DataLanguage)
             {
                 View.DataLanguageChanged();
             }

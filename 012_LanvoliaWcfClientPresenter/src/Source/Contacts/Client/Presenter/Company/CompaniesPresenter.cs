@@ -13,6 +13,7 @@ using Lanvolia.WcfClient.Common.Exceptions;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Common.UI;
+using Lanvolia.WcfClient.Presenter.Common;
 using Lanvolia.WcfClient.Presenter.Interfaces.Company;
 using Microsoft.Practices.Prism.Events;
 
@@ -48,7 +49,7 @@ namespace Lanvolia.WcfClient.Presenter.Company
 
         public bool UserIsAllowedToSeeAllCompanies
         {
-            get { return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CompanyShowAll); }
+            get { return _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowAllUsers); }
         }
 
 
@@ -195,7 +196,7 @@ namespace Lanvolia.WcfClient.Presenter.Company
                                              UserCompanyId.Value == View.SelectedCompany.Id.Value;
 
             var userIsAllowedToEditCompanies = _applicationContextProvider.User.HasPermission(
-                GlobalPermissionFunction.CompanyShowAll) || specialUserCanEditCompanies;
+                GlobalPermissionFunction.ShowAllUsers) || specialUserCanEditCompanies;
 
             View.CheckRibbonButtonEditMode(EditMode && userIsAllowedToEditCompanies);
             View.EnableRibbonButtonEditMode(userIsAllowedToEditCompanies);
@@ -203,10 +204,10 @@ namespace Lanvolia.WcfClient.Presenter.Company
             View.EnableEmployeesTab(userIsAllowedToEditCompanies);
             View.EnableAddCompanyButton(EditMode &&
                                         _applicationContextProvider.User.HasPermission(
-                                            GlobalPermissionFunction.CompanyShowAll));
+                                            GlobalPermissionFunction.ShowAllUsers));
 
             View.EnableDeleteCompanyButton(EditMode && _applicationContextProvider.User.HasPermission(
-                GlobalPermissionFunction.CompanyShowAll) && View.SelectedCompany != null);
+                GlobalPermissionFunction.ShowAllUsers) && View.SelectedCompany != null);
         }
 
         private CompanyDetailParameter CreateCompanyDetailParameterToAddNewCompany(WcfClient.Common.Entities.Companies.Company company, CompanyData companyContactData, ResultParameter result)
@@ -234,7 +235,7 @@ namespace Lanvolia.WcfClient.Presenter.Company
                                 EditMode = EditMode,
                                 AllowSwitchEditMode =
                                     _applicationContextProvider.User.HasPermission(
-                                        GlobalPermissionFunction.CompanyShowAll),
+                                        GlobalPermissionFunction.ShowAllUsers),
                                 Result = new ResultParameter()
                             };
             return parameter;
@@ -266,7 +267,7 @@ namespace Lanvolia.WcfClient.Presenter.Company
 
         private bool Save(WcfClient.Common.Entities.Companies.Company company = null, CompanyData companyData = null)
         {
-            if (_isDeleting || !_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.CompanyShowAll)) return true;
+            if (_isDeleting || !_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ShowAllUsers)) return true;
 
             if (company != null)
             {

@@ -37,9 +37,9 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator = eventAggregator;
         }
 
-        private bool AllowedToAdd { get { return _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.Update); } }
+        private bool AllowedToAdd { get { return _currentNode != null && _currentNode.HasPermission(NodePermissionFunction.UpdateNode); } }
         private bool AllowedToDelete { get { return AllowedToUpdate; } }
-        private bool AllowedToUpdate { get { return _currentNode != null && _selectedDocument != null && _currentNode.HasPermission(NodePermissionFunction.Update); } }
+        private bool AllowedToUpdate { get { return _currentNode != null && _selectedDocument != null && _currentNode.HasPermission(NodePermissionFunction.UpdateNode); } }
         
         public void AddDocumentFile()
         {
@@ -91,7 +91,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DocumentDetailShell,
+                ShellName = ShellCreatorNames.DocumentDetail,
                 Parameter = new DocumentDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
@@ -126,7 +126,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DocumentDetailShell,
+                ShellName = ShellCreatorNames.DocumentDetail,
                 Parameter = new DocumentDetailParameter
                 {
                     CallingForm = View.ParentFormOrSelf,

@@ -68,7 +68,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     new CreateShellRequest
                     {
                         SessionId = View.CurrentSessionId,
-                        ShellName = ShellCreatorNames.NodeDetailShell,
+                        ShellName = ShellCreatorNames.NodeDetail,
                         Parameter = nodeDetailParameter
                     });
         }

@@ -4,7 +4,6 @@ using Lanvolia.Common;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common;
 using Lanvolia.WcfClient.Common.Entities;
-using Lanvolia.WcfClient.Common.Entities.Assortment;
 using Lanvolia.WcfClient.Common.Entities.Devices;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 using Lanvolia.WcfClient.Common.Entities.Responses;
@@ -12,7 +11,6 @@ using Lanvolia.WcfClient.Common.Entities.Tasks;
 using Lanvolia.WcfClient.Common.Entities.Users;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
-using Lanvolia.WcfClient.Common.Events.Gtin;
 using Lanvolia.WcfClient.Common.Events.Tasks;
 using Lanvolia.WcfClient.Common.Events.Users;
 using Lanvolia.WcfClient.Common.Exceptions;
@@ -20,18 +18,10 @@ using Lanvolia.WcfClient.Common.Extensions;
 using Lanvolia.WcfClient.Common.Helpers;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
-using Lanvolia.WcfClient.Common.Parameters.Assortment;
-using Lanvolia.WcfClient.Common.Parameters.Prices;
 using Lanvolia.WcfClient.Common.Parameters.Tasks;
-using Lanvolia.WcfClient.Common.PermissionCheck;
 using Lanvolia.WcfClient.Common.UI;
 using Lanvolia.WcfClient.Presenter.Common;
-using Lanvolia.WcfClient.Presenter.Common.PermissionCheck;
-using Lanvolia.WcfClient.Presenter.Enums;
-using Lanvolia.WcfClient.Presenter.Events;
 using Lanvolia.WcfClient.Presenter.Interfaces.Task;
-using Lanvolia.WcfClient.Presenter.ListProxySelect;
-using Lanvolia.WcfClient.Presenter.PermissionCheck;
 using Lanvolia.WcfClient.Presenter.Properties;
 using Evlevel.Common.Extensions;
 using System;
@@ -115,7 +105,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void RejectTask()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.Refuse))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Reject))
             {
                 return;
             }
@@ -133,7 +123,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.SelectAndShowUserShellCreator,
+                    ShellName = ShellCreatorNames.SelectUserShell,
                     Parameter = CreateSelectUserParameter(),
                 });
 
@@ -157,7 +147,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.DeviceTaskCreateShellCreator,
+                ShellName = ShellCreatorNames.TaskDeviceTask,
                 Parameter = new TaskDeviceTaskParameter { CallingForm = View.ParentFormOrSelf, Devices = new List<Device> { View.ComposedDevice } },
             });
         }
@@ -170,7 +160,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                 {
                     SessionId = View.CurrentSessionId,
-                    ShellName = ShellCreatorNames.TaskBaseCommentShellCreator,
+                    ShellName = ShellCreatorNames.TaskBaseComment,
                     Parameter = parameter,
                 });
 
@@ -218,7 +208,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     }
                     await LoadTaskCommentsAsync(View.Task.Id.Value, _cancellationTokenSource.Token);
 
-                    if (View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Edit))
+                    if (View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed))
                     {
                         var response = await _queryDevicesService.GetInformationToEditComposedDeviceAsync(View.Task.DeviceId, _cancellationTokenSource.Token);
                         if (response.ComposedDevice.KindOfDevice == KindOfDevice.DeviceGroup)
@@ -279,14 +269,14 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 return;
             }
 
-            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Finish));
-            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Cancel));
-            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.ForwardTask));
+            View.EnableCommitButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsClosingAllowed));
+            View.EnableCancelButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsCancelingAllowed));
+            View.EnableAddRecipientToTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsForwardingToNodeAllowed));
             View.EnableDeleteRecipientToTaskButton(SelectedTaskRecipientCanBeDeleted());
-            View.EnableFinishButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Refuse));
-            View.EnableCommentButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddComment));
-            View.EnableEditData(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Edit));
-            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.AddComment) || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.Edit));
+            View.EnableFinishButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
+            View.EnableCommentButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
+            View.EnableEditData(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
+            View.EnableSaveAndCloseButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed) || View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingDataAllowed));
             View.EnableReadUnreadTaskButton(true);
         }
 
@@ -373,7 +363,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.TaskProtocolShellCreator,
+                ShellName = ShellCreatorNames.TaskComment,
                 Parameter = taskProtocolParameter,
             });
 
@@ -391,7 +381,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             var parameter = new SelectUserParameter();
 
             parameter.CallingForm = View.ParentFormOrSelf;
-            parameter.GridSelectionMode = GridSelectionMode.Multiple;
+            parameter.GridSelectionMode = GridSelectionMode.MultiSelectionMode;
             parameter.UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';'));
 
             return parameter;
@@ -404,7 +394,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         }
         private void UsersSelectedForAddRecipientToTask(List<User> users)
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.FowardTask))
+            if (!GetProtocolEntryForTaskAction(TaskAction.Forward))
             {
                 return;
             }

@@ -91,7 +91,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
                                                                   {
                                                                       SessionId = View.CurrentSessionId,
-                                                                      ShellName = ShellCreatorNames.SelectAebNode,
+                                                                      ShellName = ShellCreatorNames.SelectNodeShell,
                                                                       Parameter = new SelectNodeParameter
                                                                                   {
                                                                                       CallingForm = View.ParentFormOrSelf,
@@ -168,7 +168,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         public void SelectedDeviceChanged()
         {
-            View.OkButtonsEnabled = View.SelectedDevices != null && View.SelectedDevices.Count > 0 && View.SelectedDevices.All(d => d.DeviceStatus != DeviceStatus.Status11);
+            View.OkButtonsEnabled = View.SelectedDevices != null && View.SelectedDevices.Count > 0 && View.SelectedDevices.All(d => d.DeviceStatus != DeviceStatus.Undefined);
             View.SetCopyDevicesButton(View.SelectedDevice != null);
         }
 
@@ -287,7 +287,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         private void SwitchToReplaceMode(bool isReplaceMode)
         {
-            View.SetButtonCaptions(isReplaceMode ? SelectCadDevicesShellMode.ReplaceDevice : SelectCadDevicesShellMode.Default);
+            View.SetButtonCaptions(isReplaceMode ? SelectCadDevicesShellMode.ReplaceDevices : SelectCadDevicesShellMode.AddDevices);
         }
 
         private void NodeIdChanged(int? nodeId)

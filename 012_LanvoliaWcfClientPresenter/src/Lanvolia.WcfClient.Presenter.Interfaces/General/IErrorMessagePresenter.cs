@@ -1,0 +1,6 @@
+namespace Lanvolia.WcfClient.Presenter.Interfaces.General
+{
+    public interface IErrorMessagePresenter : IPresenter<IErrorMessageView>
+    {
+    }
+}

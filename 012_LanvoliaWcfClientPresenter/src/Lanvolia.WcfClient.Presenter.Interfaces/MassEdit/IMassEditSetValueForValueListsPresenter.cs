@@ -1,0 +1,8 @@
+using Lanvolia.WcfClient.Presenter.Interfaces.General;
+
+namespace Lanvolia.WcfClient.Presenter.Interfaces.MassEdit
+{
+    public interface IMassEditSetValueForValueListsPresenter : IPresenter<IMassEditSetValueForValueListsView>
+    {
+    }
+}

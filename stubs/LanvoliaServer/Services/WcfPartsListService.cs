@@ -1,0 +1,164 @@
+// Stand-in of the Lanvolia server: IWcfPartsListService over the in-memory Store; calls belong to the Session's user.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Lanvolia.WcfDto.Dtos;
+using Lanvolia.WcfDto.Dtos.Request;
+using Lanvolia.WcfDto.Dtos.Response;
+using Lanvolia.WcfDto.Enums;
+using Lanvolia.WcfDto.Faults;
+using Lanvolia.WcfDto.ServiceContract;
+
+namespace LanvoliaServer.Services
+{
+    public class WcfPartsListService : IWcfPartsListService
+    {
+        public void DeletePartsList(IList<PartsListDto> dtos)
+        {
+            foreach (PartsListDto partsList in dtos)
+            {
+                Store.Where<PartsListItemDto>(("PartsListId", partsList.Id)).ForEach(Store.Delete);
+                Store.Delete(partsList);
+            }
+        }
+
+        public IList<PartsListDto> GetPartsListsForNode(int nodeId) => Store.Where<PartsListDto>(("nodeId", nodeId));
+
+        public PartsListDto GetPartsListsById(int partsListId)
+        {
+            PartsListDto partsList = PartsList(partsListId);
+            partsList.PartsListItems = Items(partsListId);
+            return partsList;
+        }
+
+        public void CreateImportPartsListJob(string fileName, int nodeId, Guid uploadIdentifier) => throw new NotSupportedException();
+
+        public PartsListExcelTemplateDto ExportPartsList(PartsListExportInformationDto partsListExportInformation) => throw new NotSupportedException();
+
+        public int CreatePartsListReportAsPdf(PartsListReportInformationDto partsListReportInformation)
+        {
+            var parameters = new PartsListStatusReportExportJobParametersDto { BeneathNodeId = partsListReportInformation.NodeId, GuiLanguage = partsListReportInformation.GuiLanguage, DataLanguage = partsListReportInformation.DataLanguage };
+            var token = Guid.NewGuid();
+            var lines = GetPartsListsForNode(partsListReportInformation.NodeId).Select(p => string.Join("\t", p.Id, p.PartsListName, p.NumberOfItems, p.IsValid));
+            Store.Contents[token] = System.Text.Encoding.UTF8.GetBytes(string.Join(Environment.NewLine, new[] { "Id\tName\tItems\tValid" }.Concat(lines)));
+            return WcfReportService.Run(JobTypeEnum.PartsListStatusReportExport, parameters, null, t => new PartsListStatusReportExportJobResultDto { DownloadInformation = new DownloadInformationDto { DownloadToken = token, DownloadName = "PartsListStatus.txt" } });
+        }
+
+        public int ReanalyzeAndValidatePartsListJob(IList<int> partsListIds)
+        {
+            foreach (PartsListDto partsList in partsListIds.Select(PartsList))
+            {
+                var validation = ValidatePartsListWithNode(partsList.Id.Value, partsList.NodeId, false);
+                partsList.NumberOfItems = validation.Count;
+                partsList.NumberOfUnappovedItems = validation.Count(v => !v.IsExisting);
+                partsList.NumberOfUnresolvedItems = validation.Count(v => v.DeviceId == null);
+                partsList.NumberOfItemsWithEmptyArticleNumber = validation.Count(v => string.IsNullOrWhiteSpace(v.ImportArticleNumber));
+                partsList.NumberOfDifferntDevices = validation.Where(v => v.DeviceId != null).Select(v => v.DeviceId).Distinct().Count();
+                partsList.IsValid = validation.All(v => v.IsExisting);
+                partsList.LastAnalyzationAt = DateTime.Now;
+                partsList.LastAnalyzationUserName = Session.Current.User.UserName;
+            }
+
+            var parameters = new ReanalyzeMultiplePartsListsJobParametersDto { PartsLists = partsListIds.Select(PartsList).Select(p => new PartsListToReanalyzeDto { Id = p.Id.Value, PartsListName = p.PartsListName, NodeId = p.NodeId }).ToList() };
+            return WcfReportService.Run(JobTypeEnum.ReanalyzeMultiplePartsLists, parameters, null, t => new NoJobResultDto());
+        }
+
+        public PartsListDto SavePartsList(PartsListDto partsList)
+        {
+            UserDto user = Session.Current.User;
+            NodeDto node = WcfNodeService.Node(partsList.NodeId);
+            partsList.NodeName = node.NodeName;
+            partsList.NodeNamePath = node.NodeNamePath;
+            partsList.DateCreated = partsList.Id == null ? DateTime.Now : partsList.DateCreated;
+            partsList.UserIdCreated = partsList.Id == null ? user.Id.Value : partsList.UserIdCreated;
+            partsList.UserNameCreated = partsList.UserNameCreated ?? user.UserName;
+            partsList.DateUpdated = DateTime.Now;
+            partsList.UserIdUpdated = user.Id.Value;
+            partsList.UserNameUpdated = user.UserName;
+            IList<PartsListItemDto> items = partsList.PartsListItems;
+            partsList.PartsListItems = null;
+            Store.Save(partsList);
+            if (items != null)
+            {
+                Store.Where<PartsListItemDto>(("PartsListId", partsList.Id)).ForEach(Store.Delete);
+                items.ToList().ForEach(i => { i.PartsListId = partsList.Id.Value; Store.Save(i); });
+                partsList.NumberOfItems = items.Count;
+            }
+
+            return partsList;
+        }
+
+        public IList<PartsListValidationItemDto> ValidateDevicesWithNode(IList<ValidationItemDto> deviceIds, int nodeId, bool expandDeviceGroups)
+        {
+            var items = deviceIds.Select(v => new PartsListItemDto
+            {
+                DeviceId = v.LanvoliaId ?? Store.All<DeviceDto>().FirstOrDefault(d => string.Equals(d.ArticleNumber, v.ArticleNumber, StringComparison.OrdinalIgnoreCase) && string.Equals(d.ManufacturerName, v.ManufacturerName, StringComparison.OrdinalIgnoreCase))?.Id,
+                ImportArticleNumber = v.ArticleNumber, ImportManufacturerName = v.ManufacturerName, ImportArticleType = v.ArticleType, ImportLanvoliaId = v.LanvoliaId?.ToString(), DeviceCount = 1,
+            });
+            return Validate(items, ApprovedAt(nodeId)).Select((v, i) => { v.PartNumber = deviceIds[i].PartNumber; return v; }).ToList();
+        }
+
+        public IList<PartsListValidationItemDto> ValidatePartsListWithDeviceList(int partsListId, int validateWithDeviceListId, bool expandDeviceGroups)
+        {
+            return Validate(Items(PartsList(partsListId).Id.Value), Store.Where<DeviceListItem>(("DeviceListId", validateWithDeviceListId)).Select(i => i.DeviceId).ToList());
+        }
+
+        public IList<PartsListValidationItemDto> ValidatePartsListWithNode(int partsListId, int nodeId, bool expandDeviceGroups) => Validate(Items(PartsList(partsListId).Id.Value), ApprovedAt(nodeId));
+
+        public IList<PartsListItemDto> GetPartsListsItemsForPartsLists(IList<int> partsListIds, bool expandDeviceGroups) => partsListIds.SelectMany(Items).ToList();
+
+        public IList<OrderListItemDto> GetPartsListsItemsForPartsListsAsOrderList(IList<int> partsListIds, bool expandDeviceGroups) => OrderList<OrderListItemDto>(GetPartsListsItemsForPartsLists(partsListIds, expandDeviceGroups));
+
+        public IList<OrderListValidationItemDto> ValidatePartsListWithDeviceListAsOrderList(int partsListId, int validateWithDeviceListId, bool expandDeviceGroups)
+        {
+            return OrderList<OrderListValidationItemDto>(ValidatePartsListWithDeviceList(partsListId, validateWithDeviceListId, expandDeviceGroups));
+        }
+
+        public IList<OrderListValidationItemDto> ValidatePartsListWithNodeAsOrderList(int partsListId, int nodeId, bool expandDeviceGroups) => OrderList<OrderListValidationItemDto>(ValidatePartsListWithNode(partsListId, nodeId, expandDeviceGroups));
+
+        public byte[] DownloadPartsListImportTemplate(PartsListTemplateInformationDto partsListTemplateInformation) => throw new NotSupportedException();
+
+        private static PartsListDto PartsList(int id) => Store.Get<PartsListDto>(id) ?? throw new ArgumentException("Unknown parts list " + id);
+
+        private static List<PartsListItemDto> Items(int partsListId)
+        {
+            var items = Store.Where<PartsListItemDto>(("PartsListId", partsListId));
+            items.ForEach(i => i.ComposedDevice = i.DeviceId == null || Store.Get<DeviceDto>(i.DeviceId) == null ? null : WcfDeviceService.Composed(Store.Get<DeviceDto>(i.DeviceId)));
+            return items;
+        }
+
+        /// <summary>The devices approved at a node: linked to it, or to an MFL the node is linked with.</summary>
+        private static List<int> ApprovedAt(int nodeId)
+        {
+            var nodeIds = new[] { WcfNodeService.Node(nodeId).Id.Value }.Concat(Store.Where<NodeNodeLinkDto>(("SourceNodeId", nodeId)).Select(l => l.TargetNodeId)).ToList();
+            return Store.All<NodeDeviceLinkDto>().Where(l => nodeIds.Contains(l.NodeId)).Select(l => l.DeviceId).Distinct().ToList();
+        }
+
+        private static List<PartsListValidationItemDto> Validate(IEnumerable<PartsListItemDto> items, ICollection<int> approvedDeviceIds)
+        {
+            return items.Select(item =>
+            {
+                var validation = Store.Copy<PartsListValidationItemDto>(item);
+                DeviceDto device = Store.Get<DeviceDto>(item.DeviceId);
+                validation.IsExisting = device != null && approvedDeviceIds.Contains(device.Id.Value);
+                validation.DeviceStatus = device?.DeviceStatus ?? DeviceStatusEnum.Undefined;
+                validation.HasSuccessor = device != null && Store.All<DeviceSubstitution>().Any(s => s.PredecessorId == device.Id);
+                validation.HasCompareable = device != null && Store.All<DeviceComparableDto>().Any(c => c.Device?.Id == device.Id);
+                validation.ComposedDevice = device == null ? null : WcfDeviceService.Composed(device);
+                return validation;
+            }).ToList();
+        }
+
+        /// <summary>The items as an order list: one line per device (or per manufacturer and article number when unresolved), the counts added up.</summary>
+        private static List<T> OrderList<T>(IEnumerable<PartsListItemDto> items) where T : OrderListItemDto
+        {
+            return items.GroupBy(i => i.DeviceId?.ToString() ?? (i.ImportManufacturerName + "|" + i.ImportArticleNumber).ToUpperInvariant())
+                .Select(g =>
+                {
+                    var line = Store.Copy<T>(g.First());
+                    line.TotalDeviceCount = g.Sum(i => (i.DeviceCount ?? 1) * (i.MultiplierForPartsLists ?? 1));
+                    return line;
+                }).ToList();
+        }
+    }
+}
