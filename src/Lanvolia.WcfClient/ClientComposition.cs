@@ -10,6 +10,8 @@ using Lanvolia.Common.Validation;
 using Lanvolia.WcfClient.Business;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common;
+using Lanvolia.WcfClient.Common.Entities.CatalogArticles;
+using Lanvolia.WcfClient.Common.Entities.Devices.DeviceProperties;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Services;
 using Lanvolia.WcfClient.Configuration;
@@ -81,7 +83,11 @@ namespace Lanvolia.WcfClient
                 CultureInfo.CurrentUICulture.Name,
                 settings.LastServer);
 
-            // Without a shell (as with /hideUI) the signed-in session stands where the main shell would.
+            // Without a shell (as with /hideUI) the signed-in session stands where the main shell would,
+            // with the property definitions the main shell loads for the user's OEM.
+            DevicePropertyDefinitionSetup.InitDevicePropertyDefinitions(container.Resolve<IDeviceService>().GetDevicePropertyDefinitions(), applicationContextProvider.Languages);
+            CatalogArticlePropertyDefinitionSetup.InitCatalogArticlePropertyDefinitions(container.Resolve<IManufacturerCatalogService>().GetAllArticlePropertyDefinitions());
+            session.OemId = applicationContextProvider.User.ConfigData.Oem?.Id;
             session.IsMainShellLoaded = true;
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using Autofac;
+using Lanvolia.WcfClient.Common.Events.Jobs;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Plugins.Service.Interfaces;
 
@@ -33,6 +34,15 @@ namespace Lanvolia.WcfClient
 
                 Console.WriteLine("Signed in as " + container.Resolve<IApplicationContextProvider>().User.LoggedInUser.UserName + "; starting the plugin service");
                 container.Resolve<IPluginServiceRunner>().Run();
+
+                Console.WriteLine("Starting the heartbeat, the job timer and the cache updaters, as the main shell does");
+                var jobTimer = container.Resolve<IJobTimer>();
+                var session = container.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession();
+                session.EventAggregator.GetEvent<JobCreatedEvent>().Subscribe(jobType => jobTimer.JobQueued(), true);
+                container.Resolve<IHeartBeatTimer>().Start();
+                jobTimer.Start();
+                container.Resolve<IManufacturerCacheUpdater>().Start();
+                container.Resolve<IDeviceCacheUpdater>().Start();
 
                 Console.WriteLine("Running without a shell (/hideUI) until stopped (Ctrl+C)");
                 var lifetime = (ApplicationLifetimeContext)container.Resolve<IApplicationLifetimeContext>();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Lanvolia.Common;
 using Lanvolia.Common.Extensions;
 using Lanvolia.WcfClient.Plugins.Ruplan.Helpers;
 using Lanvolia.WcfClient.Plugins.Ruplan.Interfaces;
@@ -90,7 +91,7 @@ namespace Lanvolia.WcfClient.Plugins.Ruplan
                         return Status.Cancel;
                     }
 
-                    WriteFile(parameter.OutputFile, new[] { Line("MFLKEY", node.Id), Line("MFLNAME", node.NodeName) });
+                    WriteFile(parameter.OutputFile, new[] { Line("MFLKEY", node.Id), Line("MFLNAME", Text(node.NodeName, ruplanService)) });
                     return Status.Selected;
 
                 case Command.SelectDevice:
@@ -109,7 +110,7 @@ namespace Lanvolia.WcfClient.Plugins.Ruplan
                     return Status.Ok;
 
                 case Command.SelectLanguage:
-                    WriteFile(parameter.OutputFile, ruplanService.GetLanguages().Select(x => Line(x.LanguageCode, x.LanguageName)));
+                    WriteFile(parameter.OutputFile, ruplanService.GetLanguages().Select(x => Line(x.LanguageCode, Text(x.LanguageName, ruplanService))));
                     return Status.Ok;
 
                 case Command.CheckDeviceKeys:
@@ -191,6 +192,14 @@ namespace Lanvolia.WcfClient.Plugins.Ruplan
                 .Select(x => x.PadRight(20))
                 .Select(x => new KeyValuePair<string, string>(x.Substring(0, 20).Trim().ToLower(), x.Substring(20).Trim()))
                 .ToList();
+        }
+
+        /// <summary>
+        /// A name the client sends in its multilanguage form, in the user's GUI language.
+        /// </summary>
+        private static string Text(string multilanguageName, IRuplanService ruplanService)
+        {
+            return new MultilanguageString(multilanguageName).TryAnyFoundLanguage(ruplanService.GetGuiLanguage());
         }
 
         private static string Line(string key, object value)

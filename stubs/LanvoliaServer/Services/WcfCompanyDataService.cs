@@ -21,7 +21,8 @@ namespace LanvoliaServer.Services
 
         public void SaveCompanyLogoForManufacturer(int manufacturerId, byte[] logo) => Logos[manufacturerId] = logo;
 
-        public CompanyDataDto GetCompanyDataForCompany(int companyId) => WcfDocumentUploadService.Of<CompanyDataDto>("Company", companyId).FirstOrDefault();
+        /// <summary>A new company's data is saved under the company's own id (CompaniesPresenter sets it so).</summary>
+        public CompanyDataDto GetCompanyDataForCompany(int companyId) => WcfDocumentUploadService.Of<CompanyDataDto>("Company", companyId).FirstOrDefault() ?? Store.Get<CompanyDataDto>(companyId);
 
         public CompanyDataDto GetCompanyByOwnBusinessEmailAddressDomain()
         {

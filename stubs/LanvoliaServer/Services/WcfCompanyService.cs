@@ -31,7 +31,7 @@ namespace LanvoliaServer.Services
         {
             if (!force && Store.All<UserDto>().Any(u => u.CompanyId == companyDto.Id))
             {
-                throw Session.Fault<CompanyIsStillInUseFault>();
+                throw new System.ServiceModel.FaultException<CompanyIsStillInUseFault>(new CompanyIsStillInUseFault { CompanyId = companyDto.Id.Value, CompanyUsage = new CompanyUsageDto { HasAnyUser = true } }, "CompanyIsStillInUseException");
             }
 
             RemoveUsersFromCompany(Store.Where<UserDto>(("CompanyId", companyDto.Id)).Select(u => u.Id.Value).ToList());

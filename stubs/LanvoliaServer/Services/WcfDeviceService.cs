@@ -29,7 +29,7 @@ namespace LanvoliaServer.Services
                 return new DeviceImportEntryAnalyzationInformationDto
                 {
                     DeviceImportEntry = entry,
-                    DeviceDoesNotExist = existing == null && hasLanvoliaId,
+                    DeviceDoesNotExist = existing == null,
                     DeviceImportAction = existing == null ? (hasLanvoliaId ? DeviceImportActionEnum.NoAction : DeviceImportActionEnum.Add) : changed.Any() ? DeviceImportActionEnum.Update : DeviceImportActionEnum.NoAction,
                     FieldsToUpdate = changed.Select(f => new FieldToUpdateDto { FieldName = f }).ToList(),
                     FieldsWithUncastableData = uncastable,
@@ -37,7 +37,7 @@ namespace LanvoliaServer.Services
                     HasDescription = !string.IsNullOrWhiteSpace(entry.Description),
                     IsManufacturerValid = manufacturer != null,
                     IsDeviceClassValid = manufacturer != null && Store.All<DeviceClassDto>().Any(c => c.ManufacturerId == manufacturer.Id && string.Equals(c.DeviceClassName, entry.DeviceClass?.Trim(), StringComparison.OrdinalIgnoreCase)),
-                    IsDeviceTypeValid = Store.All<DeviceTypeDto>().Any(t => string.Equals(t.DeviceTypeName, entry.DeviceType?.Trim(), StringComparison.OrdinalIgnoreCase)),
+                    IsDeviceTypeValid = Store.All<DeviceTypeDto>().Any(t => IsNamed(t, entry.DeviceType)),
                     HasUniqueManufacturerAndArticleNumberCompositionInDeviceImportEntries = deviceImportEntries.Count(e => string.Equals(e.Manufacturer?.Trim(), entry.Manufacturer?.Trim(), StringComparison.OrdinalIgnoreCase) && string.Equals(e.ArticleNumber?.Trim(), entry.ArticleNumber?.Trim(), StringComparison.OrdinalIgnoreCase)) == 1,
                     HasUniqueManufacturerAndArticleNumberCompositionInSystem = manufacturer == null || Store.All<DeviceDto>().Count(d => d.Id != existing?.Id && d.ManufacturerId == manufacturer.Id && string.Equals(d.ArticleNumber, entry.ArticleNumber?.Trim(), StringComparison.OrdinalIgnoreCase)) == 0,
                     IsLanvoliaIdAndManufacturerAndArticleNumberCompositionValid = !hasLanvoliaId || (existing != null && existing.ManufacturerId == manufacturer?.Id),
@@ -65,7 +65,7 @@ namespace LanvoliaServer.Services
                 }
 
                 device.DeviceClassId = Store.All<DeviceClassDto>().First(c => c.ManufacturerId == manufacturer.Id && string.Equals(c.DeviceClassName, entry.DeviceClass.Trim(), StringComparison.OrdinalIgnoreCase)).Id.Value;
-                device.DeviceTypeId = Store.All<DeviceTypeDto>().First(t => string.Equals(t.DeviceTypeName, entry.DeviceType.Trim(), StringComparison.OrdinalIgnoreCase)).Id.Value;
+                device.DeviceTypeId = Store.All<DeviceTypeDto>().First(t => IsNamed(t, entry.DeviceType)).Id.Value;
                 var properties = (entry.AdditionalProperties ?? new List<DevicePropertyImportEntryDto>()).Select(p => new DevicePropertyDto { PropertyDefinitionId = p.DevicePropertyDefinitionId, PropertyValue = p.Value, PropertyName = Store.Get<DevicePropertyDefinitionDto>(p.DevicePropertyDefinitionId)?.PropertyName });
                 ComposedDeviceDto composed = device.Id == null ? new ComposedDeviceDto { Device = device } : Composed(device);
                 composed.DeviceProperties = (composed.DeviceProperties ?? new List<DevicePropertyDto>()).Where(p => properties.All(n => n.PropertyDefinitionId != p.PropertyDefinitionId)).Concat(properties).ToList();
@@ -307,6 +307,13 @@ namespace LanvoliaServer.Services
         {
             string pattern = string.Join(".*", value.Trim().Split('*').Select(System.Text.RegularExpressions.Regex.Escape));
             return text != null && System.Text.RegularExpressions.Regex.IsMatch(text, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>Whether the device type bears the entry's name: a plain text or, from the client, its multilanguage form (any of its translations).</summary>
+        private static bool IsNamed(DeviceTypeDto type, string name)
+        {
+            var names = name != null && name.StartsWith("<MultilanguageString") ? System.Xml.Linq.XElement.Parse(name).Elements("Translation").Select(t => t.Value) : new[] { name };
+            return names.Any(n => string.Equals(type.DeviceTypeName, n?.Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
         private static DeviceDto Existing(DeviceImportEntryDto entry, ManufacturerDto manufacturer)

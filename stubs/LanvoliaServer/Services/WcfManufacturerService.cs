@@ -49,6 +49,12 @@ namespace LanvoliaServer.Services
                 throw Session.Fault<ManufacturerNameAlreadyExistsFault>();
             }
 
+            if (dto.Id == null)
+            {
+                // A new manufacturer comes with its (empty) company data, which the client fills in after saving.
+                WcfDocumentUploadService.AddTo("Manufacturer", Store.Save(dto).Id.Value, new CompanyDataDto());
+            }
+
             return WithRights(Store.Save(dto));
         }
 

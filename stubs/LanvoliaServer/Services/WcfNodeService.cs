@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.Xml.Linq;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Dtos.Response;
@@ -102,12 +103,12 @@ namespace LanvoliaServer.Services
             }
 
             NodeDto parent = dto.ParentId == null ? null : Node(dto.ParentId.Value);
-            dto.NodeNamePath = parent == null ? dto.NodeName : parent.NodeNamePath + "/" + dto.NodeName;
+            dto.NodeNamePath = parent == null ? dto.NodeName : PathOf(parent.NodeNamePath, dto.NodeName);
             dto.DateCreated = dto.Id == null ? DateTime.Now : dto.DateCreated;
             dto.UserNameCreated = dto.UserNameCreated ?? Session.Current.User.UserName;
             dto.DateUpdated = DateTime.Now;
             dto.UserNameUpdated = Session.Current.User.UserName;
-            return Store.Save(dto);
+            return WithRights(Store.Save(dto));
         }
 
         public void SaveNodeDataForNodeId(int nodeId, byte[] nodeData)
@@ -266,7 +267,7 @@ namespace LanvoliaServer.Services
             var copy = Store.Copy<NodeDto>(node);
             copy.Id = null;
             copy.ParentId = toParentNodeId;
-            copy.NodeNamePath = Node(toParentNodeId).NodeNamePath + "/" + copy.NodeName;
+            copy.NodeNamePath = PathOf(Node(toParentNodeId).NodeNamePath, copy.NodeName);
             Store.Save(copy);
             var result = new List<NodeDto> { copy };
             foreach (NodeDeviceLinkDto link in Store.Where<NodeDeviceLinkDto>(("NodeId", node.Id)))
@@ -283,6 +284,30 @@ namespace LanvoliaServer.Services
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The path of a node beneath its parent's path. A name in the client's multilanguage form
+        /// (&lt;MultilanguageString&gt;&lt;Translation Language="de"&gt;…) gets a path per language, in the same form.
+        /// </summary>
+        internal static string PathOf(string parentPath, string name)
+        {
+            if (name == null || !name.StartsWith("<MultilanguageString"))
+            {
+                return parentPath + "/" + name;
+            }
+
+            XElement parent = parentPath != null && parentPath.StartsWith("<MultilanguageString") ? XElement.Parse(parentPath) : null;
+            XElement path = XElement.Parse(name);
+            foreach (XElement translation in path.Elements("Translation"))
+            {
+                var language = (string)translation.Attribute("Language");
+                XElement inParent = parent?.Elements("Translation").FirstOrDefault(t => (string)t.Attribute("Language") == language)
+                    ?? parent?.Elements("Translation").FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? parent?.Elements("Translation").FirstOrDefault();
+                translation.Value = (parent == null ? parentPath : inParent?.Value) + "/" + translation.Value;
+            }
+
+            return path.ToString(SaveOptions.DisableFormatting);
         }
 
         /// <summary>The id of the OEM node the node belongs to (0 when none).</summary>

@@ -87,6 +87,11 @@ namespace LanvoliaServer.Services
 
         public void CreateRequestManufacturerTask(CreateRequestManufacturerTaskRequestDto createRequestManufacturerTask)
         {
+            if (Store.All<ManufacturerDto>().Any(m => string.Equals(m.ManufacturerName?.Trim(), createRequestManufacturerTask.ManufacturerName?.Trim(), StringComparison.OrdinalIgnoreCase)))
+            {
+                throw Session.Fault<ManufacturerNameAlreadyExistsFault>();
+            }
+
             Create(new RequestManufacturerTaskDto { TaskType = TaskTypeEnum.RequestNewManufacturer, ManufacturerName = createRequestManufacturerTask.ManufacturerName, CompanyData = createRequestManufacturerTask.CompanyData }, createRequestManufacturerTask.Comment, null);
         }
 

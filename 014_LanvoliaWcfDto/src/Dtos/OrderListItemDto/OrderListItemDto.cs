@@ -5,6 +5,7 @@ using ProtoBuf;
 namespace Lanvolia.WcfDto.Dtos
 {
     [ProtoInclude(1, typeof(OrderListValidationItemDto))]
+    [KnownType(typeof(OrderListValidationItemDto))]
     [DataContract]
     public class OrderListItemDto
     {

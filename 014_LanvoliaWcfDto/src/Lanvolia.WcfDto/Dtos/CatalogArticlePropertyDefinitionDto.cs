@@ -9,8 +9,11 @@ namespace Lanvolia.WcfDto.Dtos
     [Serializable]
     [DataContract]
     [ProtoInclude(1, typeof(CatalogArticleStringPropertyDefinitionDto))]
+    [KnownType(typeof(CatalogArticleStringPropertyDefinitionDto))]
     [ProtoInclude(2, typeof(CatalogArticleNumberPropertyDefinitionDto))]
+    [KnownType(typeof(CatalogArticleNumberPropertyDefinitionDto))]
     [ProtoInclude(3, typeof(CatalogArticleVirtualPropertyDefinitionDto))]
+    [KnownType(typeof(CatalogArticleVirtualPropertyDefinitionDto))]
     public abstract class CatalogArticlePropertyDefinitionDto : BaseItemDto
     {
         protected CatalogArticlePropertyDefinitionDto()

@@ -8,8 +8,11 @@ namespace Lanvolia.WcfDto.Dtos
     [Serializable]
     [DataContract]
     [ProtoInclude(1, typeof(CatalogArticleStringPropertyDto))]
+    [KnownType(typeof(CatalogArticleStringPropertyDto))]
     [ProtoInclude(2, typeof(CatalogArticleNumberPropertyDto))]
+    [KnownType(typeof(CatalogArticleNumberPropertyDto))]
     [ProtoInclude(3, typeof(CatalogArticleVirtualPropertyDto))]
+    [KnownType(typeof(CatalogArticleVirtualPropertyDto))]
     public abstract class CatalogArticlePropertyDto : BaseItemDto
     {
         [DataMember(Order = 1001)]

@@ -2,7 +2,9 @@ using PB = global::ProtoBuf;
 namespace Lanvolia.WcfDto.Dtos {
   [global::System.Runtime.Serialization.DataContract]
   [PB::ProtoInclude(2, typeof(OfflineUserDto))]
+  [global::System.Runtime.Serialization.KnownType(typeof(OfflineUserDto))]
   [PB::ProtoInclude(1, typeof(OnlineUserDto))]
+  [global::System.Runtime.Serialization.KnownType(typeof(OnlineUserDto))]
   public class LoginStateUserDto
   {
     public LoginStateUserDto() {}

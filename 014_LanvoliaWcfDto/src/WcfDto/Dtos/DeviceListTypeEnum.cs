@@ -11,11 +11,13 @@ namespace Lanvolia.WcfDto.Enums
         /// <summary>
         /// The undefined.
         /// </summary>
+        [EnumMember]
         Undefined,
 
         /// <summary>
         /// The archived devices only.
         /// </summary>
+        [EnumMember]
         ArchivedDevices
     }
 }

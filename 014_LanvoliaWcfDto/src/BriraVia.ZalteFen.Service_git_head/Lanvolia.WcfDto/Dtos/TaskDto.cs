@@ -30,7 +30,7 @@ namespace Lanvolia.WcfDto.Dtos
     [KnownType(typeof(RequestManufacturerTaskDto))]
     [KnownType(typeof(RequestNodePermissionTaskDto))]
     [KnownType(typeof(InquiryTaskDto))]
-
+    [KnownType(typeof(PartsListNotificationTaskDto))]
     [KnownType(typeof(TokenTaskDto))]
     [DataContract]
     public class TaskDto : BaseItemDto

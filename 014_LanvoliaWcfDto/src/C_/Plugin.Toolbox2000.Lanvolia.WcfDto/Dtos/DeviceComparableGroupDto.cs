@@ -4,6 +4,7 @@ using ProtoBuf;
 namespace Lanvolia.WcfDto.Dtos
 {
 	[ProtoInclude(1, typeof(DeviceComparableGroupWithComparablesDto))]
+	[KnownType(typeof(DeviceComparableGroupWithComparablesDto))]
 	[DataContract]
 	public class DeviceComparableGroupDto : BaseItemDto
 	{

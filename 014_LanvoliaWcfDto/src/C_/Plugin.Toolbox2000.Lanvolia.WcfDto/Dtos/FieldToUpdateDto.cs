@@ -5,6 +5,7 @@ namespace Lanvolia.WcfDto.Dtos
 {
 	[DataContract]
 	[ProtoInclude(1, typeof(MultilanguageFieldToUpdateDto))]
+	[KnownType(typeof(MultilanguageFieldToUpdateDto))]
 	public class FieldToUpdateDto
 	{
 		[DataMember(Order = 100)]

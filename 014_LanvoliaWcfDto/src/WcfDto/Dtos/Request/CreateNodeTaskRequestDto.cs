@@ -5,7 +5,9 @@ using ProtoBuf;
 namespace Lanvolia.WcfDto.Dtos.Request
 {
 	[ProtoInclude(1, typeof(CreateMflTaskRequestDto))]
+	[KnownType(typeof(CreateMflTaskRequestDto))]
 	[ProtoInclude(2, typeof(CreateProjectTaskRequestDto))]
+	[KnownType(typeof(CreateProjectTaskRequestDto))]
 	[DataContract]
 	public class CreateNodeTaskRequestDto : CreateTaskRequestDto
 	{

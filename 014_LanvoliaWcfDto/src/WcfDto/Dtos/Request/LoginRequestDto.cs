@@ -5,6 +5,7 @@ using ProtoBuf;
 namespace Lanvolia.WcfDto.Dtos.Request
 {
 	[ProtoInclude(1, typeof(LoginAsRequestDto))]
+	[KnownType(typeof(LoginAsRequestDto))]
 	[DataContract]
 	public class LoginRequestDto : RequestDto
 	{

@@ -8,8 +8,11 @@ namespace Lanvolia.WcfDto.Dtos.Request
     [KnownType(typeof(UserDto))]
     [KnownType(typeof(GroupDto))]
     [ProtoBuf.ProtoInclude(1, typeof(SetGlobalPermissionRequestDto))]
+    [KnownType(typeof(SetGlobalPermissionRequestDto))]
     [ProtoBuf.ProtoInclude(2, typeof(SetManufacturerPermissionRequestDto))]
+    [KnownType(typeof(SetManufacturerPermissionRequestDto))]
     [ProtoBuf.ProtoInclude(3, typeof(SetNodePermissionRequestDto))]
+    [KnownType(typeof(SetNodePermissionRequestDto))]
     public class SetPermissionRequestDto : RequestDto
     {
         [DataMember(Order = 101)]

@@ -9,7 +9,9 @@ namespace Lanvolia.WcfDto.Dtos.Response
     /// The composed device information response DTO.
     /// </summary>
     [ProtoInclude(1, typeof(AddComposedDeviceInformationResponseDto))]
+    [KnownType(typeof(AddComposedDeviceInformationResponseDto))]
     [ProtoInclude(2, typeof(EditComposedDeviceInformationResponseDto))]
+    [KnownType(typeof(EditComposedDeviceInformationResponseDto))]
     [DataContract]
     public class ComposedDeviceInformationResponseDto
     {

@@ -5,6 +5,7 @@ namespace Lanvolia.WcfDto.Dtos.Request
 {
     [DataContract]
     [ProtoBuf.ProtoInclude(1, typeof(CreateNodeTokenRequestDto))]
+    [KnownType(typeof(CreateNodeTokenRequestDto))]
     public class CreateTokenRequestDto : RequestDto
     {
         [DataMember(Order = 103)]

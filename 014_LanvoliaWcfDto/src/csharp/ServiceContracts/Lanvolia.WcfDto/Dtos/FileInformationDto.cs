@@ -7,7 +7,9 @@ namespace Lanvolia.WcfDto.Dtos
 
     [DataContract]
     [ProtoInclude(1, typeof(ClientFileInformationDto))]
+    [KnownType(typeof(ClientFileInformationDto))]
     [ProtoInclude(2, typeof(ServerFileInformationDto))]
+    [KnownType(typeof(ServerFileInformationDto))]
     public class FileInformationDto
     {
         [DataMember(Order = 101)]

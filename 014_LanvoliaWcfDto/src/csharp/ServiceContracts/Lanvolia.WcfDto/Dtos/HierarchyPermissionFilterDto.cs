@@ -8,7 +8,9 @@ namespace Lanvolia.WcfDto.Dtos
 {
     [DataContract]
     [ProtoInclude(2, typeof(ManufacturerPermissionFilterDto))]
+    [KnownType(typeof(ManufacturerPermissionFilterDto))]
     [ProtoInclude(1, typeof(NodePermissionFilterDto))]
+    [KnownType(typeof(NodePermissionFilterDto))]
     public class HierarchyPermissionFilterDto : PermissionFilterDto
     {
         [DataMember(Order = 100)]

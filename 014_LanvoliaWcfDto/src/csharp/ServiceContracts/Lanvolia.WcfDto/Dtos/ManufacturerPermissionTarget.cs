@@ -10,7 +10,9 @@ namespace Lanvolia.WcfDto.Dtos
     [DataContract]
     [Serializable]
     [ProtoInclude(2, typeof(ManufacturerGroupDto))]
+    [KnownType(typeof(ManufacturerGroupDto))]
     [ProtoInclude(1, typeof(ManufacturerDto))]
+    [KnownType(typeof(ManufacturerDto))]
     public class ManufacturerPermissionTarget : BaseItemDto
     {
     }

@@ -10,6 +10,7 @@ namespace Lanvolia.WcfDto.Dtos
 
     [DataContract]
     [ProtoInclude(1, typeof(PartsListValidationItemDto))]
+    [KnownType(typeof(PartsListValidationItemDto))]
     public class PartsListItemDto : BaseItemDto
     {
         [DataMember(Order = 1001)]

@@ -13,6 +13,7 @@ namespace Lanvolia.WcfDto.Dtos
 	[KnownType(typeof(UserDto))]
 	[KnownType(typeof(GroupDto))]
     [ProtoInclude(1, typeof(HierarchyPermissionEntryDto))]
+    [KnownType(typeof(HierarchyPermissionEntryDto))]
     public class PermissionEntryDto
 	{
 		[DataMember(Order = 1001)]

@@ -8,7 +8,9 @@ namespace Lanvolia.WcfDto.Dtos
 {
     [DataContract]
     [ProtoInclude(2, typeof(GlobalPermissionFilterDto))]
+    [KnownType(typeof(GlobalPermissionFilterDto))]
     [ProtoInclude(1, typeof(HierarchyPermissionFilterDto))]
+    [KnownType(typeof(HierarchyPermissionFilterDto))]
 	public class PermissionFilterDto
 	{		
 		[DataMember(Order = 1000)]

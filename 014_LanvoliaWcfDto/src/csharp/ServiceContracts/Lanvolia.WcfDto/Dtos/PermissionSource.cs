@@ -10,7 +10,9 @@ namespace Lanvolia.WcfDto.Dtos
 	[DataContract]	
     [Serializable]
 	[ProtoInclude(1, typeof(UserDto))]
+	[KnownType(typeof(UserDto))]
 	[ProtoInclude(2, typeof(GroupDto))] 
+	[KnownType(typeof(GroupDto))]
     public class PermissionSource : BaseItemDto
     {
     }

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autofac;
+using Lanvolia.WcfClient;
+using Lanvolia.WcfClient.Business.Interfaces;
+using Lanvolia.WcfClient.Common.Entities.NodeLinks;
+using Lanvolia.WcfClient.Common.Entities.Nodes;
+using Lanvolia.WcfClient.Common.Entities.Users;
+using Lanvolia.WcfClient.Common.Entities.Userrights;
+using Lanvolia.WcfClient.Common.Enums;
+using Lanvolia.WcfClient.Common.Events;
+using Lanvolia.WcfClient.Common.Events.Nodes;
+using Lanvolia.WcfClient.Common.Events.Users;
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Common.Parameters;
+using Lanvolia.WcfClient.Presenter.Interfaces.Nodes;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvolia.Tests.Jobs
+{
+    [Collection("Signed in")]
+    public class Job02NodesTests
+    {
+        private readonly IContainer _container;
+        private readonly Guid _sessionId;
+
+        public Job02NodesTests(SignedInClient client)
+        {
+            _container = client.Container;
+            _sessionId = _container.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession().SessionId;
+        }
+
+        private RecordingView<T> Show<T, TPresenter>(object parameter, out TPresenter presenter, Action<RecordingView<T>> prepare = null) where T : class, Lanvolia.WcfClient.Presenter.Interfaces.General.IView
+        {
+            var view = new RecordingView<T> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = parameter };
+            prepare?.Invoke(view);
+            presenter = _container.Resolve<TPresenter>();
+            ((dynamic)presenter).View = view.View;
+            ((dynamic)presenter).OnViewLoaded();
+            return view;
+        }
+
+        /// <summary>Answers the selection shell that the presenter opens the way the user would.</summary>
+        private void WhenAShellOpens(Action<IEventAggregator> select, Action act)
+        {
+            var context = _container.Resolve<IApplicationContextProvider>();
+            var token = _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>().Subscribe(r => select(context.GetEventAggregatorForSessionId(r.SessionId)));
+            try
+            {
+                act();
+            }
+            finally
+            {
+                _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>().Unsubscribe(token);
+            }
+        }
+
+        [Fact]
+        public void NodesAreBrowsedCreatedMadeFavouritesGivenRightsAndShowTheirHistory()
+        {
+            var nodes = _container.Resolve<INodeService>();
+            INodeDetailPresenter detail;
+            var lineView = Show<INodeDetailView, INodeDetailPresenter>(new NodeDetailParameter { NodeId = 4 }, out detail);
+            Assert.Equal("Lanvolia/Demo OEM/Projects/Line 1", (string)((Node)lineView["Node"]).NodeNamePath);
+            Assert.Equal(new[] { "MFL Electrical" }, nodes.GetMflNodeNodeLinksForNodeId(4).Select(l => (string)l.TargetNodeName));
+
+            var newView = Show<INodeDetailView, INodeDetailPresenter>(new NodeDetailParameter { Node = new Node { ParentId = 4, NodeName = "Job 02 cell", NodeType = NodeType.ProjectSubSection }, EditMode = true }, out detail);
+            detail.SaveChanges();
+            var cell = (Node)newView["Node"];
+            Assert.Equal("Lanvolia/Demo OEM/Projects/Line 1/Job 02 cell", (string)nodes.LoadNodeById(cell.Id.Value).NodeNamePath);
+
+            IFavoriteNodesPresenter favorites;
+            var favoritesView = Show<IFavoriteNodesView, IFavoriteNodesPresenter>(null, out favorites, v => v["Favorites"] = new List<Node>());
+            WhenAShellOpens(session => session.GetEvent<NodeSelectedEvent>().Publish(cell), favorites.AddFavorite);
+            favorites.SaveChanges();
+            Assert.Equal(new[] { 4, cell.Id.Value }, _container.Resolve<IUserService>().GetFavoriteNodesForCurrentUser().Select(n => n.Id.Value).OrderBy(i => i));
+
+            INodeUserRightsPresenter rights;
+            var rightsView = Show<INodeUserRightsView, INodeUserRightsPresenter>(new NodeDetailParameter { Node = cell }, out rights);
+            WhenAShellOpens(session => session.GetEvent<UsersSelectedEvent>().Publish(new List<User> { new User { Id = 2, UserName = "jdoe" } }), rights.AddOemUserReadOnly);
+            var granted = ((List<NodePermissionEntryForQuickAdministration>)rightsView["ListOfPermisssion"]).Where(p => p.Function == NodePermissionFunction.OemUserReadOnly);
+            Assert.Contains("jdoe", granted.Select(p => p.UserOrGroup.Text));
+
+            nodes.AddApprovedDeviceByNodeId(new List<NodeDeviceLink> { new NodeDeviceLink { NodeId = cell.Id.Value, DeviceId = 40, LinkType = NodeDeviceLinkType.ChapterLink } });
+            IStructureNodeHistoryPresenter history;
+            var historyView = Show<IStructureNodeHistoryView, IStructureNodeHistoryPresenter>(new StructureNodeHistoryParameter { Node = cell, ShowAllHistoryActions = true }, out history);
+            Assert.Equal("admin", ((IList<NodeDeviceLinkHistoryActionEntryWithDevice>)historyView["History"]).Single().ChangeLogUserNameUpdated);
+
+            var unknown = Record.Exception(() => nodes.LoadNodeById(99999));
+            Assert.Contains("NodePermissionDoesNotExist", ClientComposition.MessageOf(unknown));
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Autofac;
+using Castle.DynamicProxy;
+using Lanvolia.WcfClient.Common.Entities.Tasks;
+using Lanvolia.WcfClient.Common.Enums;
+using Lanvolia.WcfClient.Common.Events;
+using Lanvolia.WcfClient.Common.Interfaces;
+using Lanvolia.WcfClient.Common.Parameters;
+using Lanvolia.WcfClient.Common.Parameters.Tasks;
+using Lanvolia.WcfClient.Common.UI;
+using Lanvolia.WcfClient.Presenter.Interfaces.General;
+using Lanvolia.WcfClient.Presenter.Interfaces.Task;
+using Lanvolia.WcfClient.Presenter.Tasks;
+using Lanvolia.WcfClient.Presenter.Tasks.Infrastructure;
+using Microsoft.Practices.Prism.Events;
+using Xunit;
+
+namespace Lanvolia.Tests.Jobs
+{
+    [Collection("Signed in")]
+    public class Job07TasksTests
+    {
+        private readonly IContainer _container;
+        private readonly Guid _sessionId;
+
+        public Job07TasksTests(SignedInClient client)
+        {
+            _container = client.Container;
+            _sessionId = _container.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession().SessionId;
+        }
+
+        /// <summary>Shows a presenter on a recording view that, as the WPF views do, runs what it is given to do under the wait cursor.</summary>
+        private RecordingView<T> Show<T>(IPresenter<T> presenter, object parameter, Action<RecordingView<T>> prepare = null) where T : class, IView
+        {
+            var view = new RecordingView<T> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = parameter };
+            prepare?.Invoke(view);
+            presenter.View = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new RunsActions(view));
+            presenter.OnViewLoaded();
+            return view;
+        }
+
+        [Fact]
+        public void TasksAreListedOpenAndFilteredAndANewManufacturerIsRequestedCommentedAndCanceled()
+        {
+            // The comment and protocol shells, answered through their presenters.
+            Action<CreateShellRequest> shells = request =>
+            {
+                if (request.Parameter is TaskBaseCommentParameter)
+                {
+                    var comment = _container.Resolve<ITaskBaseCommentPresenter>();
+                    Show(comment, request.Parameter);
+                    comment.SaveComment("Catalogue data attached");
+                }
+                else if (request.Parameter is TaskProtocolParameter)
+                {
+                    var protocol = _container.Resolve<ITaskProtocolPresenter>();
+                    Show(protocol, request.Parameter);
+                    protocol.YesButtonClicked("  Not needed any more  ");
+                }
+            };
+            var createShell = _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>();
+            createShell.Subscribe(shells, true);
+            try
+            {
+                var request = _container.Resolve<ITaskRequestNewManufacturerPresenter>();
+                var requestView = Show(request, null, v => { v["ManufacturerName"] = "Weidmueller"; v["Description"] = "Terminals supplier"; });
+                request.OkButtonClicked();
+                Assert.Single(requestView.CallsOf("CloseShell"));
+                requestView["ManufacturerName"] = "siemens ";
+                request.OkButtonClicked();
+                Assert.Equal("siemens ", requestView.CallsOf("ShowManufacturerNameOrNameMappingAlreadyExistsMessage").Single()[0]);
+
+                var tasks = _container.Resolve<ITaskPresenter>();
+                var tasksView = Show(tasks, null, v => v["SelectedTasks"] = new List<Task>());
+                tasks.RefreshTasks(new OpenTaskProvider(), true);
+                Assert.Contains(((IList<RequestManufacturerTask>)tasksView["NewManufacturerTasks"]), t => t.ManufacturerName == "Rittal");
+                Assert.Contains(((IList<Task>)tasksView["AllTasks"]), t => t is PartsListNotificationTask);
+                Assert.DoesNotContain(((IList<Task>)tasksView["AllTasks"]), t => t is RequestManufacturerTask && ((RequestManufacturerTask)t).ManufacturerName == "Weidmueller");
+
+                tasks.RefreshTasks(new FilteredTaskProvider(new DefaultTaskFilterRequest { TaskTypes = new List<TaskType> { TaskType.RequestNewManufacturer } }), true);
+                var mine = ((IList<Task>)tasksView["AllTasks"]).Cast<RequestManufacturerTask>().Single(t => t.ManufacturerName == "Weidmueller");
+                Assert.Contains(AllowedTaskFunction.IsCancelingAllowed, mine.AllowedTaskFunctions);
+
+                var edit = _container.Resolve<ITaskEditRequestNewManufacturerPresenter>();
+                var editView = Show(edit, new TaskEditRequestNewManufacturerParameter { Task = mine });
+                ((TaskEditRequestNewManufacturerPresenter)edit).OnViewLoadedAsync().Wait();
+                ((TaskEditRequestNewManufacturerPresenter)edit).AddProtocol();
+                Func<List<TaskComment>> comments = () => (List<TaskComment>)editView["CommentHistory"];
+                SpinWait.SpinUntil(() => comments().Count == 2 && !((Task)editView["Task"]).IsUnread, 10000);
+                Assert.Equal(new[] { "Terminals supplier", "Catalogue data attached" }, comments().Select(c => c.Text));
+                edit.OnViewCleanup();
+
+                tasksView["SelectedTasks"] = new List<Task> { mine };
+                tasks.CancelSelectedTasks();
+                Assert.Equal(TaskStatus.Canceled, ((IList<Task>)tasksView["AllTasks"]).Single(t => t.Id == mine.Id).TaskStatus);
+                Assert.Equal("Not needed any more", _container.Resolve<WcfClient.Business.Interfaces.ITaskService>().GetProtocolEntriesForTaskAsync(mine.Id.Value, default).Result.Last().Text);
+                tasks.OnViewCleanup();
+            }
+            finally
+            {
+                createShell.Unsubscribe(shells);
+            }
+        }
+
+        private sealed class RunsActions : IInterceptor
+        {
+            private readonly IInterceptor _view;
+
+            public RunsActions(IInterceptor view)
+            {
+                _view = view;
+            }
+
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == "DoActionWithWaitCursor")
+                {
+                    ((Action)invocation.Arguments[0])();
+                    return;
+                }
+
+                _view.Intercept(invocation);
+            }
+        }
+    }
+}
