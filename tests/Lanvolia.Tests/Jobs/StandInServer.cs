@@ -37,14 +37,18 @@ namespace Lanvolia.Tests.Jobs
             var process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments)
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
             });
+            var errors = new System.Text.StringBuilder();
+            process.ErrorDataReceived += (sender, e) => errors.AppendLine(e.Data);
+            process.BeginErrorReadLine();
             string line;
             while ((line = process.StandardOutput.ReadLine()) != null && !line.Contains(waitFor))
             {
             }
 
-            Assert.True(line != null, exe + " ended before it said: " + waitFor);
+            Assert.True(line != null, exe + " ended before it said: " + waitFor + "\n" + errors);
             return process;
         }
 

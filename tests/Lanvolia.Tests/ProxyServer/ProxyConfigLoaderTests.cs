@@ -6,6 +6,13 @@ using Xunit;
 
 namespace Lanvolia.Tests.ProxyServer
 {
+    // The saved proxy configuration is the user's, read by every sign-in: no other test runs while this one changes it.
+    [CollectionDefinition("ProxyConfig", DisableParallelization = true)]
+    public class ProxyConfigCollection
+    {
+    }
+
+    [Collection("ProxyConfig")]
     public class ProxyConfigLoaderTests
     {
         private static readonly string ProxyConfigFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EVLEVEL", "LANVOLIA", "Proxy.config");
