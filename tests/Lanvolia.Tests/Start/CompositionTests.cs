@@ -43,7 +43,9 @@ namespace Lanvolia.Tests.Start
         public void TheProgramSignsInAndKeepsRunningAndEndsOnARefusedToken()
         {
             string url;
-            using (var server = StandInServer.Start(out url))
+            var server = StandInServer.Start(out url);
+            var error = new StringWriter();
+            try
             {
                 var program = StandInServer.Run(
                     StandInServer.Output("src/Lanvolia.WcfClient", "Lanvolia.WcfClient.exe"),
@@ -52,22 +54,18 @@ namespace Lanvolia.Tests.Start
                 Assert.False(program.HasExited);
                 program.Kill();
 
-                var error = new StringWriter();
                 Console.SetError(error);
-                try
-                {
-                    Assert.Equal(1, Program.Main(new[] { StandInServer.WriteSettings(url, StandInServer.UserName, Guid.NewGuid()) }));
-                    Assert.Equal(1, Program.Main(new[] { Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml"), "/hideUI" }));
-                }
-                finally
-                {
-                    Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
-                    server.Kill();
-                }
-
-                Assert.Contains("No lanvolia server chosen to connect to.", error.ToString());
-                Assert.Equal(2, error.ToString().Split('\n').Count(l => l.StartsWith("Sign-in failed: ")));
+                Assert.Equal(1, Program.Main(new[] { StandInServer.WriteSettings(url, StandInServer.UserName, Guid.NewGuid()) }));
+                Assert.Equal(1, Program.Main(new[] { Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml"), "/hideUI" }));
             }
+            finally
+            {
+                Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
+                server.Kill();
+            }
+
+            Assert.Contains("No lanvolia server chosen to connect to.", error.ToString());
+            Assert.Equal(2, error.ToString().Split('\n').Count(l => l.StartsWith("Sign-in failed: ")));
         }
     }
 }
