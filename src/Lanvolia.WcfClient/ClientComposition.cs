@@ -12,6 +12,7 @@ using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common;
 using Lanvolia.WcfClient.Common.Entities.CatalogArticles;
 using Lanvolia.WcfClient.Common.Entities.Devices.DeviceProperties;
+using Lanvolia.WcfClient.Common.Helpers;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Services;
 using Lanvolia.WcfClient.Configuration;
@@ -62,7 +63,9 @@ namespace Lanvolia.WcfClient
             builder.RegisterType<ApplicationContextProvider>().As<IApplicationContextProvider>().SingleInstance();
             builder.RegisterType<ApplicationLifetimeContext>().As<IApplicationLifetimeContext>().SingleInstance();
 
-            return builder.Build();
+            var container = builder.Build();
+            CommonMultilanguageStringConverter.SetApplicationContextProvider(container.Resolve<IApplicationContextProvider>());
+            return container;
         }
 
         /// <summary>

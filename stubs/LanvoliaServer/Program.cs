@@ -43,6 +43,9 @@ namespace LanvoliaServer
             string dataFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LanvoliaServerData.json");
             Store.Load(dataFile);
 
+            // The 40 hosts hold the thread pool's threads, which Mono adds only slowly: without this the first call waits about 25 s.
+            ThreadPool.SetMinThreads(100, 100);
+
             var hosts = Contracts.Select(c => Open(baseAddress, c.Contract, c.Proto)).ToList();
             Console.WriteLine("Lanvolia server stand-in: {0} services at {1}/*.svc, data from {2}. Stop it with Ctrl+C.", hosts.Count, baseAddress, dataFile);
             if (Console.IsOutputRedirected)
