@@ -19,6 +19,8 @@ namespace Lanvolia.WcfClient.Common.Parameters
 
             No = 4,
 
+            YesToAll = 5,
+
             ///<summary>
             ///If it is undefined, the detail view was closed by clicking the upper 'x' button
             ///</summary>

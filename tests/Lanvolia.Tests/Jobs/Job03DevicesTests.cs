@@ -60,6 +60,23 @@ namespace Lanvolia.Tests.Jobs
         }
 
         [Fact]
+        public void ADeviceTypeIsDeletedOnlyWhenNoDeviceUsesIt()
+        {
+            IDeviceTypesPresenter types;
+            var view = Show<IDeviceTypesView, IDeviceTypesPresenter>(null, out types, new Dictionary<string, Func<object[], object>> { ["AskIfDeviceTypeShouldReallyBeDeleted"] = a => true });
+            foreach (var name in new[] { "Fluidic", "Electrical" })
+            {
+                view["SelectedDeviceType"] = ((IList<DeviceType>)view["DeviceTypes"]).Single(t => t.DeviceTypeName.ToString() == name);
+                types.DeleteDeviceType();
+            }
+
+            var left = _container.Resolve<IDeviceService>().GetDeviceTypes().Select(t => t.DeviceTypeName.ToString()).ToList();
+            Assert.Contains("Electrical", left);
+            Assert.DoesNotContain("Fluidic", left);
+            Assert.Single(view.CallsOf("ShowDeviceTypeIsStillInUserMessage"));
+        }
+
+        [Fact]
         public void DevicesAreSelectedGroupedAsComparablesAndTheCartIsSavedAndLoadedAsXml()
         {
             ISelectDevicePresenter select;

@@ -56,9 +56,12 @@ namespace Lanvolia.Tests.Jobs
                 }
                 else if (request.Parameter is TaskProtocolParameter)
                 {
+                    // The user can answer Yes only where the dialog shows the button.
                     var protocol = _container.Resolve<ITaskProtocolPresenter>();
-                    Show(protocol, request.Parameter);
-                    protocol.YesButtonClicked("  Not needed any more  ");
+                    if (!Show(protocol, request.Parameter).CallsOf("UnvisibleYesButton").Any())
+                    {
+                        protocol.YesButtonClicked("  Not needed any more  ");
+                    }
                 }
             };
             var createShell = _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>();

@@ -11,6 +11,7 @@ using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
 using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
+using Lanvolia.WcfClient.Common.Parameters.Devices;
 using Lanvolia.WcfClient.Presenter.Interfaces.General;
 using Lanvolia.WcfClient.Presenter.Interfaces.Tokens;
 using Microsoft.Practices.Prism.Events;
@@ -63,6 +64,14 @@ namespace Lanvolia.Tests.Jobs
 
             management.SelectedTokenChanged(added[0]);
             Assert.Empty((IList<TokenAccessLog>)view["TokenAccessLog"]);
+
+            // the devices a token gives access to, shown with the token's name
+            var devicesView = new RecordingView<IShowDevicesForTokenView> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = new ShowDevicesForTokenParameter { TokenValue = tokens.Single(t => t.TokenName == "Supplier access").TokenValue } };
+            var devices = _container.Resolve<IShowDevicesForTokenPresenter>();
+            devices.View = devicesView.View;
+            devices.OnViewLoaded();
+            Assert.Equal("Supplier access", devicesView["TokenName"]);
+            Assert.NotNull(devicesView["DeviceList"]);
 
             // a token never saved has no access log and can't be deleted
             var error = Assert.ThrowsAny<Exception>(() => _container.Resolve<ITokenService>().DeleteToken(new Token()));

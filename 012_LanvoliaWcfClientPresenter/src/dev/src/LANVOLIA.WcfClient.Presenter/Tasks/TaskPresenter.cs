@@ -652,7 +652,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 NumberOfTasks = View.SelectedTasks.Count,
                 NotAllowedResultButtons = new List<ResultParameter.ResultEnum>
                 {
-                    ResultParameter.ResultEnum.Yes
+                    ResultParameter.ResultEnum.YesToAll
                 }
             };
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
