@@ -27,7 +27,7 @@ namespace Lanvolia.WcfClient.DataAccess.ServiceAccess
 
         public void RemoveUserFromGroup(int userId, int parentId)
         {
-            _groupService.RemoveUserFromGroup(userId, parentId);
+            _groupService.RemoveUserFromGroup(parentId, userId);
         }
 
         public GroupDto SaveUserGroup(GroupDto groupDto)
