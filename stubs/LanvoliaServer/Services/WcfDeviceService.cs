@@ -14,7 +14,29 @@ namespace LanvoliaServer.Services
 {
     public class WcfDeviceService : IWcfDeviceService
     {
-        public DeviceImportResultDto AnalyzeDeviceImport(byte[] excelData, DeviceImportSettingsDto deviceImportSettings) => throw new NotSupportedException();
+        /// <summary>
+        /// Reads the rows of a workbook whose header row names the columns: an entry's fields (as DeviceImportEntryDto names them) or the
+        /// name of a device property definition (its additional properties); other columns are unknown. The entries are analysed as
+        /// AnalyzeDeviceImportEntries does.
+        /// </summary>
+        public DeviceImportResultDto AnalyzeDeviceImport(byte[] excelData, DeviceImportSettingsDto deviceImportSettings)
+        {
+            var rows = Workbooks.Read(excelData);
+            Func<string, System.Reflection.PropertyInfo> field = column => typeof(DeviceImportEntryDto).GetProperties().FirstOrDefault(p => p.PropertyType == typeof(string) && string.Equals(p.Name, column.Trim(), StringComparison.OrdinalIgnoreCase));
+            Func<string, DevicePropertyDefinitionDto> definition = column => Store.All<DevicePropertyDefinitionDto>().FirstOrDefault(d => string.Equals(d.PropertyName, column.Trim(), StringComparison.OrdinalIgnoreCase));
+            var entries = rows.Select(row =>
+            {
+                var cells = row.Where(c => !string.IsNullOrWhiteSpace(c.Value)).ToList();
+                var entry = new DeviceImportEntryDto { AdditionalProperties = cells.Where(c => definition(c.Key) != null).Select(c => new DevicePropertyImportEntryDto { DevicePropertyDefinitionId = definition(c.Key).Id.Value, Value = c.Value }).ToList() };
+                cells.Where(c => field(c.Key) != null).ToList().ForEach(c => field(c.Key).SetValue(entry, c.Value));
+                return entry;
+            }).ToList();
+            return new DeviceImportResultDto
+            {
+                DeviceImportEntryAnalyzationInformation = AnalyzeDeviceImportEntries(entries, deviceImportSettings),
+                UnknownColumns = rows.SelectMany(r => r.Keys).Distinct().Where(c => field(c) == null && definition(c) == null).ToList(),
+            };
+        }
 
         public IList<DeviceImportEntryAnalyzationInformationDto> AnalyzeDeviceImportEntries(IList<DeviceImportEntryDto> deviceImportEntries, DeviceImportSettingsDto deviceImportSettings)
         {

@@ -1,13 +1,17 @@
 // Stand-in of the Lanvolia server: IWcfPartsListService over the in-memory Store; calls belong to the Session's user.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Dtos.Response;
 using Lanvolia.WcfDto.Enums;
 using Lanvolia.WcfDto.Faults;
 using Lanvolia.WcfDto.ServiceContract;
+using Newtonsoft.Json;
 
 namespace LanvoliaServer.Services
 {
@@ -31,9 +35,59 @@ namespace LanvoliaServer.Services
             return partsList;
         }
 
-        public void CreateImportPartsListJob(string fileName, int nodeId, Guid uploadIdentifier) => throw new NotSupportedException();
+        /// <summary>
+        /// Imports the uploaded workbook (the template's columns) as a new parts list of the node, named after the file, its items resolved to
+        /// devices by Lanvolia id or by manufacturer and article number, and analysed against the node; a finished job holds the result.
+        /// </summary>
+        public void CreateImportPartsListJob(string fileName, int nodeId, Guid uploadIdentifier)
+        {
+            var rows = Workbooks.Read(Store.Uploads[uploadIdentifier].ToArray());
+            Store.Uploads.Remove(uploadIdentifier);
+            var items = rows.Select(row =>
+            {
+                var item = new PartsListItemDto();
+                row.Where(c => ItemColumns.ContainsKey(c.Key) && c.Value != string.Empty).ToList().ForEach(c => ItemColumns[c.Key].SetValue(item, c.Value));
+                DeviceDto device = int.TryParse(item.ImportLanvoliaId, out int id) ? Store.Get<DeviceDto>(id) : Store.Where<DeviceDto>(("ManufacturerName", item.ImportManufacturerName), ("ArticleNumber", item.ImportArticleNumber)).FirstOrDefault();
+                item.DeviceId = device?.Id;
+                item.DeviceCount = int.TryParse(item.ImportDeviceCount, out int count) ? count : 1;
+                item.ConsolidatedArticleNumber = device?.ArticleNumber ?? item.ImportArticleNumber;
+                item.ConsolidatedManufacturerId = device?.ManufacturerId ?? Store.Where<ManufacturerDto>(("ManufacturerName", item.ImportManufacturerName)).FirstOrDefault()?.Id;
+                item.ConsolidatedManufacturerName = device?.ManufacturerName ?? item.ImportManufacturerName;
+                return item;
+            }).ToList();
+            PartsListDto partsList = SavePartsList(new PartsListDto { NodeId = nodeId, PartsListName = Path.GetFileNameWithoutExtension(fileName), PartsListType = PartsListTypeEnum.Excel, PartsListItems = items });
+            var validation = ValidatePartsListWithNode(partsList.Id.Value, nodeId, false);
+            var summary = new PartsListImportSummaryDto
+            {
+                NumberOfItems = validation.Count,
+                NumberOfUnresolvedItems = validation.Count(v => v.DeviceId == null),
+                NumberOfUnappovedItems = validation.Count(v => !v.IsExisting),
+                NumberOfItemsWithInvalidDeviceCount = validation.Count(v => v.DeviceCount > 1),
+                NumberOfDifferntDevices = validation.Where(v => v.DeviceId != null).Select(v => v.DeviceId).Distinct().Count(),
+                NumberOfDifferntDevicesWithAreNotApproved = validation.Where(v => v.DeviceId != null && !v.IsExisting).Select(v => v.DeviceId).Distinct().Count(),
+                NumberOfItemsWithEmptyArticleNumber = validation.Count(v => string.IsNullOrWhiteSpace(v.ImportArticleNumber)),
+                NumberOfDifferentUnknownManufacturers = validation.Where(v => v.ConsolidatedManufacturerId == null && !string.IsNullOrWhiteSpace(v.ImportManufacturerName)).Select(v => v.ImportManufacturerName.Trim().ToUpperInvariant()).Distinct().Count(),
+            };
+            // The parts list keeps the analysis: the summary's counts bear the names of the list's own.
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(summary), partsList);
+            var parameters = new PartsListExcelImportJobParametersDto { Filename = fileName, NodeId = nodeId };
+            var imported = new SuccessfulPartsListImportResultDto { ImportedPartsList = partsList, MissingColumns = ItemColumns.Keys.Except(rows.SelectMany(r => r.Keys)).ToList(), Summary = summary };
+            WcfReportService.Run(JobTypeEnum.PartsListExcelImportVersion2, parameters, null, t => new PartsListExcelImportJobResultDto { Successful = imported });
+        }
 
-        public PartsListExcelTemplateDto ExportPartsList(PartsListExportInformationDto partsListExportInformation) => throw new NotSupportedException();
+        /// <summary>The devices asked for, each with its count, as a workbook of the parts-list template's columns (texts in the data language).</summary>
+        public PartsListExcelTemplateDto ExportPartsList(PartsListExportInformationDto partsListExportInformation)
+        {
+            string language = partsListExportInformation.DataLanguage;
+            var items = partsListExportInformation.Items.Select(i => new { Device = WcfDeviceService.Device(i.DeviceId), i.Count }).Select(x => new PartsListItemDto
+            {
+                ImportManufacturerName = x.Device.ManufacturerName, ImportArticleNumber = x.Device.ArticleNumber, ImportArticleType = x.Device.ArticleType,
+                ImportDescription = InLanguage(x.Device.Description, language), ImportDenomination = InLanguage(x.Device.Denomination, language), ImportStandard = x.Device.Standard,
+                ImportLanvoliaId = x.Device.Id.ToString(), ImportDeviceCount = x.Count.ToString(),
+            });
+            var rows = items.Select(i => (IList<object>)ItemColumns.Values.Select(p => p.GetValue(i)).ToList());
+            return new PartsListExcelTemplateDto { FileName = "PartsList.xlsx", Data = Workbooks.Write("PartsList", ItemColumns.Keys.ToList(), rows) };
+        }
 
         public int CreatePartsListReportAsPdf(PartsListReportInformationDto partsListReportInformation)
         {
@@ -116,7 +170,24 @@ namespace LanvoliaServer.Services
 
         public IList<OrderListValidationItemDto> ValidatePartsListWithNodeAsOrderList(int partsListId, int nodeId, bool expandDeviceGroups) => OrderList<OrderListValidationItemDto>(ValidatePartsListWithNode(partsListId, nodeId, expandDeviceGroups));
 
-        public byte[] DownloadPartsListImportTemplate(PartsListTemplateInformationDto partsListTemplateInformation) => throw new NotSupportedException();
+        public byte[] DownloadPartsListImportTemplate(PartsListTemplateInformationDto partsListTemplateInformation) => Workbooks.Write("PartsList", ItemColumns.Keys.ToList(), new List<IList<object>>());
+
+        /// <summary>The columns of the parts-list workbooks (template, import, export): the texts an item takes from a file, named as its properties without "Import".</summary>
+        private static readonly Dictionary<string, PropertyInfo> ItemColumns = typeof(PartsListItemDto).GetProperties()
+            .Where(p => p.PropertyType == typeof(string) && (p.Name.StartsWith("Import") || p.Name.StartsWith("DeviceTag")))
+            .ToDictionary(p => p.Name.StartsWith("Import") ? p.Name.Substring("Import".Length) : p.Name);
+
+        /// <summary>A text in the language: its translation when it is in the client's multilanguage form (else the neutral or first one), else the text.</summary>
+        private static string InLanguage(string text, string language)
+        {
+            if (text == null || !text.StartsWith("<MultilanguageString"))
+            {
+                return text;
+            }
+
+            var translations = XElement.Parse(text).Elements("Translation").ToList();
+            return (translations.FirstOrDefault(t => (string)t.Attribute("Language") == language) ?? translations.FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? translations.FirstOrDefault())?.Value;
+        }
 
         private static PartsListDto PartsList(int id) => Store.Get<PartsListDto>(id) ?? throw new ArgumentException("Unknown parts list " + id);
 

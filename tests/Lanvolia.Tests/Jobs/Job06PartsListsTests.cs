@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Autofac;
 using Castle.DynamicProxy;
+using ClosedXML.Excel;
 using Lanvolia.WcfClient;
 using Lanvolia.WcfClient.Business.Interfaces;
+using Lanvolia.WcfClient.Common.Entities.Jobs.Results;
 using Lanvolia.WcfClient.Common.Entities.PartsLists;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Interfaces;
@@ -106,6 +110,45 @@ namespace Lanvolia.Tests.Jobs
 
                 _view.Intercept(invocation);
             }
+        }
+
+        [Fact]
+        public async Task APartsListIsImportedFromItsExcelTemplate()
+        {
+            IPartsListPresenter lists;
+            Show<IPartsListView, IPartsListPresenter>(new NodeDetailParameter { Node = _container.Resolve<INodeService>().LoadNodeById(4) }, out lists, v =>
+            {
+                v["SelectedPartsListItems"] = new List<PartsListItem>();
+                v["SelectedPartsLists"] = new List<PartsList>();
+            });
+            var file = Path.Combine(Path.GetTempPath(), "Job06 import " + DateTime.Now.Ticks + ".xlsx");
+            lists.DownloadPartsListExcelTemplate(file, ExcelVersion.Excel2007, false);
+
+            // a known device by manufacturer and article number, an unknown one
+            using (var workbook = new XLWorkbook(file))
+            {
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.Row(1).CellsUsed().Select(c => c.GetString()).ToList();
+                Action<int, string, string> fill = (row, column, value) => sheet.Cell(row, header.IndexOf(column) + 1).Value = value;
+                fill(2, "ManufacturerName", "Siemens");
+                fill(2, "ArticleNumber", "3RT2016-1BB42");
+                fill(2, "DeviceCount", "3");
+                fill(3, "ManufacturerName", "Nobody");
+                fill(3, "ArticleNumber", "J06-unknown");
+                workbook.Save();
+            }
+
+            lists.ImportPartsListFromExcel(Path.GetFileName(file), file);
+            var jobs = _container.Resolve<IJobService>();
+            var job = jobs.GetJobsForCurrentUser().Last(j => j.JobType == JobType.PartsListExcelImportVersion2);
+            var imported = ((PartsListExcelImportJobResult)(await jobs.GetJobDetailsForCurrentUserAsync(job.Id, CancellationToken.None)).Result).Successful;
+            Assert.Equal(Path.GetFileNameWithoutExtension(file), imported.ImportedPartsList.PartsListName);
+            Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { imported.Summary.NumberOfItems, imported.Summary.NumberOfUnresolvedItems, imported.Summary.NumberOfItemsWithInvalidDeviceCount, imported.Summary.NumberOfDifferentUnknownManufacturers });
+
+            IShowItemsForPartsListPresenter items;
+            var itemsView = Show<IShowItemsForPartsListView, IShowItemsForPartsListPresenter>(new ShowPartsListItemsForPartsListParameter { PartsList = imported.ImportedPartsList }, out items);
+            Assert.Equal(new[] { "3RT2016-1BB42|41|3", "J06-unknown||1" }, ((List<PartsListItem>)itemsView["PartslistItems"]).Select(i => i.ImportArticleNumber + "|" + i.DeviceId + "|" + i.TotalDeviceCount).OrderBy(i => i));
+            File.Delete(file);
         }
     }
 }
