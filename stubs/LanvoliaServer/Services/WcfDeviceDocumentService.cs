@@ -64,9 +64,30 @@ namespace LanvoliaServer.Services
 
         public IList<DeviceDocumentDto> GetDocumentsByDocumentIds(IList<int> documentIds) => documentIds.Select(GetDocumentById).Where(d => d != null).ToList();
 
-        public byte[] DownloadDeviceDocumentsImportTemplate() => throw new NotSupportedException();
+        public byte[] DownloadDeviceDocumentsImportTemplate() => Workbooks.Write("DeviceDocuments", ImportColumns, new List<IList<object>>());
 
-        public DeviceDocumentsImporterResultDto ImportDeviceDocuments(byte[] fileData, DeviceDocumentsImporterSettingsDto deviceDocumentsImporterSettings) => throw new NotSupportedException();
+        public DeviceDocumentsImporterResultDto ImportDeviceDocuments(byte[] fileData, DeviceDocumentsImporterSettingsDto deviceDocumentsImporterSettings)
+        {
+            // Each row is a URL document of the manufacturer (a workbook holds no files), linked to the manufacturer's devices it names by id; nothing is imported unless every row can be.
+            int manufacturerId = deviceDocumentsImporterSettings.ManufacturerId;
+            List<Dictionary<string, string>> rows = Workbooks.Read(fileData);
+            Func<Dictionary<string, string>, List<int>> devices = r => r["LinkedDevicesIds"].Split(';').Where(i => i.Trim() != string.Empty).Select(int.Parse).ToList();
+            if (rows.Any(r => ImportColumns.Any(c => !r.ContainsKey(c)) || devices(r).Any(i => Store.Get<DeviceDto>(i)?.ManufacturerId != manufacturerId)))
+            {
+                return new DeviceDocumentsImporterResultDto();
+            }
+
+            foreach (Dictionary<string, string> row in rows)
+            {
+                DeviceDocumentDto document = AddDocument(new DeviceDocumentDto { ManufacturerId = manufacturerId, DocumentName = row["DocumentName"], Description = row["Description"], MatchCode = row["MatchCode"], DocumentType = "URL", IsUrl = true });
+                SaveMultipleDocumentLinks(devices(row).Select(i => new DeviceDocumentLinkDto { DeviceId = i, DeviceDocumentId = document.Id.Value }).ToList());
+            }
+
+            return new DeviceDocumentsImporterResultDto { IsSuccessful = true, NumberOfImportedDeviceDocuments = rows.Count };
+        }
+
+        /// <summary>The columns of the device document import: the document's name (its URL), description and match code, and the ids of the devices it is linked to.</summary>
+        private static readonly string[] ImportColumns = { "DocumentName", "Description", "MatchCode", "LinkedDevicesIds" };
 
         private static DeviceDocumentDto WithLinks(DeviceDocumentDto document)
         {

@@ -1,8 +1,10 @@
 // Stand-in of the Lanvolia server: IWcfNodeService over the in-memory Store; calls belong to the Session's user.
+// GetBqfExportForNode writes no BQF file (no served package writes one): a plain text of the RTF data of the node and the nodes beneath it, each beneath its path.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using System.Text;
 using System.Xml.Linq;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
@@ -40,7 +42,11 @@ namespace LanvoliaServer.Services
 
         public void DeleteNodeNodeLink(IList<NodeNodeLinkDto> dto) => Store.DeleteAll(dto);
 
-        public byte[] GetBqfExportForNode(int nodeId) => throw new NotSupportedException();
+        public byte[] GetBqfExportForNode(int nodeId)
+        {
+            var withData = new[] { Node(nodeId) }.Concat(Descendants(nodeId)).Where(n => n.NodeData != null);
+            return Encoding.UTF8.GetBytes(string.Join("\r\n\r\n", withData.Select(n => n.NodeNamePath + "\r\n" + Encoding.UTF8.GetString(n.NodeData))));
+        }
 
         public NodeHistoryActionsDto GetAllHistoryActionsForNode(int nodeId) => GetFilteredHistoryActionsForNode(nodeId, new NodeHistoryActionsFilterDto());
 
@@ -207,9 +213,32 @@ namespace LanvoliaServer.Services
 
         public SelectNodeResponseDto GetNodesForReportDevicesWithoutChapterLink(int beneathNodeId) => Select(beneathNodeId);
 
-        public NodesImporterResultDto ImportNodes(string fileName, byte[] fileData, int parentNodeId) => throw new NotSupportedException();
+        public NodesImporterResultDto ImportNodes(string fileName, byte[] fileData, int parentNodeId)
+        {
+            // Each row is a node beneath the parent node, linked to the MFLs it names by id (an id that is no MFL is named back).
+            List<Dictionary<string, string>> rows = Workbooks.Read(fileData);
+            var result = new NodesImporterResultDto { NumberOfImportEntries = rows.Count, InvalidNodesTemplate = rows.Any(r => ImportColumns.Any(c => !r.ContainsKey(c))) };
+            result.InvalidNodeTypesWereUsed = !result.InvalidNodesTemplate && rows.Any(r => !Enum.TryParse(r["NodeType"], true, out NodeTypeEnum type) || !Enum.IsDefined(typeof(NodeTypeEnum), type) || type == NodeTypeEnum.Undefined);
+            if (result.InvalidNodesTemplate || result.InvalidNodeTypesWereUsed)
+            {
+                return result;
+            }
 
-        public byte[] DownloadNodesImportTemplate() => throw new NotSupportedException();
+            foreach (Dictionary<string, string> row in rows)
+            {
+                NodeDto node = SaveNode(new NodeDto { ParentId = parentNodeId, NodeName = row["NodeName"], NodeType = (NodeTypeEnum)Enum.Parse(typeof(NodeTypeEnum), row["NodeType"], true), Description = row["Description"], EquipmentNumber = row["EquipmentNumber"] });
+                var mfls = row["MflIds"].Split(';').Where(i => i.Trim() != string.Empty).Select(int.Parse).ToLookup(i => Mfls.Contains(Store.Get<NodeDto>(i)?.NodeType ?? NodeTypeEnum.Undefined));
+                mfls[true].ToList().ForEach(i => SaveNodeNodeLink(new NodeNodeLinkDto { SourceNodeId = node.Id.Value, SourceNodeName = node.NodeName, TargetNodeId = i, TargetNodeName = Store.Get<NodeDto>(i).NodeName, LinkType = NodeNodeLinkTypeEnum.ProjectMfl, LinkStatus = NodeNodeLinkStatusEnum.MflLinkAdditive }));
+                result.ImportedNodes.Add(new ImportedNodeResultDto { Node = node, UnknownMflIds = mfls[false].ToList() });
+            }
+
+            return result;
+        }
+
+        public byte[] DownloadNodesImportTemplate() => Workbooks.Write("Nodes", ImportColumns, new List<IList<object>>());
+
+        /// <summary>The columns of the node import: the node's name, type (by its name), description and equipment number, and the ids of the MFLs it is linked to.</summary>
+        private static readonly string[] ImportColumns = { "NodeName", "NodeType", "Description", "EquipmentNumber", "MflIds" };
 
         /// <summary>The node; an unknown one answers as the server does for a node the user may not read.</summary>
         internal static NodeDto Node(int nodeId) => Store.Get<NodeDto>(nodeId) ?? throw Missing(nodeId, NodePermissionFunctionEnum.ReadNode);
