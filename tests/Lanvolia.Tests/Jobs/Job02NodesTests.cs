@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Autofac;
+using Castle.DynamicProxy;
 using Lanvolia.WcfClient;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Entities.NodeLinks;
@@ -32,12 +35,12 @@ namespace Lanvolia.Tests.Jobs
             _sessionId = _container.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession().SessionId;
         }
 
-        private RecordingView<T> Show<T, TPresenter>(object parameter, out TPresenter presenter, Action<RecordingView<T>> prepare = null) where T : class, Lanvolia.WcfClient.Presenter.Interfaces.General.IView
+        private RecordingView<T> Show<T, TPresenter>(object parameter, out TPresenter presenter, Action<RecordingView<T>> prepare = null, params IInterceptor[] dialogs) where T : class, Lanvolia.WcfClient.Presenter.Interfaces.General.IView
         {
             var view = new RecordingView<T> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = parameter };
             prepare?.Invoke(view);
             presenter = _container.Resolve<TPresenter>();
-            ((dynamic)presenter).View = view.View;
+            ((dynamic)presenter).View = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(dialogs.Concat(new IInterceptor[] { view }).ToArray());
             ((dynamic)presenter).OnViewLoaded();
             return view;
         }
@@ -90,6 +93,36 @@ namespace Lanvolia.Tests.Jobs
 
             var unknown = Record.Exception(() => nodes.LoadNodeById(99999));
             Assert.Contains("NodePermissionDoesNotExist", ClientComposition.MessageOf(unknown));
+        }
+
+        [Fact]
+        public void NodesAreImportedFromTheirTemplateAndExportedForBqf()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var files = new Queue<string>(new[] { Path.Combine(folder, "nodes.xlsx"), Path.Combine(folder, "line.bqf") });
+            INodeListPresenter list;
+            var view = Show<INodeListView, INodeListPresenter>(null, out list, null, new Job11DocumentsTests.FileDialog(files, "ShowSaveAsDialogForNodesImport"), new Job11DocumentsTests.FileDialog(files, "ShowSaveAsDialogForBQFExport"));
+            var nodes = _container.Resolve<INodeService>();
+            list.CurrentNodeChanged(nodes.LoadNodeById(4));
+            list.DownloadNodeImportTemplate();
+            var header = Job11DocumentsTests.FillTemplate(
+                Path.Combine(folder, "nodes.xlsx"),
+                new Dictionary<string, string> { ["NodeName"] = "Job 02 import A", ["NodeType"] = "ProjectSubSection", ["MflIds"] = "6" },
+                new Dictionary<string, string> { ["NodeName"] = "Job 02 import B", ["NodeType"] = "ProjectSubSection", ["EquipmentNumber"] = "EQ-J02" });
+            Assert.Equal(new[] { "NodeName", "NodeType", "Description", "EquipmentNumber", "MflIds" }, header);
+
+            list.UploadNodeImportTemplate(Path.Combine(folder, "nodes.xlsx"), "nodes.xlsx");
+            Assert.Equal(new object[] { 2, 2 }, view.CallsOf("ShowNumberOfImportedEntriesMessage").Single());
+            var imported = ((IList<Node>)view["Nodes"]).Where(n => ((string)n.NodeName).StartsWith("Job 02 import")).OrderBy(n => (string)n.NodeName).ToList();
+            Assert.Equal(new[] { "Job 02 import A", "Job 02 import B" }, imported.Select(n => (string)n.NodeName));
+            Assert.Equal("EQ-J02", imported[1].EquipmentNumber);
+            Assert.Equal(new[] { "MFL Electrical" }, nodes.GetMflNodeNodeLinksForNodeId(imported[0].Id.Value).Select(l => (string)l.TargetNodeName));
+
+            imported[0].NodeData = Encoding.UTF8.GetBytes(@"{\rtf1 Cabinet of import A}");
+            nodes.SaveNodeData(imported[0]);
+            list.BqfExport();
+            Assert.Contains("Lanvolia/Demo OEM/Projects/Line 1/Job 02 import A\r\n{\\rtf1 Cabinet of import A}", File.ReadAllText(Path.Combine(folder, "line.bqf")));
+            Directory.Delete(folder, true);
         }
     }
 }

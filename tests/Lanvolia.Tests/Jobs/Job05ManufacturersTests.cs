@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autofac;
 using Castle.DynamicProxy;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Entities.CatalogArticles;
+using Lanvolia.WcfClient.Common.Entities.Documents;
 using Lanvolia.WcfClient.Common.Entities.Manufacturers;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
@@ -33,10 +35,10 @@ namespace Lanvolia.Tests.Jobs
         }
 
         /// <summary>Shows a presenter on a recording view whose filled-in mandatory fields are set, as the WPF view says once they are.</summary>
-        private RecordingView<T> Show<T>(IPresenter<T> presenter, object parameter) where T : class, IView
+        private RecordingView<T> Show<T>(IPresenter<T> presenter, object parameter, params IInterceptor[] dialogs) where T : class, IView
         {
             var view = new RecordingView<T> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = parameter };
-            presenter.View = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new MandatoryFieldsSet(view));
+            presenter.View = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(dialogs.Concat(new IInterceptor[] { new MandatoryFieldsSet(view) }).ToArray());
             presenter.OnViewLoaded();
             return view;
         }
@@ -95,6 +97,37 @@ namespace Lanvolia.Tests.Jobs
             var again = define("colour");
             Assert.False((bool)again["Saved"]);
             Assert.Single(again.CallsOf("ShowCatalogArticlePropertyDefinitionKeyNameAlreadyExistsMessage"));
+        }
+
+        [Fact]
+        public void CatalogueArticlesAreImportedFromTheirTemplateAndExportedForInDesign()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            var template = Path.Combine(folder, "catalogue.xlsx");
+            var stamp = DateTime.Now.Ticks.ToString();
+            var documents = _container.Resolve<IDeviceDocumentService>();
+            documents.AddDocument(new DeviceDocument { ManufacturerId = 20, DocumentName = "https://example.org/J05.pdf", DocumentType = "URL", IsUrl = true, MatchCode = "J05-" + stamp });
+            var catalogue = _container.Resolve<IManufacturerCatalogArticlesPresenter>();
+            Show(catalogue, new ManufacturerDetailParameter { Manufacturer = _container.Resolve<IManufacturerService>().GetManufacturerById(20) }, new Job11DocumentsTests.FileDialog(new Queue<string>(new[] { Path.Combine(folder, "indesign.txt") }), "GetIndesignExportFileName"));
+            catalogue.DownloadCatalogArticleExcelTemplate(template, ExcelVersion.Excel2007, false);
+            Job11DocumentsTests.FillTemplate(
+                template,
+                new Dictionary<string, string> { ["ArticleNumber"] = "J05-2-" + stamp, ["DeviceClassName"] = "Contactor", ["Width"] = "45", ["MatchCode"] = "J05-" + stamp },
+                new Dictionary<string, string> { ["ArticleNumber"] = "J05-3-" + stamp, ["DeviceClassName"] = "Contactor", ["Width"] = "45" });
+
+            catalogue.ImportCatalogArticlesFromExcel("catalogue.xlsx", template, "en");
+            var articles = _container.Resolve<IManufacturerCatalogService>().GetCatalogArticlesByDeviceClassIds(new List<int> { 30 }).Where(a => a.ArticleNumber.EndsWith(stamp)).OrderBy(a => a.ArticleNumber).ToList();
+            Assert.Equal(new[] { "J05-2-" + stamp, "J05-3-" + stamp }, articles.Select(a => a.ArticleNumber));
+            Assert.Equal(new float?[] { 45, 45 }, articles.Select(a => a.Width));
+            Assert.Equal(new[] { 1, 0 }, articles.Select(a => documents.GetDocumentsForCatalogArticle(a.Id.Value).Count));
+            var job = _container.Resolve<IJobService>().GetJobsHistoryForCurrentUser().Single(j => j.JobType == JobType.CatalogArticleExcelImportVersion1);
+            Assert.Equal(new object[] { JobStatus.Completed, false }, new object[] { job.JobStatus, job.CompletedWithIssue });
+
+            catalogue.DoIndesignExport();
+            var lines = File.ReadAllLines(Path.Combine(folder, "indesign.txt"));
+            Assert.StartsWith("ArticleNumber\tArticleType\t", lines[0]);
+            Assert.Equal(new[] { "J05-2-" + stamp, "J05-3-" + stamp }, lines.Select(l => l.Split('\t')[0]).Where(n => n.EndsWith(stamp)));
+            Directory.Delete(folder, true);
         }
 
         private sealed class MandatoryFieldsSet : IInterceptor

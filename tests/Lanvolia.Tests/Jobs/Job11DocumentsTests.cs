@@ -13,6 +13,7 @@ using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Common.Parameters;
 using Lanvolia.WcfClient.Presenter.Interfaces;
 using Lanvolia.WcfClient.Presenter.Interfaces.General;
+using Lanvolia.WcfClient.Presenter.Interfaces.Manufacturers;
 using Lanvolia.WcfClient.Presenter.Interfaces.Nodes;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
@@ -128,19 +129,70 @@ namespace Lanvolia.Tests.Jobs
             Directory.Delete(folder, true);
         }
 
-        /// <summary>Answers the view's file dialog with the next file of the test.</summary>
-        private class FileDialog : IInterceptor
+        [Fact]
+        public void DeviceDocumentsAreImportedFromTheirTemplate()
+        {
+            var template = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName, "documents.xlsx");
+            var view = new RecordingView<IManufacturerDeviceDocumentsView>();
+            view["CurrentSessionId"] = _container.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession().SessionId;
+            view["Parameter"] = new ManufacturerDetailParameter { Manufacturer = _container.Resolve<IManufacturerService>().GetManufacturerById(20) };
+            view["GetDocumentImportSuccessMessage"] = "{0} documents imported";
+            var presenter = _container.Resolve<IManufacturerDeviceDocumentsPresenter>();
+            presenter.View = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IManufacturerDeviceDocumentsView>(new FileDialog(new Queue<string>(new[] { template }), "ShowSaveAsDialogForDocumentImportTemplate"), view);
+            presenter.OnViewLoaded();
+
+            // The template is written, then opened with the desktop's program (Process.Start), which Mono here has not.
+            Record.Exception(() => presenter.DownloadDocumentImportTemplate());
+            var header = FillTemplate(
+                template,
+                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 3RT2015 manual.pdf", ["MatchCode"] = "J11-MANUAL", ["LinkedDevicesIds"] = "40" },
+                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 contactors.pdf", ["Description"] = "Both contactors", ["LinkedDevicesIds"] = "40;41" });
+            Assert.Equal(new[] { "DocumentName", "Description", "MatchCode", "LinkedDevicesIds" }, header);
+
+            presenter.UploadDocumentImportTemplate(template, "documents.xlsx");
+            var imported = ((IList<DeviceDocument>)view["Documents"]).Where(d => d.DocumentName.Contains("J11")).OrderBy(d => d.DocumentName).ToList();
+            Assert.Equal(new[] { "https://example.org/J11 3RT2015 manual.pdf", "https://example.org/J11 contactors.pdf" }, imported.Select(d => d.DocumentName));
+            Assert.Equal(new[] { "J11-MANUAL", string.Empty }, imported.Select(d => d.MatchCode));
+            Assert.Equal(new[] { 1, 2 }, imported.Select(d => d.NumberOfDeviceDocumentLinks));
+            Assert.Equal("Both contactors", imported[1].Description);
+            Directory.Delete(Path.GetDirectoryName(template), true);
+        }
+
+        /// <summary>Fills an import template the presenter downloaded with the test's rows (each cell beneath the header naming it) and answers its header.</summary>
+        internal static List<string> FillTemplate(string template, params Dictionary<string, string>[] rows)
+        {
+            using (var workbook = new XLWorkbook(template))
+            {
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.Row(1).CellsUsed().Select(c => c.GetString()).ToList();
+                for (var row = 0; row < rows.Length; row++)
+                {
+                    foreach (var cell in rows[row])
+                    {
+                        sheet.Cell(row + 2, header.IndexOf(cell.Key) + 1).Value = cell.Value;
+                    }
+                }
+
+                workbook.Save();
+                return header;
+            }
+        }
+
+        /// <summary>Answers the view's file dialog (SelectDocumentFile, or the one named) with the next file of the test.</summary>
+        internal class FileDialog : IInterceptor
         {
             private readonly Queue<string> _files;
+            private readonly string _dialog;
 
-            public FileDialog(Queue<string> files)
+            public FileDialog(Queue<string> files, string dialog = "SelectDocumentFile")
             {
                 _files = files;
+                _dialog = dialog;
             }
 
             public void Intercept(IInvocation invocation)
             {
-                if (invocation.Method.Name == "SelectDocumentFile")
+                if (invocation.Method.Name == _dialog)
                 {
                     invocation.ReturnValue = _files.Dequeue();
                 }
