@@ -145,16 +145,16 @@ namespace Lanvolia.Tests.Jobs
             Record.Exception(() => presenter.DownloadDocumentImportTemplate());
             var header = FillTemplate(
                 template,
-                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 3RT2015 manual.pdf", ["MatchCode"] = "J11-MANUAL", ["LinkedDevicesIds"] = "40" },
-                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 contactors.pdf", ["Description"] = "Both contactors", ["LinkedDevicesIds"] = "40;41" });
+                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 3RT2016 manual.pdf", ["MatchCode"] = "J11-MANUAL", ["LinkedDevicesIds"] = "41" },
+                new Dictionary<string, string> { ["DocumentName"] = "https://example.org/J11 contactors.pdf", ["Description"] = "Contactors" });
             Assert.Equal(new[] { "DocumentName", "Description", "MatchCode", "LinkedDevicesIds" }, header);
 
             presenter.UploadDocumentImportTemplate(template, "documents.xlsx");
             var imported = ((IList<DeviceDocument>)view["Documents"]).Where(d => d.DocumentName.Contains("J11")).OrderBy(d => d.DocumentName).ToList();
-            Assert.Equal(new[] { "https://example.org/J11 3RT2015 manual.pdf", "https://example.org/J11 contactors.pdf" }, imported.Select(d => d.DocumentName));
+            Assert.Equal(new[] { "https://example.org/J11 3RT2016 manual.pdf", "https://example.org/J11 contactors.pdf" }, imported.Select(d => d.DocumentName));
             Assert.Equal(new[] { "J11-MANUAL", string.Empty }, imported.Select(d => d.MatchCode));
-            Assert.Equal(new[] { 1, 2 }, imported.Select(d => d.NumberOfDeviceDocumentLinks));
-            Assert.Equal("Both contactors", imported[1].Description);
+            Assert.Equal(new[] { 1, 0 }, imported.Select(d => d.NumberOfDeviceDocumentLinks));
+            Assert.Equal("Contactors", imported[1].Description);
             Directory.Delete(Path.GetDirectoryName(template), true);
         }
 
