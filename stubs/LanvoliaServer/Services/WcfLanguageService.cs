@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Dtos.Response;
@@ -15,9 +16,12 @@ namespace LanvoliaServer.Services
     {
         public IDictionary<DeviceStatusTextEnum, string> GetDeviceStatusTexts()
         {
-            // The texts in the language of the logged on user's settings are not kept by this stand-in: the status names, as words.
+            // The translations are not kept by this stand-in: the status names, as words, in each of its languages, in the client's
+            // multilanguage form (<MultilanguageString><Translation Language="de">…).
+            IList<LanguageDto> languages = GetLanguages();
             return Enum.GetValues(typeof(DeviceStatusTextEnum)).Cast<DeviceStatusTextEnum>()
-                .ToDictionary(s => s, s => System.Text.RegularExpressions.Regex.Replace(s.ToString(), "(?<=[a-z])(?=[A-Z])", " "));
+                .ToDictionary(s => s, s => new XElement("MultilanguageString", languages.Select(l => new XElement("Translation", new XAttribute("Language", l.LanguageCode),
+                    System.Text.RegularExpressions.Regex.Replace(s.ToString(), "(?<=[a-z])(?=[A-Z])", " ")))).ToString(SaveOptions.DisableFormatting));
         }
 
         public IList<LanguageDto> GetLanguages() => Store.All<LanguageDto>().ToList();
