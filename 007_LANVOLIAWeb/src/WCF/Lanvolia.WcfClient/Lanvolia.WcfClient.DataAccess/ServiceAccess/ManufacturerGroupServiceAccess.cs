@@ -32,7 +32,7 @@ namespace Lanvolia.WcfClient.DataAccess.ServiceAccess
 
         public void RemoveManufacturerFromGroup(int manufacturerId, int parentId)
         {
-            _manufacturerGroupService.RemoveManufacturerFromGroup(manufacturerId, parentId);
+            _manufacturerGroupService.RemoveManufacturerFromGroup(parentId, manufacturerId);
         }
 
         public IEnumerable<ManufacturerDto> TryAddManufacturersToManufacturerGroupAndReturnSuccessfullyAddedManufacturers(int nodeId, List<int> manufacturerIds)
