@@ -28,6 +28,6 @@ namespace LanvoliaServer.Services
 
         public const int PackageSize = 500;
 
-        public IList<ManufacturerDto> GetManufacturersForCache(long? cacheId) => Store.All<ManufacturerDto>().Where(m => cacheId == null || Store.ChangeOf(m) > cacheId).ToList();
+        public IList<ManufacturerDto> GetManufacturersForCache(long? cacheId) => Store.All<ManufacturerDto>().Where(m => cacheId == null || Store.ChangeOf(m) > cacheId).Select(WcfManufacturerService.WithRights).ToList();
     }
 }

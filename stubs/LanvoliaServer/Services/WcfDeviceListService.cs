@@ -20,7 +20,11 @@ namespace LanvoliaServer.Services
             dto.DateCreated = dto.DateUpdated = DateTime.Now;
             dto.UserIdCreated = dto.UserIdUpdated = user.Id.Value;
             dto.UserNameCreated = dto.UserNameUpdated = user.UserName;
-            return Store.Save(dto);
+            Store.Save(dto);
+
+            // A new list holds the devices approved at its node at this moment.
+            Store.SaveAll(new WcfDeviceService().GetDevicesForNode(dto.NodeId).Devices.Select(d => new DeviceListItem { DeviceListId = dto.Id.Value, DeviceId = d.Id.Value }));
+            return dto;
         }
 
         public void DeleteDeviceList(DeviceListDto dto)

@@ -21,8 +21,8 @@ namespace LanvoliaServer.Services
 
         public GroupDto SaveUserGroup(GroupDto dto)
         {
-            dto.ChildrenUserIds = dto.ChildrenUserIds ?? new List<int>();
-            dto.ChildrenGroupIds = dto.ChildrenGroupIds ?? new List<int>();
+            dto.ChildrenUserIds = dto.ChildrenUserIds?.ToList() ?? new List<int>();
+            dto.ChildrenGroupIds = dto.ChildrenGroupIds?.ToList() ?? new List<int>();
             Store.Save(dto);
             foreach (GroupDto parent in Store.All<GroupDto>())
             {

@@ -61,7 +61,7 @@ namespace LanvoliaServer.Services
             }
 
             var user = Store.Save(new UserDto { UserName = userName, FirstName = contactData.FirstName, LastName = contactData.LastName, CompanyName = contactData.CompanyName });
-            contactData.Id = null;
+            contactData.Id = user.Id;
             Store.Accounts.Add(new Account { User = user, Password = Guid.NewGuid().ToString("N").Substring(0, 10), ContactData = Store.Save(contactData) });
         }
 

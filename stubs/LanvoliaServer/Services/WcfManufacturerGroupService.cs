@@ -21,8 +21,8 @@ namespace LanvoliaServer.Services
 
         public ManufacturerGroupDto SaveManufacturerGroup(ManufacturerGroupDto dto)
         {
-            dto.ChildrenManufacturerIds = dto.ChildrenManufacturerIds ?? new List<int>();
-            dto.ChildrenGroupIds = dto.ChildrenGroupIds ?? new List<int>();
+            dto.ChildrenManufacturerIds = dto.ChildrenManufacturerIds?.ToList() ?? new List<int>();
+            dto.ChildrenGroupIds = dto.ChildrenGroupIds?.ToList() ?? new List<int>();
             return Store.Save(dto);
         }
 

@@ -121,7 +121,7 @@ namespace LanvoliaServer.Services
             return company.CompanyName != null && manufacturer.ManufacturerName != null && company.CompanyName.StartsWith(manufacturer.ManufacturerName, StringComparison.OrdinalIgnoreCase);
         }
 
-        private static ManufacturerDto WithRights(ManufacturerDto manufacturer)
+        internal static ManufacturerDto WithRights(ManufacturerDto manufacturer)
         {
             if (manufacturer != null)
             {

@@ -95,15 +95,15 @@ namespace LanvoliaServer.Services
                 DeviceId = v.LanvoliaId ?? Store.All<DeviceDto>().FirstOrDefault(d => string.Equals(d.ArticleNumber, v.ArticleNumber, StringComparison.OrdinalIgnoreCase) && string.Equals(d.ManufacturerName, v.ManufacturerName, StringComparison.OrdinalIgnoreCase))?.Id,
                 ImportArticleNumber = v.ArticleNumber, ImportManufacturerName = v.ManufacturerName, ImportArticleType = v.ArticleType, ImportLanvoliaId = v.LanvoliaId?.ToString(), DeviceCount = 1,
             });
-            return Validate(items, ApprovedAt(nodeId)).Select((v, i) => { v.PartNumber = deviceIds[i].PartNumber; return v; }).ToList();
+            return Validate(items, ApprovedAt(nodeId), ApprovingNodes(nodeId)).Select((v, i) => { v.PartNumber = deviceIds[i].PartNumber; return v; }).ToList();
         }
 
         public IList<PartsListValidationItemDto> ValidatePartsListWithDeviceList(int partsListId, int validateWithDeviceListId, bool expandDeviceGroups)
         {
-            return Validate(Items(PartsList(partsListId).Id.Value), Store.Where<DeviceListItem>(("DeviceListId", validateWithDeviceListId)).Select(i => i.DeviceId).ToList());
+            return Validate(Items(PartsList(partsListId).Id.Value), Store.Where<DeviceListItem>(("DeviceListId", validateWithDeviceListId)).Select(i => i.DeviceId).ToList(), new List<int>());
         }
 
-        public IList<PartsListValidationItemDto> ValidatePartsListWithNode(int partsListId, int nodeId, bool expandDeviceGroups) => Validate(Items(PartsList(partsListId).Id.Value), ApprovedAt(nodeId));
+        public IList<PartsListValidationItemDto> ValidatePartsListWithNode(int partsListId, int nodeId, bool expandDeviceGroups) => Validate(Items(PartsList(partsListId).Id.Value), ApprovedAt(nodeId), ApprovingNodes(nodeId));
 
         public IList<PartsListItemDto> GetPartsListsItemsForPartsLists(IList<int> partsListIds, bool expandDeviceGroups) => partsListIds.SelectMany(Items).ToList();
 
@@ -123,24 +123,42 @@ namespace LanvoliaServer.Services
         private static List<PartsListItemDto> Items(int partsListId)
         {
             var items = Store.Where<PartsListItemDto>(("PartsListId", partsListId));
+            int nodeId = PartsList(partsListId).NodeId;
+            List<int> approved = ApprovedAt(nodeId), nodeIds = ApprovingNodes(nodeId);
             items.ForEach(i => i.ComposedDevice = i.DeviceId == null || Store.Get<DeviceDto>(i.DeviceId) == null ? null : WcfDeviceService.Composed(Store.Get<DeviceDto>(i.DeviceId)));
+            items.ForEach(i => i.KindOfApproval = KindOf(i, approved, nodeIds));
             return items;
         }
+
+        /// <summary>The node and the MFLs it is linked with: what is approved at these is approved at the node.</summary>
+        private static List<int> ApprovingNodes(int nodeId) => new[] { WcfNodeService.Node(nodeId).Id.Value }.Concat(Store.Where<NodeNodeLinkDto>(("SourceNodeId", nodeId)).Select(l => l.TargetNodeId)).ToList();
 
         /// <summary>The devices approved at a node: linked to it, or to an MFL the node is linked with.</summary>
         private static List<int> ApprovedAt(int nodeId)
         {
-            var nodeIds = new[] { WcfNodeService.Node(nodeId).Id.Value }.Concat(Store.Where<NodeNodeLinkDto>(("SourceNodeId", nodeId)).Select(l => l.TargetNodeId)).ToList();
+            var nodeIds = ApprovingNodes(nodeId);
             return Store.All<NodeDeviceLinkDto>().Where(l => nodeIds.Contains(l.NodeId)).Select(l => l.DeviceId).Distinct().ToList();
         }
 
-        private static List<PartsListValidationItemDto> Validate(IEnumerable<PartsListItemDto> items, ICollection<int> approvedDeviceIds)
+        /// <summary>How an item is approved: Device when its device is one of the approved ones, Universal when a universal approval at one of the nodes matches it, None otherwise.</summary>
+        private static KindOfApprovalEnum KindOf(PartsListItemDto item, ICollection<int> approvedDeviceIds, ICollection<int> nodeIds)
+        {
+            if (item.DeviceId != null && approvedDeviceIds.Contains(item.DeviceId.Value))
+            {
+                return KindOfApprovalEnum.Device;
+            }
+
+            return Store.All<UniversalApprovalDto>().Any(u => u.ApprovedInNodeId != null && nodeIds.Contains(u.ApprovedInNodeId.Value) && WcfUniversalApprovalService.Approves(u, item)) ? KindOfApprovalEnum.Universal : KindOfApprovalEnum.None;
+        }
+
+        private static List<PartsListValidationItemDto> Validate(IEnumerable<PartsListItemDto> items, ICollection<int> approvedDeviceIds, ICollection<int> nodeIds)
         {
             return items.Select(item =>
             {
                 var validation = Store.Copy<PartsListValidationItemDto>(item);
                 DeviceDto device = Store.Get<DeviceDto>(item.DeviceId);
                 validation.IsExisting = device != null && approvedDeviceIds.Contains(device.Id.Value);
+                validation.KindOfApproval = KindOf(item, approvedDeviceIds, nodeIds);
                 validation.DeviceStatus = device?.DeviceStatus ?? DeviceStatusEnum.Undefined;
                 validation.HasSuccessor = device != null && Store.All<DeviceSubstitution>().Any(s => s.PredecessorId == device.Id);
                 validation.HasCompareable = device != null && Store.All<DeviceComparableDto>().Any(c => c.Device?.Id == device.Id);

@@ -110,10 +110,15 @@ namespace LanvoliaServer.Services
         /// <summary>The devices a universal approval approves: those its patterns match.</summary>
         internal static IEnumerable<DeviceDto> Matching(UniversalApprovalDto approval) => Store.All<DeviceDto>().Where(d => Approves(approval, d)).ToList();
 
-        internal static bool Approves(UniversalApprovalDto approval, DeviceDto d)
+        internal static bool Approves(UniversalApprovalDto approval, DeviceDto d) => Approves(approval, d.ManufacturerId, d.ArticleNumber, d.ArticleType, d.Standard, d.Denomination);
+
+        /// <summary>Whether a universal approval approves a parts-list item: its consolidated data, or the imported where none is consolidated.</summary>
+        internal static bool Approves(UniversalApprovalDto approval, PartsListItemDto i) => Approves(approval, i.ConsolidatedManufacturerId, i.ConsolidatedArticleNumber ?? i.ImportArticleNumber, i.ImportArticleType, i.ImportStandard, i.ImportDenomination);
+
+        private static bool Approves(UniversalApprovalDto approval, int? manufacturerId, string articleNumber, string articleType, string standard, string denomination)
         {
             var filter = new UniversalApprovalFilterDto { ManufacturerIdPattern = approval.ManufacturerId, ArticleNumberPattern = approval.ArticleNumber, ArticleTypePattern = approval.ArticleType, StandardPattern = approval.Standard, DenominationPattern = approval.Denomination, IsRegexPattern = approval.IsRegexPattern };
-            return Matches(filter, d.ManufacturerId, d.ArticleNumber, d.ArticleType, d.Standard, d.Denomination);
+            return Matches(filter, manufacturerId, articleNumber, articleType, standard, denomination);
         }
 
         /// <summary>A filter matches when the manufacturer is its own (if it names one) and each pattern it has matches (regular expressions, or texts with '*').</summary>

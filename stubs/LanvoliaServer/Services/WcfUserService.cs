@@ -84,9 +84,9 @@ namespace LanvoliaServer.Services
             return string.Join(Environment.NewLine, Store.Accounts.Where(a => a.WantsNewsletter).Select(a => string.Join(";", a.User.UserName, a.User.FirstName, a.User.LastName, a.ContactData?.BusinessEmailAddress)));
         }
 
-        public void SubscribeToNewsletterForLoggedOnUser() => Session.Current.WantsNewsletter = true;
+        public void SubscribeToNewsletterForLoggedOnUser() => Newsletter(true);
 
-        public void UnsubscribeFromNewsletterForLoggedOnUser() => Session.Current.WantsNewsletter = false;
+        public void UnsubscribeFromNewsletterForLoggedOnUser() => Newsletter(false);
 
         public void SaveUserSettingsForCurrentUser(UserSettingDto userSetting) => Session.Current.Settings = userSetting;
 
@@ -95,6 +95,13 @@ namespace LanvoliaServer.Services
         public IList<NodeDto> GetFavoriteNodesForCurrentUser() => Store.Where<NodeDto>(("Id", Session.Current.FavoriteNodeIds));
 
         internal static Account AccountOf(int userId) => Store.Accounts.FirstOrDefault(a => a.User.Id == userId) ?? throw Session.Fault<UserIsUnknownFault>();
+
+        /// <summary>The signed-in user's newsletter choice, kept and shown in the user attribute AllowNewsletter (True/False) that comes with each sign-in.</summary>
+        private static void Newsletter(bool wanted)
+        {
+            Session.Current.WantsNewsletter = wanted;
+            new WcfUserAttributeService().SaveUserAttributeForLoggedInUser(new UserAttributeDto { Key = "AllowNewsletter", Value = wanted.ToString() });
+        }
 
         private static string Domain(Account account)
         {

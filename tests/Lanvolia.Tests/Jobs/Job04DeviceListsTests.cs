@@ -55,6 +55,14 @@ namespace Lanvolia.Tests.Jobs
                 ((DeviceList)detailView["DeviceList"]).DeviceListName = "Job 04 spares";
                 detail.SaveChanges();
             });
+
+            // At MFL Electrical the new list holds the devices approved there when it is added.
+            IDeviceListPresenter mflLists;
+            var mflView = Show<IDeviceListView, IDeviceListPresenter>(new NodeDetailParameter { Node = _container.Resolve<INodeService>().LoadNodeById(6) }, out mflLists);
+            mflLists.AddDeviceListAndStoreCurrentApprovedDevice();
+            mflLists.SelectedDeviceListChanged(((IList<DeviceList>)mflView["DeviceLists"]).Single(l => l.DeviceListName == "Job 04 spares"));
+            Assert.Equal(new[] { "3044076", "3RT2015-1BB41" }, ((IList<ComposedDevice>)mflView["Devices"]).Select(d => d.ArticleNumber).OrderBy(a => a));
+
             lists.AddDeviceListAndStoreCurrentApprovedDevice();
             _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>().Unsubscribe(token);
             var added = ((IList<DeviceList>)listsView["DeviceLists"]).Single(l => l.DeviceListName == "Job 04 spares");

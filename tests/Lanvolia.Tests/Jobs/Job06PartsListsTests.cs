@@ -73,6 +73,11 @@ namespace Lanvolia.Tests.Jobs
 
             listsView["SelectedPartsLists"] = new List<PartsList> { seed };
             lists.SelectedPartsListsChanged();
+
+            // Compared with the devices approved at Line 1 (through its MFL): 3RT2015 is approved there, 3RT2016 is not.
+            lists.ComparePartsListToApprovedDevices();
+            var compared = (IList<PartsListItem>)listsView["PartslistItems"];
+            Assert.Equal(new[] { true, false }, new[] { "3RT2015-1BB41", "3RT2016-1BB42" }.Select(a => lists.DeviceIsApproved(compared.Single(i => i.ImportArticleNumber == a))));
             lists.ReanalyzeAndValidatePartsList();
             var validated = _container.Resolve<IPartsListService>().LoadPartsLists(4).ToDictionary(p => p.Id.Value);
             Assert.False(validated[seed.Id.Value].IsValid);

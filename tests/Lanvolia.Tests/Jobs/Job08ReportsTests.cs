@@ -45,6 +45,13 @@ namespace Lanvolia.Tests.Jobs
                 DevicePropertyDefinitionSetup.InitDevicePropertyDefinitions(_container.Resolve<IDeviceService>().GetDevicePropertyDefinitions(), context.Languages);
             }
 
+            // The reports page: admin, with every right, may start the report on neglected documents.
+            var reports = new RecordingView<IReportsView> { ["CurrentSessionId"] = sessionId };
+            var reportsPresenter = _container.Resolve<IReportsPresenter>();
+            reportsPresenter.View = reports.View;
+            reportsPresenter.OnViewLoaded();
+            Assert.True((bool)reports.CallsOf("SetNeglectedDocumentsReportButton").Single()[0]);
+
             var report = new RecordingView<IReportMissingDocumentsView>();
             report["CurrentSessionId"] = sessionId;
             report["SelectedDevices"] = new List<DeviceWithNeglectedDocumentInformation>();

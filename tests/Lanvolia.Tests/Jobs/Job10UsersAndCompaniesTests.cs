@@ -7,6 +7,7 @@ using Autofac;
 using Castle.DynamicProxy;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Entities.Companies;
+using Lanvolia.WcfClient.Common.Entities.Userrights;
 using Lanvolia.WcfClient.Common.Entities.Users;
 using Lanvolia.WcfClient.Common.Enums;
 using Lanvolia.WcfClient.Common.Events;
@@ -113,11 +114,45 @@ namespace Lanvolia.Tests.Jobs
                 detailPresenter.SetUserMustChangeContactData();
                 Assert.Equal("guest@example.org", ((ContactData)userDetail["ContactData"]).BusinessEmailAddress);
                 Assert.Contains(_container.Resolve<IUserAttributeService>().GetAllUserAttributesForUser(3), a => a.Key == "ContactDataNotCorrect");
+
+                // A new user name: the input shell offers the user's e-mail address and the administrator takes it.
+                detailPresenter.ChangeUserName();
+                Assert.Equal("guest@example.org", _container.Resolve<IUserService>().GetUsersById(new List<int> { 3 }).Single().UserName);
             }
             finally
             {
                 events.GetEvent<CreateShellEvent>().Unsubscribe(token);
             }
+        }
+
+        [Fact]
+        public void AdministrationAddsAUserGroupBeneathAGroupAndRemovesAManufacturerFromAGroup()
+        {
+            var events = _container.Resolve<IEventAggregator>();
+            var token = events.GetEvent<CreateShellEvent>().Subscribe(request => ((InputShellParameter)request.Parameter).InputShellTextboxValue = "Job10 testers", true);
+            try
+            {
+                var presenter = _container.Resolve<IAdministrationPresenter>();
+                presenter.View = View<IAdministrationView>(out var administration, null);
+                presenter.OnViewLoaded();
+
+                // A new group beneath Engineering; Phoenix Contact leaves "Preferred suppliers" (Siemens and Phoenix Contact).
+                administration["SelectedUsersOrGroups"] = ((UserAndGroupsTree)administration["UsersAndGroups"]).Where(n => n.OriginalItem is UserGroup && n.OriginalItemId == 15).ToList();
+                presenter.AddNewUserGroup();
+                administration["SelectedManufacturersOrGroups"] = ((ManufacturerAndGroupsTree)administration["ManufacturerAndGroups"]).Where(n => n.ParentId == 73 && n.OriginalItemId == 21).ToList();
+                presenter.RemoveManufacturers();
+            }
+            finally
+            {
+                events.GetEvent<CreateShellEvent>().Unsubscribe(token);
+            }
+
+            var groups = _container.Resolve<IGroupService>().GetUsersAndGroups().Select(n => n.OriginalItem).OfType<UserGroup>().ToList();
+            var added = groups.Single(g => g.GroupName == "Job10 testers");
+            Assert.Equal(15, added.ParentGroupId);
+            Assert.Contains(added.Id.Value, groups.Single(g => g.Id == 15).ChildrenGroupIds);
+            var suppliers = _container.Resolve<IManufacturerGroupService>().GetManufacturersAndGroups().Select(n => n.OriginalItem).OfType<ManufacturerGroup>().Single(g => g.Id == 73);
+            Assert.Equal(new[] { 20 }, suppliers.ChildrenManufacturerIds);
         }
 
         /// <summary>A recording view whose questions (methods named in answers) get the answers given.</summary>

@@ -49,7 +49,8 @@ namespace Lanvolia.Tests.Jobs
             }
         }
 
-        private void ConfigData(bool receiveNewsletter)
+        /// <summary>Opens the config data, sets the newsletter and data language and confirms; answers whether the newsletter box opened ticked.</summary>
+        private bool ConfigData(bool receiveNewsletter, string dataLanguage = "de")
         {
             var view = new RecordingView<IConfigDataView> { ["CurrentSessionId"] = _sessionId };
             var presenter = _container.Resolve<IConfigDataPresenter>();
@@ -57,9 +58,12 @@ namespace Lanvolia.Tests.Jobs
             presenter.OnViewLoaded();
             Assert.Equal(new[] { "de", "en" }, ((List<Language>)view["AvailableDataLanguages"]).Select(l => l.LanguageCode));
             Assert.Equal("admin@lanvolia-demo.example", ((ContactData)view["ContactData"]).BusinessEmailAddress);
+            var ticked = (bool)view["ValueReceiveNewsletter"];
             view["ValueReceiveNewsletter"] = receiveNewsletter;
             view["ValueGuiLanguage"] = "en";
+            view["ValueDataLanguage"] = dataLanguage;
             presenter.OkButtonClicked();
+            return ticked;
         }
 
         [Fact]
@@ -69,8 +73,16 @@ namespace Lanvolia.Tests.Jobs
             ConfigData(true);
             Assert.Contains("admin;", users.GetCsvOfAllUsersWhoWantANewsletter());
             Assert.Equal("en", _container.Resolve<IUserSettings>().Language);
-            ConfigData(false);
+            ConfigData(false, "en");
             Assert.DoesNotContain("admin;", users.GetCsvOfAllUsersWhoWantANewsletter());
+
+            // The main shell saves the settings when they change; a new sign-in brings them and the newsletter choice back.
+            var context = _container.Resolve<IApplicationContextProvider>();
+            users.SaveUserData(context.User.LoggedInUser, context.User);
+            _container.Resolve<ILoginService>().Login(StandInServer.UserName, null, StandInServer.AutoLoginToken, "LOCAL\\tester", "en-US", "Stand-in");
+            Assert.Equal("en", context.User.ConfigData.Custom.DataLanguage);
+            Assert.False(ConfigData(false));
+            users.SaveUserData(context.User.LoggedInUser, context.User); // German again, for the other jobs
 
             // the e-mail's recipients are the users of the ids it is opened for; an unknown id adds none
             var rv = new RecordingView<ISendEmailView>
