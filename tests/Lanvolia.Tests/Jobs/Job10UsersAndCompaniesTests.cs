@@ -136,9 +136,11 @@ namespace Lanvolia.Tests.Jobs
                 presenter.View = View<IAdministrationView>(out var administration, null);
                 presenter.OnViewLoaded();
 
-                // A new group beneath Engineering; Phoenix Contact leaves "Preferred suppliers" (Siemens and Phoenix Contact).
+                // A new group beneath Engineering, which jdoe leaves; Phoenix Contact leaves "Preferred suppliers" (Siemens and Phoenix Contact).
                 administration["SelectedUsersOrGroups"] = ((UserAndGroupsTree)administration["UsersAndGroups"]).Where(n => n.OriginalItem is UserGroup && n.OriginalItemId == 15).ToList();
                 presenter.AddNewUserGroup();
+                administration["SelectedUsersOrGroups"] = ((UserAndGroupsTree)administration["UsersAndGroups"]).Where(n => n.OriginalItem is User && n.ParentId == 15 && n.OriginalItemId == 2).ToList();
+                presenter.RemoveUsers();
                 administration["SelectedManufacturersOrGroups"] = ((ManufacturerAndGroupsTree)administration["ManufacturerAndGroups"]).Where(n => n.ParentId == 73 && n.OriginalItemId == 21).ToList();
                 presenter.RemoveManufacturers();
             }
@@ -151,6 +153,7 @@ namespace Lanvolia.Tests.Jobs
             var added = groups.Single(g => g.GroupName == "Job10 testers");
             Assert.Equal(15, added.ParentGroupId);
             Assert.Contains(added.Id.Value, groups.Single(g => g.Id == 15).ChildrenGroupIds);
+            Assert.Equal(new[] { 1 }, groups.Single(g => g.Id == 15).ChildrenUserIds);
             var suppliers = _container.Resolve<IManufacturerGroupService>().GetManufacturersAndGroups().Select(n => n.OriginalItem).OfType<ManufacturerGroup>().Single(g => g.Id == 73);
             Assert.Equal(new[] { 20 }, suppliers.ChildrenManufacturerIds);
         }
