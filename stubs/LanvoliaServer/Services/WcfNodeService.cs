@@ -326,17 +326,25 @@ namespace LanvoliaServer.Services
                 return parentPath + "/" + name;
             }
 
-            XElement parent = parentPath != null && parentPath.StartsWith("<MultilanguageString") ? XElement.Parse(parentPath) : null;
             XElement path = XElement.Parse(name);
             foreach (XElement translation in path.Elements("Translation"))
             {
-                var language = (string)translation.Attribute("Language");
-                XElement inParent = parent?.Elements("Translation").FirstOrDefault(t => (string)t.Attribute("Language") == language)
-                    ?? parent?.Elements("Translation").FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? parent?.Elements("Translation").FirstOrDefault();
-                translation.Value = (parent == null ? parentPath : inParent?.Value) + "/" + translation.Value;
+                translation.Value = InLanguage(parentPath, (string)translation.Attribute("Language")) + "/" + translation.Value;
             }
 
             return path.ToString(SaveOptions.DisableFormatting);
+        }
+
+        /// <summary>A text in the language: its translation when it is in the client's multilanguage form (else the neutral or first one), else the text.</summary>
+        internal static string InLanguage(string text, string language)
+        {
+            if (text == null || !text.StartsWith("<MultilanguageString"))
+            {
+                return text;
+            }
+
+            var translations = XElement.Parse(text).Elements("Translation").ToList();
+            return (translations.FirstOrDefault(t => (string)t.Attribute("Language") == language) ?? translations.FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? translations.FirstOrDefault())?.Value;
         }
 
         /// <summary>The id of the OEM node the node belongs to (0 when none).</summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Linq;
 using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Dtos.Request;
 using Lanvolia.WcfDto.Dtos.Response;
@@ -82,7 +81,7 @@ namespace LanvoliaServer.Services
             var items = partsListExportInformation.Items.Select(i => new { Device = WcfDeviceService.Device(i.DeviceId), i.Count }).Select(x => new PartsListItemDto
             {
                 ImportManufacturerName = x.Device.ManufacturerName, ImportArticleNumber = x.Device.ArticleNumber, ImportArticleType = x.Device.ArticleType,
-                ImportDescription = InLanguage(x.Device.Description, language), ImportDenomination = InLanguage(x.Device.Denomination, language), ImportStandard = x.Device.Standard,
+                ImportDescription = WcfNodeService.InLanguage(x.Device.Description, language), ImportDenomination = WcfNodeService.InLanguage(x.Device.Denomination, language), ImportStandard = x.Device.Standard,
                 ImportLanvoliaId = x.Device.Id.ToString(), ImportDeviceCount = x.Count.ToString(),
             });
             var rows = items.Select(i => (IList<object>)ItemColumns.Values.Select(p => p.GetValue(i)).ToList());
@@ -176,18 +175,6 @@ namespace LanvoliaServer.Services
         private static readonly Dictionary<string, PropertyInfo> ItemColumns = typeof(PartsListItemDto).GetProperties()
             .Where(p => p.PropertyType == typeof(string) && (p.Name.StartsWith("Import") || p.Name.StartsWith("DeviceTag")))
             .ToDictionary(p => p.Name.StartsWith("Import") ? p.Name.Substring("Import".Length) : p.Name);
-
-        /// <summary>A text in the language: its translation when it is in the client's multilanguage form (else the neutral or first one), else the text.</summary>
-        private static string InLanguage(string text, string language)
-        {
-            if (text == null || !text.StartsWith("<MultilanguageString"))
-            {
-                return text;
-            }
-
-            var translations = XElement.Parse(text).Elements("Translation").ToList();
-            return (translations.FirstOrDefault(t => (string)t.Attribute("Language") == language) ?? translations.FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? translations.FirstOrDefault())?.Value;
-        }
 
         private static PartsListDto PartsList(int id) => Store.Get<PartsListDto>(id) ?? throw new ArgumentException("Unknown parts list " + id);
 
