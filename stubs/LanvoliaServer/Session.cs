@@ -6,7 +6,9 @@ using System.Linq;
 using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Lanvolia.WcfDto.Dtos;
 using Lanvolia.WcfDto.Faults;
+using Newtonsoft.Json.Linq;
 
 namespace LanvoliaServer
 {
@@ -49,6 +51,12 @@ namespace LanvoliaServer
                 return ids.Where(Sessions.ContainsKey).Select(id => Sessions[id].User.UserName).FirstOrDefault();
             }
         }
+
+        /// <summary>
+        /// The data language of the calling session's user: the one of the settings the client saved (its CustomUserSettings as json),
+        /// else the language of the first priority (de, which the client's default settings name too).
+        /// </summary>
+        public static string DataLanguage => (string)JObject.Parse(Current.Settings?.Custom ?? "{}")["DataLanguage"] ?? Store.All<LanguageDto>().OrderBy(l => l.LanguagePriority).First().LanguageCode;
 
         public static IEnumerable<Account> Online => Sessions.Values.Distinct();
 

@@ -23,7 +23,7 @@ namespace LanvoliaServer.Services
         {
             var rows = Workbooks.Read(excelData);
             Func<string, System.Reflection.PropertyInfo> field = column => typeof(DeviceImportEntryDto).GetProperties().FirstOrDefault(p => p.PropertyType == typeof(string) && string.Equals(p.Name, column.Trim(), StringComparison.OrdinalIgnoreCase));
-            Func<string, DevicePropertyDefinitionDto> definition = column => Store.All<DevicePropertyDefinitionDto>().FirstOrDefault(d => string.Equals(d.PropertyName, column.Trim(), StringComparison.OrdinalIgnoreCase));
+            Func<string, DevicePropertyDefinitionDto> definition = column => Store.All<DevicePropertyDefinitionDto>().FirstOrDefault(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, Session.DataLanguage), column.Trim(), StringComparison.OrdinalIgnoreCase));
             var entries = rows.Select(row =>
             {
                 var cells = row.Where(c => !string.IsNullOrWhiteSpace(c.Value)).ToList();
@@ -315,11 +315,12 @@ namespace LanvoliaServer.Services
 
         private static Dictionary<DeviceColumnEnum, string> Columns(DeviceDto d)
         {
+            string language = Session.DataLanguage;
             return new Dictionary<DeviceColumnEnum, string>
             {
-                { DeviceColumnEnum.LanvoliaId, d.Id.ToString() }, { DeviceColumnEnum.DeviceTypeName, d.DeviceTypeName }, { DeviceColumnEnum.ManufacturerName, d.ManufacturerName },
+                { DeviceColumnEnum.LanvoliaId, d.Id.ToString() }, { DeviceColumnEnum.DeviceTypeName, WcfNodeService.InLanguage(d.DeviceTypeName, language) }, { DeviceColumnEnum.ManufacturerName, d.ManufacturerName },
                 { DeviceColumnEnum.DeviceClassName, d.DeviceClassName }, { DeviceColumnEnum.ArticleNumber, d.ArticleNumber }, { DeviceColumnEnum.ArticleType, d.ArticleType },
-                { DeviceColumnEnum.Description, d.Description }, { DeviceColumnEnum.Denomination, d.Denomination }, { DeviceColumnEnum.Remark, d.Remark }, { DeviceColumnEnum.Note, d.Note },
+                { DeviceColumnEnum.Description, WcfNodeService.InLanguage(d.Description, language) }, { DeviceColumnEnum.Denomination, WcfNodeService.InLanguage(d.Denomination, language) }, { DeviceColumnEnum.Remark, WcfNodeService.InLanguage(d.Remark, language) }, { DeviceColumnEnum.Note, d.Note },
                 { DeviceColumnEnum.CaeBlock, Store.Get<DeviceCaeRuplanDto>(d.Id)?.Tg1 },
             };
         }
@@ -335,7 +336,7 @@ namespace LanvoliaServer.Services
         private static bool IsNamed(DeviceTypeDto type, string name)
         {
             var names = name != null && name.StartsWith("<MultilanguageString") ? System.Xml.Linq.XElement.Parse(name).Elements("Translation").Select(t => t.Value) : new[] { name };
-            return names.Any(n => string.Equals(type.DeviceTypeName, n?.Trim(), StringComparison.OrdinalIgnoreCase));
+            return names.Any(n => string.Equals(WcfNodeService.InLanguage(type.DeviceTypeName, Session.DataLanguage), n?.Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
         private static DeviceDto Existing(DeviceImportEntryDto entry, ManufacturerDto manufacturer)

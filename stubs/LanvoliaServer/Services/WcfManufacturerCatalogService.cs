@@ -49,7 +49,7 @@ namespace LanvoliaServer.Services
                 throw Session.Fault<CatalogArticlePropertyDefinitionKeyNameAlreadyExistsFault>();
             }
 
-            if (others.Any(d => string.Equals(d.PropertyName, definition.PropertyName, StringComparison.OrdinalIgnoreCase)))
+            if (others.Any(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, Session.DataLanguage), WcfNodeService.InLanguage(definition.PropertyName, Session.DataLanguage), StringComparison.OrdinalIgnoreCase)))
             {
                 throw Session.Fault<CatalogArticlePropertyDefinitionPropertyNameAlreadyExistsFault>();
             }

@@ -97,7 +97,7 @@ namespace LanvoliaServer.Services
 
         public void DeleteManufacturerPropertyDefinition(int manufacturerPropertyDefinitionId) => Store.Delete<ManufacturerPropertyDefinitionDto>(manufacturerPropertyDefinitionId);
 
-        public IList<ManufacturerPropertyDto> GetManufacturerPropertiesByManufacturer(int manufacturerId) => Store.Where<ManufacturerPropertyDto>(("manufacturerId", manufacturerId));
+        public IList<ManufacturerPropertyDto> GetManufacturerPropertiesByManufacturer(int manufacturerId) => Store.Where<ManufacturerPropertyDto>(("manufacturerId", manufacturerId)).Select(InDataLanguage).ToList();
 
         public byte[] DownloadManufacturersAsXml(string uiLanguage)
         {
@@ -113,7 +113,15 @@ namespace LanvoliaServer.Services
                 Store.All<ManufacturerPropertyDto>().Where(p => p.Id != property.Id && p.ManufacturerId == property.ManufacturerId && p.PropertyDefinitionId == property.PropertyDefinitionId).ToList().ForEach(Store.Delete);
             }
 
-            return Store.SaveAll(manufacturerPropertyDtos);
+            return Store.SaveAll(manufacturerPropertyDtos).Select(InDataLanguage).ToList();
+        }
+
+        /// <summary>A copy of the property whose name (its definition's, kept in the multilanguage form) is in the session user's data language: a plain text in the client.</summary>
+        private static ManufacturerPropertyDto InDataLanguage(ManufacturerPropertyDto property)
+        {
+            ManufacturerPropertyDto copy = Store.Copy<ManufacturerPropertyDto>(property);
+            copy.PropertyName = WcfNodeService.InLanguage(copy.PropertyName, Session.DataLanguage);
+            return copy;
         }
 
         internal static bool IsCompanyOf(CompanyDto company, ManufacturerDto manufacturer)

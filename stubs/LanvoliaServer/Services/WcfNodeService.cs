@@ -45,7 +45,7 @@ namespace LanvoliaServer.Services
         public byte[] GetBqfExportForNode(int nodeId)
         {
             var withData = new[] { Node(nodeId) }.Concat(Descendants(nodeId)).Where(n => n.NodeData != null);
-            return Encoding.UTF8.GetBytes(string.Join("\r\n\r\n", withData.Select(n => n.NodeNamePath + "\r\n" + Encoding.UTF8.GetString(n.NodeData))));
+            return Encoding.UTF8.GetBytes(string.Join("\r\n\r\n", withData.Select(n => InLanguage(n.NodeNamePath, Session.DataLanguage) + "\r\n" + Encoding.UTF8.GetString(n.NodeData))));
         }
 
         public NodeHistoryActionsDto GetAllHistoryActionsForNode(int nodeId) => GetFilteredHistoryActionsForNode(nodeId, new NodeHistoryActionsFilterDto());
@@ -226,7 +226,7 @@ namespace LanvoliaServer.Services
 
             foreach (Dictionary<string, string> row in rows)
             {
-                NodeDto node = SaveNode(new NodeDto { ParentId = parentNodeId, NodeName = row["NodeName"], NodeType = (NodeTypeEnum)Enum.Parse(typeof(NodeTypeEnum), row["NodeType"], true), Description = row["Description"], EquipmentNumber = row["EquipmentNumber"] });
+                NodeDto node = SaveNode(new NodeDto { ParentId = parentNodeId, NodeName = Multilanguage(row["NodeName"]), NodeType = (NodeTypeEnum)Enum.Parse(typeof(NodeTypeEnum), row["NodeType"], true), Description = Multilanguage(row["Description"]), EquipmentNumber = row["EquipmentNumber"] });
                 var mfls = row["MflIds"].Split(';').Where(i => i.Trim() != string.Empty).Select(int.Parse).ToLookup(i => Mfls.Contains(Store.Get<NodeDto>(i)?.NodeType ?? NodeTypeEnum.Undefined));
                 mfls[true].ToList().ForEach(i => SaveNodeNodeLink(new NodeNodeLinkDto { SourceNodeId = node.Id.Value, SourceNodeName = node.NodeName, TargetNodeId = i, TargetNodeName = Store.Get<NodeDto>(i).NodeName, LinkType = NodeNodeLinkTypeEnum.ProjectMfl, LinkStatus = NodeNodeLinkStatusEnum.MflLinkAdditive }));
                 result.ImportedNodes.Add(new ImportedNodeResultDto { Node = node, UnknownMflIds = mfls[false].ToList() });
@@ -345,6 +345,12 @@ namespace LanvoliaServer.Services
 
             var translations = XElement.Parse(text).Elements("Translation").ToList();
             return (translations.FirstOrDefault(t => (string)t.Attribute("Language") == language) ?? translations.FirstOrDefault(t => (string)t.Attribute("Language") == string.Empty) ?? translations.FirstOrDefault())?.Value;
+        }
+
+        /// <summary>A plain text (an import's cell) in the client's multilanguage form, the same text in each language, as the client fills the languages it has no text for.</summary>
+        internal static string Multilanguage(string text)
+        {
+            return string.IsNullOrEmpty(text) || text.StartsWith("<MultilanguageString") ? text : new XElement("MultilanguageString", Store.All<LanguageDto>().Select(l => new XElement("Translation", new XAttribute("Language", l.LanguageCode), text))).ToString(SaveOptions.DisableFormatting);
         }
 
         /// <summary>The id of the OEM node the node belongs to (0 when none).</summary>

@@ -48,7 +48,7 @@ namespace LanvoliaServer.Services
                 row.Where(c => ItemColumns.ContainsKey(c.Key) && c.Value != string.Empty).ToList().ForEach(c => ItemColumns[c.Key].SetValue(item, c.Value));
                 DeviceDto device = int.TryParse(item.ImportLanvoliaId, out int id) ? Store.Get<DeviceDto>(id) : Store.Where<DeviceDto>(("ManufacturerName", item.ImportManufacturerName), ("ArticleNumber", item.ImportArticleNumber)).FirstOrDefault();
                 item.DeviceId = device?.Id;
-                item.DeviceCount = int.TryParse(item.ImportDeviceCount, out int count) ? count : 1;
+                item.DeviceCount = int.TryParse(item.ImportDeviceCount, out int count) && count > 0 ? count : 1;
                 item.ConsolidatedArticleNumber = device?.ArticleNumber ?? item.ImportArticleNumber;
                 item.ConsolidatedManufacturerId = device?.ManufacturerId ?? Store.Where<ManufacturerDto>(("ManufacturerName", item.ImportManufacturerName)).FirstOrDefault()?.Id;
                 item.ConsolidatedManufacturerName = device?.ManufacturerName ?? item.ImportManufacturerName;
@@ -61,7 +61,7 @@ namespace LanvoliaServer.Services
                 NumberOfItems = validation.Count,
                 NumberOfUnresolvedItems = validation.Count(v => v.DeviceId == null),
                 NumberOfUnappovedItems = validation.Count(v => !v.IsExisting),
-                NumberOfItemsWithInvalidDeviceCount = validation.Count(v => v.DeviceCount > 1),
+                NumberOfItemsWithInvalidDeviceCount = items.Count(i => !string.IsNullOrWhiteSpace(i.ImportDeviceCount) && !(int.TryParse(i.ImportDeviceCount, out int count) && count > 0)),
                 NumberOfDifferntDevices = validation.Where(v => v.DeviceId != null).Select(v => v.DeviceId).Distinct().Count(),
                 NumberOfDifferntDevicesWithAreNotApproved = validation.Where(v => v.DeviceId != null && !v.IsExisting).Select(v => v.DeviceId).Distinct().Count(),
                 NumberOfItemsWithEmptyArticleNumber = validation.Count(v => string.IsNullOrWhiteSpace(v.ImportArticleNumber)),

@@ -16,7 +16,7 @@ namespace LanvoliaServer.Services
         public RuplanExportResponseDto Export(RuplanExportRequestDto dto)
         {
             // The RUPLAN data file holds one article per line (manufacturer;article number;...); the answer adds the Lanvolia id and approval of each.
-            NodeDto mfl = Store.All<NodeDto>().FirstOrDefault(n => n.Id.ToString() == dto.MflKey || string.Equals(n.NodeName, dto.MflKey, StringComparison.OrdinalIgnoreCase));
+            NodeDto mfl = Store.All<NodeDto>().FirstOrDefault(n => n.Id.ToString() == dto.MflKey || string.Equals(WcfNodeService.InLanguage(n.NodeName, Session.DataLanguage), dto.MflKey, StringComparison.OrdinalIgnoreCase));
             var approved = mfl == null ? new List<int>() : Store.Where<NodeDeviceLinkDto>(("NodeId", mfl.Id)).Select(l => l.DeviceId).ToList();
             var lines = System.Text.Encoding.UTF8.GetString(dto.DataFileBuffer ?? new byte[0]).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             var info = new List<string>();

@@ -66,13 +66,13 @@ namespace Lanvolia.Tests.Jobs
             var nodes = _container.Resolve<INodeService>();
             INodeDetailPresenter detail;
             var lineView = Show<INodeDetailView, INodeDetailPresenter>(new NodeDetailParameter { NodeId = 4 }, out detail);
-            Assert.Equal("Lanvolia/Demo OEM/Projects/Line 1", (string)((Node)lineView["Node"]).NodeNamePath);
-            Assert.Equal(new[] { "MFL Electrical" }, nodes.GetMflNodeNodeLinksForNodeId(4).Select(l => (string)l.TargetNodeName));
+            Assert.Equal("Lanvolia/Demo OEM/Projekte/Linie 1", ((Node)lineView["Node"]).NodeNamePath["de"]);
+            Assert.Equal(new[] { "MFL Elektrik" }, nodes.GetMflNodeNodeLinksForNodeId(4).Select(l => l.TargetNodeName["de"]));
 
             var newView = Show<INodeDetailView, INodeDetailPresenter>(new NodeDetailParameter { Node = new Node { ParentId = 4, NodeName = "Job 02 cell", NodeType = NodeType.ProjectSubSection }, EditMode = true }, out detail);
             detail.SaveChanges();
             var cell = (Node)newView["Node"];
-            Assert.Equal("Lanvolia/Demo OEM/Projects/Line 1/Job 02 cell", (string)nodes.LoadNodeById(cell.Id.Value).NodeNamePath);
+            Assert.Equal("Lanvolia/Demo OEM/Projekte/Linie 1/Job 02 cell", nodes.LoadNodeById(cell.Id.Value).NodeNamePath["de"]);
 
             IFavoriteNodesPresenter favorites;
             var favoritesView = Show<IFavoriteNodesView, IFavoriteNodesPresenter>(null, out favorites, v => v["Favorites"] = new List<Node>());
@@ -116,12 +116,12 @@ namespace Lanvolia.Tests.Jobs
             var imported = ((IList<Node>)view["Nodes"]).Where(n => ((string)n.NodeName).StartsWith("Job 02 import")).OrderBy(n => (string)n.NodeName).ToList();
             Assert.Equal(new[] { "Job 02 import A", "Job 02 import B" }, imported.Select(n => (string)n.NodeName));
             Assert.Equal("EQ-J02", imported[1].EquipmentNumber);
-            Assert.Equal(new[] { "MFL Electrical" }, nodes.GetMflNodeNodeLinksForNodeId(imported[0].Id.Value).Select(l => (string)l.TargetNodeName));
+            Assert.Equal(new[] { "MFL Elektrik" }, nodes.GetMflNodeNodeLinksForNodeId(imported[0].Id.Value).Select(l => l.TargetNodeName["de"]));
 
             imported[0].NodeData = Encoding.UTF8.GetBytes(@"{\rtf1 Cabinet of import A}");
             nodes.SaveNodeData(imported[0]);
             list.BqfExport();
-            Assert.Contains("Lanvolia/Demo OEM/Projects/Line 1/Job 02 import A\r\n{\\rtf1 Cabinet of import A}", File.ReadAllText(Path.Combine(folder, "line.bqf")));
+            Assert.Contains("Lanvolia/Demo OEM/Projekte/Linie 1/Job 02 import A\r\n{\\rtf1 Cabinet of import A}", File.ReadAllText(Path.Combine(folder, "line.bqf")));
             Directory.Delete(folder, true);
         }
     }

@@ -63,16 +63,19 @@ namespace Lanvolia.Tests.Jobs
         public void ADeviceTypeIsDeletedOnlyWhenNoDeviceUsesIt()
         {
             IDeviceTypesPresenter types;
-            var view = Show<IDeviceTypesView, IDeviceTypesPresenter>(null, out types, new Dictionary<string, Func<object[], object>> { ["AskIfDeviceTypeShouldReallyBeDeleted"] = a => true });
-            foreach (var name in new[] { "Fluidic", "Electrical" })
+            var asked = new List<object>();
+            var view = Show<IDeviceTypesView, IDeviceTypesPresenter>(null, out types, new Dictionary<string, Func<object[], object>> { ["AskIfDeviceTypeShouldReallyBeDeleted"] = a => { asked.Add(a[0]); return true; } });
+            foreach (var name in new[] { "Fluidisch", "Elektrisch" })
             {
-                view["SelectedDeviceType"] = ((IList<DeviceType>)view["DeviceTypes"]).Single(t => t.DeviceTypeName.ToString() == name);
+                view["SelectedDeviceType"] = ((IList<DeviceType>)view["DeviceTypes"]).Single(t => t.DeviceTypeName["de"] == name);
                 types.DeleteDeviceType();
             }
 
-            var left = _container.Resolve<IDeviceService>().GetDeviceTypes().Select(t => t.DeviceTypeName.ToString()).ToList();
-            Assert.Contains("Electrical", left);
-            Assert.DoesNotContain("Fluidic", left);
+            // the question names the device type in the user's data language (de)
+            Assert.Equal(new[] { "Fluidisch", "Elektrisch" }, asked);
+            var left = _container.Resolve<IDeviceService>().GetDeviceTypes().Select(t => t.DeviceTypeName["de"]).ToList();
+            Assert.Contains("Elektrisch", left);
+            Assert.DoesNotContain("Fluidisch", left);
             Assert.Single(view.CallsOf("ShowDeviceTypeIsStillInUserMessage"));
         }
 

@@ -129,7 +129,7 @@ namespace Lanvolia.Tests.Jobs
             var file = Path.Combine(Path.GetTempPath(), "Job06 import " + DateTime.Now.Ticks + ".xlsx");
             lists.DownloadPartsListExcelTemplate(file, ExcelVersion.Excel2007, false);
 
-            // a known device by manufacturer and article number, an unknown one
+            // known devices by manufacturer and article number with valid counts, an unknown one whose count is no number
             using (var workbook = new XLWorkbook(file))
             {
                 var sheet = workbook.Worksheet(1);
@@ -140,6 +140,10 @@ namespace Lanvolia.Tests.Jobs
                 fill(2, "DeviceCount", "3");
                 fill(3, "ManufacturerName", "Nobody");
                 fill(3, "ArticleNumber", "J06-unknown");
+                fill(3, "DeviceCount", "several");
+                fill(4, "ManufacturerName", "Phoenix Contact");
+                fill(4, "ArticleNumber", "3044076");
+                fill(4, "DeviceCount", "2");
                 workbook.Save();
             }
 
@@ -148,11 +152,11 @@ namespace Lanvolia.Tests.Jobs
             var job = jobs.GetJobsForCurrentUser().Last(j => j.JobType == JobType.PartsListExcelImportVersion2);
             var imported = ((PartsListExcelImportJobResult)(await jobs.GetJobDetailsForCurrentUserAsync(job.Id, CancellationToken.None)).Result).Successful;
             Assert.Equal(Path.GetFileNameWithoutExtension(file), imported.ImportedPartsList.PartsListName);
-            Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { imported.Summary.NumberOfItems, imported.Summary.NumberOfUnresolvedItems, imported.Summary.NumberOfItemsWithInvalidDeviceCount, imported.Summary.NumberOfDifferentUnknownManufacturers });
+            Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { imported.Summary.NumberOfItems, imported.Summary.NumberOfUnresolvedItems, imported.Summary.NumberOfItemsWithInvalidDeviceCount, imported.Summary.NumberOfDifferentUnknownManufacturers });
 
             IShowItemsForPartsListPresenter items;
             var itemsView = Show<IShowItemsForPartsListView, IShowItemsForPartsListPresenter>(new ShowPartsListItemsForPartsListParameter { PartsList = imported.ImportedPartsList }, out items);
-            Assert.Equal(new[] { "3RT2016-1BB42|41|3", "J06-unknown||1" }, ((List<PartsListItem>)itemsView["PartslistItems"]).Select(i => i.ImportArticleNumber + "|" + i.DeviceId + "|" + i.TotalDeviceCount).OrderBy(i => i));
+            Assert.Equal(new[] { "3044076|42|2", "3RT2016-1BB42|41|3", "J06-unknown||1" }, ((List<PartsListItem>)itemsView["PartslistItems"]).Select(i => i.ImportArticleNumber + "|" + i.DeviceId + "|" + i.TotalDeviceCount).OrderBy(i => i));
             File.Delete(file);
         }
     }

@@ -45,9 +45,9 @@ namespace Lanvolia.Tests.Jobs
             var stamp = DateTime.Now.Ticks.ToString();
             var rows = new List<DeviceImportEntry>
             {
-                new DeviceImportEntry { Manufacturer = "Siemens", ArticleNumber = "J13-1-" + stamp, DeviceClass = "Contactor", DeviceType = "Electrical", Description = "Imported 1" },
-                new DeviceImportEntry { Manufacturer = "Siemens", ArticleNumber = "J13-2-" + stamp, DeviceClass = "Contactor", DeviceType = "Electrical", Description = "Imported 2" },
-                new DeviceImportEntry { Manufacturer = "No such maker", ArticleNumber = "J13-3-" + stamp, DeviceClass = "Contactor", DeviceType = "Electrical" }
+                new DeviceImportEntry { Manufacturer = "Siemens", ArticleNumber = "J13-1-" + stamp, DeviceClass = "Contactor", DeviceType = "Elektrisch", Description = "Imported 1" },
+                new DeviceImportEntry { Manufacturer = "Siemens", ArticleNumber = "J13-2-" + stamp, DeviceClass = "Contactor", DeviceType = "Elektrisch", Description = "Imported 2" },
+                new DeviceImportEntry { Manufacturer = "No such maker", ArticleNumber = "J13-3-" + stamp, DeviceClass = "Contactor", DeviceType = "Elektrisch" }
             };
             import.Check(rows, "en-us");
             var checkedRows = ((DeviceImportResult)view.CallsOf("SetDeviceImportData").Single()[0]).DeviceImportEntryAnalyzationInformation.ToList();
@@ -82,9 +82,9 @@ namespace Lanvolia.Tests.Jobs
             var file = Path.Combine(Path.GetTempPath(), "Job13 " + stamp + ".xlsx");
             var cells = new[]
             {
-                new[] { "Manufacturer", "ArticleNumber", "DeviceClass", "DeviceType", "Description", "Plant standard", "Colour" },
-                new[] { "Siemens", "J13-X1-" + stamp, "Contactor", "Electrical", "From Excel 1", "PS-1", "red" },
-                new[] { "Siemens", "J13-X2-" + stamp, "Contactor", "Electrical", "From Excel 2", "PS-2", "blue" }
+                new[] { "Manufacturer", "ArticleNumber", "DeviceClass", "DeviceType", "Description", "Werksnorm", "Colour" },
+                new[] { "Siemens", "J13-X1-" + stamp, "Contactor", "Elektrisch", "From Excel 1", "PS-1", "red" },
+                new[] { "Siemens", "J13-X2-" + stamp, "Contactor", "Elektrisch", "From Excel 2", "PS-2", "blue" }
             };
             using (var workbook = new XLWorkbook())
             {

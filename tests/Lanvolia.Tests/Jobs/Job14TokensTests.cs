@@ -40,7 +40,7 @@ namespace Lanvolia.Tests.Jobs
             management.View = view.View;
             management.OnViewLoaded();
             var tokens = (IList<Token>)view["Tokens"];
-            Assert.Contains(tokens, t => t.TokenName == "Supplier access" && t.NodeName.ToString().Contains("Line 1"));
+            Assert.Contains(tokens, t => t.TokenName == "Supplier access" && t.NodeName["de"] == "Linie 1");
             Assert.Equal(LevelIndicator.Direct, management.GetLevelIndicator(tokens[0]));
 
             // each token added on the node opens its detail, is named there and saved, and joins the node's list
@@ -65,12 +65,13 @@ namespace Lanvolia.Tests.Jobs
             management.SelectedTokenChanged(added[0]);
             Assert.Empty((IList<TokenAccessLog>)view["TokenAccessLog"]);
 
-            // the devices a token gives access to, shown with the token's name
+            // the devices a token gives access to, shown with the token's name and description (in the user's data language)
             var devicesView = new RecordingView<IShowDevicesForTokenView> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = new ShowDevicesForTokenParameter { TokenValue = tokens.Single(t => t.TokenName == "Supplier access").TokenValue } };
             var devices = _container.Resolve<IShowDevicesForTokenPresenter>();
             devices.View = devicesView.View;
             devices.OnViewLoaded();
             Assert.Equal("Supplier access", devicesView["TokenName"]);
+            Assert.Equal("Lanvolia/Demo OEM/Projekte/Linie 1", devicesView["TokenDescription"]);
             Assert.NotNull(devicesView["DeviceList"]);
 
             // a token never saved has no access log and can't be deleted

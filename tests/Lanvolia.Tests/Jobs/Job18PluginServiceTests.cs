@@ -36,7 +36,7 @@ namespace Lanvolia.Tests.Jobs
             Assert.Equal(new[] { "de", "en" }, plugin.GetLanguages().Select(l => l.LanguageCode));
             Assert.True(plugin.NodeExists(6));
             Assert.False(plugin.NodeExists(1003));
-            Assert.Equal("MFL Electrical", plugin.GetNode(6).NodeName);
+            Assert.Equal("MFL Elektrik", new MultilanguageString(plugin.GetNode(6).NodeName)["de"]);
             Assert.Equal(new[] { "3044076", "3RT2015-1BB41" }, plugin.GetDevicesForNode(6).Devices.Select(d => d.ArticleNumber).OrderBy(a => a));
 
             var validated = plugin.ValidateDevicesWithNode(new List<ValidationItemDto> { new ValidationItemDto { LanvoliaId = 40 }, new ValidationItemDto { LanvoliaId = 41 }, new ValidationItemDto { ManufacturerName = "Siemens", ArticleNumber = "NO-SUCH" } }, 6);
@@ -55,7 +55,7 @@ namespace Lanvolia.Tests.Jobs
                 var presenter = _container.Resolve<ISelectNodePresenter>();
                 presenter.View = view.View;
                 presenter.OnViewLoaded();
-                view["SelectedNodes"] = ((IList<Node>)view["Nodes"]).Where(n => n.NodeName == "Line 1").ToList();
+                view["SelectedNodes"] = ((IList<Node>)view["Nodes"]).Where(n => n.NodeName["de"] == "Linie 1").ToList();
                 presenter.SelectedNodeChanged(view.View.SelectedNodes);
                 Assert.True((bool)view["OkButtonEnabled"]);
                 presenter.OkButtonClicked();
@@ -67,7 +67,7 @@ namespace Lanvolia.Tests.Jobs
                 var selected = plugin.ShowNodeSelection(6);
                 Assert.Equal(ShellCreatorNames.SelectNodeShell, shellsAsked.Single());
                 Assert.Equal(4, selected.Id);
-                Assert.Equal("Line 1", new MultilanguageString(selected.NodeName).ToString());
+                Assert.Equal("Linie 1", new MultilanguageString(selected.NodeName)["de"]);
             }
             finally
             {

@@ -72,7 +72,7 @@ namespace Lanvolia.Tests.Jobs
             schemes.ImportScheme(PartsListGenerator.PdfSchemeName, Path.Combine(addinFolder, "PdfScheme.config"), true);
             Assert.True(schemes.CheckIfSchemeExists(PartsListGenerator.PdfSchemeName));
 
-            // a project assigned to MFL 6 whose articles are bound to LANVOLIA devices 40 and 42 at the configured property id
+            // a project assigned to MFL 6 whose articles are bound to LANVOLIA devices 40 and 42 at the configured property id, and a custom lamp bound to none
             var project = SelectionSet.CurrentProject = new Project();
             AddinConfiguration.ProjectProperties(project).MflKey = "M6";
             project.Properties.set_Property(int.Parse(config.ProjectProperties.Single(x => x.Key == "Prj.PartsListName").Id), "Job 19 parts list");
@@ -84,13 +84,16 @@ namespace Lanvolia.Tests.Jobs
                 project.AddObject(new Function()).AddArticleReference(article);
             }
 
+            project.AddObject(new Function()).AddArticleReference(project.AddArticle("G7.LAMP-24V"));
+
             var articles = EplanHelper.GetArticleItems(true);
             Assert.True(PartsListGenerator.DoGenerate(articles, articles.Where(x => x.IsUsed).ToList(), ConnectedLanvoliaService(), new PartsListGenerationOptions(), new Progress("EnhancedProgress")));
 
-            // the parts list the server imported: the bound articles' devices, with the article data the add-in brought up to date from LANVOLIA
+            // the parts list the server imported, read back as the parts-list views do: the bound articles' devices, with the article data the add-in
+            // brought up to date from LANVOLIA, and the lamp without a device or article data
             var partsLists = _container.Resolve<IPartsListService>();
             var items = partsLists.GetPartsListsItemsForPartsLists(partsLists.LoadPartsLists(6).Where(x => x.PartsListName == "Job 19 parts list"), false);
-            Assert.Equal(new[] { "40 3RT2015-1BB41", "42 3044076" }, items.Select(x => x.DeviceId + " " + x.ImportArticleNumber));
+            Assert.Equal(new[] { "40 3RT2015-1BB41", "42 3044076", " " }, items.Select(x => x.DeviceId + " " + x.ImportArticleNumber));
         }
 
         // the add-in's LanvoliaService as Connect() leaves it, with the running client's plugin service in place of the pipe's channel

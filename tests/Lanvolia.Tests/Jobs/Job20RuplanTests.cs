@@ -4,6 +4,7 @@ using System.Linq;
 using Autofac;
 using Lanvolia.WcfClient.Business.Interfaces;
 using Lanvolia.WcfClient.Common.Enums;
+using Lanvolia.WcfClient.Common.Interfaces;
 using Lanvolia.WcfClient.Plugins.Common.Interfaces;
 using Lanvolia.WcfClient.Plugins.Ruplan;
 using Lanvolia.WcfClient.Plugins.Ruplan.Services;
@@ -49,8 +50,10 @@ namespace Lanvolia.Tests.Jobs
             Assert.Equal(0, Ruplan(ruplan, "checkstatus"));
             Assert.Equal("ONLINE", Read("status.dat").Single().Substring(21));
 
+            // the language names in the client's GUI language, English as job 16's configuration leaves it
+            _container.Resolve<IApplicationContextProvider>().User.ConfigData.Custom.GuiLanguage = "en";
             Assert.Equal(0, Ruplan(ruplan, "select languages"));
-            Assert.Equal(new[] { Line("de", "Deutsch"), Line("en", "English") }, Read("out.dat"));
+            Assert.Equal(new[] { Line("de", "German"), Line("en", "English") }, Read("out.dat"));
 
             File.WriteAllLines(Path.Combine(_folder, "in.dat"), new[] { Line("DEVICEID", "40"), Line("DEVICEID", "41") });
             Assert.Equal(0, Ruplan(ruplan, "checkdevicekeys", Line("MFLKEY", "Mfl-Key   6")));

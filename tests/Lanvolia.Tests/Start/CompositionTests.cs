@@ -6,6 +6,8 @@ using Autofac;
 using Autofac.Core;
 using Lanvolia.Tests.Jobs;
 using Lanvolia.WcfClient;
+using Lanvolia.WcfClient.Common.Helpers;
+using Lanvolia.WcfClient.Common.Interfaces;
 using Xunit;
 
 namespace Lanvolia.Tests.Start
@@ -62,6 +64,9 @@ namespace Lanvolia.Tests.Start
             {
                 Console.SetError(new StreamWriter(Console.OpenStandardError()) { AutoFlush = true });
                 server.Kill();
+
+                // Main's compositions handed their context to the multilanguage converter (a static, as the one program has one); the shared client's again
+                CommonMultilanguageStringConverter.SetApplicationContextProvider(_client.Container.Resolve<IApplicationContextProvider>());
             }
 
             Assert.Contains("No lanvolia server chosen to connect to.", error.ToString());
