@@ -23,7 +23,8 @@ namespace LanvoliaServer.Services
         {
             var rows = Workbooks.Read(excelData);
             Func<string, System.Reflection.PropertyInfo> field = column => typeof(DeviceImportEntryDto).GetProperties().FirstOrDefault(p => p.PropertyType == typeof(string) && string.Equals(p.Name, column.Trim(), StringComparison.OrdinalIgnoreCase));
-            Func<string, DevicePropertyDefinitionDto> definition = column => Store.All<DevicePropertyDefinitionDto>().FirstOrDefault(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, Session.DataLanguage), column.Trim(), StringComparison.OrdinalIgnoreCase));
+            string language = Session.DataLanguage;
+            Func<string, DevicePropertyDefinitionDto> definition = column => Store.All<DevicePropertyDefinitionDto>().FirstOrDefault(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, language), column.Trim(), StringComparison.OrdinalIgnoreCase));
             var entries = rows.Select(row =>
             {
                 var cells = row.Where(c => !string.IsNullOrWhiteSpace(c.Value)).ToList();
@@ -242,14 +243,15 @@ namespace LanvoliaServer.Services
         public DeviceResponseDto SearchForDevices(SearchDto search)
         {
             IEnumerable<DeviceDto> devices = Store.All<DeviceDto>();
+            string language = Session.DataLanguage;
             switch (search)
             {
                 case QuickSearchDto quick:
                     devices = devices.Where(d => (quick.SearchText ?? string.Empty).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
-                        .All(word => Columns(d).Values.Any(v => Like(v, word))));
+                        .All(word => Columns(d, language).Values.Any(v => Like(v, word))));
                     break;
                 case ExtendedSearchDto extended:
-                    devices = devices.Where(d => extended.SearchTerms.Where(t => !string.IsNullOrWhiteSpace(t.Value)).All(t => Like(Columns(d)[t.DeviceColumn], t.Value)));
+                    devices = devices.Where(d => extended.SearchTerms.Where(t => !string.IsNullOrWhiteSpace(t.Value)).All(t => Like(Columns(d, language)[t.DeviceColumn], t.Value)));
                     break;
                 case DeviceIdsSearchDto ids:
                     var wanted = (ids.DeviceIdsSearchText ?? string.Empty).Split(new[] { ' ', ',', ';', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(x => int.TryParse(x, out int id) ? id : -1).ToList();
@@ -313,9 +315,8 @@ namespace LanvoliaServer.Services
             };
         }
 
-        private static Dictionary<DeviceColumnEnum, string> Columns(DeviceDto d)
+        private static Dictionary<DeviceColumnEnum, string> Columns(DeviceDto d, string language)
         {
-            string language = Session.DataLanguage;
             return new Dictionary<DeviceColumnEnum, string>
             {
                 { DeviceColumnEnum.LanvoliaId, d.Id.ToString() }, { DeviceColumnEnum.DeviceTypeName, WcfNodeService.InLanguage(d.DeviceTypeName, language) }, { DeviceColumnEnum.ManufacturerName, d.ManufacturerName },

@@ -49,7 +49,8 @@ namespace LanvoliaServer.Services
                 throw Session.Fault<CatalogArticlePropertyDefinitionKeyNameAlreadyExistsFault>();
             }
 
-            if (others.Any(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, Session.DataLanguage), WcfNodeService.InLanguage(definition.PropertyName, Session.DataLanguage), StringComparison.OrdinalIgnoreCase)))
+            string language = Session.DataLanguage;
+            if (others.Any(d => string.Equals(WcfNodeService.InLanguage(d.PropertyName, language), WcfNodeService.InLanguage(definition.PropertyName, language), StringComparison.OrdinalIgnoreCase)))
             {
                 throw Session.Fault<CatalogArticlePropertyDefinitionPropertyNameAlreadyExistsFault>();
             }
