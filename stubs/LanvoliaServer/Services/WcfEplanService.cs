@@ -17,8 +17,8 @@ namespace LanvoliaServer.Services
         {
             request.PartsList.PartsListType = PartsListTypeEnum.Eplan;
             request.PartsList.PartsListItems = request.PartsListItem;
-            // The add-in sends device 0 for an article bound to no device: such an item, as any whose device is unknown, is unresolved.
-            request.PartsListItem.Where(i => Store.Get<DeviceDto>(i.DeviceId) == null).ToList().ForEach(i => i.DeviceId = null);
+            // Each item is resolved as the Excel import's are. The add-in sends device 0 for an article bound to no device: such an item, as any whose device is unknown, is unresolved.
+            request.PartsListItem.ToList().ForEach(i => WcfPartsListService.Resolve(i, Store.Get<DeviceDto>(i.DeviceId)));
             PartsListDto partsList = new WcfPartsListService().SavePartsList(request.PartsList);
             if (request.PartsListManualDocumentToAddAfterImport != null)
             {

@@ -47,12 +47,7 @@ namespace LanvoliaServer.Services
                 var item = new PartsListItemDto();
                 row.Where(c => ItemColumns.ContainsKey(c.Key) && c.Value != string.Empty).ToList().ForEach(c => ItemColumns[c.Key].SetValue(item, c.Value));
                 DeviceDto device = int.TryParse(item.ImportLanvoliaId, out int id) ? Store.Get<DeviceDto>(id) : Store.Where<DeviceDto>(("ManufacturerName", item.ImportManufacturerName), ("ArticleNumber", item.ImportArticleNumber)).FirstOrDefault();
-                item.DeviceId = device?.Id;
-                item.DeviceCount = int.TryParse(item.ImportDeviceCount, out int count) && count > 0 ? count : 1;
-                item.ConsolidatedArticleNumber = device?.ArticleNumber ?? item.ImportArticleNumber;
-                item.ConsolidatedManufacturerId = device?.ManufacturerId ?? Store.Where<ManufacturerDto>(("ManufacturerName", item.ImportManufacturerName)).FirstOrDefault()?.Id;
-                item.ConsolidatedManufacturerName = device?.ManufacturerName ?? item.ImportManufacturerName;
-                return item;
+                return Resolve(item, device);
             }).ToList();
             PartsListDto partsList = SavePartsList(new PartsListDto { NodeId = nodeId, PartsListName = Path.GetFileNameWithoutExtension(fileName), PartsListType = PartsListTypeEnum.Excel, PartsListItems = items });
             var validation = ValidatePartsListWithNode(partsList.Id.Value, nodeId, false);
@@ -72,6 +67,20 @@ namespace LanvoliaServer.Services
             var parameters = new PartsListExcelImportJobParametersDto { Filename = fileName, NodeId = nodeId };
             var imported = new SuccessfulPartsListImportResultDto { ImportedPartsList = partsList, MissingColumns = ItemColumns.Keys.Except(rows.SelectMany(r => r.Keys)).ToList(), Summary = summary };
             WcfReportService.Run(JobTypeEnum.PartsListExcelImportVersion2, parameters, null, t => new PartsListExcelImportJobResultDto { Successful = imported });
+        }
+
+        /// <summary>
+        /// Resolves an imported item to its device (none when null): its count is the imported one (a whole number above 0, else 1), its consolidated
+        /// article number and manufacturer are the device's, else the imported ones.
+        /// </summary>
+        internal static PartsListItemDto Resolve(PartsListItemDto item, DeviceDto device)
+        {
+            item.DeviceId = device?.Id;
+            item.DeviceCount = int.TryParse(item.ImportDeviceCount, out int count) && count > 0 ? count : 1;
+            item.ConsolidatedArticleNumber = device?.ArticleNumber ?? item.ImportArticleNumber;
+            item.ConsolidatedManufacturerId = device?.ManufacturerId ?? Store.Where<ManufacturerDto>(("ManufacturerName", item.ImportManufacturerName)).FirstOrDefault()?.Id;
+            item.ConsolidatedManufacturerName = device?.ManufacturerName ?? item.ImportManufacturerName;
+            return item;
         }
 
         /// <summary>The devices asked for, each with its count, as a workbook of the parts-list template's columns (texts in the data language).</summary>

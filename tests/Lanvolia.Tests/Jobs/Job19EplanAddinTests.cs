@@ -72,28 +72,32 @@ namespace Lanvolia.Tests.Jobs
             schemes.ImportScheme(PartsListGenerator.PdfSchemeName, Path.Combine(addinFolder, "PdfScheme.config"), true);
             Assert.True(schemes.CheckIfSchemeExists(PartsListGenerator.PdfSchemeName));
 
-            // a project assigned to MFL 6 whose articles are bound to LANVOLIA devices 40 and 42 at the configured property id, and a custom lamp bound to none
+            // a project assigned to MFL 6 whose articles are bound to LANVOLIA devices 40 (used once) and 42 (used twice, 12 and 4 of it) at the
+            // configured property id, and 2 of a custom lamp bound to none
             var project = SelectionSet.CurrentProject = new Project();
             AddinConfiguration.ProjectProperties(project).MflKey = "M6";
             project.Properties.set_Property(int.Parse(config.ProjectProperties.Single(x => x.Key == "Prj.PartsListName").Id), "Job 19 parts list");
             var deviceId = AddinConfiguration.GetFirstPropertyId("Lanvolia.DeviceId");
-            foreach (var lanvoliaId in new[] { "40", "42" })
+            foreach (var use in new Dictionary<string, int[]> { ["40"] = new[] { 1 }, ["42"] = new[] { 12, 4 } })
             {
-                var article = project.AddArticle("ART." + lanvoliaId);
-                article.Properties.get_Property(deviceId.WriteId, deviceId.WriteIndex.Value).Set(lanvoliaId);
-                project.AddObject(new Function()).AddArticleReference(article);
+                var article = project.AddArticle("ART." + use.Key);
+                article.Properties.get_Property(deviceId.WriteId, deviceId.WriteIndex.Value).Set(use.Key);
+                foreach (var count in use.Value)
+                {
+                    project.AddObject(new Function()).AddArticleReference(article, count);
+                }
             }
 
-            project.AddObject(new Function()).AddArticleReference(project.AddArticle("G7.LAMP-24V"));
+            project.AddObject(new Function()).AddArticleReference(project.AddArticle("G7.LAMP-24V"), 2);
 
             var articles = EplanHelper.GetArticleItems(true);
             Assert.True(PartsListGenerator.DoGenerate(articles, articles.Where(x => x.IsUsed).ToList(), ConnectedLanvoliaService(), new PartsListGenerationOptions(), new Progress("EnhancedProgress")));
 
             // the parts list the server imported, read back as the parts-list views do: the bound articles' devices, with the article data the add-in
-            // brought up to date from LANVOLIA, and the lamp without a device or article data
+            // brought up to date from LANVOLIA, and the lamp without a device or article data, each use with the count the add-in sent
             var partsLists = _container.Resolve<IPartsListService>();
             var items = partsLists.GetPartsListsItemsForPartsLists(partsLists.LoadPartsLists(6).Where(x => x.PartsListName == "Job 19 parts list"), false);
-            Assert.Equal(new[] { "40 3RT2015-1BB41", "42 3044076", " " }, items.Select(x => x.DeviceId + " " + x.ImportArticleNumber));
+            Assert.Equal(new[] { "40 3RT2015-1BB41 1", "42 3044076 12", "42 3044076 4", "  2" }, items.Select(x => x.DeviceId + " " + x.ImportArticleNumber + " " + x.DeviceCount));
         }
 
         // the add-in's LanvoliaService as Connect() leaves it, with the running client's plugin service in place of the pipe's channel
