@@ -6,7 +6,7 @@ namespace Lanvolia.Common.Validation.Attributes
     {
         protected sealed override ValidationResult IsValid(object value, ValidationContext validationContext)
         {
-            if((int)value <= 0)
+            if(value == null || System.Convert.ToDecimal(value) <= 0)
             {
                 return new ValidationResult("Id must be greater than 0.");
             }
