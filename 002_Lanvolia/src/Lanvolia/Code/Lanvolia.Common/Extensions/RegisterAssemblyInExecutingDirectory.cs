@@ -37,7 +37,7 @@ namespace Lanvolia.Common.Extensions
             TRegistrationStyle>(
             this IRegistrationBuilder<TLimit, TActivatorData, TRegistrationStyle> registrationBuilder)
         {
-            return registrationBuilder.InstancePerLifetimeScope();
+            return registrationBuilder.InstancePerDependency();
         }
 
         private static IEnumerable<string> GetFilePaths()
