@@ -107,7 +107,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
 
                                 var associatedPartsListDto =
                                     nodeWithPartsListsAndPartsListItemsDto.PartsListsWithPartsListItems.First(
-                                      x => x.PartsListItems.Contains(partsListItemDto)).PartsList;
+                                      x => x.PartsListItems.EmptyListIfNull().Contains(partsListItemDto)).PartsList;
 
                                 if (associatedPartsListDto.Id.HasValue)
                                 {
@@ -151,12 +151,13 @@ namespace Lanvolia.WcfClient.Business.Mapping
                         {
                             var newItem = Mapper.Map<OrderListItemDto, PartsListItemWithPartsListAndNode>(orderListItemDto.OrderListItem);
                             newItem.NodeType = Mapper.Map<NodeTypeEnum, NodeType>(nodeWithPartsListsAndOrderListItemsDto.Node.NodeType);
+                            newItem.NodeEquipmentNumber = nodeWithPartsListsAndOrderListItemsDto.Node.EquipmentNumber;
                             AttachDevicePropertyToPartsListItemFromOrderListItem(orderListItemDto, newItem,
                                 nodeWithPartsListsAndOrderListItemsDto.InheritedDevicePropertyDefinition);
 
                             var associatedPartsListDto =
                                 nodeWithPartsListsAndOrderListItemsDto.PartsListsWithOrderListItems.First(
-                                  x => x.OrderListItems.Contains(orderListItemDto)).PartsList;
+                                  x => x.OrderListItems.EmptyListIfNull().Contains(orderListItemDto)).PartsList;
 
                             if (associatedPartsListDto.Id.HasValue)
                             {
