@@ -26,7 +26,7 @@ namespace Lanvolia.WcfClient.Business.Caching
 
         public DeviceCacheResult Get(IEnumerable<ComposedDeviceDto> devices)
         {
-            var idsCacheResults = devices.ToDictionary(TryGetDeviceIdFromComposedDevice, Get);
+            var idsCacheResults = devices.GroupBy(TryGetDeviceIdFromComposedDevice).ToDictionary(g => g.Key, g => Get(g.First()));
 
             return new DeviceCacheResult(
                 idsCacheResults.Where(kv => kv.Value != null).Select(kv => kv.Value).ToList(),
@@ -35,7 +35,7 @@ namespace Lanvolia.WcfClient.Business.Caching
 
         public DeviceCacheResult Get(IEnumerable<DeviceDto> devices)
         {
-            var idsCacheResults = devices.ToDictionary(TryGetDeviceIdFromDevice, Get);
+            var idsCacheResults = devices.GroupBy(TryGetDeviceIdFromDevice).ToDictionary(g => g.Key, g => Get(g.First()));
 
             return new DeviceCacheResult(
                 idsCacheResults.Where(kv => kv.Value != null).Select(kv => kv.Value).ToList(),
