@@ -20,6 +20,7 @@ namespace Lanvolia.WcfClient.Business.Caching
         private readonly IDeviceServiceAccess _deviceServiceAccess;
         private readonly RecurringWork _recurringUpdate;
         private long? _maximumCacheId;
+        private int _generation;
 
         public DeviceCacheUpdater(IDeviceCache deviceCache, IDeviceServiceAccess deviceServiceAccess)
         {
@@ -38,6 +39,7 @@ namespace Lanvolia.WcfClient.Business.Caching
                 }
 
                 // A start (again, as after the OEM changed) loads the whole cache anew.
+                _generation++;
                 _deviceCache.Invalidate();
                 _maximumCacheId = null;
                 _recurringUpdate.Start();
@@ -52,11 +54,25 @@ namespace Lanvolia.WcfClient.Business.Caching
         private void UpdateCache()
         {
             CacheResponseDto response;
-            var cacheId = _maximumCacheId;
+            long? cacheId;
+            int generation;
+            lock (_lock)
+            {
+                generation = _generation;
+                cacheId = _maximumCacheId;
+            }
             do
             {
                 response = _deviceServiceAccess.GetDevicesForCache(cacheId);
-                _deviceCache.Set(response.DeviceResponse.MapToComposedDeviceDtosForDeviceCache().ToList());
+                lock (_lock)
+                {
+                    if (generation != _generation)
+                    {
+                        return;
+                    }
+
+                    _deviceCache.Set(response.DeviceResponse.MapToComposedDeviceDtosForDeviceCache().ToList());
+                }
 
                 if (cacheId.HasValue && response.MaximumCacheIdInPackage <= cacheId.Value)
                 {
@@ -67,8 +83,16 @@ namespace Lanvolia.WcfClient.Business.Caching
             }
             while (response.MaximumCacheIdInPackage < response.MaximumCacheId);
 
-            _maximumCacheId = response.MaximumCacheId;
-            _deviceCache.IsCacheInitialized = true;
+            lock (_lock)
+            {
+                if (generation != _generation)
+                {
+                    return;
+                }
+
+                _maximumCacheId = response.MaximumCacheId;
+                _deviceCache.IsCacheInitialized = true;
+            }
         }
     }
 }
