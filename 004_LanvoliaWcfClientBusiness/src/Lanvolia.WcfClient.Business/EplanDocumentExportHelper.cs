@@ -22,6 +22,7 @@ namespace Lanvolia.WcfClient.Business
         private IWorksheet _currentWorkSheet;
         private int _currentRow;
         private string _originalFileName;
+        private int _deviceIdColumn;
 
         public EplanDocumentExportHelper(
             IDeviceDocumentService deviceDocumentService,
@@ -46,15 +47,15 @@ namespace Lanvolia.WcfClient.Business
             }
         }
 
-        private static int? ParseDeviceId(IWorksheet worksheet, int row)
+        private int? ParseDeviceId(IWorksheet worksheet, int row)
         {
-            var cellText = ReadCellText(worksheet, row, worksheet.Columns.Length);
+            var cellText = ReadCellText(worksheet, row, _deviceIdColumn);
             if (string.IsNullOrEmpty(cellText) || !cellText.Contains("@") || !cellText.EndsWith(";"))
             {
                 return null;
             }
 
-            return int.Parse(ReadCellText(worksheet, row, worksheet.Columns.Length).TrimEnd(';').Split('@')[1]);
+            return int.Parse(ReadCellText(worksheet, row, _deviceIdColumn).TrimEnd(';').Split('@')[1]);
         }
 
         private static string ReadCellText(IWorksheet worksheet, int row, int col)
@@ -99,6 +100,7 @@ namespace Lanvolia.WcfClient.Business
         private void ReadWorkSheet(IWorksheet worksheet)
         {
             var rowsDim = worksheet.Rows.Length;
+            _deviceIdColumn = worksheet.Columns.Length;
 
             _currentRow = 2;
 
