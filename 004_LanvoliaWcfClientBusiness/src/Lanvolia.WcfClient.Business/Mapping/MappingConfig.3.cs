@@ -87,6 +87,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                 .Include<PartsListItemsPerNodeAnalyzerExportJobParametersDto, PartsListItemsPerNodeAnalyzerExportJobParameters>()
                 .Include<ReanalyzeMultiplePartsListsJobParametersDto, ReanalyzeMultiplePartsListsJobParameters>()
                 .Include<ReanalyzePartsListJobParametersDto, ReanalyzePartsListJobParameters>()
+                .Include<PartsListStatusReportExportJobParametersDto, PartsListStatusReportExportJobParameters>()
                 .Include<UsedDevicesReportJobParametersDto, UsedDevicesReportJobParameters>()
                 .Include<NumberOfPartsListsReportJobParametersDto, NumberOfPartsListsReportJobParameters>()
                 .Include<NoChapterLinkReportJobParametersDto, NoChapterLinkReportJobParameters>()

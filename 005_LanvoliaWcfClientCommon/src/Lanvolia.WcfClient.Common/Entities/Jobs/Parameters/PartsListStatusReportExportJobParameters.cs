@@ -1,6 +1,6 @@
 namespace Lanvolia.WcfClient.Common.Entities.Jobs.Parameters
 {
-    public class PartsListStatusReportExportJobParameters
+    public class PartsListStatusReportExportJobParameters : JobParameters
     {
         public int BeneathNodeId { get; set; }
         public string GuiLanguage { get; set; }
