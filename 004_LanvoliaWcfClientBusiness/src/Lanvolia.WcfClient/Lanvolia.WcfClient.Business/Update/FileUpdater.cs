@@ -39,10 +39,17 @@ namespace Lanvolia.WcfClient.Business.Update
             }
 
             IsRunning = true;
-            var applicationDirectory = _pathBuilder.GetApplicationDirectory();
-            var uniqueBackupDirectory = GetUniqueBackupDirectory(applicationDirectory);
+            try
+            {
+                var applicationDirectory = _pathBuilder.GetApplicationDirectory();
+                var uniqueBackupDirectory = GetUniqueBackupDirectory(applicationDirectory);
 
-            RunUpdateProcess(applicationDirectory, uniqueBackupDirectory, serverFileInformation);
+                RunUpdateProcess(applicationDirectory, uniqueBackupDirectory, serverFileInformation);
+            }
+            finally
+            {
+                IsRunning = false;
+            }
         }
 
         public bool ProcessHasWritePermissionsInLanvoliaDirectory()
