@@ -70,8 +70,8 @@ namespace Lanvolia.WcfClient.Business.Mapping
             CreateMapAndReverseMap<LogbookEntry, LogbookEntryDto>(cfg);
             CreateMapAndReverseMap<LogbookEntryPermission, LogbookEntryPermissionDto>(cfg);
             CreateMapAndReverseMap<LogbookEntityTypeDefaultPermission, LogbookEntityTypeDefaultPermissionDto>(cfg);
-            CreateMapAndReverseMap<DeviceWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>(cfg);
-            CreateMapAndReverseMap<NodeWithLogbookEntryDto, LogbookEntryWithNodeOrDevice>(cfg);
+            cfg.CreateMap<LogbookEntryWithNodeOrDevice, DeviceWithLogbookEntryDto>();
+            cfg.CreateMap<LogbookEntryWithNodeOrDevice, NodeWithLogbookEntryDto>();
 
             cfg.CreateMap<LogbookEntryDto, LogbookEntryWithNodeOrDevice>();
 
