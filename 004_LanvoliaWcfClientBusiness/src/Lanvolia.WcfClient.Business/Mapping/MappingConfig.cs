@@ -207,7 +207,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                   c.UniversalApprovals.EmptyListIfNull().Select(x => Mapper.Map<UniversalApprovalDto, UniversalApproval>(x))
                     .ToList();
 
-                 var result = c.Devices.EmptyListIfNull().AsParallel().Select(
+                 var result = c.Devices.EmptyListIfNull().AsParallel().AsOrdered().Select(
                    x =>
                      {
                        var dev = Mapper.Map<DeviceDto, ComposedDevice>(x);
@@ -269,7 +269,7 @@ namespace Lanvolia.WcfClient.Business.Mapping
                   var dictDeviceCaeData =
                     c.DeviceCaeData.EmptyListIfNull().ToDictionary(x => x.Id, Mapper.Map<DeviceCaeRuplanDto, DeviceCaeRuplanDto>);
                   
-                  var result = c.Devices.EmptyListIfNull().AsParallel().Select(
+                  var result = c.Devices.EmptyListIfNull().AsParallel().AsOrdered().Select(
                     x =>
                       {
                         var dev = Mapper.Map<DeviceDto,ComposedDeviceDto>(x);

@@ -21,6 +21,7 @@ namespace Lanvolia.WcfClient.Common.Extensions
         {
             return source.EmptyIfNull()
                 .AsParallel()
+                .AsOrdered()
                 .Select(Mapper.Map<TSource, TDest>)
                 .ToList();
         }

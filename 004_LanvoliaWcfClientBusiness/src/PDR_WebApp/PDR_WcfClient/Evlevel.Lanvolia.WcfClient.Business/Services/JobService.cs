@@ -127,7 +127,7 @@ namespace Lanvolia.WcfClient.Business.Services
         
         private static IEnumerable<ComposedDeviceWithNodeNameAndType> SplitComposedDeviceToComposedDeviceWithMflName(IEnumerable<ComposedDevice> devices)
         {
-            return devices.AsParallel().Select(d => d.NodeDeviceLinks.AsParallel().Select(link =>
+            return devices.AsParallel().AsOrdered().Select(d => d.NodeDeviceLinks.AsParallel().AsOrdered().Select(link =>
             {
                 var newDevice = Mapper.Map<ComposedDevice, ComposedDeviceWithNodeNameAndType>(d);
                 newDevice.NodeDeviceLinks = new List<NodeDeviceLink>{ link };
