@@ -88,29 +88,22 @@ namespace Lanvolia.WcfClient.Common.Helpers
 
         private IEnumerable<System.Version> ReadV4AndHigher()
         {
+            var releaseKey = _localMachineRegistryReader.TryGetDWordValue(NetFrameworkSetupRegistryV4Full, "Release");
+            var v4VersionAtLeast = releaseKey == null ? null : GetNetFrameworkVersionByReleaseKey(releaseKey.Value);
+            if (v4VersionAtLeast != null)
+            {
+                yield return v4VersionAtLeast;
+
+                yield break;
+            }
+
             var netFrameworkVersionText = _localMachineRegistryReader.TryGetStringValue(NetFrameworkSetupRegistryV4Full, "Version");
             var netFrameworkVersion = TryGetVersionByVersionText(netFrameworkVersionText);
 
             if (netFrameworkVersion != null)
             {
                 yield return netFrameworkVersion;
-
-                yield break;
             }
-
-            var releaseKey = _localMachineRegistryReader.TryGetDWordValue(NetFrameworkSetupRegistryV4Full, "Release");
-            if (releaseKey == null)
-            {
-                yield break;
-            }
-
-            var v4VersionAtLeast = GetNetFrameworkVersionByReleaseKey(releaseKey.Value);
-            if (v4VersionAtLeast == null)
-            {
-                yield break;
-            }
-
-            yield return v4VersionAtLeast;
         }
     }
 }
