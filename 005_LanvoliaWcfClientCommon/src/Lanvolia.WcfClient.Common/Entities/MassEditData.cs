@@ -125,11 +125,11 @@ namespace Lanvolia.WcfClient.Common.Entities
                     if (isValueListGrid)
                     {
                         propertyDescriptor.SetValue(originalItem,
-                                                    int.Parse(((int) massEditData.TargetValue).ToString()));
+                                                    int.Parse(massEditData.TargetValue.ToString()));
                     }
                     else if (isDateTimeGrid)
                     {
-                      if (massEditData.TargetValue == null)
+                      if (massEditData.TargetValue == null || string.Empty.Equals(massEditData.TargetValue))
                       {
                         propertyDescriptor.SetValue(originalItem, null);
                       }
@@ -145,7 +145,7 @@ namespace Lanvolia.WcfClient.Common.Entities
                             propertyDescriptor.SetValue(originalItem, massEditData.TargetValue);
                         else
                         {
-                            if (massEditData.TargetValue == null)
+                            if (massEditData.TargetValue == null || string.Empty.Equals(massEditData.TargetValue))
                             {
                                 propertyDescriptor.SetValue(originalItem, null);
                                 continue;
@@ -153,7 +153,7 @@ namespace Lanvolia.WcfClient.Common.Entities
 
                             var newValue = Convert.ChangeType(massEditData.TargetValue,
                                                               Nullable.GetUnderlyingType(
-                                                                  propertyDescriptor.PropertyType));
+                                                                  propertyDescriptor.PropertyType) ?? propertyDescriptor.PropertyType);
                             propertyDescriptor.SetValue(originalItem, newValue);
                         }
                     }
