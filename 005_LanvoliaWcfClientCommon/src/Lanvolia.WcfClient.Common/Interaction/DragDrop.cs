@@ -41,13 +41,14 @@ namespace Lanvolia.WcfClient.Common.Interaction
 
 		public object Drop(DropAction dropAction)
 		{
+			var content = _dragDropContent;
 			if (dropAction == DropAction.Move)
 			{
 				InvokeMoveAction();
 			}
 
 			_moveAction = null;
-			return _dragDropContent;
+			return content;
 		}
 
 		/// <summary>
@@ -56,13 +57,14 @@ namespace Lanvolia.WcfClient.Common.Interaction
 		/// <returns>The dragdrop data.</returns>
 		public object Drop()
 		{
+			var content = _dragDropContent;
 			if (DropAction == DropAction.Move)
 			{
 				InvokeMoveAction();
 			}
 
 			_moveAction = null;
-			return _dragDropContent;
+			return content;
 		}
 
 		public T Drop<T>(DropAction dropAction)
