@@ -174,6 +174,7 @@ namespace Lanvolia.WcfClient.Common.Helpers
             DynamicMethod dynamicSetter = CreateValueTypeDynamicMethod(property, type);
 
             ILGenerator generator = dynamicSetter.GetILGenerator();
+            generator.DeclareLocal(type);
             dynamicSetter.InitLocals = true;
 
             generator.Emit(OpCodes.Ldarg_0);
@@ -184,6 +185,10 @@ namespace Lanvolia.WcfClient.Common.Helpers
             generator.Emit(OpCodes.Ldarg_1);
             generator.Emit(OpCodes.Castclass, property.PropertyType);
             generator.Emit(OpCodes.Call, setMethod);
+            generator.Emit(OpCodes.Ldarg_0);
+            generator.Emit(OpCodes.Ldloc_0);
+            generator.Emit(OpCodes.Box, type);
+            generator.Emit(OpCodes.Stind_Ref);
             generator.Emit(OpCodes.Ret);
 
             return (LateBoundValueTypePropertySet)dynamicSetter.CreateDelegate(typeof(LateBoundValueTypePropertySet));
