@@ -56,8 +56,8 @@ namespace Lanvolia.WcfClient.Common.Entities.Devices.DevicesImport
 
         public bool HasWarning()
         {
-            return !this.IsDeviceTypeValid || !this.IsDeviceClassValid || this.HasSufficientMaintenancePermissions
-                   || this.HasSufficientDeviceStatusPermissions;
+            return !this.IsDeviceTypeValid || !this.IsDeviceClassValid || !this.HasSufficientMaintenancePermissions
+                   || !this.HasSufficientDeviceStatusPermissions;
         }
 
         #endregion
