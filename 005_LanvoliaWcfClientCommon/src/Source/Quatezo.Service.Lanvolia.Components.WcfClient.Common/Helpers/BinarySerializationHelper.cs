@@ -24,7 +24,7 @@ namespace Lanvolia.WcfClient.Common.Helpers
 
             try
             {
-                return _deserialize.Content(Encoding.ASCII.GetString(content), defaultValue);
+                return _deserialize.Content(Encoding.UTF8.GetString(content), defaultValue);
             }
             catch //::Should not crash on deserializing. This response not crucial.
             {
@@ -34,7 +34,7 @@ namespace Lanvolia.WcfClient.Common.Helpers
 
         public byte[] Serialize<T>(T obj)
         {
-            return Encoding.ASCII.GetBytes(_serialize.Object(obj));
+            return Encoding.UTF8.GetBytes(_serialize.Object(obj));
         }
     }
 }
