@@ -13,15 +13,25 @@ namespace Lanvolia.WcfClient.Plugins.Client
         public static IPluginService PluginServiceAndStartLanvoliaIfNeeded()
         {
             IPluginService pluginService = null;
+            var launched = false;
 
             Retry(3,() =>
             {
                 if (!TryConnect(ref pluginService))
                 {
-                    TryLaunchLanvolia();
+                    if (!launched)
+                    {
+                        TryLaunchLanvolia();
+                        launched = true;
+                    }
                     Thread.Sleep(2000);
                 }
             }, retryWhile: () => pluginService == null);
+
+            if (pluginService == null)
+            {
+                TryConnect(ref pluginService);
+            }
 
             return pluginService;
         }
