@@ -389,6 +389,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
             try
             {
                 Extensions.LogWarning($">> Setting property '{propertyName}'...");
+                int? nameIndex = SearchFreePropertyIndex(article, propertyName, out int foundIndex) ? foundIndex : (int?)null;
                 TryRemoveFreePropertyByName(article, propertyName);
 
                 propIds
@@ -398,7 +399,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
                         Extensions.LogWarning($">>>> Add/Set {x.WriteId}:{x.WriteIndex}");
                         if (x.WriteId == 22147)
                         {
-                            AddFreeProperty(article, x.WriteIndex, propertyName, value);
+                            AddFreeProperty(article, x.WriteIndex ?? nameIndex, propertyName, value);
                         }
                         else
                         {
@@ -896,7 +897,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
             {
                 LockProjectByDefault = false,
                 LockSelectionByDefault = false
-            }.Selection.OfType<Function>().SingleOrDefault(function => function.IsMainFunction || function is Terminal terminal && terminal.IsMainTerminal);
+            }.Selection.OfType<Function>().FirstOrDefault(function => function.IsMainFunction || function is Terminal terminal && terminal.IsMainTerminal);
         }
 
         public static PartsListDto GetPartsListDto()
