@@ -370,7 +370,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
 		/// <returns>The selected device or null if canceled</returns>
 		public ComposedDeviceDto SelectDevice(ComposedDeviceDto currentlySelected, int? nodeId)
 		{
-			return _pluginService.ShowLanvoliaDeviceSelection(currentlySelected == null ? null : new[] { currentlySelected }, nodeId, false).FirstOrDefault();
+			return _pluginService.ShowLanvoliaDeviceSelection(currentlySelected == null ? null : new[] { currentlySelected }, nodeId, false)?.FirstOrDefault();
 		}
 
 		/// <summary>
