@@ -40,9 +40,9 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2.Data.Properties
 
                 LanvoliaProperties config = ReadConfig(ref configFileName);
 
-                if (configFileName != null)
+                if (config != null)
                 {
-                    if (UpdateNeeded(config))
+                    if (configFileName != null && UpdateNeeded(config))
                     {
                         Update(config);
                     }
