@@ -220,10 +220,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             {
                 var customSettings = _applicationContextProvider.User.ConfigData.Custom;
 
-                if (_shownLanguageCode != customSettings.DataLanguage)
-                {
-                    Save();     // macht nur was, falls noch Daten noch nicht gespeichert wurden
-                }
+                Save();     // macht nur was, falls noch Daten noch nicht gespeichert wurden
                  
                 _shownLanguageCode = customSettings.DataLanguage;
                 UpdateViewFromModel();
@@ -329,21 +326,21 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                 if (HasPermissionForNodeManagerSupplier.Read(_applicationContextProvider, _currentNode))
                 {
                     View.NodeManagerSupplier = manager.ManagerSupplier;
-                    View.AllowReadManagerOem(true);
-                }
-                else
-                {
-                    View.AllowReadManagerOem(false);
-                }
-
-                if (HasPermissionForNodeManagerOem.Read(_applicationContextProvider, _currentNode))
-                {
-                    View.NodeManagerOem = manager.ManagerOem;
                     View.AllowReadManagerSupplier(true);
                 }
                 else
                 {
                     View.AllowReadManagerSupplier(false);
+                }
+
+                if (HasPermissionForNodeManagerOem.Read(_applicationContextProvider, _currentNode))
+                {
+                    View.NodeManagerOem = manager.ManagerOem;
+                    View.AllowReadManagerOem(true);
+                }
+                else
+                {
+                    View.AllowReadManagerOem(false);
                 }
 
                 View.ShowWaitCursorForAsyncLoading(false);
