@@ -157,7 +157,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             AddDevicesToCartFromClipboardOrDragAndDrop(((DevicesClipboard)_dragDrop.Peek()).ComposedDevices);
 
             _dragDrop.Drop();
-            UpdateViewButtons();
+            MarkDataAsChanged();
         }
 
         public void MarkDataAsChanged()
@@ -297,8 +297,8 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 
         public bool IsDraggingAnyDevices()
         {
-            return _dragDrop.Peek<DevicesClipboard>().ComposedDevices.Any()
-                   || ((DevicesClipboard)_dragDrop.Peek<DevicesAndUniversalApprovalsClipboard>()).ComposedDevices.Any();
+            return _dragDrop.Peek<DevicesClipboard>()?.ComposedDevices.Any() == true
+                   || ((DevicesClipboard)_dragDrop.Peek<DevicesAndUniversalApprovalsClipboard>())?.ComposedDevices.Any() == true;
         }
 
         private bool CopySourceEqualsPasteTarget()
