@@ -115,7 +115,15 @@ namespace Lanvolia.WcfClient.Presenter.Common
             }
 
             var requestData = File.ReadAllText(fileLoadLocation);
-            var completeGridExFilterInformation = JsonConvert.DeserializeObject<CompleteGridExFilterInformation>(requestData);
+            CompleteGridExFilterInformation completeGridExFilterInformation;
+            try
+            {
+                completeGridExFilterInformation = JsonConvert.DeserializeObject<CompleteGridExFilterInformation>(requestData);
+            }
+            catch (JsonException)
+            {
+                completeGridExFilterInformation = null;
+            }
 
 
             if (completeGridExFilterInformation == null)
