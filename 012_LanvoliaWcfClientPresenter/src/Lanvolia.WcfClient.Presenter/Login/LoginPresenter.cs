@@ -109,6 +109,11 @@ namespace Lanvolia.WcfClient.Presenter.Login
                 View.UnlockControlsAndResetPasswordInfoText();
                 return;
             }
+            catch (Exception)
+            {
+                View.UnlockControlsAndResetPasswordInfoText();
+                throw;
+            }
 
             var user = _applicationContextProvider.User;
             View.ChangeLoginState(true);
