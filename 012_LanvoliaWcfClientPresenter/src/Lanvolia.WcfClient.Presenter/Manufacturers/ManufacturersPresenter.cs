@@ -223,7 +223,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
                                         }
                     });
 
-            if (!manufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User))
+            if (!manufacturer.IsAllowedToUpdateManufacturer(this.applicationContextProvider.User) && !this.applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditManufacturers))
             {
                 return;
             }
