@@ -381,7 +381,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
                     _askedIfDuplicateDivesShouldBeSaved = true;
                 }
 
-                if (_shouldSaveDuplicateDevices)
+                if (_shouldSaveDuplicateDevices && !forceSaving)
                 {
                     TrySaveCatalogArticles(catalogArticles, true);
                 }
