@@ -86,7 +86,7 @@ namespace Lanvolia.Tests.Presenter
             var edit = new MassEditEditCasePresenter(context, null);
             Assert.Equal(3, Load(edit, devices, "ArticleNumber").Count);
             Assert.Equal(@"\s", edit.GetSeparatorString(false, false, null));
-            Assert.Equal("\r\n|\r|\n|\\t|\\ |[-/]", edit.GetSeparatorString(true, true, "-/"));
+            Assert.Equal("\r\n|\r|\n|\\t|\\ |[\\-/]", edit.GetSeparatorString(true, true, "-/"));
             Assert.Equal(new[] { "ab", "1", "X" }, Regex.Split("ab/1-X", edit.GetSeparatorString(false, false, "-/")));
         }
     }

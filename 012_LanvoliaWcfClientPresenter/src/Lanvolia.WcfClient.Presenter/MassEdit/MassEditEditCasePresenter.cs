@@ -72,7 +72,7 @@ namespace Lanvolia.WcfClient.Presenter.MassEdit
                     result += "|";
                 }
 
-                result += "[" + customValues + "]";
+                result += "[" + customValues.Replace("\\", "\\\\").Replace("]", "\\]").Replace("^", "\\^").Replace("-", "\\-") + "]";
             }
 
             return string.IsNullOrEmpty(result) ? @"\s" : result;
