@@ -62,7 +62,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
             {
                 if (_importTask.Status != TaskStatus.Faulted)
                 {
-                    _importTask.Wait();
+                    ((IAsyncResult)_importTask).AsyncWaitHandle.WaitOne();
                 }
 
                 _importTask = null;
