@@ -619,7 +619,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
             return new List<KindOfDevice>
             {
                 KindOfDevice.Device,
-                KindOfDevice.Device,
+                KindOfDevice.DeviceGroup,
                 KindOfDevice.UniversalApproval
             };
         }
@@ -1264,13 +1264,13 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
         private void SetChapterFilterButtons()
         {
-            View.EnableChapterFilterButtons(_currentNode.NodeType.IsMflItem() || _currentNode.NodeType.IsProjectItem());
+            View.EnableChapterFilterButtons(_currentNode != null && (_currentNode.NodeType.IsMflItem() || _currentNode.NodeType.IsProjectItem()));
         }
 
         private bool OneEditPermissionExists()
         {
-            return _currentNode.HasPermission(NodePermissionFunction.DeleteNodeDeviceLink) ||
-                    _currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink);
+            return _currentNode != null && (_currentNode.HasPermission(NodePermissionFunction.DeleteNodeDeviceLink) ||
+                    _currentNode.HasPermission(NodePermissionFunction.AddNodeDeviceLink));
         }
         #endregion
 
