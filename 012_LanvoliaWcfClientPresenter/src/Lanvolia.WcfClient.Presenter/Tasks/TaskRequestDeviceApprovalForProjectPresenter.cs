@@ -135,7 +135,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             List<Device> devices = clipboardContent.ComposedDevices.Cast<Device>().ToList();
 
-            bool publicationContentRulesCheckOkay = PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(applicationContextProvider,devices);
+            bool publicationContentRulesCheckOkay = PermissionHelper.Devices.HasPermissionForRequestProjectApprovalTask.Apply(_applicationContextProvider,devices);
 
             return pasteIsCorrect && publicationContentRulesCheckOkay;
         }
