@@ -81,7 +81,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
                new CreateShellRequest
                {
                    SessionId = View.CurrentSessionId,
-                   ShellName = ShellCreatorNames.TokenDetail,
+                   ShellName = ShellCreatorNames.NodeDetail,
                    Parameter = param,
                });
         }
