@@ -185,7 +185,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 			       View.Device.DeviceStatus != DeviceStatus.FakeDeleted &&
 			        dc.ComposedDevices.Count == 1 && dc.ComposedDevices.All(d => d.KindOfDevice == View.Device.KindOfDevice) &&
 			        dc.ComposedDevices.All(d => d.DeviceStatus != DeviceStatus.FakeDeleted && d.DeviceStatus != DeviceStatus.Deleted)
-			        && dc.ComposedDevices.All(d => d.ManufacturerId == View.DeviceList[0].Device.ManufacturerId)
+			        && dc.ComposedDevices.All(d => d.ManufacturerId == View.Device.ManufacturerId)
 			        && !devicesList.Any(d => d.Id.Value == dc.ComposedDevices[0].Id.Value)
 			        && AllowToUpdate);
 		}
