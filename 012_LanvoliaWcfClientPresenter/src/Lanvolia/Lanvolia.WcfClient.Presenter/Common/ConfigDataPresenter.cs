@@ -50,10 +50,6 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public void OkButtonClicked()
         {
-            if (!_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons))
-            {
-                return;
-            }
             if (View.ValueReceiveNewsletter)
             {
                 _userService.SubscribeToNewsletterForLoggedOnUser();
@@ -88,7 +84,10 @@ namespace Lanvolia.WcfClient.Presenter.Common
             _userSettings.Language = View.ValueGuiLanguage;
             _userSettings.Save();
 
-            _contactDataService.SaveContactData(View.ContactData, _applicationContextProvider.User);
+            if (_applicationContextProvider.User.HasPermission(GlobalPermissionFunction.ReadContactPersons))
+            {
+                _contactDataService.SaveContactData(View.ContactData, _applicationContextProvider.User);
+            }
             SessionEventAggregator.GetEvent<ConfigDataChangedEvent>().Publish(ConfigDataKeys.All);
         }
 
