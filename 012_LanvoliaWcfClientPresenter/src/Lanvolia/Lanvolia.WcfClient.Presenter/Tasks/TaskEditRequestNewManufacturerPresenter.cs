@@ -260,7 +260,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             try
             {
-                if (!url.StartsWith("http://"))
+                if (!url.StartsWith("http://") && !url.StartsWith("https://"))
                 {
                     _open.Url("http://" + url);
                 }
