@@ -737,16 +737,17 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         private void UsersSelected(List<User> users)
         {
             var userIdsToAdd = users.Where(usr => usr.Id.HasValue).Select(x => x.Id ?? 0).ToList();
+            var addedUsers = new List<User>();
 
             if (userIdsToAdd.Count > 0)
             {
                 if (this.View.SelectedUsersOrGroups[0].OriginalItemId.HasValue)
                 {
-                    this._groupService.TryAddUsersToGroupAndReturnSuccessfullyAddedUsers(this.View.SelectedUsersOrGroups[0].OriginalItemId.Value, userIdsToAdd);
+                    addedUsers = this._groupService.TryAddUsersToGroupAndReturnSuccessfullyAddedUsers(this.View.SelectedUsersOrGroups[0].OriginalItemId.Value, userIdsToAdd) ?? new List<User>();
                 }
             }
 
-            foreach (var user in users)
+            foreach (var user in addedUsers)
             {
                 this.View.UsersAndGroups.Add(user, this.View.SelectedUsersOrGroups[0].OriginalItemId);
             }
@@ -755,16 +756,17 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
         private void ManufacturersSelected(List<Manufacturer> manufacturers)
         {
             var manufacturerIdsToAdd = manufacturers.Where(x => x.Id.HasValue).Select(x => x.Id ?? 0).ToList();
+            var addedManufacturers = new List<Manufacturer>();
 
             if (manufacturerIdsToAdd.Count > 0)
             {
                 if (this.View.SelectedManufacturersOrGroups[0].OriginalItemId.HasValue)
                 {
-                    this._manufacturerGroupService.TryAddManufacturersToManufacturerGroupAndReturnSuccessfullyAddedManufacturers(this.View.SelectedManufacturersOrGroups[0].OriginalItemId.Value, manufacturerIdsToAdd);
+                    addedManufacturers = this._manufacturerGroupService.TryAddManufacturersToManufacturerGroupAndReturnSuccessfullyAddedManufacturers(this.View.SelectedManufacturersOrGroups[0].OriginalItemId.Value, manufacturerIdsToAdd) ?? new List<Manufacturer>();
                 }
             }
 
-            foreach (var manufacturer in manufacturers)
+            foreach (var manufacturer in addedManufacturers)
             {
                 var manufacturerNode = new ManufacturerTreeNode(manufacturer) { ParentId = this.View.SelectedManufacturersOrGroups[0].OriginalItemId };
                 this.View.AddNodeToCurrentManufacturerGroup(manufacturerNode);
