@@ -120,12 +120,13 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
 
         public void SelectedCatalogArticlePropertyDefinitionChanged()
         {
-            if (this.View.SelectedCatalogArticlePropertyDefinition != null)
+            if (this.View.SelectedCatalogArticlePropertyDefinition != null && this.View.SelectedCatalogArticlePropertyDefinition.Id.HasValue)
             {
-                if (this.View.SelectedCatalogArticlePropertyDefinition.Id.HasValue)
-                {
-                    this.View.DeviceClasses = this._deviceClassesForCurrentManufacturer.Where(x => this.View.SelectedCatalogArticlePropertyDefinition.DeviceClassIds.Contains(x.Id.Value)).ToList();
-                }
+                this.View.DeviceClasses = this._deviceClassesForCurrentManufacturer.Where(x => this.View.SelectedCatalogArticlePropertyDefinition.DeviceClassIds.Contains(x.Id.Value)).ToList();
+            }
+            else
+            {
+                this.View.DeviceClasses = new List<DeviceClass>();
             }
             this.UpdateViewButtons();
         }
@@ -222,7 +223,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             this.View.EnableCatalogArticlePropertyDefinitionDetailButton(this.View.SelectedCatalogArticlePropertyDefinition != null);
             this.View.EnableAddCatalogArticlePropertyDefinitionButton(this._editMode && this.AllowedToEditCatalogArticlePropertyDefinitions);
             this.View.EnableDeleteCatalogArticlePropertyDefinitionButton(this._editMode && this.AllowedToEditCatalogArticlePropertyDefinitions && this.View.SelectedCatalogArticlePropertyDefinition != null);
-            this.View.EnableAddDeviceClassLinksButton(this._editMode && this.AllowedToEditCatalogArticlePropertyDefinitions);
+            this.View.EnableAddDeviceClassLinksButton(this._editMode && this.AllowedToEditCatalogArticlePropertyDefinitions && this.View.SelectedCatalogArticlePropertyDefinition != null);
             this.View.EnableDeleteDeviceClassLinksButton(this._editMode && this.AllowedToEditCatalogArticlePropertyDefinitions && this.View.SelectedDeviceClasses.Any());
         }
 
