@@ -109,7 +109,8 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
         {
             var result = new List<NodePermissionFunction>();
 
-            if (_currentNode.HasPermission(NodePermissionFunction.ReadOemUserPermissions))
+            if (_currentNode.HasPermission(NodePermissionFunction.ReadOemUserPermissions) &&
+                _currentNode.HasPermission(NodePermissionFunction.ReadSupplierUserPermissions))
             {
                 return null;
             }
