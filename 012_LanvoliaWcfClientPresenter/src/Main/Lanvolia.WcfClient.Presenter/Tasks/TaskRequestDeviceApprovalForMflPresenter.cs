@@ -259,6 +259,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
             View.Devices.AddRange(devices);
             View.RefreshDevicesGrid();
+            UpdateViewButton();
 
             _dragDrop.Drop(_dragDrop.DropAction);
         }
