@@ -161,7 +161,9 @@ namespace Lanvolia.WcfClient.Presenter.Devices
         public void ShowAllComparableGroups()
         {
             View.ComparableGroups = _deviceComparableService.GetAllComparableGroups();
-            View.Devices = _deviceComparableService.GetAllDevicesInDeviceComparableGroup(View.SelectedComparableGroup.Id.Value).ToList();
+            View.Devices = View.SelectedComparableGroup == null
+                ? new List<Device>()
+                : _deviceComparableService.GetAllDevicesInDeviceComparableGroup(View.SelectedComparableGroup.Id.Value).ToList();
             UpdateViewButtons();
         }
 
