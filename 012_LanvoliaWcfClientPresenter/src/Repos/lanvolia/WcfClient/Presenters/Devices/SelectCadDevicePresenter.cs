@@ -669,6 +669,9 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             xDoc.XmlResolver = null;
             xDoc.Load(filePath);
 
+            if (xDoc.SelectSingleNode("/Combination") == null)
+                return View.CadDevice;
+
             var deviceIds = xDoc.SelectNodes("/Combination/DeviceIds/Id").Cast<XmlNode>().Select(node => int.Parse(node.InnerText)).ToList();
             var selectedDevices = _queryDevicesService.GetComposedDevicesByDeviceIds(deviceIds);
 
