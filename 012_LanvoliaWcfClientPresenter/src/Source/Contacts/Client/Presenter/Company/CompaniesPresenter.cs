@@ -158,8 +158,10 @@ namespace Lanvolia.WcfClient.Presenter.Company
                     View.Companies.Remove(View.SelectedCompany);
                 }
             }
-
-            _isDeleting = false;
+            finally
+            {
+                _isDeleting = false;
+            }
         }
 
         public void ShowDetailViewForCompany()
