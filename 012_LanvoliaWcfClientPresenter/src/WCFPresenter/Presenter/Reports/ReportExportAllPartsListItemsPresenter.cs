@@ -263,7 +263,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
             return new SelectNodeParameter
             {
                 CallingForm = View.ParentFormOrSelf,
-                PreselectedNodeId = _currentSelectedNode.Id,
+                PreselectedNodeId = _currentSelectedNode?.Id,
                 Caption = "LID_SelectNodeShell_ChooseNode",
                 Nodes = _nodeService.GetNodesForReportExportAllPartsListItems(CurrentOemId.Value)
             };
