@@ -168,9 +168,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 var largeJobData = await _jobService.GetLargeJobDataContentForAsync(reportNumberOfPartsListsParameter.JobId, reportNumberOfPartsListsParameter.LargeJobData.LargeJobDataToken, _tokenSource.Token);
                 var jobData = (NumberOfPartsListsReportLargeJobDataContent) largeJobData;
 
-                Node node = await Task.Run(
-                    () =>
-                        _nodeService.LoadNodeByIdAsync(reportNumberOfPartsListsParameter.RequestParameters.OnlyBeneathNodeId, _tokenSource.Token).Result);
+                Node node = await _nodeService.LoadNodeByIdAsync(reportNumberOfPartsListsParameter.RequestParameters.OnlyBeneathNodeId, _tokenSource.Token);
 
                 View.DateFrom = reportNumberOfPartsListsParameter.RequestParameters.From;
                 View.DateTo = reportNumberOfPartsListsParameter.RequestParameters.To;
