@@ -139,7 +139,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             {
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForNodeSelectionInUniversalApprovalMaskingTest(CurrentOemId.Value),
+                Nodes = _nodeService.GetNodesForNodeSelectionInUniversalApprovalMaskingTest(CurrentOemId.GetValueOrDefault()),
                 PreselectedNodeId = _lastSelectedNode?.Id
             };
 

@@ -412,7 +412,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
                     CallingForm = View.ParentFormOrSelf,
                     Caption = "LID_SelectNodeShell_ChooseChapter",
                     PreselectedNodeId = _cachedNode?.Id,
-                    Nodes = _nodeService.GetNodesForChapterFilterAtApprovedDevices(CurrentOemId.Value)
+                    Nodes = _nodeService.GetNodesForChapterFilterAtApprovedDevices(CurrentOemId.GetValueOrDefault())
                 }
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(ChapterSelected);

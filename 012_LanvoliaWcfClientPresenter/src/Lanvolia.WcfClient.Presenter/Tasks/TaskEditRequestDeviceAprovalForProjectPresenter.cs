@@ -570,7 +570,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 Caption = "LID_SelectNodeShell_ChooseProject",
                 PreselectedNodeId = currentNodeId,
                 AllowMultiSelection = false,
-                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.GetValueOrDefault())
             };
         }
 
@@ -622,8 +622,8 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
         {
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Subscribe(NodeSelected);
             var nodes = isProjectApproval
-                ? _nodeService.GetNodesForEditProjectTask(CurrentOemId.Value)
-                : _nodeService.GetNodesForEditMflTask(CurrentOemId.Value);
+                ? _nodeService.GetNodesForEditProjectTask(CurrentOemId.GetValueOrDefault())
+                : _nodeService.GetNodesForEditMflTask(CurrentOemId.GetValueOrDefault());
 
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(
                 new CreateShellRequest

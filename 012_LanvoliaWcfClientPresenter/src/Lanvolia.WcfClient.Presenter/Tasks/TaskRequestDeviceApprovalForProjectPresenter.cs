@@ -392,7 +392,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                         ToList(),
                 PreselectedNodeId = null,
                 AllowMultiSelection = true,
-                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.GetValueOrDefault())
           };
             return selectNodeParameter;
         }

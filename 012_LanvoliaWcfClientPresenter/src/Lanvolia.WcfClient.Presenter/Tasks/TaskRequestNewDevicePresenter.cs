@@ -135,7 +135,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     MarkedNodeIds = View.Node != null && View.Node.Id.HasValue ? new List<int> { View.Node.Id.Value } : new List<int>(),
                     PreselectedNodeId = View.Node != null ? View.Node.Id : null,
                     AllowMultiSelection = false,
-                    Nodes = _nodeService.GetNodesForRequestDeviceTask(CurrentOemId.Value)
+                    Nodes = _nodeService.GetNodesForRequestDeviceTask(CurrentOemId.GetValueOrDefault())
                 }
             });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(NodeSelected);

@@ -206,7 +206,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseNode",
                 PreselectedNodeId = View.NodeId,
-                Nodes = _nodeService.GetNodesForNodePermissionTask(this.CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForNodePermissionTask(this.CurrentOemId.GetValueOrDefault())
             };
 
             return selectNodeParameter;

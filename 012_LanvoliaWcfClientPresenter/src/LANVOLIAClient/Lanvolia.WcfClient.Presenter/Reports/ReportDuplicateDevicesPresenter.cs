@@ -253,7 +253,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportDuplicateManufacturersOrderNumbers(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportDuplicateManufacturersOrderNumbers(CurrentOemId.GetValueOrDefault())
             };
         }
 

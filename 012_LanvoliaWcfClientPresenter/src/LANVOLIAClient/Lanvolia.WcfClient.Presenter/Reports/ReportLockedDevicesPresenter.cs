@@ -247,7 +247,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportLockedDevices(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportLockedDevices(CurrentOemId.GetValueOrDefault())
             };
         }
 

@@ -616,7 +616,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 Caption = "LID_SelectNodeShell_ChooseMfl",
                 PreselectedNodeId = targetNodeId,
                 AllowMultiSelection = false,
-                Nodes = _nodeService.GetNodesForEditMflTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForEditMflTask(CurrentOemId.GetValueOrDefault())
             };
         }
 

@@ -584,7 +584,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseProject",
                 PreselectedNodeId = View.Task.NodeId,
-                Nodes = _nodeService.GetNodesForNodePermissionTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForNodePermissionTask(CurrentOemId.GetValueOrDefault())
             };
         }
 

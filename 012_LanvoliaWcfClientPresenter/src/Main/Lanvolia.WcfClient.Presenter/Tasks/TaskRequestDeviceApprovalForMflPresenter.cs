@@ -424,7 +424,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                                     AllowMultiSelection = true,
                                 };
 
-            parameter.Nodes = _nodeService.GetNodesForCreateMflTask(CurrentOemId.Value);
+            parameter.Nodes = _nodeService.GetNodesForCreateMflTask(CurrentOemId.GetValueOrDefault());
 
             return parameter;
         }

@@ -265,7 +265,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNode?.Id,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportExportAllPartsListItems(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportExportAllPartsListItems(CurrentOemId.GetValueOrDefault())
             };
         }
 

@@ -204,7 +204,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportPartsListStatisticsPerNode(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportPartsListStatisticsPerNode(CurrentOemId.GetValueOrDefault())
             };
         }
 

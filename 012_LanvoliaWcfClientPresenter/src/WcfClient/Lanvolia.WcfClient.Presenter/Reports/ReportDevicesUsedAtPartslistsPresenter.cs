@@ -133,7 +133,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = CurrentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportDevicesUsedAtPartslists(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportDevicesUsedAtPartslists(CurrentOemId.GetValueOrDefault())
             };
 
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest

@@ -293,7 +293,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportMflApprovementHistory(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportMflApprovementHistory(CurrentOemId.GetValueOrDefault())
             };
 
             return result;

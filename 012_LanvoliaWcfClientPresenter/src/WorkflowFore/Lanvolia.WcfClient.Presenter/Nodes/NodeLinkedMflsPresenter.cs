@@ -85,7 +85,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 						AllowMultiSelection = true,
 						MarkedNodeIds = View.LinkList.Select(item => item.TargetNodeId).ToList(),
 						PreselectedNodeId = null,
-						Nodes = _nodeService.GetNodesForAddingNodeToLinkedNodes(CurrentOemId.Value)
+						Nodes = _nodeService.GetNodesForAddingNodeToLinkedNodes(CurrentOemId.GetValueOrDefault())
 					}
 				});
 

@@ -53,7 +53,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 					Caption = "LID_SelectNodeShell_ChooseNode",
 					AllowMultiSelection = true,
 					MarkedNodeIds = View.Favorites.Select(node => node.Id ?? 0).ToList(),
-					Nodes = _nodeService.GetNodesForAddingNodeToFavorites(CurrentOemId.Value)
+					Nodes = _nodeService.GetNodesForAddingNodeToFavorites(CurrentOemId.GetValueOrDefault())
 				}
 			});
 			SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(NodeSelected);

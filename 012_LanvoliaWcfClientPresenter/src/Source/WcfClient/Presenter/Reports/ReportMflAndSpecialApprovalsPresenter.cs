@@ -105,7 +105,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
         {
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Subscribe(StructureNodeSelected);
 
-            var node = _nodeService.GetNodesForReportApprovedDevices(CurrentOemId.Value);
+            var node = _nodeService.GetNodesForReportApprovedDevices(CurrentOemId.GetValueOrDefault());
             var query = new SelectNodeParameter
             {
                 CallingForm = View.ParentFormOrSelf,

@@ -270,7 +270,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNodeId,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForReportNumberOfApprovals(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForReportNumberOfApprovals(CurrentOemId.GetValueOrDefault())
             };
         }
 

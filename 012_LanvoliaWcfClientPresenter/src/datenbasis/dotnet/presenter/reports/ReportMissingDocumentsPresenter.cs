@@ -198,7 +198,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 				CallingForm = View.ParentFormOrSelf,
 				PreselectedNodeId = _currentSelectedNodeId,
 				Caption = "LID_SelectNodeShell_ChooseNode",
-				Nodes = _nodeService.GetNodesForReportMissingDocuments(CurrentOemId.Value)
+				Nodes = _nodeService.GetNodesForReportMissingDocuments(CurrentOemId.GetValueOrDefault())
 
 			};
 

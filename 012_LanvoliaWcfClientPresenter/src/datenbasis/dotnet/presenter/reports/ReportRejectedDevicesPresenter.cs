@@ -169,7 +169,7 @@ namespace Lanvolia.WcfClient.Presenter.Reports {
 				CallingForm = View.ParentFormOrSelf,
 				PreselectedNodeId = _currentSelectedNodeId,
 				Caption = "LID_SelectNodeShell_ChooseNode",
-				Nodes = _nodeService.GetNodesForReportRejectedDevices(CurrentOemId.Value)
+				Nodes = _nodeService.GetNodesForReportRejectedDevices(CurrentOemId.GetValueOrDefault())
 
 			};
 

@@ -689,7 +689,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseProject",
                 AllowMultiSelection = false,
-                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForCreateProjectTask(CurrentOemId.GetValueOrDefault())
             };
 
             return selectNodeParameter;
@@ -702,7 +702,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseMfl",
                 AllowMultiSelection = false,
-                Nodes = _nodeService.GetNodesForCreateMflTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForCreateMflTask(CurrentOemId.GetValueOrDefault())
             };
 
             return selectNodeParameter;
@@ -714,7 +714,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             {
                 CallingForm = View.ParentFormOrSelf,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForNodePermissionTask(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForNodePermissionTask(CurrentOemId.GetValueOrDefault())
             };
 
             return filterArgs;
@@ -764,7 +764,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 PreselectedNodeId = _currentSelectedNode.Id.Value,
                 Caption = "LID_SelectNodeShell_ChooseNode",
-                Nodes = _nodeService.GetNodesForTaskViewNodesFilter(CurrentOemId.Value)
+                Nodes = _nodeService.GetNodesForTaskViewNodesFilter(CurrentOemId.GetValueOrDefault())
             };
 
             return filterArgs;

@@ -97,7 +97,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
                                                                                       CallingForm = View.ParentFormOrSelf,
                                                                                       Caption = "LID_SelectNodeShell_ChooseMflOrProject",
                                                                                       PreselectedNodeId = selected == null ? null : selected.Id,
-                                                                                      Nodes = _nodeService.GetNodesForCae(CurrentOemId.Value)
+                                                                                      Nodes = _nodeService.GetNodesForCae(CurrentOemId.GetValueOrDefault())
                                                                                   }
                                                                   });
             SessionEventAggregator.GetEvent<NodeSelectedEvent>().Unsubscribe(NodeSelected);
