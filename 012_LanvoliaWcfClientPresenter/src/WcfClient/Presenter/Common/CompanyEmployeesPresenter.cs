@@ -186,7 +186,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public bool UsersCanBePasted()
         {
-            return EditMode && DragDropContent != null && !DragDropContent.DragSource.Equals(View);
+            return EditMode && !_isDummyCompany && CurrentCompany?.Id != null && DragDropContent != null && !DragDropContent.DragSource.Equals(View);
         }
 
         public void DoDragDrop()
@@ -287,7 +287,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
                 City = View.SelectedEmployees[0].ContactData.BusinessAddressCity,
                 CompanyName = View.SelectedEmployees[0].ContactData.CompanyName,
                 Country = View.SelectedEmployees[0].ContactData.BusinessAddressCountry,
-                EmailAddress = View.SelectedEmployees[0].ContactData.BusinessEmailAddress.Split('@')[1],
+                EmailAddress = View.SelectedEmployees[0].ContactData.BusinessEmailAddress?.Split('@').ElementAtOrDefault(1),
                 PostalCode = View.SelectedEmployees[0].ContactData.BusinessAddressPostalCode,
                 Street = View.SelectedEmployees[0].ContactData.BusinessAddressStreet,
                 WebPage = View.SelectedEmployees[0].ContactData.WebPage
@@ -363,6 +363,10 @@ namespace Lanvolia.WcfClient.Presenter.Common
             if (CurrentCompany.Id != null && AllowedToUpdate)
             {
                 View.Employees = _companyService.GetAllEmployeesForCompany(CurrentCompany.Id.Value);
+            }
+            else
+            {
+                View.Employees = new List<UserWithContactData>();
             }
             UpdateViewButtons();
             View.EnableContextMenu(true);
