@@ -122,7 +122,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
         {
             get
             {
-                if (!_dragDrop.Has<DevicesClipboard>() || _selectedManufacturer.Id == null)
+                if (!_dragDrop.Has<DevicesClipboard>() || _selectedManufacturer?.Id == null)
                 {
                     return false;
                 }
@@ -804,7 +804,7 @@ namespace Lanvolia.WcfClient.Presenter.Manufacturers
             _allDocumentLinksOfCurrentManufacturer.AddRange(_deviceDocumentService.AddDocumentLinks(deviceDocumentLinks));
 
             // Update grid.
-            foreach (var device in devices)
+            foreach (var device in devices.Where(d => deviceDocumentLinks.Any(l => l.DeviceId == d.Id)))
             {
                 View.Devices.Add(device);
             }
