@@ -61,7 +61,7 @@ namespace Lanvolia.WcfClient.Presenter.UsersAndPermissions
                     return false;
                 }
 
-                return (_applicationContextProvider.User.Id == SelectedUser.Id.GetValueOrDefault() && _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditContactDataOfAllUsers)) ||
+                return _applicationContextProvider.User.Id == SelectedUser.Id.GetValueOrDefault() ||
                     _applicationContextProvider.User.HasPermission(GlobalPermissionFunction.EditContactDataOfAllUsers);
             }
         }
