@@ -43,7 +43,7 @@ namespace Lanvolia.WcfClient.Presenter.Tokens
         {
             get
             {
-                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) == LevelIndicator.Direct) //level checks
+                if (_currentNode == null || _selectedToken == null || GetLevelIndicator(_selectedToken) != LevelIndicator.Direct) //level checks
                 {
                     return false;
                 }
