@@ -100,6 +100,10 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 		private void EditModusChanged(bool obj)
 		{
 			Save();
+			if (_currentNodeWithData == null)
+			{
+				return;
+			}
 			UpdateViewFromModel();
 		}
 
@@ -110,6 +114,7 @@ namespace Lanvolia.WcfClient.Presenter.Nodes
 
 			if (node == null || !node.Id.HasValue)
 			{
+				_currentNodeWithData = null;
 				return;
 			}
 
