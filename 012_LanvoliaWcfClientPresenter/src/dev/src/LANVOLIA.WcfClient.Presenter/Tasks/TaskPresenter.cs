@@ -1306,7 +1306,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             _eventAggregator.GetEvent<CreateShellEvent>().Publish(new CreateShellRequest
             {
                 SessionId = View.CurrentSessionId,
-                ShellName = ShellCreatorNames.EditInquiryTask,
+                ShellName = ShellCreatorNames.EditQsTask,
                 Parameter = new Lanvolia.WcfClient.Common.Parameters.Tasks.TaskEditQsTaskParameter
                 {
                     CallingForm = View.ParentFormOrSelf,
