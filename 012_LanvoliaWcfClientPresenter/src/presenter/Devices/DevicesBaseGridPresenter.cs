@@ -639,10 +639,16 @@ namespace Lanvolia.WcfClient.Presenter.Devices
             _cancellationTokenSource?.Cancel();
             _cancellationTokenSource = new CancellationTokenSource();
 
-            var composedDevice = await _queryDevicesService.UpdateCacheAndGetComposedDeviceByIdAsync(deviceId, _cancellationTokenSource.Token);
+            try
+            {
+                var composedDevice = await _queryDevicesService.UpdateCacheAndGetComposedDeviceByIdAsync(deviceId, _cancellationTokenSource.Token);
 
-            composedDevice.CloneTo(View.Devices.Cast<ComposedDevice>().FirstOrDefault(x => x.Id == deviceId));
-            View.RefreshGrid();
+                composedDevice.CloneTo(View.Devices.Cast<ComposedDevice>().FirstOrDefault(x => x.Id == deviceId));
+                View.RefreshGrid();
+            }
+            catch (System.OperationCanceledException)
+            {
+            }
         }
 
         #endregion
