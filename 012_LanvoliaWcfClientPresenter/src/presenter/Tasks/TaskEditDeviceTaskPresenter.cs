@@ -471,7 +471,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 CallingForm = View.ParentFormOrSelf,
                 GridSelectionMode = GridSelectionMode.MultiSelectionMode,
                 UsersWhichAreAlreadySelectedByUserName = new List<string>(View.Task.ToUsers.Replace(" ", string.Empty).Split(';')),
-                LimitManufacturerManagersToManufacturers = new List<int> { View.Device.ManufacturerId }
+                LimitManufacturerManagersToManufacturers = View.Device != null ? new List<int> { View.Device.ManufacturerId } : new List<int>()
             };
         }
 
