@@ -381,7 +381,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 Parameter = taskProtocolParameter
             });
 
-            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Cancel)
+            if (taskProtocolParameter.Result == ResultParameter.ResultEnum.Cancel)
             {
                 return false;
             }
