@@ -124,7 +124,7 @@ namespace Lanvolia.WcfClient.ProxyServer.Helper
                     }
                     break;
                 case ProxyAccessType.System:
-                    proxy = WebRequest.DefaultWebProxy ?? WebRequest.GetSystemWebProxy();
+                    proxy = WebRequest.GetSystemWebProxy();
                     break;
                 default:
                     proxy = WebRequest.DefaultWebProxy;
