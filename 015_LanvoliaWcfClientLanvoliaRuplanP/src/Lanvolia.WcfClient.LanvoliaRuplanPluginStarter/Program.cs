@@ -33,7 +33,7 @@ namespace Lanvolia.WcfClient.LanvoliaRuplanPluginStarter
                 Console.WriteLine("PluginStartupPath '{0}' not found.", startPath);
                 return -4;
             }
-            var arguments = args.Any() ? string.Join(" ", args) : string.Empty;
+            var arguments = args.Any() ? string.Join(" ", args.Select(Quote)) : string.Empty;
             var process = Process.Start(startPath, arguments);
             if (process == null)
             {
@@ -42,6 +42,29 @@ namespace Lanvolia.WcfClient.LanvoliaRuplanPluginStarter
             }
             process.WaitForExit();
             return 0;
+        }
+
+        private static string Quote(string arg)
+        {
+            if (arg.Length > 0 && arg.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+            {
+                return arg;
+            }
+            var sb = new System.Text.StringBuilder("\"");
+            var backslashes = 0;
+            foreach (var c in arg)
+            {
+                if (c == '\\')
+                {
+                    backslashes++;
+                    continue;
+                }
+                sb.Append('\\', c == '"' ? backslashes * 2 + 1 : backslashes);
+                backslashes = 0;
+                sb.Append(c);
+            }
+            sb.Append('\\', backslashes * 2).Append('"');
+            return sb.ToString();
         }
     }
 }
