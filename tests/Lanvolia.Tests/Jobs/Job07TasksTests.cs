@@ -83,6 +83,13 @@ namespace Lanvolia.Tests.Jobs
                 Assert.Contains(((IList<Task>)tasksView["AllTasks"]), t => t is PartsListNotificationTask);
                 Assert.DoesNotContain(((IList<Task>)tasksView["AllTasks"]), t => t is RequestManufacturerTask && ((RequestManufacturerTask)t).ManufacturerName == "Weidmueller");
 
+                // the details of a QS check open the QS task editor
+                var opened = new List<CreateShellRequest>();
+                var record = createShell.Subscribe(opened.Add, true);
+                tasks.ShowTaskDetails(((IList<Task>)tasksView["AllTasks"]).OfType<QSCheckTask>().Take(1));
+                createShell.Unsubscribe(record);
+                Assert.Equal(ShellCreatorNames.EditQsTask, opened.Single().ShellName);
+
                 tasks.RefreshTasks(new FilteredTaskProvider(new DefaultTaskFilterRequest { TaskTypes = new List<TaskType> { TaskType.RequestNewManufacturer } }), true);
                 var mine = ((IList<Task>)tasksView["AllTasks"]).Cast<RequestManufacturerTask>().Single(t => t.ManufacturerName == "Weidmueller");
                 Assert.Contains(AllowedTaskFunction.IsCancelingAllowed, mine.AllowedTaskFunctions);
@@ -101,6 +108,13 @@ namespace Lanvolia.Tests.Jobs
                 Assert.Equal(TaskStatus.Canceled, ((IList<Task>)tasksView["AllTasks"]).Single(t => t.Id == mine.Id).TaskStatus);
                 Assert.Equal("Not needed any more", _container.Resolve<WcfClient.Business.Interfaces.ITaskService>().GetProtocolEntriesForTaskAsync(mine.Id.Value, default).Result.Last().Text);
                 tasks.OnViewCleanup();
+
+                // an inquiry is canceled from its editor once the protocol is confirmed
+                var inquiry = _container.Resolve<ITaskEditInquiryTaskPresenter>();
+                Show(inquiry, new TaskEditInquiryTaskParameter { Task = new InquiryTask { Id = 69 } });
+                ((TaskEditInquiryTaskPresenter)inquiry).OnViewLoadedAsync().Wait();
+                inquiry.CancelTask();
+                Assert.Equal(TaskStatus.Canceled, _container.Resolve<WcfClient.Business.Interfaces.ITaskService>().GetTaskByIdAsync(69, default).Result.TaskStatus);
             }
             finally
             {

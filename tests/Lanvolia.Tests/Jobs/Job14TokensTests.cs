@@ -65,6 +65,13 @@ namespace Lanvolia.Tests.Jobs
             management.SelectedTokenChanged(added[0]);
             Assert.Empty((IList<TokenAccessLog>)view["TokenAccessLog"]);
 
+            // a token of the node itself may be edited in its detail
+            TokenDetailParameter shown = null;
+            token = events.Subscribe(request => shown = (TokenDetailParameter)request.Parameter, ThreadOption.PublisherThread, true);
+            management.ShowDetailViewForToken(added[0]);
+            events.Unsubscribe(token);
+            Assert.True(shown.AllowSwitchEditMode);
+
             // the devices a token gives access to, shown with the token's name and description (in the user's data language)
             var devicesView = new RecordingView<IShowDevicesForTokenView> { ["CurrentSessionId"] = _sessionId, ["Parameter"] = new ShowDevicesForTokenParameter { TokenValue = tokens.Single(t => t.TokenName == "Supplier access").TokenValue } };
             var devices = _container.Resolve<IShowDevicesForTokenPresenter>();

@@ -82,6 +82,12 @@ namespace Lanvolia.Tests.Presenter
             classes.SetValuesFinally(isValueListGrid: true);
             Assert.All(devices, d => Assert.Equal(9, d.DeviceClassId));
 
+            // entries left as they were keep their values
+            Load(new MassEditSetValueForValueListsPresenter(context, null), devices, "DeviceClassId").SetValuesFinally(isValueListGrid: true);
+            Load(new MassEditSetValueForDatesPresenter(context, null), devices, "FirstTimeMaintainedAt").SetValuesFinally(isDateTimeGrid: true);
+            Assert.All(devices, d => Assert.Equal(9, d.DeviceClassId));
+            Assert.Equal(new DateTime?[] { null, new DateTime(2021, 5, 6), null }, devices.Select(d => d.FirstTimeMaintainedAt));
+
             // case: the words are split at line breaks, white space and the custom separators
             var edit = new MassEditEditCasePresenter(context, null);
             Assert.Equal(3, Load(edit, devices, "ArticleNumber").Count);
