@@ -216,7 +216,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
                 return new MLString();
             }
 
-            if (propId.ReadId == 22147)
+            if (propId.ReadId == FreePropertyValuePropertyId)
             {
                 EplanPart eplArticle = obj.GetArticle();
                 if (eplArticle != null)
@@ -397,7 +397,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
                     .ForEach(x =>
                     {
                         Extensions.LogWarning($">>>> Add/Set {x.WriteId}:{x.WriteIndex}");
-                        if (x.WriteId == 22147)
+                        if (x.WriteId == FreePropertyValuePropertyId)
                         {
                             AddFreeProperty(article, x.WriteIndex ?? nameIndex, propertyName, value);
                         }
@@ -425,7 +425,7 @@ namespace Lanvolia.WcfClient.Plugins.Eplan2
                     .ForEach(x =>
                     {
                         Extensions.LogWarning($">>>> Remove {x.WriteId}:{x.WriteIndex}");
-                        if (x.WriteId == 22147)
+                        if (x.WriteId == FreePropertyValuePropertyId)
                         {
                             RemoveFreeProperty(article, x.WriteIndex);
                         }
