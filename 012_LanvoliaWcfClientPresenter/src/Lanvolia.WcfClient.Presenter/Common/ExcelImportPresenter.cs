@@ -51,7 +51,7 @@ namespace Lanvolia.WcfClient.Presenter.Common
 
         public UserSetting GetCurrentUserConfigData()
         {
-            return _applicationContextProvider.User.ConfigData; ;
+            return _applicationContextProvider.User.ConfigData;
         }
 
         public void CancelImport()
