@@ -37,7 +37,7 @@ namespace Lanvolia.WcfClient.Common.Enums
 
         // 0130-0139 Contact Information / events
 
-        EditContactDataOfAllUsers = 0 + 130, // aufgrund Change-Request #3743
+        EditContactDataOfAllUsers = 0 + 130,
 
         ReadContactPersons = 0 + 135,
 
