@@ -57,14 +57,7 @@ namespace Lanvolia.WcfClient.Common.Interaction
 		/// <returns>The dragdrop data.</returns>
 		public object Drop()
 		{
-			var content = _dragDropContent;
-			if (DropAction == DropAction.Move)
-			{
-				InvokeMoveAction();
-			}
-
-			_moveAction = null;
-			return content;
+			return Drop(DropAction);
 		}
 
 		public T Drop<T>(DropAction dropAction)
