@@ -56,7 +56,7 @@ namespace Lanvolia.Tests.Jobs
                 v["SelectedPartsLists"] = new List<PartsList>();
             }, manual);
             var seed = ((IList<PartsList>)listsView["PartslistLists"]).Single(p => p.PartsListName == "Cabinet =A1");
-            Assert.Equal(new[] { LevelIndicator.Direct, LevelIndicator.Undefined }, new[] { seed, new PartsList { NodeId = 6 } }.Select(lists.GetLevelIndicator).ToArray());
+            Assert.Equal(new[] { LevelIndicator.Direct, LevelIndicator.FromUpper, LevelIndicator.Undefined }, new[] { seed, new PartsList { NodeId = 1002 }, null }.Select(lists.GetLevelIndicator).ToArray());
 
             IPartsListDetailPresenter detail;
             var detailView = Show<IPartsListDetailView, IPartsListDetailPresenter>(new PartsListDetailParameter { PartsList = new PartsList { NodeId = 4, PartsListName = "Job 06 cabinet =B2", IsMechanical = true }, EditMode = true }, out detail);

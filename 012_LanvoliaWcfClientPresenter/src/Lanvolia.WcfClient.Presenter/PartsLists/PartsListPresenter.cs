@@ -205,12 +205,12 @@ namespace Lanvolia.WcfClient.Presenter.PartsLists
         {
             if (NoLevelIndicatorCanBeDeterminedFor(item) || !_currentNode.Id.HasValue)
             {
-                return LevelIndicator.FromUpper;
+                return LevelIndicator.Undefined;
             }
 
             if (_currentNode.Id.Value != item.NodeId)
             {
-                return LevelIndicator.Undefined;
+                return LevelIndicator.FromUpper;
             }
 
             return LevelIndicator.Direct;
