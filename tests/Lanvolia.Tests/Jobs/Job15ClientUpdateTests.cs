@@ -28,6 +28,9 @@ namespace Lanvolia.Tests.Jobs
         /// <summary>The program's folder is a temporary one, and its views' thread is the caller's.</summary>
         private class InFolder : IInterceptor
         {
+            [ThreadStatic]
+            public static bool OnViewThread;
+
             private readonly string _folder;
 
             public InFolder(string folder)
@@ -46,7 +49,17 @@ namespace Lanvolia.Tests.Jobs
                         invocation.ReturnValue = Path.Combine(_folder, new PathBuilder().GetBaseBackupDirectoryName());
                         break;
                     case "InvokeThreadSafe":
-                        ((Action)invocation.Arguments[0])();
+                        var outer = OnViewThread;
+                        OnViewThread = true;
+                        try
+                        {
+                            ((Action)invocation.Arguments[0])();
+                        }
+                        finally
+                        {
+                            OnViewThread = outer;
+                        }
+
                         break;
                     default:
                         invocation.Proceed();
@@ -55,11 +68,29 @@ namespace Lanvolia.Tests.Jobs
             }
         }
 
-        private static RecordingView<IUpdateProcessView> Run(ILifetimeScope scope)
+        /// <summary>Records the view's calls made on another thread than the caller's, outside InvokeThreadSafe.</summary>
+        private class OffViewThread : IInterceptor
+        {
+            private readonly int _viewThread = Thread.CurrentThread.ManagedThreadId;
+
+            public List<string> Calls { get; } = new List<string>();
+
+            public void Intercept(IInvocation invocation)
+            {
+                if (Thread.CurrentThread.ManagedThreadId != _viewThread && !InFolder.OnViewThread)
+                {
+                    Calls.Add(invocation.Method.Name);
+                }
+
+                invocation.Proceed();
+            }
+        }
+
+        private static RecordingView<IUpdateProcessView> Run(ILifetimeScope scope, OffViewThread offViewThread = null)
         {
             var view = new RecordingView<IUpdateProcessView> { ["CurrentSessionId"] = scope.Resolve<IApplicationContextProvider>().SessionManager.GetFirstSession().SessionId };
             var presenter = scope.Resolve<IUpdateProcessPresenter>();
-            presenter.View = view.View;
+            presenter.View = offViewThread == null ? view.View : new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IUpdateProcessView>(offViewThread, view);
             presenter.OnViewLoaded();
             for (var i = 0; i < 300 && !view.CallsOf("SetIsWorkingState").Any(c => !(bool)c[0]) && !view.CallsOf("Close").Any(); i++)
             {
@@ -98,6 +129,19 @@ namespace Lanvolia.Tests.Jobs
                 Assert.False((bool)view.CallsOf("SetIsNewVersionAvailable").Single()[0]);
                 Assert.Single(view.CallsOf("Close"));
                 Assert.Empty(view.CallsOf("DisplayFileUpdateResults"));
+
+                // without write permissions in the program's folder, the user is told so on the views' thread and nothing is replaced
+                File.WriteAllText(Path.Combine(folder, "ReleaseNotes.txt"), "Lanvolia client 5.7.1");
+                var offViewThread = new OffViewThread();
+                using (var refused = scope.BeginLifetimeScope(b => b.RegisterInstance(generator.CreateInterfaceProxyWithoutTarget<IFileHandler>(new RecordingView<IFileHandler>()))))
+                {
+                    view = Run(refused, offViewThread);
+                }
+
+                Assert.Single(view.CallsOf("ShowNoWritePermissionsMessage"));
+                Assert.Single(view.CallsOf("Close"));
+                Assert.Empty(offViewThread.Calls);
+                Assert.Equal("Lanvolia client 5.7.1", File.ReadAllText(Path.Combine(folder, "ReleaseNotes.txt")));
             }
 
             Directory.Delete(folder, true);

@@ -251,9 +251,9 @@ namespace Lanvolia.WcfClient.Presenter.Update
 
             if (!result)
             {
-                View.ShowNoWritePermissionsMessage();
                 _applicationLifetimeContext.InvokeThreadSafe(() =>
                 {
+                    View.ShowNoWritePermissionsMessage();
                     View.Close();
                     PublishUpdateFinishedState(UpdateFinishedState.UpdateFailed);
                 });
