@@ -115,6 +115,42 @@ namespace Lanvolia.Tests.Jobs
                 ((TaskEditInquiryTaskPresenter)inquiry).OnViewLoadedAsync().Wait();
                 inquiry.CancelTask();
                 Assert.Equal(TaskStatus.Canceled, _container.Resolve<WcfClient.Business.Interfaces.ITaskService>().GetTaskByIdAsync(69, default).Result.TaskStatus);
+
+                // the parts-list notification sent to admin may go back to its sender, and not on to a recipient; a comment is added to it
+                var taskService = _container.Resolve<WcfClient.Business.Interfaces.ITaskService>();
+                var notification = _container.Resolve<ITaskEditPartsListNotificationTaskPresenter>();
+                var notificationView = Show(notification, new TaskEditPartsListNotificationTaskParameter { Task = new PartsListNotificationTask { Id = 68 } });
+                ((TaskEditPartsListNotificationTaskPresenter)notification).OnViewLoadedAsync().Wait();
+                Assert.Equal(new object[] { true, false }, new[] { "EnableSendToSenderButton", "EnableSendToRecipientButton" }.Select(m => notificationView.CallsOf(m).Last()[0]));
+                notification.AddTaskProtocol();
+                Assert.Contains("Catalogue data attached", taskService.GetProtocolEntriesForTaskAsync(68, default).Result.Select(c => c.Text));
+
+                // each task editor sends its task back to the sender once the protocol is confirmed
+                opened.Clear();
+                record = createShell.Subscribe(opened.Add, true);
+                foreach (var editor in new[]
+                {
+                    Tuple.Create<object, object>(notification, null),
+                    Tuple.Create<object, object>(_container.Resolve<ITaskEditDeviceTaskPresenter>(), new TaskEditDeviceTaskParameter { Task = new DeviceTask { Id = 60 } }),
+                    Tuple.Create<object, object>(_container.Resolve<ITaskEditRequestNewDevicePresenter>(), new TaskEditRequestNewDeviceParameter { Task = new RequestDeviceTask { Id = 62 } }),
+                    Tuple.Create<object, object>(_container.Resolve<ITaskEditRequestDeviceAprovalForProjectPresenter>(), new TaskEditAddDeviceToProjectTaskParameter { Task = new AddDeviceToProjectTask { Id = 64 } }),
+                    Tuple.Create<object, object>(_container.Resolve<ITaskEditRequestNewManufacturerPresenter>(), new TaskEditRequestNewManufacturerParameter { Task = new RequestManufacturerTask { Id = 65 } }),
+                })
+                {
+                    dynamic presenter = editor.Item1;
+                    if (editor.Item2 != null)
+                    {
+                        Show(presenter, editor.Item2);
+                        presenter.OnViewLoadedAsync().Wait();
+                    }
+
+                    presenter.SendTaskToSender();
+                    presenter.OnViewCleanup();
+                }
+
+                createShell.Unsubscribe(record);
+                Assert.Equal(Enumerable.Repeat(TaskAction.ReturnToSender, 5), opened.Select(r => r.Parameter).OfType<TaskProtocolParameter>().Select(p => p.TaskAction));
+                Assert.All(new[] { 68, 60, 62, 64, 65 }, id => Assert.Equal(TaskStatus.InProcessSender, taskService.GetTaskByIdAsync(id, default).Result.TaskStatus));
             }
             finally
             {

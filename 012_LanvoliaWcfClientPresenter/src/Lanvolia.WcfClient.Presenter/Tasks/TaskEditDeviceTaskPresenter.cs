@@ -454,7 +454,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     Parameter = taskProtocolParameter
                 });
 
-            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Ok)
+            if (taskProtocolParameter.Result != ResultParameter.ResultEnum.Yes)
             {
                 return false;
             }

@@ -162,7 +162,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     Parameter = taskBaseCommentParameter
                 });
 
-                if (taskBaseCommentParameter.Result != ResultParameter.ResultEnum.Yes ||
+                if (taskBaseCommentParameter.Result != ResultParameter.ResultEnum.Ok ||
                     String.IsNullOrEmpty(taskBaseCommentParameter.Comment))
                 {
                     return;
@@ -259,7 +259,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
 
         public void SendTaskToSender()
         {
-            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToRecipient))
+            if (!GetProtocolEntryForTaskAction(TaskAction.ReturnToSender))
             {
                 return;
             }
@@ -310,7 +310,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
             View.EnableInquiryTaskButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsAddingInquiryTaskAllowed));
             View.EnableRejectButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsRejectingAllowed));
             View.EnableAddProtocolButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsUpdatingCommentAllowed));
-            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
+            View.EnableSendToSenderButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToSenderAllowed));
             View.EnableSendToRecipientButton(View.Task.AllowedTaskFunctions.Contains(AllowedTaskFunction.IsSendingToRecipientAllowed));
             View.EnableReadUnreadTaskButton(true);
             View.EnableSaveAndCloseButton(false);
@@ -468,7 +468,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 Parameter = viewParameter
             });
 
-            if (viewParameter.Result != ResultParameter.ResultEnum.Ok)
+            if (viewParameter.Result != ResultParameter.ResultEnum.Yes)
             {
                 return false;
             }

@@ -534,7 +534,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                     Parameter = parameter
                 });
 
-            if (parameter.Result != ResultParameter.ResultEnum.Ok)
+            if (parameter.Result != ResultParameter.ResultEnum.Yes)
             {
                 return false;
             }

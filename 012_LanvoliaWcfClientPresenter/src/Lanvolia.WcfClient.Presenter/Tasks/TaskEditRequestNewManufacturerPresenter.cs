@@ -463,7 +463,7 @@ namespace Lanvolia.WcfClient.Presenter.Tasks
                 ShellName = ShellCreatorNames.TaskComment,
                 Parameter = parameter
             });
-            if (parameter.Result != ResultParameter.ResultEnum.Ok)
+            if (parameter.Result != ResultParameter.ResultEnum.Yes)
             {
                 return false;
             }
