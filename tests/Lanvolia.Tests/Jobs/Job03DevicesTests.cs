@@ -80,6 +80,26 @@ namespace Lanvolia.Tests.Jobs
         }
 
         [Fact]
+        public void AFollowerIsChosenAmongTheManufacturersActiveDevices()
+        {
+            var device = _container.Resolve<IQueryDevicesService>().GetComposedDevicesByDeviceIds(new List<int> { 40 }).Single();
+            IDevicePredecessorOrSuccessorPresenter followers;
+            Show<IDevicePredecessorOrSuccessorView, IDevicePredecessorOrSuccessorPresenter>(new DeviceSuccessorsParameter { Device = device }, out followers);
+            RecordingView<ISelectDeviceView> selectView = null;
+            var createShell = _container.Resolve<IEventAggregator>().GetEvent<CreateShellEvent>();
+            var token = createShell.Subscribe(r =>
+            {
+                ISelectDevicePresenter select;
+                selectView = Show<ISelectDeviceView, ISelectDevicePresenter>(r.Parameter, out select);
+                selectView["SelectedManufacturer"] = ((IEnumerable<Manufacturer>)selectView.CallsOf("SetManufacturers").Single()[0]).Single();
+                select.SearchDevices();
+            });
+            followers.SelectDeviceToDefineAsFollower();
+            createShell.Unsubscribe(token);
+            Assert.Contains("3RT2016-1BB42", ((List<ComposedDevice>)selectView["Devices"]).Select(d => d.ArticleNumber));
+        }
+
+        [Fact]
         public void DevicesAreSelectedGroupedAsComparablesAndTheCartIsSavedAndLoadedAsXml()
         {
             ISelectDevicePresenter select;

@@ -76,7 +76,7 @@ namespace Lanvolia.WcfClient.Presenter.Devices
 						SingleManufacturerId = View.Device.ManufacturerId,
 						NotSelectableDevices = devicesToExclude,
 						GridSelectionMode = GridSelectionMode.MultiSelectionMode,
-						AllowedDeviceStatus = new List<DeviceStatus> {DeviceStatus.Temporary, DeviceStatus.Temporary},
+						AllowedDeviceStatus = new List<DeviceStatus> {DeviceStatus.Active, DeviceStatus.Temporary},
 						AllowedKindsOfDevice =  new List<KindOfDevice> {View.Device.KindOfDevice},
 					}
 				});
